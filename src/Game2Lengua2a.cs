@@ -1,4 +1,3 @@
-using SgLib;
 using UnityEngine;
 
 public class Game2Lengua2a : MonoBehaviour {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using GameCenterCross;
 using UnityEngine.UI;
 
 public class LevelController : MonoBehaviour, MenuAlertsUIInterface, WebServiceInterface

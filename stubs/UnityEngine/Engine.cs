@@ -37,7 +37,7 @@ namespace UnityEngine
 		/// <summary>Ends every object and state: a fresh engine, as at the program's start.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToList()) g.destroyed = true;
+			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
 			pendingScene = null; quit = false; Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
 			SceneManager.active = new SceneManagement.Scene();

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using Boomlagoon.JSON;
+using Unibill;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class PluginsTests
+	{
+		[Fact]
+		public void TweensReachTheirEndAfterTheirTimeAndCallOnComplete()
+		{
+			Engine.Reset();
+			GameObject box = new GameObject("box");
+			bool done = false;
+			LeanTween.move(box, new Vector3(3, 4, 0), 1f).setDelay(0.5f).setEase(LeanTweenType.easeOutBack).setOnComplete(() => done = true);
+			iTween.ScaleTo(box, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easeType", iTween.EaseType.easeOutSine));
+			Engine.Run(1.2f);
+			Assert.False(done);
+			Assert.True(LeanTween.isTweening(box));
+			Engine.Run(0.5f);
+			Assert.True(done);
+			Assert.True((box.transform.position - new Vector3(3, 4, 0)).magnitude < 1e-4f);
+			Assert.True(box.transform.localScale.magnitude < 1e-4f);
+			Assert.False(LeanTween.isTweening(box));
+		}
+
+		[Fact]
+		public void LevelDataRoundTrips()
+		{
+			string level = "[{\"idJuegoJugada\":7,\"nivel\":1,\"textoPregunta\":\"¿Cuántos \\\"patos\\\"?\","
+				+ "\"TextoRespuestas\":[\"dos\",3],\"arrayRespuestas\":[1,0],\"tipo\":2,\"preguntaAudio\":5}]";
+			JSONArray again = JSONArray.Parse(JSONArray.Parse(level).ToString());
+			JSONObject move = again[0].Obj;
+			Assert.Equal(1, (int)move.GetNumber("nivel"));
+			Assert.Equal("¿Cuántos \"patos\"?", move.GetString("textoPregunta"));
+			JSONArray answers = move.GetArray("TextoRespuestas");
+			Assert.True(answers[0].ToString().StartsWith("\"") && answers[0].Str == "dos");
+			Assert.Equal("3", answers[1].Str);
+			Assert.Equal(0, move.GetArray("arrayRespuestas")[1].Number);
+			Assert.Null(move.GetValue("arrayaudio"));
+			Assert.Equal(JSONArray.Parse(level).ToString(), again.ToString());
+		}
+
+		[Fact]
+		public void PurchaseEndsUnpaidAndCountsNothing()
+		{
+			PurchaseFailedEvent failed = null;
+			int completed = 0;
+			Action<PurchaseFailedEvent> onFailed = e => failed = e;
+			Action<PurchaseEvent> onCompleted = e => completed++;
+			Unibiller.onPurchaseFailed += onFailed;
+			Unibiller.onPurchaseCompleteEvent += onCompleted;
+			Unibiller.clearTransactions();
+			Unibiller.Initialise(new List<ProductDefinition> { new ProductDefinition("course1", PurchaseType.NonConsumable) });
+			PurchasableItem item = Unibiller.AllNonConsumablePurchasableItems[0];
+			Unibiller.initiatePurchase(item, string.Empty);
+			Unibiller.restoreTransactions();
+			Unibiller.onPurchaseFailed -= onFailed;
+			Unibiller.onPurchaseCompleteEvent -= onCompleted;
+			Assert.Same(item, failed.PurchasedItem);
+			Assert.Equal(0, Unibiller.GetPurchaseCount(item));
+			Assert.Equal(0, completed);
+		}
+	}
+}
