@@ -14,11 +14,17 @@ namespace Player
 		{
 			var g = new GameObject(name);
 			if (parent != null) g.transform.SetParent(parent, false);
+			return Add(g, components);
+		}
+
+		/// <summary>Adds the components given as types or script names (a script not in the build yet is skipped, with a line saying so).</summary>
+		public static GameObject Add(GameObject g, params object[] components)
+		{
 			foreach (object c in components)
 			{
 				Type t = c as Type ?? game.GetType((string)c);
-				if (t == null) Console.WriteLine("[table] script " + c + " is not in the build; " + name + " goes without it");
-				else if (g.GetComponent(t) == null || t == typeof(Transform)) g.AddComponent(t);
+				if (t == null) Console.WriteLine("[table] script " + c + " is not in the build; " + g.name + " goes without it");
+				else if (g.GetComponent(t) == null) g.AddComponent(t);
 			}
 			return g;
 		}

@@ -1,21 +1,22 @@
 using System;
-using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The prefab table: what Resources.Load serves by path, built on the prefab's root object.</summary>
-	public static class Prefabs
+	/// <summary>
+	/// The prefab table: what Resources.Load serves by path. Each prefab is a static method taking the
+	/// prefab's root object, named as its path with '/' as '_' (Prefabs/General/GEUtils:
+	/// Prefabs_General_GEUtils), in any part of this class.
+	/// </summary>
+	public static partial class Prefabs
 	{
 		public static Action<GameObject> Get(string path)
 		{
-			Action<GameObject> build;
-			return table.TryGetValue(path, out build) ? build : null;
+			MethodInfo m = typeof(Prefabs).GetMethod(path.Replace('/', '_'), BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(GameObject) }, null);
+			if (m == null) return null;
+			return root => m.Invoke(null, new object[] { root });
 		}
-
-		static readonly Dictionary<string, Action<GameObject>> table = new Dictionary<string, Action<GameObject>>
-		{
-		};
 	}
 }

@@ -1,30 +1,25 @@
 using System;
-using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using static Player.Kit;
 
 namespace Player
 {
 	/// <summary>
-	/// The scene table: each scene by name, with the objects its scripts look up by name, the scripts
-	/// on them and the inspector values they cannot run without. What is left empty gets a blank
-	/// placeholder from the engine.
+	/// The scene table: each scene is a static method named as the scene (in any part of this class),
+	/// building the objects its scripts look up by name, the scripts on them and the inspector values
+	/// they cannot run without. What is left empty gets a blank placeholder from the engine.
 	/// </summary>
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public static readonly string[] Order = { "SceneLoad" };
 
 		public static Action Get(string name)
 		{
-			Action build;
-			if (!table.TryGetValue(name, out build)) return null;
-			return () => { MainCamera(); build(); };
+			MethodInfo m = typeof(Scenes).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null);
+			if (m == null || m.ReturnType != typeof(void)) return null;
+			return () => { MainCamera(); m.Invoke(null, null); };
 		}
-
-		static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
-		{
-			{ "SceneLoad", SceneLoad },
-		};
 
 		/// <summary>The first scene: the presentation robot greets while the app boots.</summary>
 		static void SceneLoad()

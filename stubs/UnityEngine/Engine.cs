@@ -21,6 +21,7 @@ namespace UnityEngine
 		static List<Component> pendingAwake = new List<Component>();
 		static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		internal static string pendingScene;
+		internal static List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
 		public static bool quit;
 
 		/// <summary>The host's scene table: the builder of a scene by name, or null when there is none.</summary>
@@ -39,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
-			pendingScene = null; quit = false; Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
+			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
 			SceneManager.active = new SceneManagement.Scene();
 		}
 
@@ -134,6 +135,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			FlushDestroy();
 			Input.EndFrame();
+			foreach (AsyncOperation op in asyncLoads.Where(o => o.allowSceneActivation).ToList()) { asyncLoads.Remove(op); pendingScene = op.scene; op.isDone = true; }
 			if (pendingScene != null) { string n = pendingScene; pendingScene = null; LoadScene(n); }
 		}
 		/// <summary>Runs frames for the given seconds of game time.</summary>

@@ -55,9 +55,9 @@ namespace UnityEngine
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
+		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
 		Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
-		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
+		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 
 	public sealed class Application
@@ -173,8 +173,9 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
+		internal string scene;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
+		public float progress { get { return isDone ? 1 : scene != null ? 0.9f : 0; } }
 		public bool allowSceneActivation = true;
 		public int priority;
 	}
@@ -319,8 +320,8 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
 		{
-			var op = new AsyncOperation();
-			Engine.Schedule(0, () => { LoadScene(name); op.isDone = true; });
+			var op = new AsyncOperation { scene = name };
+			Engine.asyncLoads.Add(op);
 			return op;
 		}
 		public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(BuildOrder[index]); }
