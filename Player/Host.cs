@@ -20,10 +20,10 @@ namespace Player
 		/// <summary>A fresh engine whose saved data lives in dataPath, with the server stand-in running.</summary>
 		public static void Setup(string dataPath)
 		{
-			Engine.Reset();
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = dataPath;
 			Engine.Reset();
+			ResetStatics();
 			Engine.SceneTable = Scenes.Get;
 			Engine.PrefabTable = Prefabs.Get;
 			SceneManager.BuildOrder = Scenes.Order.ToList();
@@ -34,6 +34,18 @@ namespace Player
 				// HttpClient reads the proxy setting once, at its first request.
 				Environment.SetEnvironmentVariable("http_proxy", Server.Url);
 			}
+		}
+
+		/// <summary>A program start: the game's and the libraries' static state as when first loaded.</summary>
+		static void ResetStatics()
+		{
+			foreach (var asm in new[] { typeof(SceneLoad).Assembly, typeof(LeanTween).Assembly })
+				foreach (Type t in asm.GetTypes().Where(t => !t.ContainsGenericParameters))
+				{
+					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				}
 		}
 
 		/// <summary>Loads a scene at once, as the engine does at the end of a frame.</summary>
@@ -55,6 +67,7 @@ namespace Player
 				case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
 				case "key": Key(Input.ParseKey(p[1])); break;
 				case "screen": Console.Write(Screen()); break;
+				case "objects": foreach (var g in UnityEngine.Object.FindObjectsOfType<GameObject>()) Console.WriteLine(g.name + " " + string.Join(",", g.GetComponents<Component>().Select(c => c.GetType().Name))); break;
 				default: if (!p[0].StartsWith("#")) Console.WriteLine("unknown command: " + line); break;
 			}
 			return !Engine.quit;

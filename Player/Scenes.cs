@@ -12,7 +12,7 @@ namespace Player
 	/// </summary>
 	public static partial class Scenes
 	{
-		public static readonly string[] Order = { "SceneLoad" };
+		public static readonly string[] Order = { "SceneLoad", "SceneLogin", "SceneManagerProfile", "SceneMain", "SceneLevels" };
 
 		public static Action Get(string name)
 		{
@@ -21,15 +21,35 @@ namespace Player
 			return () => { MainCamera(); m.Invoke(null, null); };
 		}
 
-		/// <summary>The first scene: the presentation robot greets while the app boots.</summary>
+		/// <summary>The first scene: the presentation robot greets while the app boots; a tap on the cover goes on.</summary>
 		static void SceneLoad()
 		{
-			var robot = Obj("PackRobotCustomSpeakFloat", (Transform)null, typeof(Animation), "Robot");
+			var robot = Obj("PackRobotCustomSpeakFloat", (Transform)null, typeof(Animation), typeof(Robot));
 			Get<Animation>(robot)["EnterRightToLeft"].length = 1;
-			var speak = Obj("GESpeak", robot);
+			var speak = Get<Robot>(robot).GESpeak = Obj("GESpeak", robot);
 			Obj("questiontext", speak, typeof(TextMesh));
-			Obj("GEPositionRobotito", robot, typeof(Animation));
-			Obj("PresentacionLoad", (Transform)null, "PresentaciónLoad");
+			var position = Obj("GEPositionRobotito", robot, typeof(Animation));
+			Get<Animator>(Obj("Robotito", position, typeof(Animator))).runtimeAnimatorController = new RuntimeAnimatorController { name = "Robotito" };
+			Get<Robot>(robot).Fuego = Obj("Fuego", robot, typeof(Animation));
+			Obj("PresentacionLoad", (Transform)null, typeof(PresentaciónLoad));
+
+			var sound = Obj("SoundManagerBackGround", (Transform)null, typeof(AudioSource), typeof(AudioManager));
+			var cover = Obj("CanvasPortada", (Transform)null, typeof(Canvas));
+			Obj("ImagePortada", cover, typeof(UnityEngine.UI.Image));
+			var load = Get<SceneLoad>(Obj("SceneLoad", (Transform)null, typeof(SceneLoad)));
+			load.modeDeveloper = true;
+			load.languageAppForced = SystemLanguage.Unknown;
+			load.versionAppAssetsBundle = "1";
+			load.canvasPortada = cover;
+			load.soundManager = Get<AudioManager>(sound);
+			Get<UnityEngine.UI.Button>(Obj("ButtonPortada", cover, typeof(UnityEngine.UI.Button))).onClick.AddListener(() => load.ShowPortada(false));
+			cover.SetActive(false);
 		}
+
+		// The shell's screens: their objects come with the shell's jobs.
+		static void SceneLogin() { }
+		static void SceneManagerProfile() { }
+		static void SceneMain() { }
+		static void SceneLevels() { }
 	}
 }

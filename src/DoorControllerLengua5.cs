@@ -49,7 +49,7 @@ public class DoorControllerLengua5 : MonoBehaviour {
 	/// <summary>
 	/// Returns false when the door is not open, so callers can tell whether a close was scheduled.
 	/// </summary>
-	public bool CloseDoor(float time){
+	public bool CloseDoor(float time = 0.1f){
 		if (!closeDoor && openDoor) {
 			openDoor = false;
 			StartCoroutine(WaitForCloseDoor(time));

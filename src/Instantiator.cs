@@ -88,7 +88,7 @@ public class Instantiator : MonoBehaviour
 	/// <returns>The instantiated object.</returns>
 	/// <param name="prefab">Prefab that is going to be instantiated.</param>
 	/// <param name="position">Position where the object is going to be instantiated.</param>
-	public GameObject InstantiateObjectAtPosition(GameObject prefab, Vector3 position){
+	public GameObject InstantiateObjectAtPosition(GameObject prefab, Vector3 position = new Vector3()){
 		GameObject newGameObject = Instantiate (prefab, position, Quaternion.identity) as GameObject;
 		// Instance IDs are unique among live objects, so Add does not throw on a duplicate key
 		// here.

@@ -12,7 +12,7 @@ public class JugadaTextoLengua4a
     public bool usado;
     public List<JugadaRespuestasLengua4a> miListadoRespuestas;
 
-    public JugadaTextoLengua4a(int idJugada, string texto, List<JugadaRespuestasLengua4a> milistadorespuestas, bool usado)
+    public JugadaTextoLengua4a(int idJugada, string texto, List<JugadaRespuestasLengua4a> milistadorespuestas, bool usado = false)
         {
             this.id = idJugada;
             this.texto = texto;

@@ -195,7 +195,7 @@ public class LeanTweenController : MonoBehaviour
         LeanTween.rotate(objectToRotate, new Vector3(0, 0, angle), rotateTime).setLoopPingPong().setDelay(rotateTime + delay);
     }
 
-    public void RotateAroundObject(GameObject objectToRotate, float angle, int nLoops, float rotateTime, LeanTweenType ease)
+    public void RotateAroundObject(GameObject objectToRotate, float angle, int nLoops, float rotateTime, LeanTweenType ease = LeanTweenType.linear)
     {
         // The total sweep is angle times nLoops, done as one tween with no looping.
         LeanTween.rotateAround(objectToRotate, Vector3.forward, angle*nLoops, rotateTime).setEase(ease);
@@ -297,7 +297,7 @@ public class LeanTweenController : MonoBehaviour
         LeanTween.scale(objectToScale, size, scaleTime).setEase(ease).setLoopPingPong();
     }
 
-    public void StartBubbleMovement(GameObject objectToAnimate, float forceFactor, float time, float delay)
+    public void StartBubbleMovement(GameObject objectToAnimate, float forceFactor, float time = 2, float delay = 0.8f)
     {
         BubbleMotion bubble = objectToAnimate.AddComponent<BubbleMotion>();
         bubble.forceFactor = forceFactor;

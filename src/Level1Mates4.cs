@@ -157,7 +157,7 @@ public class Level1Mates4 : LevelController
         if (level == 5)
         {
             actualJugadaRespuestas = JugadasLevelsGeneral.getInstance().LevelMoves(new int[] { 1, 2, 3, 4 }, loadCustomQuestion);
-            randLevel = UnityEngine.Random.Range(0, 4);
+            randLevel = UnityEngine.Random.Range(1, 5);
         }
         else
         {
@@ -264,8 +264,8 @@ public class Level1Mates4 : LevelController
                 {
                     // The bonus level draws a new exercise type each time and loads only that
                     // type's pool, which replaces the mixed pool loaded in Start. Random.Range
-                    // with int bounds excludes the upper bound, so randLevel is 0 to 3.
-                    randLevel = UnityEngine.Random.Range(0, 4);
+                    // with int bounds excludes the upper bound, so randLevel is 1 to 4.
+                    randLevel = UnityEngine.Random.Range(1, 5);
                     actualJugadaRespuestas = JugadasLevelsGeneral.getInstance().LevelMoves(new int[] { randLevel }, loadCustomQuestion);
                 }
                 else

@@ -715,7 +715,7 @@ public bool die;
   ExitGame();
  }
 
- virtual public void FailExercise(GameObject word)
+ virtual public void FailExercise(GameObject word = null)
   {     
    // In normal mode fails are no longer counted once every exercise has been reached.
    if(!level5Bonus)

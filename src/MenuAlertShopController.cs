@@ -125,7 +125,7 @@ public class MenuAlertShopController : MonoBehaviour, MenuAlertsUIInterface, Par
 		MenuAlertsUI.getInstance().HideAlertLoading();
 		switch (operation)
 		{
-		case StoreController.operationCodeRequest.PurcharseItem:
+		case StoreController.operationCodeRequest.PurchaseItem:
 			if (statusCode == StoreController.statusCodeRequest.HandleonPurchaseCompleteEvent ||
 			    statusCode == StoreController.statusCodeRequest.HandleonPurchaseCompleteEventRestore) {
 				MenuAlertsUI.getInstance().ShowAlert(LTController.getInstance().getText("alertBuyPPDMobileOK"));

@@ -302,7 +302,7 @@ public class MenuAlertsUI : MonoBehaviour
 	/// Only the most recent loading panel is stored in the field, so HideAlertLoading closes that
 	/// one; an earlier loading panel left open stays on screen.
 	/// </summary>
-	public void ShowAlertLoading(MenuAlertsUIInterface menuAlertsInterfaceAux, int alertoperationAux, bool showButtonCancel = true)
+	public void ShowAlertLoading(MenuAlertsUIInterface menuAlertsInterfaceAux = null, int alertoperationAux = -1, bool showButtonCancel = true)
 	{
 		gePanelAlertInstantiate = Instantiate (gePanelAlert);
 		gePanelAlertInstantiate.transform.SetParent (gameObject.transform);

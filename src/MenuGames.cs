@@ -322,7 +322,7 @@ public class MenuGames : MonoBehaviour, MenuAlertsUIInterface
                 {
                     // During an active GameCenter battle Escape asks to cancel the battle rather
                     // than pausing.
-                    if (SystemConfig.getInstance().modeCompile == SystemConfig.ModeCompile.GameCenter && PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle != CurrentBattleData.StatusBattle.InactiveNoPlayed)
+                    if (SystemConfig.getInstance().modeCompile == SystemConfig.ModeCompile.GameCenter && PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle == ObjectBattle.StatusBattle.BattleAccepted)
                     {
                         MenuAlertsUI.getInstance().ShowAlert2Buttons( LTController.getInstance().getText("labelCancelBattle"), LTController.getInstance().getText("buttonYes"), LTController.getInstance().getText("buttonNo"), this, alertOperation_CancelBattle);
                     }

@@ -22,7 +22,8 @@ public class StoreController : MonoBehaviour, WebServiceInterface {
 		HandleonPurchaseFailed=4,
 		HandleonPurchaseDeferred=5,
 		HandleonPurchaseRequestPin=6,
-		HandleonPurchaseSubscriptionExpire=7
+		HandleonPurchaseSubscriptionExpire=7,
+		HandleonPurchaseCompleteEventRestore=8
 			
 	};
 	

@@ -33,7 +33,9 @@ public class SystemConfig
         MovistarLatm = 18,
         Tigo = 19,
         Alcatel = 20,
-        Vodafone = 21
+        Vodafone = 21,
+        Galrotro = 22,
+        CybenoLatm = 23
     }
 
 	public readonly string _urlPro = "https://platform.example/";

@@ -199,7 +199,7 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
 	/// nCharToPaint -1 means "to the end". Indexes apply to the text after existing color tags are
 	/// stripped, so they must fit that shorter string or Substring throws.
 	/// </summary>
-	public string ChangeTextPartialColor(string text, string color, int initialCharToPaint, int nCharToPaint) {
+	public string ChangeTextPartialColor(string text, string color, int initialCharToPaint = 0, int nCharToPaint = -1) {
 		text = CleanWordColor(text);
 		if(nCharToPaint == -1)
 			nCharToPaint = text.Length;

@@ -107,7 +107,7 @@ namespace Server
 				["/api/list-user-friend"] = r => WithEnano(r, p => Json(p.Friends.Select(FindProfile).Where(f => f != null)
 					.Select(f => O("username", f.Username, "firstName", f.FirstName, "lastName", f.LastName, "url", f.Avatar, "colegio", f.School)))),
 				["/api/rating/new"] = r => Ok(),
-				["/api/post-subscription-user"] = r => Json(O("OK", true)),
+				["/api/post-subscription-user"] = r => Error(400, "invalid_receipt"), // no receipt can be verified here: never a paid subscription
 				["/api/naranyaSuscancel"] = r => Ok(),
 				["/api/naranyaSusrenove"] = r => Ok(),
 				["/subscribe_status/external"] = r => Ok(),

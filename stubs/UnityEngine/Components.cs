@@ -265,6 +265,8 @@ namespace UnityEngine
 		public struct Particle { public Vector3 position, velocity; public float lifetime, startLifetime, size; public Color32 color; }
 	}
 	public class ParticleSystemRenderer : Renderer { }
+	public class ParticleEmitter : Component { public bool emit; }
+	public class ParticleRenderer : Renderer { }
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	/// <summary>An orthographic mapping between screen pixels and the world.</summary>

@@ -133,6 +133,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList()) Advance(c);
 			coroutines.RemoveAll(c => c.done);
 			Each("LateUpdate");
+			Each("OnGUI");
 			FlushDestroy();
 			Input.EndFrame();
 			foreach (AsyncOperation op in asyncLoads.Where(o => o.allowSceneActivation).ToList()) { asyncLoads.Remove(op); pendingScene = op.scene; op.isDone = true; }

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// The stethoscope the child drags onto the patient. Dropped on a highlighted body part, that part
+/// is the answer; dropped anywhere else it goes back to its place for the current question.
+/// </summary>
+public class StethoscopeControllerScience1a : MonoBehaviour {
+
+	public LevelControllerScience1a lvlController;
+
+	/// <summary>
+	/// The part under the stethoscope's position is taken (only shown parts have an active
+	/// collider). The level frames the stethoscope again after an answer.
+	/// </summary>
+	public void CheckPosition()
+	{
+		foreach (Collider2D part in Physics2D.OverlapPointAll(transform.position)) {
+			if (part.GetComponent<AnswerLevelScience1a>() != null) {
+				lvlController.CheckAnswer(part.gameObject);
+				return;
+			}
+		}
+		float scale = lvlController.GetScaleStethoscope();
+		LeanTween.moveLocal(gameObject, lvlController.GetPositionStethoscope(), 0.5f);
+		LeanTween.scale(gameObject, new Vector3(scale, scale, 0), 0.5f);
+	}
+}

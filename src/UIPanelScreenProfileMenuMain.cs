@@ -1,0 +1,10 @@
+/// <summary>
+/// Screens of the profile scene (MenuManagerUISceneManagerProfile.ChangeScreen).
+/// </summary>
+public enum UIPanelScreenProfileMenuMain
+{
+	Home,
+	MyAccount,
+	NewProfile,
+	EditProfile
+}
