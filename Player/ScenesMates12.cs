@@ -51,5 +51,47 @@ namespace Player
 			Get<Rigidbody2D>(trolley).isKinematic = true;
 			trolley.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.1f, 10));
 		}
+
+		static Sprite[] Sprites12(int n) { return Enumerable.Range(1, n).Select(i => Resources.Load<Sprite>("sprite" + i)).ToArray(); }
+
+		/// <summary>Robots carrying answers show behind opening doors; the child fires the swinging controller at the right one.</summary>
+		static void Matematicas2()
+		{
+			Game12(i =>
+			{
+				var g = Obj("Level", (Transform)null, typeof(LevelAnswersControllerMatematicas2));
+				var lc = Get<LevelAnswersControllerMatematicas2>(g);
+				lc.spriteBackGroundSky = Sprites12(4);
+				lc.spriteDoors = Sprites12(4);
+				lc.spriteDoorBackgrounds = Sprites12(2);
+				lc.GEMandoPrefab = (GameObject)Resources.Load("Mates12/Matematicas2/Mando");
+				return g;
+			});
+			var back = Obj("Background", (Transform)null);
+			Obj("BackgroundLevel", back, typeof(SpriteRenderer));
+			var doors = Obj("CollectionsDoors", back);
+			for (int d = 1; d <= 15; d++) Obj("Door" + d, doors, typeof(SpriteRenderer), typeof(StatusDoor), typeof(Animation));
+			for (int d = 1; d <= 3; d++) Obj("Door" + d + "Background", doors, typeof(SpriteRenderer));
+			string[] robots = { "RobotIzq", "RobotCentro", "RobotDer" };
+			for (int r = 0; r < 3; r++)
+			{
+				var robot = Obj(robots[r], doors, typeof(BoxCollider2D), typeof(NuevoRobotMatematicas2));
+				robot.transform.position = new Vector3(5 * (r - 1), 0, 0);
+				Get<BoxCollider2D>(robot).isTrigger = true;
+				var n = Get<NuevoRobotMatematicas2>(robot);
+				n.GEDoor = GameObject.Find("Door" + (r + 1));
+				n.RobotDigitalAbajo = n.RobotDigitalArriba = (GameObject)Resources.Load("Mates12/Matematicas2/Robot");
+				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = (GameObject)Resources.Load("Mates12/Matematicas2/RobotAnalog");
+				n.Robot = (GameObject)UnityEngine.Object.Instantiate(n.RobotDigitalAbajo, robot.transform);
+				n.Marker = n.Robot.transform.GetChild(1).gameObject;
+				n.GELevel = robot;
+			}
+			Obj("RelojPreguntaAnalogico", (Transform)null, typeof(ClockAnalogRobotito));
+			Obj("Text", Obj("RelojPreguntaDigital", (Transform)null), typeof(TextMesh));
+			Obj("TextoPregunta", (Transform)null, typeof(Animation));
+			var touch = Obj("TouchZone", (Transform)null, typeof(BoxCollider2D), typeof(Rigidbody2D));
+			Get<Rigidbody2D>(touch).isKinematic = true;
+			touch.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.05f, 0.05f, 10));
+		}
 	}
 }

@@ -21,6 +21,22 @@ namespace Game.Tests
 			return Named("Level").GetComponent<T>();
 		}
 
+		// A finger on the screen at that world point for a frame, then lifted.
+		static void Touch(Vector3 world)
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(world);
+			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = p });
+			Engine.Step();
+			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = p });
+			Engine.Step();
+		}
+
+		// Runs frames until the condition holds (at most the seconds given).
+		static void RunUntil(System.Func<bool> done, float seconds = 10)
+		{
+			for (float t = 0; t < seconds && !done(); t += 0.1f) Run(0.1f);
+		}
+
 		// The answer of a question "a + b =" or "a - b =".
 		static int Solve(string q)
 		{
@@ -44,6 +60,31 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
+			Assert.True(lc.score >= 2);
+		}
+
+		[Fact]
+		public void Matematicas2TheControllerFiresAtTheRobotInFrontOfAnOpenDoor()
+		{
+			var lc = Play12<LevelAnswersControllerMatematicas2>("Matematicas2", 1);
+			Run(3f);
+			var robots = Object.FindObjectsOfType<NuevoRobotMatematicas2>().ToList();
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => !lc.blockButton);
+				// The data file gives the first answer as the right one.
+				var robot = robots.First(r => (r.answerindex == 0) == (k == 0));
+				RunUntil(() => !robot.GEDoor.GetComponent<StatusDoor>().ClosedDoor);
+				var mando = Named("Mando(Clone)");
+				LeanTween.cancel(mando);
+				mando.transform.position = new Vector3(robot.transform.position.x, mando.transform.position.y);
+				Run(0.1f);
+				Touch(Named("TouchZone").transform.position);
+				Assert.True(lc.blockButton);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 			Assert.True(lc.score >= 2);
 		}
