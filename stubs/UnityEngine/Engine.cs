@@ -113,7 +113,7 @@ namespace UnityEngine
 		}
 		static void Each(string name)
 		{
-			foreach (MonoBehaviour b in Running()) if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
+			foreach (MonoBehaviour b in Running()) if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
 		}
 
 		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene loads.</summary>
