@@ -19,7 +19,8 @@ namespace Game.Tests
 			Load("SceneLoad");
 			Run(1f);
 			Tap("ButtonPortada");
-			Run(2f);
+			// The user info is parsed on a thread: frames run until it is done (10 s at most).
+			for (var t = System.DateTime.Now; SceneManager.GetActiveScene().name != "SceneMain" && System.DateTime.Now - t < System.TimeSpan.FromSeconds(10);) Run(0.1f);
 		}
 
 		static MenuGames Menu { get { return Object.FindObjectOfType<MenuGames>(); } }
@@ -48,7 +49,7 @@ namespace Game.Tests
 			Assert.Equal(2, GamesManager.getInstance().myGameSelect.Configgamelevel);
 			Assert.Contains("\"nombre\":\"Science2a\",\"nivel\":2,\"niveles\":[3]", PlayerPrefs.GetString("dataSystem"));
 			Assert.Contains(Server.Metrics, m => m.Contains("\"juego\": \"Science2a\"") && m.Contains("\"aciertos\": \"9\""));
-			Assert.Equal(3, Server.Accounts[0].Profiles[0].Games["Science2a"].Stars[0]);
+			Assert.Equal(3, Server.Accounts.Single(a => a.Email == "eva@test").Profiles[0].Games["Science2a"].Stars[0]);
 		}
 	}
 }
