@@ -113,7 +113,6 @@ namespace UnityEngine
 		}
 		static void Each(string name)
 		{
-			// A behaviour made during this frame's Start calls gets its Start before its first Update, next frame.
 			foreach (MonoBehaviour b in Running()) if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
 		}
 
