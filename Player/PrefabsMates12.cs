@@ -3,13 +3,9 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The prefabs of the maths games of courses 1 to 4 (issue 12) and the game pieces they share.</summary>
+	/// <summary>The prefabs of the maths games of courses 1 to 4 (issue 12) and their pieces.</summary>
 	public static partial class Prefabs
 	{
-		// The lives and the time bar the level controllers instantiate.
-		static void Mates12_Hearts(GameObject root) { Add(root, typeof(HeartsController)); }
-		static void Mates12_ProgressBar(GameObject root) { Add(root, typeof(ProgressBarTimerGameController)); }
-
 		// Matematicas1c: a falling answer label, caught by the trolley's trigger.
 		static void Mates12_Matematicas1c_Label(GameObject root)
 		{
@@ -34,7 +30,7 @@ namespace Player
 			Obj("Touch", root, typeof(touchControllerMatematicas2));
 			var d = Obj("Detector", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(doorDetectorControllerMates2));
 			Get<BoxCollider2D>(d).isTrigger = true;
-			Get<BoxCollider2D>(d).size = new Vector2(1, 20);
+			Get<BoxCollider2D>(d).size = new Vector2(1, 60);
 			Get<Rigidbody2D>(d).isKinematic = true;
 		}
 	}

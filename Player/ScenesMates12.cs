@@ -8,48 +8,24 @@ namespace Player
 	/// <summary>The scenes of the maths games of courses 1 to 4 (issue 12).</summary>
 	public static partial class Scenes
 	{
-		/// <summary>The frame of a game scene: its sound, the camera's markers, the background the games
-		/// measure the screen on, and the game controller with one inactive level object per level
-		/// (1 to 5, level 5 the bonus one), each made by `level`, with the lives and time bar it instantiates.</summary>
-		static GameController Game12(Func<int, GameObject> level)
+		/// <summary>A game scene of issue 12: the background the games measure the screen on, and the
+		/// framework's frame with levels 1 to 5 of controller T, each given its own inspector values by setup.</summary>
+		static GameController Game12<T>(Action<T> setup = null) where T : LevelController
 		{
-			Obj("_AudioManager", (Transform)null, typeof(AudioSource), typeof(AudioManager));
-			var cam = Get<CameraControllerGames>(Obj("cameraController", (Transform)null, typeof(CameraControllerGames)));
-			cam._positionMarkers = Enumerable.Range(0, 5).Select(i => Obj("Marker" + i, cam.gameObject)).ToArray();
-			foreach (var m in cam._positionMarkers) m.transform.position = new Vector3(0, 0, -10);
 			Obj("fondo_level", (Transform)null, typeof(SpriteRenderer));
-			Obj("MenuSolutionsController", (Transform)null, typeof(MenuSolutionsController));
-			var gc = Get<GameController>(Obj("GameController", (Transform)null, typeof(GameController)));
-			gc.levels = Enumerable.Range(1, 5).Select(i =>
-			{
-				GameObject g = level(i);
-				g.name = "Level" + i;
-				g.SetActive(false);
-				var lc = Get<LevelController>(g);
-				lc.level = i;
-				lc.level5Bonus = i == 5;
-				foreach (var f in new[] { "GEHeartController", "progressBarTimerGame" })
-				{
-					var field = lc.GetType().GetField(f);
-					if (field != null) field.SetValue(lc, Resources.Load(f == "GEHeartController" ? "Mates12/Hearts" : "Mates12/ProgressBar"));
-				}
-				return g;
-			}).ToArray();
-			return gc;
+			return GameScene(Enumerable.Range(1, 5).Select(n => { T l = Level<T>(n); if (setup != null) setup(l); return (LevelController)l; }).ToArray());
 		}
 
 		/// <summary>Answers fall on labels; the child drives the trolley under the right one.</summary>
 		static void Matematicas1c()
 		{
-			Game12(i =>
+			Game12<LevelControllerMatematicas1c>(l =>
 			{
-				var g = Obj("Level", (Transform)null, typeof(LevelControllerMatematicas1c));
-				Get<LevelControllerMatematicas1c>(g).geLabel = (GameObject)Resources.Load("Mates12/Matematicas1c/Label");
-				return g;
+				l.geLabel = Asset("Mates12/Matematicas1c/Label");
+				var trolley = Obj("Trolley", l.gameObject, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TrolleyControllerMatematicas1c));
+				Get<Rigidbody2D>(trolley).isKinematic = true;
+				trolley.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.1f, 10));
 			});
-			var trolley = Obj("Trolley", (Transform)null, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TrolleyControllerMatematicas1c));
-			Get<Rigidbody2D>(trolley).isKinematic = true;
-			trolley.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.1f, 10));
 		}
 
 		static Sprite[] Sprites12(int n) { return Enumerable.Range(1, n).Select(i => Resources.Load<Sprite>("sprite" + i)).ToArray(); }
@@ -57,15 +33,12 @@ namespace Player
 		/// <summary>Robots carrying answers show behind opening doors; the child fires the swinging controller at the right one.</summary>
 		static void Matematicas2()
 		{
-			Game12(i =>
+			Game12<LevelAnswersControllerMatematicas2>(l =>
 			{
-				var g = Obj("Level", (Transform)null, typeof(LevelAnswersControllerMatematicas2));
-				var lc = Get<LevelAnswersControllerMatematicas2>(g);
-				lc.spriteBackGroundSky = Sprites12(4);
-				lc.spriteDoors = Sprites12(4);
-				lc.spriteDoorBackgrounds = Sprites12(2);
-				lc.GEMandoPrefab = (GameObject)Resources.Load("Mates12/Matematicas2/Mando");
-				return g;
+				l.spriteBackGroundSky = Sprites12(4);
+				l.spriteDoors = Sprites12(4);
+				l.spriteDoorBackgrounds = Sprites12(2);
+				l.GEMandoPrefab = Asset("Mates12/Matematicas2/Mando");
 			});
 			var back = Obj("Background", (Transform)null);
 			Obj("BackgroundLevel", back, typeof(SpriteRenderer));
@@ -80,8 +53,8 @@ namespace Player
 				Get<BoxCollider2D>(robot).isTrigger = true;
 				var n = Get<NuevoRobotMatematicas2>(robot);
 				n.GEDoor = GameObject.Find("Door" + (r + 1));
-				n.RobotDigitalAbajo = n.RobotDigitalArriba = (GameObject)Resources.Load("Mates12/Matematicas2/Robot");
-				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = (GameObject)Resources.Load("Mates12/Matematicas2/RobotAnalog");
+				n.RobotDigitalAbajo = n.RobotDigitalArriba = Asset("Mates12/Matematicas2/Robot");
+				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = Asset("Mates12/Matematicas2/RobotAnalog");
 				n.Robot = (GameObject)UnityEngine.Object.Instantiate(n.RobotDigitalAbajo, robot.transform);
 				n.Marker = n.Robot.transform.GetChild(1).gameObject;
 				n.GELevel = robot;

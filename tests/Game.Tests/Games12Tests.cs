@@ -7,20 +7,6 @@ namespace Game.Tests
 	/// <summary>The maths games of courses 1 to 4: each played at level 1 with its data file, one answer right and one wrong.</summary>
 	public class Games12Tests : PlayTest
 	{
-		// TEMPORARY until fw's PlayTest.Play
-		static T Play12<T>(string game, int level) where T : LevelController
-		{
-			SystemConfig.getInstance().modeCompile = SystemConfig.ModeCompile.GameCenter;
-			GamesManager.getInstance().LoadMyListSystemGames();
-			GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
-			PlayerController.getInstance().dataSystem._levelActualPlay = level;
-			Load(game);
-			GameController.getInstance().StartGame();
-			GameController.getInstance().menugames.ChangeScreen(StatusMenuGames.Game);
-			Run(0.1f);
-			return Named("Level").GetComponent<T>();
-		}
-
 		// A finger on the screen at that world point for a frame, then lifted.
 		static void Touch(Vector3 world)
 		{
@@ -47,7 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void Matematicas1cTheTrolleyCatchesTheLabels()
 		{
-			var lc = Play12<LevelControllerMatematicas1c>("Matematicas1c", 1);
+			var lc = (LevelControllerMatematicas1c)Play("Matematicas1c");
 			var trolley = Named("Trolley").transform;
 			for (int k = 0; k < 2; k++)
 			{
@@ -67,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void Matematicas2TheControllerFiresAtTheRobotInFrontOfAnOpenDoor()
 		{
-			var lc = Play12<LevelAnswersControllerMatematicas2>("Matematicas2", 1);
+			var lc = (LevelAnswersControllerMatematicas2)Play("Matematicas2");
 			Run(3f);
 			var robots = Object.FindObjectsOfType<NuevoRobotMatematicas2>().ToList();
 			for (int k = 0; k < 2; k++)
