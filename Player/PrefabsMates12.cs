@@ -33,5 +33,27 @@ namespace Player
 			Get<BoxCollider2D>(d).size = new Vector2(1, 60);
 			Get<Rigidbody2D>(d).isKinematic = true;
 		}
+
+		// Matematicas2b: the snake, its segments (child 0 the eyes, 1 the body, 2 the border) and an answer bubble.
+		static void Mates12_Matematicas2b_Snake(GameObject root)
+		{
+			var snake = Get<ControllerSnakeMatematicas2b>(Add(root, typeof(ControllerSnakeMatematicas2b)));
+			snake.letrisSprite = new[] { new Sprite { name = "head" }, new Sprite { name = "body" }, new Sprite { name = "tail" } };
+			snake.geAnswerLevel1 = Scenes.Asset("Mates12/Matematicas2b/Segment");
+		}
+		static void Mates12_Matematicas2b_Segment(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(Animator), typeof(CircleCollider2D), typeof(Rigidbody2D))).isKinematic = true;
+			Obj("EyesAgudas", root);
+			Obj("Body", root, typeof(SpriteRenderer));
+			Obj("Border", root, typeof(SpriteRenderer));
+		}
+		static void Mates12_Matematicas2b_Satelite(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(SateliteControllerMatematicas2b))).gravityScale = 0;
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Obj("answertext", root, typeof(TextMesh));
+			Obj("Back", root, typeof(SpriteRenderer));
+		}
 	}
 }

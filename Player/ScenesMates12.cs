@@ -66,5 +66,28 @@ namespace Player
 			Get<Rigidbody2D>(touch).isKinematic = true;
 			touch.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.05f, 0.05f, 10));
 		}
+
+		/// <summary>A snake steered by the finger eats the bubble with the right answer, between walls and blocks.</summary>
+		static void Matematicas2b()
+		{
+			var places = Obj("ItemsPositions", (Transform)null);
+			foreach (float x in new[] { -3.5f, -2f, 2f, 3.5f })
+				foreach (float y in new[] { -1.5f, 1.5f })
+					Obj("Position", places).transform.position = new Vector3(x, y, 0);
+			Game12<LevelControllerMatematicas2b>(l =>
+			{
+				l.Snake = Asset("Mates12/Matematicas2b/Snake");
+				l.GESatelite = Asset("Mates12/Matematicas2b/Satelite");
+				l.SpritesSateliteBackground = Sprites12(2);
+				l.sprtWalls = Sprites12(4);
+				l.sprtBlocks = Sprites12(4);
+				l.itemsPositions = places.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+			});
+			Obj("geBackGroundGame", (Transform)null, typeof(SpriteRenderer));
+			var blocks = Obj("GEGroupBlocks", (Transform)null);
+			for (int b = 2; b <= 4; b++) Obj("GEBlock" + b, blocks, typeof(SpriteRenderer), typeof(BoxCollider2D)).transform.position = new Vector3(0, 2, 0);
+			foreach (string p in new[] { "", "2", "3", "4" }) Obj("GEInstantiateSnakePosition" + p, (Transform)null).transform.position = new Vector3(-1, 0, 0);
+			foreach (string w in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj("Side", Obj(w, (Transform)null, typeof(SpriteRenderer)), typeof(SpriteRenderer));
+		}
 	}
 }

@@ -74,5 +74,23 @@ namespace Game.Tests
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 			Assert.True(lc.score >= 2);
 		}
+
+		[Fact]
+		public void Matematicas2bTheSnakeEatsTheBubbleItIsSteeredTo()
+		{
+			var lc = (LevelControllerMatematicas2b)Play("Matematicas2b");
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => Object.FindObjectsOfType<SateliteControllerMatematicas2b>().Length == 3 && lc.GEHeadSnake != null);
+				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
+				var bubble = Object.FindObjectsOfType<SateliteControllerMatematicas2b>().First(b => (b.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
+				Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(bubble.transform.position));
+				RunUntil(() => lc.exerciseNow > k, 30);
+				Input.SetMouse(0, false, Input.mousePosition);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
