@@ -55,5 +55,21 @@ namespace Player
 			Obj("answertext", root, typeof(TextMesh));
 			Obj("Back", root, typeof(SpriteRenderer));
 		}
+
+		// Matematicas2c: a rising balloon carrying an answer, the sky's background and clouds, a seagull.
+		static void Mates12_Matematicas2c_Balloon(GameObject root)
+		{
+			var b = Get<BalloonControllerMatematicas2c>(Add(root, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BalloonControllerMatematicas2c)));
+			b.textMesh = Get<TextMesh>(Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer)));
+			b.geTailBallon = Obj("Tail", root, typeof(Animator));
+			b.explosionParticulas = Obj("Explosion", (Transform)null, typeof(ParticleSystem));
+		}
+		static void Mates12_Matematicas2c_Background(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+		static void Mates12_Matematicas2c_Clouds(GameObject root)
+		{
+			var c = Get<MovingClouds>(Add(root, typeof(MovingClouds)));
+			c.cloud1 = c.cloud2 = c.cloud1Night = c.cloud2Night = Obj("Cloud", (Transform)null, typeof(SpriteRenderer));
+		}
+		static void Mates12_Matematicas2c_Seagull(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(SeagullControllerMatematicas2c)); }
 	}
 }

@@ -89,5 +89,23 @@ namespace Player
 			foreach (string p in new[] { "", "2", "3", "4" }) Obj("GEInstantiateSnakePosition" + p, (Transform)null).transform.position = new Vector3(-1, 0, 0);
 			foreach (string w in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj("Side", Obj(w, (Transform)null, typeof(SpriteRenderer)), typeof(SpriteRenderer));
 		}
+
+		/// <summary>Balloons carrying answers rise into the sky; the child pops the right one, while seagulls fly by.</summary>
+		static void Matematicas2c()
+		{
+			var seagulls = Obj("SeagullPositionl", (Transform)null);
+			seagulls.transform.position = new Vector3(-30, 30, 0);
+			Game12<LevelControllerMatematicas2c>(l =>
+			{
+				l.geBalloon = Asset("Mates12/Matematicas2c/Balloon");
+				l.geBackGroundGame = Asset("Mates12/Matematicas2c/Background");
+				// The sky is as wide as a screen of 1920 pixels; the camera is fitted to it.
+				l.sprtBackGroundGame = new Sprite { name = "sky", rect = new Rect(0, 0, 1920, 1080) };
+				l.geClouds = Asset("Mates12/Matematicas2c/Clouds");
+				l.seagullTemplate = Asset("Mates12/Matematicas2c/Seagull");
+				l.seagullGeneratePositions = new[] { seagulls.transform };
+			});
+			Get<BoxCollider2D>(Obj("TopBorder", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(100, 1);
+		}
 	}
 }

@@ -92,5 +92,25 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas2cATapPopsTheBalloon()
+		{
+			var lc = (LevelControllerMatematicas2c)Play("Matematicas2c");
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => Object.FindObjectsOfType<BalloonControllerMatematicas2c>().Length >= 3);
+				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
+				var balloon = Object.FindObjectsOfType<BalloonControllerMatematicas2c>().First(b => (b.textMesh.text == right) == (k == 0));
+				RunUntil(() => Camera.main.WorldToViewportPoint(balloon.transform.position).y > 0.2f);
+				Touch(balloon.transform.position);
+				Run(0.5f);
+				Assert.Equal(k + 1, lc.exerciseNow);
+				RunUntil(() => Object.FindObjectsOfType<BalloonControllerMatematicas2c>().Length == 0);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
+		}
 	}
 }
