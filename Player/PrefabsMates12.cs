@@ -71,5 +71,33 @@ namespace Player
 			c.cloud1 = c.cloud2 = c.cloud1Night = c.cloud2Night = Obj("Cloud", (Transform)null, typeof(SpriteRenderer));
 		}
 		static void Mates12_Matematicas2c_Seagull(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(SeagullControllerMatematicas2c)); }
+
+		// Matematicas3: the ball (thrown by a drag, resting until then) and a basket carrying an answer;
+		// a ball falling through the basket's mouth (preCollider) scores on its bottom (answerballenter).
+		static void Mates12_Matematicas3_GEBall(GameObject root)
+		{
+			var ball = Get<BallControllerMatematicas3>(Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(TrailRenderer), typeof(BallControllerMatematicas3), typeof(TouchBallControllerMatematicas3)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			root.transform.localScale = new Vector3(0.12f, 0.12f, 0.12f);
+			ball.Estela = Get<TrailRenderer>(root);
+			Get<TouchBallControllerMatematicas3>(root).ballControllerMatematicas3 = ball;
+		}
+		static void Mates12_Matematicas3_Respawn(GameObject root) { Add(root, typeof(ParticleSystem)); }
+		static void Mates12_Matematicas3_Basket(GameObject root)
+		{
+			var basket = Get<BasketMoveControllerMatematicas3>(Add(root, typeof(TrailRenderer), typeof(BasketMoveControllerMatematicas3)));
+			basket.Estela = Get<TrailRenderer>(root);
+			Obj("answertext1", root, typeof(TextMesh));
+			var enter = Obj("answerballenter", root, typeof(BoxCollider2D), typeof(AnswerControllerMatematicas3));
+			Get<BoxCollider2D>(enter).size = new Vector2(8, 1);
+			Get<BoxCollider2D>(enter).isTrigger = true;
+			Obj("answerbackground", root, typeof(SpriteRenderer));
+			var front = basket.SpriteFront = Obj("answerforeground", root, typeof(SpriteRenderer));
+			Get<BoxCollider2D>(Obj("collider", front, typeof(BoxCollider2D))).isTrigger = true;
+			var mouth = Obj("preCollider", front, typeof(BoxCollider2D));
+			mouth.transform.position = new Vector3(0, 6, 0);
+			Get<BoxCollider2D>(mouth).size = new Vector2(8, 1);
+			Get<BoxCollider2D>(mouth).isTrigger = true;
+		}
 	}
 }

@@ -39,6 +39,9 @@ namespace Player
 				l.spriteDoors = Sprites12(4);
 				l.spriteDoorBackgrounds = Sprites12(2);
 				l.GEMandoPrefab = Asset("Mates12/Matematicas2/Mando");
+				// Seconds of the controller's sweep, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
 			});
 			var back = Obj("Background", (Transform)null);
 			Obj("BackgroundLevel", back, typeof(SpriteRenderer));
@@ -104,8 +107,27 @@ namespace Player
 				l.geClouds = Asset("Mates12/Matematicas2c/Clouds");
 				l.seagullTemplate = Asset("Mates12/Matematicas2c/Seagull");
 				l.seagullGeneratePositions = new[] { seagulls.transform };
+				// Seconds of a seagull's flight, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
 			});
 			Get<BoxCollider2D>(Obj("TopBorder", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(100, 1);
+		}
+
+		/// <summary>Baskets carrying answers slide across the court; the child throws the ball into the right one.</summary>
+		static void Matematicas3()
+		{
+			Game12<LevelAnswersControllerMatematicas3Lv1>(l =>
+			{
+				l.GEBall = Asset("Mates12/Matematicas3/GEBall");
+				l.geAnswerLevel1 = Asset("Mates12/Matematicas3/Basket");
+				l.GERespawnEffect = Asset("Mates12/Matematicas3/Respawn");
+				// Seconds a basket takes across the court, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
+			});
+			foreach (string n in new[] { "GEGroupDown", "GEBackGroundGame", "GEStartBaskets" }) Obj(n, (Transform)null, typeof(SpriteRenderer));
+			Get<BoxCollider2D>(Obj("fondo-parte-inferior", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(100, 1);
 		}
 	}
 }

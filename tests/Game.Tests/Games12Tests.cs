@@ -112,5 +112,27 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas3TheBallScoresInTheBasketItFallsInto()
+		{
+			var lc = (LevelAnswersControllerMatematicas3Lv1)Play("Matematicas3");
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => !lc.blockButton && Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().Length == 3, 5);
+				Run(2f);
+				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
+				var basket = Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().First(b => (b.transform.Find("answertext1").GetComponent<TextMesh>().text == right) == (k == 0));
+				// The ball comes down through the basket's mouth, as after a throw.
+				var ball = Named("GEBall(Clone)").GetComponent<Rigidbody2D>();
+				ball.isKinematic = false;
+				ball.transform.position = basket.transform.Find("answerforeground/preCollider").position + new Vector3(0, 0.1f);
+				ball.velocity = new Vector2(0, -6);
+				Run(0.3f);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.failsExercise);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
