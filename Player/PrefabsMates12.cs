@@ -99,5 +99,25 @@ namespace Player
 			Get<BoxCollider2D>(mouth).size = new Vector2(8, 1);
 			Get<BoxCollider2D>(mouth).isTrigger = true;
 		}
+
+		// Matematicas3b: the slingshot (its base and the stone in the band take the pull), a duckling
+		// carrying an answer, a light of the fair's frame.
+		static void Mates12_Matematicas3b_SlingShot(GameObject root)
+		{
+			var sling = Obj("GEBaseSlingShot", root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SlingShotControllerMatematicas3b));
+			Get<Rigidbody2D>(sling).isKinematic = true;
+			var s = Get<SlingShotControllerMatematicas3b>(sling);
+			s.geStone = Obj("Stone", sling, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D));
+			Get<Rigidbody2D>(s.geStone).isKinematic = true;
+			s.geStone.transform.localPosition = new Vector3(0, 1, 0);
+			s.geTarget = Obj("Target", sling, typeof(SpriteRenderer));
+		}
+		static void Mates12_Matematicas3b_Duckling(GameObject root)
+		{
+			Get<BoxCollider2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerControllerMatematicas3b))).size = new Vector2(1.5f, 1);
+			Obj("GEBase", root, typeof(SpriteRenderer));
+			Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer), typeof(Reubicador));
+		}
+		static void Mates12_Matematicas3b_Light(GameObject root) { Add(root, typeof(SpriteRenderer)); }
 	}
 }

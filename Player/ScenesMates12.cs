@@ -129,5 +129,27 @@ namespace Player
 			foreach (string n in new[] { "GEGroupDown", "GEBackGroundGame", "GEStartBaskets" }) Obj(n, (Transform)null, typeof(SpriteRenderer));
 			Get<BoxCollider2D>(Obj("fondo-parte-inferior", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(100, 1);
 		}
+
+		/// <summary>Ducklings carrying answers swim by in three rows; the child shoots the right one with the slingshot.</summary>
+		static void Matematicas3b()
+		{
+			Game12<LevelControllerMatematicas3b>(l =>
+			{
+				l.geSlingShoot = Asset("Mates12/Matematicas3b/SlingShot");
+				l.geAnswerLevel1 = Asset("Mates12/Matematicas3b/Duckling");
+				l.geLight = Asset("Mates12/Matematicas3b/Light");
+				l.sprtLightOn = new Sprite { name = "on" };
+				l.sprtLightOff = new Sprite { name = "off" };
+				// Seconds a duckling takes across the pond, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
+			});
+			Get<SpriteRenderer>(Obj("GEZoneView", (Transform)null, typeof(SpriteRenderer))).sprite = new Sprite { name = "pond", rect = new Rect(0, 0, 1920, 1080) };
+			for (int r = 1; r <= 3; r++) Obj("GEInstantiateTarget" + r, (Transform)null).transform.position = new Vector3(5, 14.5f + r, 0);
+			Obj("GEWave1", (Transform)null, typeof(SpriteRenderer));
+			Obj("GEWave2", (Transform)null, typeof(SpriteRenderer));
+			var obstacles = Obj("GEGroupObstacles", (Transform)null);
+			for (int o = 1; o <= 3; o++) Obj("GEObstacle" + o, obstacles, typeof(SpriteRenderer));
+		}
 	}
 }

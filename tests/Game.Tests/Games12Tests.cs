@@ -17,6 +17,17 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
+		// A finger pressed at one world point, moved to another and lifted there, a frame each.
+		static void Drag(Vector3 from, Vector3 to)
+		{
+			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(from) });
+			Engine.Step();
+			Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
+			Engine.Step();
+			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
+			Engine.Step();
+		}
+
 		// Runs frames until the condition holds (at most the seconds given).
 		static void RunUntil(System.Func<bool> done, float seconds = 10)
 		{
@@ -133,6 +144,32 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.failsExercise);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas3bTheStoneHitsTheDucklingItIsShotAt()
+		{
+			var lc = (LevelControllerMatematicas3b)Play("Matematicas3b");
+			var sling = Object.FindObjectOfType<SlingShotControllerMatematicas3b>();
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => Object.FindObjectsOfType<AnswerControllerMatematicas3b>().Length == 3);
+				Run(2f);
+				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
+				var duck = Object.FindObjectsOfType<AnswerControllerMatematicas3b>().First(d => (d.GetComponentInChildren<TextMesh>().text == right) == (k == 0)).transform;
+				// Aimed where the duckling will be when the stone lands.
+				Vector3 at = duck.position;
+				Run(1 / 30f);
+				Vector3 landing = duck.position + (duck.position - at) * 30 * (sling.timeFlight + 2 / 30f);
+				Vector3 stone = sling.geStone.transform.position;
+				Drag(stone, stone - (landing - stone) / sling.power);
+				Run(1f);
+				Assert.Equal(k + 1, lc.exerciseNow);
+				Run(2f);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
 	}
 }
