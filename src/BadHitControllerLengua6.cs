@@ -21,7 +21,10 @@ public class BadHitControllerLengua6 : MonoBehaviour
 			lvl1.AudioManager.PlayFX("CogerEstrella");
 			lvl1.TongueVelocity = lvl1.TongueInitVelocity * (1 + bonusType);
 			lvl1.RestoreStars();
-			Destroy(gameObject);
+			// The level removes the star itself when the round ends.
+			GetComponent<Collider2D>().enabled = false;
+			LeanTween.cancel(gameObject);
+			LeanTween.scale(gameObject, Vector3.zero, 0.3f);
 			return;
 		}
 
