@@ -119,6 +119,8 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene loads.</summary>
 		public static void Step()
 		{
+			// a frame lasts a little real time too, so the game's own worker threads keep pace
+			System.Threading.Thread.Sleep(1);
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Running()) if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
 			Each("FixedUpdate");

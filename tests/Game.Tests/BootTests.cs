@@ -23,7 +23,7 @@ namespace Game.Tests
 		public void TheAppBootsAndTheCoverLeadsToLoginWithoutASession()
 		{
 			Load("SceneLoad");
-			Run(1f);
+			RunUntil(() => GameObject.Find("CanvasPortada") != null);
 			Assert.Equal("1º Primaria", LTController.getInstance().getText("1primaria"));
 			Assert.Contains(Server.Requests, r => r.Path == "/ws/analytics-general");
 			Assert.Equal("1", PlayerPrefs.GetString("appVersion"));
@@ -41,9 +41,9 @@ namespace Game.Tests
 			PlayerController.getInstance().dataSystem.passwordSession = "moon";
 			PlayerController.getInstance().SaveGame();
 			Load("SceneLoad");
-			Run(1f);
+			RunUntil(() => GameObject.Find("CanvasPortada") != null);
 			Tap("ButtonPortada");
-			Run(2f);
+			RunUntil(() => SceneManager.GetActiveScene().name == "SceneMain");
 			Assert.Equal("luna", PlayerController.getInstance().dataSystem._enanoActual.Username);
 			Assert.Equal(2, PlayerController.getInstance().dataSystem._enanoActual.Course);
 			Assert.Equal("SceneMain", SceneManager.GetActiveScene().name);
@@ -58,9 +58,9 @@ namespace Game.Tests
 			PlayerController.getInstance().dataSystem.passwordSession = "wrong";
 			PlayerController.getInstance().SaveGame();
 			Load("SceneLoad");
-			Run(1f);
+			RunUntil(() => GameObject.Find("CanvasPortada") != null);
 			Tap("ButtonPortada");
-			Run(2f);
+			RunUntil(() => SceneManager.GetActiveScene().name == "SceneLogin");
 			Assert.False(PlayerController.getInstance().dataSystem._login);
 			Assert.Equal("SceneLogin", SceneManager.GetActiveScene().name);
 		}

@@ -26,7 +26,7 @@ namespace Game.Tests
 			web.LoginEnano("pico", "pw", answers);
 			Run(0.5f);
 			web.GetUserInfo(answers);
-			Run(0.5f);
+			RunUntil(() => PlayerController.getInstance().dataSystem._enanoActual.Username != null);
 			Assert.Equal(200, answers.codes[WebServiceController.SIOperation_LoginEnano]);
 			Assert.Equal("pico", PlayerController.getInstance().dataSystem._enanoActual.Username);
 
@@ -39,7 +39,7 @@ namespace Game.Tests
 			web.GetListMessages(PlayerController.getInstance().dataSystem._enanoActual.Id, answers);
 			PlayerController.getInstance().dataSystem._enanoActual._metrics.Add(new Partida { Atributos = new List<Atributo>() });
 			web.SendMetrics(answers);
-			Run(1f);
+			RunUntil(() => answers.codes.Count == 7 && GamesManager.getInstance().GetInfoGame("Ingles2b").Configgamelevel == 2);
 			foreach (int op in new[] { WebServiceController.SIOperation_GetRanking,
 				WebServiceController.SIOperation_GetLogros, WebServiceController.SIOperation_GetListFriends,
 				WebServiceController.SIOperation_GetCurrentBattles, WebServiceController.SIOperation_GetListMessages })
