@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Player;
 using Xunit;
 
 namespace Game.Tests
@@ -19,8 +20,7 @@ namespace Game.Tests
 			Load("SceneLoad");
 			Run(1f);
 			Tap("ButtonPortada");
-			// The user info is parsed on a thread: frames run until it is done (10 s at most).
-			for (var t = System.DateTime.Now; SceneManager.GetActiveScene().name != "SceneMain" && System.DateTime.Now - t < System.TimeSpan.FromSeconds(10);) Run(0.1f);
+			RunUntil(() => SceneManager.GetActiveScene().name == "SceneMain");
 		}
 
 		static MenuGames Menu { get { return Object.FindObjectOfType<MenuGames>(); } }
@@ -50,6 +50,87 @@ namespace Game.Tests
 			Assert.Contains("\"nombre\":\"Science2a\",\"nivel\":2,\"niveles\":[3]", PlayerPrefs.GetString("dataSystem"));
 			Assert.Contains(Server.Metrics, m => m.Contains("\"juego\": \"Science2a\"") && m.Contains("\"aciertos\": \"9\""));
 			Assert.Equal(3, Server.Accounts.Single(a => a.Email == "eva@test").Profiles[0].Games["Science2a"].Stars[0]);
+			Tap("ButtonNext");
+			Assert.Equal(StatusMenuGames.StartGame, Menu.actualScreen);
+			Tap("ButtonPlay");
+			Assert.Equal(2, Object.FindObjectOfType<LevelController>().level);
+		}
+	
+		[Fact]
+		public void PauseStopsTheClockResumeGoesOnAndLevelsLeaves()
+		{
+			var level = Play("Science2a");
+			Tap("ButtonPause");
+			Assert.Equal(StatusMenuGames.GamePausa, Menu.actualScreen);
+			Assert.Equal(0, Time.timeScale);
+			Assert.NotNull(GameObject.Find("GETouchBlock"));
+			float left = level.timeLeft;
+			Run(2f);
+			Assert.Equal(left, level.timeLeft);
+			Tap("ButtonResume");
+			Run(1f);
+			Assert.Equal(StatusMenuGames.Game, Menu.actualScreen);
+			Assert.Null(GameObject.Find("GETouchBlock"));
+			Assert.InRange(left - level.timeLeft, 0.9f, 1.1f);
+			Host.Key(KeyCode.Escape);
+			Assert.Equal(StatusMenuGames.GamePausa, Menu.actualScreen);
+			Tap("ButtonLevels");
+			Run(0.1f);
+			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
+			Assert.Equal(1, Time.timeScale);
+		}
+
+		[Fact]
+		public void RestartPlaysTheSceneAgain()
+		{
+			Play("Science2a");
+			Tap("ButtonPause");
+			Tap("ButtonReset");
+			Run(1f);
+			Assert.Equal(StatusMenuGames.StartGame, Menu.actualScreen);
+			Assert.Null(Object.FindObjectOfType<LevelController>());
+			Tap("ButtonPlay");
+			Assert.NotNull(Object.FindObjectOfType<LevelController>());
+		}
+
+		[Fact]
+		public void TimeRunsOutTheBarEmptiesAndTheHintShowsBeforeTheEnd()
+		{
+			var level = Play("Science2a");
+			var hint = Object.FindObjectOfType<MenuSolutionsController>();
+			hint.showSolutionsLevel1 = true;
+			hint.messagelevel1 = "Mira las alas";
+			hint.helpImagelevel1 = null; // a text hint
+			Run(29f);
+			Assert.InRange(Menu.menuGamesPanelGame.progressBarGame.pBar.size, 0.45f, 0.55f);
+			Run(31f);
+			Assert.Equal("¡Fin del juego!\nSe acabó el tiempo.", Named("TextFinish").GetComponent<TextMesh>().text);
+			Run(2f);
+			Assert.Equal(0, level.stars);
+			Assert.Equal(StatusMenuGames.Solutions, Menu.actualScreen);
+			Assert.Equal("Mira las alas", Named("TextDescriptionSolutions").GetComponent<UnityEngine.UI.Text>().text);
+			Tap("ButtonCloseSolutions");
+			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
+			Assert.DoesNotContain(Named("Stars").transform.Cast<Transform>(), s => s.gameObject.activeSelf);
+			Tap("ButtonRetry");
+			Tap("ButtonPlay");
+			Assert.Equal(1, Object.FindObjectOfType<LevelController>().level);
+		}
+
+		[Fact]
+		public void EachFailCostsALifeAndNoLivesEndTheLevel()
+		{
+			var level = Play("Science2a");
+			for (int i = 0; i < 3; i++)
+			{
+				level.FailExercise(level.gameObject);
+				Run(3.5f);
+			}
+			Assert.True(level.die);
+			Assert.All(Menu.menuGamesPanelGame.geLives, l => Assert.Equal(Vector3.zero, l.transform.localScale));
+			Assert.Equal("¡Fin del juego!\nTe has quedado sin vidas.", Named("TextFinish").GetComponent<TextMesh>().text);
+			Run(2f);
+			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
 		}
 	}
 }

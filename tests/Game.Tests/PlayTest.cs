@@ -22,13 +22,24 @@ namespace Game.Tests
 		protected static void Type(string name, string text) { Host.Command("type " + name + " " + text); }
 		protected static GameObject Named(string name) { return Host.Named(name); }
 
+		/// <summary>Runs frames until done, for at most 10 s of real time (what the game does on threads takes real time).</summary>
+		protected static void RunUntil(Func<bool> done)
+		{
+			for (var t = DateTime.Now; !done() && DateTime.Now - t < TimeSpan.FromSeconds(10);) Run(0.1f);
+		}
+
 		/// <summary>
-		/// Plays a game as a child would: chosen from the catalogue by its Configtitle, the level set
+		/// Plays a game as a child would (the app started first when the test has not started it): chosen from the catalogue by its Configtitle, the level set
 		/// as the levels screen sets it, its scene loaded, the start panel's play button tapped, a
 		/// moment run; returns the level's controller.
 		/// </summary>
 		protected static LevelController Play(string game, int level = 1)
 		{
+			if (string.IsNullOrEmpty(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name))
+			{
+				Load("SceneLoad");
+				RunUntil(() => LTController.getInstance().getText("gameResult") != "");
+			}
 			GamesManager games = GamesManager.getInstance();
 			if (games.myListSystemGames.Count == 0) games.LoadMyListSystemGames();
 			games.myGameSelect = games.GetInfoGame(game);
