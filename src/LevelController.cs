@@ -353,11 +353,12 @@ public bool die;
    }
    else 
    {
-    // Survival ends when the whole seconds reach zero; clearing the flag sends the next frame
-    // through the normal branch, where autoFinish closes the level.
+    // Survival ends when the whole seconds reach zero; clearing the flag and the time left sends
+    // the next frame through the normal branch, where autoFinish closes the level.
     if ((int)timeLeft <= 0)
     {
      level5Bonus = false;
+     timeLeft = 0;
     } 
     else if (!pauseGameTimeLevel5)
     {

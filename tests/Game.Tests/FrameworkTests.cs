@@ -132,5 +132,27 @@ namespace Game.Tests
 			Run(2f);
 			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
 		}
+	
+		static int Counter { get { return Menu.menuGamesPanelGame.GetActualTime(); } }
+
+		[Fact]
+		public void Level5IsABonusAgainstTheClock()
+		{
+			var level = Play("Science2a", 5);
+			Assert.False(Menu.menuGamesPanelGame.geGroupLives.activeSelf);
+			Run(5f);
+			float left = level.timeLeft;
+			level.RightPosition(level.gameObject); // adds the next exercise's time: 25 s less 20%
+			Assert.Equal(left + 20, level.timeLeft, 2);
+			Assert.Equal((int)level.timeLeft, Menu.menuGamesPanelGame.GetActualTime());
+			Run(3.5f);
+			left = level.timeLeft;
+			level.FailExercise(level.gameObject); // halves the time left
+			Assert.Equal(left / 2, level.timeLeft, 2);
+			Run(40f);
+			Assert.True(level.finished);
+			Run(3f);
+			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
+		}
 	}
 }
