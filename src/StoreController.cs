@@ -105,6 +105,12 @@ public class StoreController : MonoBehaviour, WebServiceInterface {
 		return storeController;
 	}
 	
+	// The biller's events stay bound to the first store, so it lives as long as the app.
+	private void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	private void Start()
 	{
 		CheckPendingPurchases();	

@@ -90,7 +90,7 @@ namespace UnityEngine
 	/// component on it; blank art), empty arrays, lists and strings, as the engine's serializer does.</summary>
 	internal static class Placeholders
 	{
-		internal static void Fill(GameObject g)
+		internal static void Fill(GameObject g, bool references = true)
 		{
 			foreach (Component c in g.components.ToList())
 			{
@@ -99,7 +99,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && f.GetValue(c) == null)
 						{
-							object v = Blank(f.FieldType, f.Name, g, !f.IsDefined(typeof(HideInInspector), true));
+							object v = Blank(f.FieldType, f.Name, g, references && !f.IsDefined(typeof(HideInInspector), true));
 							if (v != null) f.SetValue(c, v);
 						}
 			}
@@ -115,7 +115,9 @@ namespace UnityEngine
 			{
 				if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(name, owner, true).transform;
 				bool script = t.Assembly != typeof(Placeholders).Assembly;
-				return Child(name, owner, !script).AddComponent(t);
+				Component placeholder = Child(name, owner, !script).AddComponent(t);
+				if (script) Fill(placeholder.gameObject, false); // its own arrays, lists and strings, as serialized
+				return placeholder;
 			}
 			if (t == typeof(TextAsset)) return new TextAsset("") { name = name };
 			if (t == typeof(Sprite)) return Sprite.Blank(name);

@@ -2,6 +2,7 @@
 // UnityEvent really calls its listeners.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
@@ -9,10 +10,34 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 a);
 	public delegate void UnityAction<T0, T1>(T0 a, T1 b);
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		/// <summary>The event an instantiated copy gets: the same listeners, with those on copied objects pointing at the copies.</summary>
+		internal UnityEventBase Copy(Func<object, object> remap) { var e = (UnityEventBase)MemberwiseClone(); e.Retarget(remap); return e; }
+		internal virtual void Retarget(Func<object, object> remap) { }
+		internal static T Retarget<T>(T call, Func<object, object> remap) where T : class
+		{
+			var d = (Delegate)(object)call;
+			object to = d.Target == null ? null : remap(d.Target);
+			if (to == d.Target && to != null && to.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+			{
+				// A lambda: its copy captures the copies of the objects it captured.
+				to = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(d.Target, null);
+				bool changed = false;
+				foreach (FieldInfo f in to.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					object v = f.GetValue(to), m = v == null ? null : remap(v);
+					if (m != v) { f.SetValue(to, m); changed = true; }
+				}
+				if (!changed) to = d.Target;
+			}
+			return to == d.Target ? call : (T)(object)Delegate.CreateDelegate(typeof(T), to, d.Method);
+		}
+	}
 	public class UnityEvent : UnityEventBase
 	{
 		List<UnityAction> calls = new List<UnityAction>();
+		internal override void Retarget(Func<object, object> remap) { calls = calls.ConvertAll(a => Retarget(a, remap)); }
 		public void AddListener(UnityAction a) { calls.Add(a); }
 		public void RemoveListener(UnityAction a) { calls.Remove(a); }
 		public void RemoveAllListeners() { calls.Clear(); }
@@ -22,6 +47,7 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		internal override void Retarget(Func<object, object> remap) { calls = calls.ConvertAll(a => Retarget(a, remap)); }
 		public void AddListener(UnityAction<T0> a) { calls.Add(a); }
 		public void RemoveListener(UnityAction<T0> a) { calls.Remove(a); }
 		public void RemoveAllListeners() { calls.Clear(); }
