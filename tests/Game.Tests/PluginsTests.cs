@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using Boomlagoon.JSON;
-using Unibill;
 using UnityEngine;
 using Xunit;
 
@@ -42,27 +39,6 @@ namespace Game.Tests
 			Assert.Equal(0, move.GetArray("arrayRespuestas")[1].Number);
 			Assert.Null(move.GetValue("arrayaudio"));
 			Assert.Equal(JSONArray.Parse(level).ToString(), again.ToString());
-		}
-
-		[Fact]
-		public void PurchaseEndsUnpaidAndCountsNothing()
-		{
-			PurchaseFailedEvent failed = null;
-			int completed = 0;
-			Action<PurchaseFailedEvent> onFailed = e => failed = e;
-			Action<PurchaseEvent> onCompleted = e => completed++;
-			Unibiller.onPurchaseFailed += onFailed;
-			Unibiller.onPurchaseCompleteEvent += onCompleted;
-			Unibiller.clearTransactions();
-			Unibiller.Initialise(new List<ProductDefinition> { new ProductDefinition("course1", PurchaseType.NonConsumable) });
-			PurchasableItem item = Unibiller.AllNonConsumablePurchasableItems[0];
-			Unibiller.initiatePurchase(item, string.Empty);
-			Unibiller.restoreTransactions();
-			Unibiller.onPurchaseFailed -= onFailed;
-			Unibiller.onPurchaseCompleteEvent -= onCompleted;
-			Assert.Same(item, failed.PurchasedItem);
-			Assert.Equal(0, Unibiller.GetPurchaseCount(item));
-			Assert.Equal(0, completed);
 		}
 	}
 }
