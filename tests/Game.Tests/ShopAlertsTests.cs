@@ -142,5 +142,34 @@ namespace Game.Tests
 			Assert.Equal(new[] { StoreController.statusCodeRequest.HandleonPurchaseFailed }, probe.Told);
 			Assert.False(store.CheckIsPurchasePPD(false));
 		}
+	
+		[Fact]
+		public void WithTheServerDownTheConnectionCheckSaysSoAndItsRetryAnswersOnceItIsBack()
+		{
+			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
+			Load("SceneShop");
+			var answers = new System.Collections.Generic.List<bool>();
+			InternetController.getInstance().CheckInternet(answers.Add);
+			Run(0.2f);
+			Assert.Equal(new[] { true }, answers);
+			Assert.Contains(Server.Requests, r => r.Host == "google.com");
+			int port = Server.Port;
+			Server.Stop();
+			try
+			{
+				InternetController.getInstance().CheckInternet(answers.Add);
+				Run(0.2f);
+				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
+				Tap("ButtonAlertOption1");
+				Run(0.2f);
+				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
+				Assert.Single(answers);
+			}
+			finally { Server.Start(port); }
+			Tap("ButtonAlertOption1");
+			Run(0.2f);
+			Assert.Equal(new[] { true, true }, answers);
+			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
+		}
 	}
 }
