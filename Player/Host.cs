@@ -63,7 +63,8 @@ namespace Player
 			{
 				case "": case "#": break;
 				case "wait": Engine.Run(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture)); break;
-				case "tap": Tap(Named(p[1])); break;
+				case "tap": Tap(Named(line.Trim().Substring(4))); break;
+				case "touch": Touch(Named(line.Trim().Substring(6))); break;
 				case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
 				case "key": Key(Input.ParseKey(p[1])); break;
 				case "screen": Console.Write(Screen()); break;
@@ -99,6 +100,15 @@ namespace Player
 				Send(g, "OnMouseUp");
 				Send(g, "OnMouseUpAsButton");
 			}
+			Engine.Step();
+		}
+		/// <summary>A finger on the object's screen point for a frame (touch began, then ended), as KeyListener reads it.</summary>
+		public static void Touch(GameObject g)
+		{
+			Vector2 at = Camera.main.WorldToScreenPoint(g.transform.position);
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = at });
+			Engine.Step();
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = at });
 			Engine.Step();
 		}
 		static void Send(GameObject g, string message)

@@ -45,11 +45,5 @@ namespace Player
 			Get<UnityEngine.UI.Button>(Obj("ButtonPortada", cover, typeof(UnityEngine.UI.Button))).onClick.AddListener(() => load.ShowPortada(false));
 			cover.SetActive(false);
 		}
-
-		// The shell's screens: their objects come with the shell's jobs.
-		static void SceneLogin() { }
-		static void SceneManagerProfile() { }
-		static void SceneMain() { }
-		static void SceneLevels() { }
 	}
 }

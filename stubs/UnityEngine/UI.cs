@@ -142,13 +142,23 @@ namespace UnityEngine.UI
 		public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
 		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 		public bool IsInteractable() { return interactable; }
-		public Selectable FindSelectableOnDown() { return null; }
-		public Selectable FindSelectableOnUp() { return null; }
-		public Selectable FindSelectableOnLeft() { return null; }
-		public Selectable FindSelectableOnRight() { return null; }
+		public Navigation navigation = Navigation.defaultNavigation;
+		// Only explicit navigation is followed: there is no layout to search automatically.
+		Selectable Nav(Selectable s) { return navigation.mode == Navigation.Mode.Explicit ? s : null; }
+		public Selectable FindSelectableOnDown() { return Nav(navigation.selectOnDown); }
+		public Selectable FindSelectableOnUp() { return Nav(navigation.selectOnUp); }
+		public Selectable FindSelectableOnLeft() { return Nav(navigation.selectOnLeft); }
+		public Selectable FindSelectableOnRight() { return Nav(navigation.selectOnRight); }
 		public virtual void OnPointerDown(PointerEventData e) { }
 		public virtual void OnPointerUp(PointerEventData e) { }
 		public virtual void OnSelect(BaseEventData e) { }
+	}
+	public struct Navigation
+	{
+		public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+		public Mode mode;
+		public Selectable selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
+		public static Navigation defaultNavigation { get { return new Navigation { mode = Mode.Automatic }; } }
 	}
 	public struct ColorBlock
 	{
