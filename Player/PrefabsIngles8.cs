@@ -1,0 +1,28 @@
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>Prefabs of the English games of courses 1 to 3 (Ingles1a to Ingles3c).</summary>
+	public static partial class Prefabs
+	{
+		// Ingles2a: the robot whose five thought clouds hold the answers, its mood sprite and its speech bubble.
+		static void Prefabs_Ingles2a_Robot(GameObject root)
+		{
+			Obj("Child", Obj("Robotito", root, typeof(SpriteRenderer)), typeof(SpriteRenderer));
+			Obj("Text", Obj("Globo", root), typeof(TextMesh));
+			var clouds = Obj("Nubes", Obj("Pensamiento", root));
+			string[] names = { "NubeAbjDer", "NubeAbjIzq", "NubeArrIzq", "NubeArrDer", "NubeCentro" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				var cloud = Obj(names[i], clouds, typeof(LeantweenNubePensamiento), typeof(AnswerControllerIngles2a), typeof(PolygonCollider2D), typeof(Rigidbody2D));
+				cloud.transform.localPosition = new Vector3(3 * i - 6, 3, 0);
+				Get<LeantweenNubePensamiento>(cloud).PlayAutomatically = false;
+				Get<LeantweenNubePensamiento>(cloud).Touchable = true;
+				Get<PolygonCollider2D>(cloud).enabled = false;
+				Get<Rigidbody2D>(cloud).isKinematic = true;
+				Obj("Text", Obj("Grande", cloud), typeof(TextMesh));
+			}
+		}
+	}
+}

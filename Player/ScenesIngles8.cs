@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>Scenes of the English games of courses 1 to 3 (Ingles1a to Ingles3c).</summary>
+	public static partial class Scenes
+	{
+		// A sprite of a real picture's size (pixels at 100 a unit), for the backgrounds the camera fits to.
+		static Sprite Picture8(float width = 1920, float height = 1080) { return new Sprite { name = "picture", rect = new Rect(0, 0, width, height) }; }
+
+		// The game scene around the five levels of T, each set up by setup; "fondo_level" the background.
+		static void Game8<T>(Action<T> setup) where T : LevelController
+		{
+			Get<SpriteRenderer>(Obj("fondo_level", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			var levels = new LevelController[5];
+			for (int n = 1; n <= 5; n++)
+			{
+				T level = Level<T>(n);
+				setup(level);
+				levels[n - 1] = level;
+			}
+			GameScene(levels);
+		}
+
+		/// <summary>Ingles2a: the robot thinks the answers in clouds that open and close; a tap on the right cloud answers.</summary>
+		static void Ingles2a()
+		{
+			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip { name = "0" } };
+			var sky = Obj("GEBackclouds", (Transform)null);
+			foreach (string name in new[] { "BackgroundLevelDia", "BackgroundLevelTarde", "BackgroundLevelNoche" })
+				Obj(name, sky, typeof(SpriteRenderer));
+			Game8<LevelAnswersControllerIngles2aLv1>(lc =>
+			{
+				lc.geRobot = Asset("Prefabs/Ingles2a/Robot");
+			});
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The English games of courses 1 to 3: each played at level 1, answered right and wrong.</summary>
+	public class Games8Tests : PlayTest
+	{
+		// A finger put down on the object and lifted (KeyListener reads touches).
+		static void Touch(GameObject g)
+		{
+			Vector3 at = Camera.main.WorldToScreenPoint(g.transform.position);
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = at });
+			Engine.Step();
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = at });
+			Engine.Step();
+		}
+		static int Lives(LevelController lc) { return lc.GetComponentInChildren<HeartsController>().actualLives; }
+
+		[Fact]
+		public void Ingles2aTheRightCloudScoresAndAWrongOneCostsALife()
+		{
+			var lc = Play("Ingles2a");
+			Run(1f);
+			Touch(Named("NubeCentro"));
+			Run(6f);
+			var open = Object.FindObjectsOfType<AnswerControllerIngles2a>().Where(c => c.GetComponent<Collider2D>().enabled).ToList();
+			Assert.Equal(3, open.Count);
+			Touch(open.First(c => c.answerindex == 0).gameObject);
+			Assert.Equal(1, lc.totalRights);
+			Assert.True(lc.score >= 2);
+			Run(4f);
+			Touch(Object.FindObjectsOfType<AnswerControllerIngles2a>().First(c => c.GetComponent<Collider2D>().enabled && c.answerindex != 0).gameObject);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Lives(lc));
+			Assert.Equal(2, lc.exerciseNow);
+		}
+	}
+}
