@@ -24,5 +24,15 @@ namespace Player
 				Obj("Text", Obj("Grande", cloud), typeof(TextMesh));
 			}
 		}
+
+		// Ingles2b: a pupil and its answer bubble.
+		static void Prefabs_Ingles2b_Bolin(GameObject root)
+		{
+			var bolin = Get<BolinControllerIngles2b>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(BolinControllerIngles2b)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			bolin.GETextBubble = Obj("GETextBubble", root, typeof(SpriteRenderer));
+			Obj("answerText", bolin.GETextBubble, typeof(TextMesh), typeof(BoxCollider2D));
+			bolin.GEText = Obj("GEText", root, typeof(TextMesh));
+		}
 	}
 }

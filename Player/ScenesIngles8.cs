@@ -36,5 +36,24 @@ namespace Player
 				lc.geRobot = Asset("Prefabs/Ingles2a/Robot");
 			});
 		}
+
+		/// <summary>Ingles2b: a class of pupils in three rows; the pupil holding the right answer is tapped.</summary>
+		static void Ingles2b()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			Get<SpriteRenderer>(Obj("zone_camera", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			var seats = new Transform[9];
+			for (int i = 0; i < seats.Length; i++)
+				(seats[i] = Obj("Seat" + i, (Transform)null).transform).position = new Vector3(2 * (i % 3) - 2, 2 * (i / 3) - 2, 0);
+			Game8<LevelControllerIngles2b>(lc =>
+			{
+				lc.GEBolinTemplate = Asset("Prefabs/Ingles2b/Bolin");
+				lc.sprBolinesLvl1 = new Sprite[seats.Length];
+				for (int i = 0; i < seats.Length; i++) lc.sprBolinesLvl1[i] = new Sprite { name = "bolin" + (i + 1) };
+				lc.sprBolinesGeneric = new[] { new Sprite { name = "bolin" } };
+				lc.rowsCapacity = new[] { 3, 3, 3 };
+				lc.worldPositions = seats;
+			});
+		}
 	}
 }

@@ -36,5 +36,20 @@ namespace Game.Tests
 			Assert.Equal(2, Lives(lc));
 			Assert.Equal(2, lc.exerciseNow);
 		}
+
+		[Fact]
+		public void Ingles2bThePupilOfTheNumberScoresAndAnotherCostsALife()
+		{
+			var lc = Play("Ingles2b");
+			Run(2f);
+			var pupils = Object.FindObjectsOfType<BolinControllerIngles2b>();
+			Assert.Equal(9, pupils.Length);
+			Touch(pupils.Single(p => p.GetIsCorrect()).gameObject);
+			Assert.Equal(1, lc.totalRights);
+			Run(4.5f);
+			Touch(pupils.First(p => !p.GetIsCorrect()).gameObject);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Lives(lc));
+		}
 	}
 }
