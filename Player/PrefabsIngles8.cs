@@ -34,5 +34,29 @@ namespace Player
 			Obj("answerText", bolin.GETextBubble, typeof(TextMesh), typeof(BoxCollider2D));
 			bolin.GEText = Obj("GEText", root, typeof(TextMesh));
 		}
+
+		// Ingles2c: a rock with its answer, an ant, the scenery with its top wall, and the boring machine.
+		static void Prefabs_Ingles2c_Rock(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(RockControllerIngles2c));
+			Obj("Text", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles2c_GEAntIngles2c(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AntControllerIngles2c))).isKinematic = true;
+			Get<BoxCollider2D>(root).size = new Vector2(0.5f, 0.5f);
+		}
+		static void Prefabs_Ingles2c_Backgrounds(GameObject root) { Obj("ColiderLimitTop", root, typeof(BoxCollider2D)); }
+		static void Prefabs_Ingles2c_TBM(GameObject root)
+		{
+			var tbm = Get<TBMControllerIngles2c>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(TBMControllerIngles2c), typeof(DragableIngles2c)));
+			Get<Rigidbody2D>(root).gravityScale = 0;
+			Get<Rigidbody2D>(root).isKinematic = true;
+			tbm.GEDrill = Obj("GEDrill", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEBody = Obj("GEBody", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEWhellRight = Obj("GEWhellRight", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEWhellLeft = Obj("GEWhellLeft", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.effectSparks = Obj("Sparks", root, typeof(ParticleEmitter));
+		}
 	}
 }

@@ -55,5 +55,26 @@ namespace Player
 				lc.worldPositions = seats;
 			});
 		}
+
+		/// <summary>Ingles2c: the boring machine is dragged into the rock of the right answer, among wandering ants.</summary>
+		static void Ingles2c()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			var rocks = Obj("GERockPositions", (Transform)null);
+			for (int i = 0; i < 6; i++)
+				Obj("Rock" + i, rocks).transform.position = new Vector3(2 + 3 * (i % 2), 3 - 2.5f * (i / 2), 0);
+			var ants = Obj("GEAntPositions", (Transform)null);
+			for (int i = 0; i < 13; i++)
+				Obj("Ant" + i, ants).transform.position = new Vector3(-4 + (i % 7) * 2, i < 7 ? 4.5f : -4.5f, 0);
+			Game8<LevelControllerIngles2c>(lc =>
+			{
+				lc.geRockRandomPosition = rocks;
+				lc.geAntRandomPosition = ants;
+				lc.rockTemplate = new[] { Asset("Prefabs/Ingles2c/Rock"), Asset("Prefabs/Ingles2c/Rock") };
+				lc.geBackgroundsList = Asset("Prefabs/Ingles2c/Backgrounds");
+				lc.geAnts = Asset("Prefabs/Ingles2c/GEAntIngles2c");
+				lc.geTBM = Asset("Prefabs/Ingles2c/TBM");
+			});
+		}
 	}
 }

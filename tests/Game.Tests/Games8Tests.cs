@@ -16,6 +16,18 @@ namespace Game.Tests
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = at });
 			Engine.Step();
 		}
+		// A drag whose pull the stand-in's physics does not make: the finger goes down on the object,
+		// the object is carried to the point, the finger comes up there.
+		static void Drag(GameObject g, Vector3 to)
+		{
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(g.transform.position) });
+			Engine.Step();
+			g.transform.position = to;
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
+			Engine.Step();
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
+			Engine.Step();
+		}
 		static int Lives(LevelController lc) { return lc.GetComponentInChildren<HeartsController>().actualLives; }
 
 		[Fact]
@@ -48,6 +60,27 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalRights);
 			Run(4.5f);
 			Touch(pupils.First(p => !p.GetIsCorrect()).gameObject);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Lives(lc));
+		}
+
+		[Fact]
+		public void Ingles2cDrillingTheRightRockScoresAndAWrongOneCostsALife()
+		{
+			var lc = Play("Ingles2c");
+			var tbm = Object.FindObjectOfType<TBMControllerIngles2c>().gameObject;
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
+			var rocks = Object.FindObjectsOfType<RockControllerIngles2c>();
+			Assert.Equal(3, rocks.Length);
+			Drag(tbm, rocks.Single(r => r.GetComponentInChildren<TextMesh>().text == (string)move.respuestas[0]).transform.position);
+			Assert.Equal(1, lc.totalRights);
+			Run(4f);
+			rocks = Object.FindObjectsOfType<RockControllerIngles2c>().Where(r => r.GetComponent<Collider2D>().enabled).ToArray();
+			Assert.Equal(3, rocks.Length);
+			question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
+			Drag(tbm, rocks.First(r => r.GetComponentInChildren<TextMesh>().text != (string)move.respuestas[0]).transform.position);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
 		}
