@@ -58,5 +58,35 @@ namespace Player
 			tbm.GEWhellLeft = Obj("GEWhellLeft", root, typeof(SpriteRenderer), typeof(Reubicador));
 			tbm.effectSparks = Obj("Sparks", root, typeof(ParticleEmitter));
 		}
+
+		// Ingles3c: an animal (its name as the van's trigger and the animal's sounds and triggers read it) and
+		// the body that is dragged.
+		static void Prefabs_Ingles3c_AnimCatIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimDogIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimCowIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimPigIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimDuckIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimHorseIngles3c(GameObject root) { Animal8(root); }
+		static void Animal8(GameObject root)
+		{
+			Add(root, typeof(AnswerControllerIngles3c));
+			var body = Obj("Body", root, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(AnimalAnimatorControllerIngles3c), typeof(DraggableIngles3c));
+			Get<Rigidbody2D>(body).gravityScale = 0;
+			Get<Rigidbody2D>(body).isKinematic = true;
+			Get<BoxCollider2D>(body).enabled = false;
+			// Set when the level deals the animal and when it starts: left empty, so the body keeps no
+			// child but its own pictures (StopAllAnimations hides each).
+			Get<DraggableIngles3c>(body).lvl = Missing8<LevelControllerIngles3c>();
+			Get<DraggableIngles3c>(body).menuGames = Missing8<MenuGames>();
+		}
+
+		// An inspector reference left empty that the code sets when it runs (no placeholder is made for it).
+		static T Missing8<T>() where T : Component
+		{
+			var g = new GameObject("missing");
+			T c = g.AddComponent<T>();
+			Object.DestroyImmediate(g);
+			return c;
+		}
 	}
 }

@@ -76,5 +76,27 @@ namespace Player
 				lc.geTBM = Asset("Prefabs/Ingles2c/TBM");
 			});
 		}
+
+		/// <summary>Ingles3c: the animals stand on their marks; the ones the question names are dragged into the van.</summary>
+		static void Ingles3c()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			for (int i = 0; i < 4; i++)
+				Obj("Mark" + i, (Transform)null).transform.position = new Vector3(-6 + 2.5f * i, -2, 0);
+			var van = Obj("VanIngles3c", (Transform)null, typeof(SpriteRenderer));
+			van.transform.position = new Vector3(5, 0, 0);
+			Get<BoxCollider2D>(Obj("VanTrigger", Obj("Body", van), typeof(BoxCollider2D), typeof(VanTriggerIngles3c))).isTrigger = true;
+			string[] animals = { "Cat", "Dog", "Cow", "Pig", "Duck", "Horse" };
+			Game8<LevelControllerIngles3c>(lc =>
+			{
+				lc.animalTemplates = new GameObject[animals.Length];
+				lc.animalSounds = new AudioClip[animals.Length];
+				for (int i = 0; i < animals.Length; i++)
+				{
+					lc.animalTemplates[i] = Asset("Prefabs/Ingles3c/Anim" + animals[i] + "Ingles3c");
+					lc.animalSounds[i] = new AudioClip { name = animals[i] };
+				}
+			});
+		}
 	}
 }

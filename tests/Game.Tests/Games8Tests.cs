@@ -84,5 +84,26 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
 		}
+
+		[Fact]
+		public void Ingles3cTheNamedAnimalInTheVanScoresAndAnotherCostsALife()
+		{
+			var lc = Play("Ingles3c");
+			Run(1.5f);
+			var van = Object.FindObjectOfType<VanTriggerIngles3c>().transform.position;
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => j.pregunta == question);
+			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
+			Assert.Equal(3, animals.Length);
+			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(1, lc.totalRights);
+			Run(6f);
+			question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => j.pregunta == question);
+			animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
+			Drag(animals.First(a => a.answerIndex != move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(1, lc.failsExercise);
+			Assert.Equal(2, Lives(lc));
+		}
 	}
 }
