@@ -88,5 +88,24 @@ namespace Player
 			Object.DestroyImmediate(g);
 			return c;
 		}
+
+		// Ingles3b: a card (its back's height spaces the rows), the calendar, a post-it and a time label.
+		static void Prefabs_Ingles3b_Card(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles3b))).isKinematic = true;
+			Get<SpriteRenderer>(Obj("GeBack", root, typeof(SpriteRenderer))).sprite = new Sprite { name = "card", rect = new Rect(0, 0, 100, 140) };
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles3b_Calendar(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CalendarControllerIngles3b))).isKinematic = true;
+			Obj("GETitle", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles3b_PostIt(GameObject root)
+		{
+			Obj("answertext", root, typeof(TextMesh));
+			Obj("GEPostItFinish", root, typeof(SpriteRenderer)).transform.localScale = Vector3.zero;
+		}
+		static void Prefabs_Ingles3b_TimeText(GameObject root) { Add(root, typeof(TextMesh)); }
 	}
 }

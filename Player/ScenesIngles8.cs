@@ -98,5 +98,24 @@ namespace Player
 				}
 			});
 		}
+
+		/// <summary>Ingles3b: a memory board; a pair (an activity and its day, and its time from level 3) fills the calendar.</summary>
+		static void Ingles3b()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			Get<SpriteRenderer>(Obj("GEBackGround", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Game8<LevelControllerIngles3b>(lc =>
+			{
+				lc.groupBy3Cards = lc.level >= 3;
+				lc.geCard = Asset("Prefabs/Ingles3b/Card");
+				lc.geCalendar = Asset("Prefabs/Ingles3b/Calendar");
+				lc.gePostIt = Asset("Prefabs/Ingles3b/PostIt");
+				lc.geTimeTextCalendar = Asset("Prefabs/Ingles3b/TimeText");
+				// the card's back and face by its kind: word, day, time, blank
+				lc.myCardsItem = new System.Collections.Generic.List<LevelControllerIngles3b.CardsItem>();
+				for (int i = 0; i < 4; i++)
+					lc.myCardsItem.Add(new LevelControllerIngles3b.CardsItem { sprtBack = new Sprite { name = "back" + i }, sprtFront = new Sprite { name = "front" + i } });
+			});
+		}
 	}
 }

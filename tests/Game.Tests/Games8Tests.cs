@@ -105,5 +105,29 @@ namespace Game.Tests
 			Assert.Equal(1, lc.failsExercise);
 			Assert.Equal(2, Lives(lc));
 		}
+
+		[Fact]
+		public void Ingles3bAPairScoresAndAWrongPairTurnsBack()
+		{
+			var lc = Play("Ingles3b");
+			Run(3f);
+			var cards = Object.FindObjectsOfType<AnswerControllerIngles3b>();
+			Assert.Equal(16, cards.Length);
+			var word = cards.Where(c => c.cardIngles3b.TypeCard == 0).ToList();
+			var day = cards.Where(c => c.cardIngles3b.TypeCard == 1).ToList();
+			Touch(word[0].gameObject);
+			Run(1.2f);
+			Touch(day.Single(c => c.cardIngles3b.GroupCard == word[0].cardIngles3b.GroupCard).gameObject);
+			Run(2.5f);
+			Assert.Equal(1, lc.totalRights);
+			Touch(word[1].gameObject);
+			Run(1.2f);
+			var other = day.First(c => c.cardIngles3b.GroupCard != word[1].cardIngles3b.GroupCard && c.upCard == false);
+			Touch(other.gameObject);
+			Run(1.2f);
+			Assert.False(word[1].upCard || other.upCard);
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(3, Lives(lc)); // the hearts of this game do not break
+		}
 	}
 }
