@@ -812,9 +812,10 @@ public class LevelControllerIngles4 : LevelController
         if (!level5Bonus)
         {
             // Lives only exist outside the bonus, so the check for no lives left is skipped there.
+            // The level's own end (Update, with the clock running again) gives the stars and then
+            // calls FinishGame.
             if (exerciseNow == exercise || GEInstantiateHeartController.GetComponent<HeartsController>().actualLives == 0)
             {
-                FinishGame();
                 yield break;
             }
         }

@@ -1,0 +1,62 @@
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>The prefabs of the English games of courses 4 to 6 (and the pieces they share under Prefabs/Ingles9).</summary>
+	public static partial class Prefabs
+	{
+		static GameObject Sprite9(string name, GameObject parent, params object[] components)
+		{
+			var g = Obj(name, parent, components);
+			var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32));
+			s.name = name;
+			Add(g, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = s;
+			return g;
+		}
+
+		// ---- shared ----
+		static void Prefabs_Ingles9_ProgressBarTimerGame(GameObject root) { Add(root, typeof(ProgressBarTimerGameController)); }
+		static void Prefabs_Ingles9_FinishGame(GameObject root) { Add(root, typeof(TextFinishGame)); Obj("Text", root, typeof(TextMesh)); }
+		static void Prefabs_Ingles9_HeartController(GameObject root) { Add(root, typeof(HeartsController)); }
+		static void Prefabs_Ingles9_TextoEfimero(GameObject root)
+		{
+			var t = Get<TextoEfimero>(Add(root, typeof(TextoEfimero)));
+			t.TextGO = Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer));
+			t.Fondo = Sprite9("Fondo", root);
+			t.limitsText = Obj("limitsText", root, typeof(MeshRenderer));
+		}
+
+		// ---- Ingles4 ----
+		static void Prefabs_Ingles4_GEOvni(GameObject root)
+		{
+			Sprite9("Ovni", root);
+			var o = Get<OvniControllerIngles4>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(OvniControllerIngles4)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			o.GELaser = Sprite9("GELaser", root);
+		}
+		static void Prefabs_Ingles4_GEGroupChikens(GameObject root)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				var c = Sprite9("GEChiken" + i, root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ChikenControllerIngles4));
+				c.transform.position = new Vector3(-3 + 2.5f * i, -4, 0);
+				Get<Rigidbody2D>(c).gravityScale = 0;
+				Obj("GEChikenBody", c, typeof(Animation));
+				Get<ChikenControllerIngles4>(c).TextoEfimeroGO = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
+			}
+		}
+		static void Prefabs_Ingles4_HuevoFlotante(GameObject root) { Get<HuevoSeleccionadoIngles4>(Add(root, typeof(HuevoSeleccionadoIngles4))).Fondo = Sprite9("Fondo", root); }
+		static void Prefabs_Ingles4_TextOverEgg(GameObject root) { Add(root, typeof(MeshRenderer), typeof(TextMesh), typeof(BigWordControllerIngles4)); }
+		static void Prefabs_Ingles4_GEBulletIngles4(GameObject root)
+		{
+			Sprite9("Egg", root);
+			Get<BulletIngles4>(Add(root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BulletIngles4))).levelControllerIngles4 = Scenes.None9<LevelControllerIngles4>();
+		}
+		static void Prefabs_Ingles4_Arrow(GameObject root)
+		{
+			Obj("TopArrow", root).transform.localPosition = new Vector3(0, 1, 0);
+			Obj("BottomArrow", root);
+		}
+	}
+}

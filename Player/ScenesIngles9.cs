@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>The English games of courses 4 to 6: each scene holds its game controller with the five levels, and the objects the level's scripts look up by name.</summary>
+	public static partial class Scenes
+	{
+		/// <summary>What each of these game scenes has: the camera markers, the audio manager, the English audios on the camera and the game controller with its five levels (inactive: it plays a copy of the chosen one; the fifth is the bonus level).</summary>
+		static void Game9<T>(Action<T> level, bool audiosByResources = false) where T : LevelController
+		{
+			var markers = Obj("cameraController", (Transform)null, typeof(CameraControllerGames));
+			var points = new GameObject[5];
+			for (int i = 0; i < 5; i++) (points[i] = Obj("Marker" + i, markers)).transform.position = new Vector3(0, 0, -10);
+			Get<CameraControllerGames>(markers)._positionMarkers = points;
+			Obj("_AudioManager", (Transform)null, typeof(AudioSource), typeof(AudioManager));
+			Get<MenuSolutionsController>(Obj("MenuSolutionsController", (Transform)null, typeof(MenuSolutionsController))).englishLanguage = true;
+			if (audiosByResources) Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			else Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip() };
+			var levels = new GameObject[5];
+			for (int i = 0; i < 5; i++)
+			{
+				levels[i] = Obj("Level" + (i + 1), (Transform)null, typeof(T));
+				levels[i].SetActive(false);
+				T lc = Get<T>(levels[i]);
+				lc.level = i + 1;
+				lc.level5Bonus = i == 4;
+				lc.GEFinishGame = Resources.Load<GameObject>("Prefabs/Ingles9/FinishGame");
+				level(lc);
+			}
+			Get<GameController>(Obj("GameController", (Transform)null, typeof(GameController))).levels = levels;
+		}
+
+		/// <summary>A script reference left empty in the inspector: it reads as null (as a missing reference does), so the engine puts no placeholder there.</summary>
+		internal static T None9<T>() where T : Component
+		{
+			var g = new GameObject("none");
+			g.SetActive(false);
+			T c = (T)g.AddComponent(typeof(T));
+			UnityEngine.Object.DestroyImmediate(g);
+			return c;
+		}
+
+		static Sprite Sprite9(string name) { var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32)); s.name = name; return s; }
+		static Sprite[] Sprites9(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = Sprite9("sprite" + i); return s; }
+		static GameObject Sprite9(string name, GameObject parent, params object[] components)
+		{
+			var g = Obj(name, parent, components);
+			Add(g, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Sprite9(name);
+			return g;
+		}
+
+		/// <summary>Ingles4: the hen shoots the picked answer egg at the saucer that beams the chickens up.</summary>
+		static void Ingles4()
+		{
+			Sprite9("fondo_level", null);
+			Sprite9("cielo_Ingles", null).transform.localScale = new Vector3(28, 28, 1);
+			Sprite9("montes_Ingles4", null); Sprite9("montes_Ingles2", null); Sprite9("montes_Ingles3", null);
+			Obj("GEInstantiateOvnis1", (Transform)null).transform.position = new Vector3(-6, 4, 0);
+			Obj("GEInstantiateOvnis2", (Transform)null).transform.position = new Vector3(6, 4, 0);
+			Obj("GEBorderTop", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, 9, 0);
+			var hen = Sprite9("GEHen", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DragShotMoverIngles4));
+			hen.transform.position = new Vector3(-5, -3, 0);
+			Get<Rigidbody2D>(hen).isKinematic = true;
+			var mover = Get<DragShotMoverIngles4>(hen);
+			mover.levelControllerIngles4 = None9<LevelControllerIngles4>();
+			mover.GEBullet = Resources.Load<GameObject>("Prefabs/Ingles4/GEBulletIngles4");
+			mover.GEnewArrow = Resources.Load<GameObject>("Prefabs/Ingles4/Arrow");
+			mover.GEArrow = Obj("GEArrow", hen);
+			mover.GECanon = Obj("GECanon", hen);
+			Obj("Ass", hen);
+			Obj("GEPins", (Transform)null);
+			var answers = Obj("GEGroupAnswers", (Transform)null);
+			for (int i = 0; i < 4; i++)
+			{
+				var egg = Sprite9("GEAnswer" + i, answers, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles4));
+				egg.transform.position = new Vector3(-3 + 2 * i, -3, 0);
+				Get<Rigidbody2D>(egg).isKinematic = true;
+				Obj("Text", egg, typeof(TextMesh));
+			}
+			Obj("ChangeEggDetector", (Transform)null, typeof(BoxCollider2D), typeof(ChangeEggControllerIngles4));
+			Obj("NubeAnswers", (Transform)null);
+			Game9<LevelControllerIngles4>(lc =>
+			{
+				lc.progressBarTimerGame = Resources.Load<GameObject>("Prefabs/Ingles9/ProgressBarTimerGame");
+				lc.GEHeartController = Resources.Load<GameObject>("Prefabs/Ingles9/HeartController");
+				lc.GEOvni = Resources.Load<GameObject>("Prefabs/Ingles4/GEOvni");
+				lc.GEGroupChikens = Resources.Load<GameObject>("Prefabs/Ingles4/GEGroupChikens");
+				lc.PrefabHuevoFlotante = Resources.Load<GameObject>("Prefabs/Ingles4/HuevoFlotante");
+				lc.textOverEggPrefab = Resources.Load<GameObject>("Prefabs/Ingles4/TextOverEgg");
+				lc.TextoEfimeroGO = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
+				lc.spriteBackGround = Sprites9(4);
+				lc.spriteBackGroundFloor = Sprites9(4);
+				lc.geHen = hen;
+			});
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the game's own input.</summary>
+	public class Games9Tests : PlayTest
+	{
+		// TEMPORARY until PlayTest.Play comes from branch fw.
+		static T Play<T>(string game, int level) where T : LevelController
+		{
+			GamesManager.getInstance().LoadMyListSystemGames();
+			GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
+			PlayerController.getInstance().dataSystem._levelActualPlay = level;
+			Load(game);
+			GameController.getInstance().StartGame();
+			GameController.getInstance().menugames.ChangeScreen(StatusMenuGames.Game);
+			Run(1f);
+			return Object.FindObjectOfType<T>();
+		}
+
+		[Fact]
+		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
+		{
+			var lc = Play<LevelControllerIngles4>("Ingles4", 1);
+			ShootEgg4(lc, true);
+			Assert.Equal(1, lc.totalRights);
+			Assert.True(lc.score >= 2);
+			Run(2.5f);
+			var saucer = Saucer4();
+			ShootEgg4(lc, false);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Run(1.5f);
+			Assert.Same(saucer, Saucer4());
+		}
+
+		[Fact]
+		public void Ingles4_ALevelOfRightEggsEndsWithThreeStars()
+		{
+			var lc = Play<LevelControllerIngles4>("Ingles4", 1);
+			for (int i = 0; i < 10; i++) { ShootEgg4(lc, true); Run(2.5f); }
+			Assert.Equal(10, lc.totalRights);
+			Assert.Equal(3, lc.stars);
+		}
+
+		// The saucer of this question (a hit one flies off slowly).
+		static OvniControllerIngles4 Saucer4() { return Object.FindObjectsOfType<OvniControllerIngles4>().Last(); }
+
+		// Taps an egg (the hen shoots it on release), then puts the egg on the saucer.
+		static void ShootEgg4(LevelControllerIngles4 lc, bool right)
+		{
+			var eggs = Enumerable.Range(0, 4).Select(i => Named("GEAnswer" + i).GetComponent<AnswerControllerIngles4>());
+			Tap(eggs.First(e => (e.answerindex == 0) == right).name);
+			Named("GEBulletIngles4").transform.position = Saucer4().transform.position;
+			Run(0.1f);
+		}
+	}
+}
