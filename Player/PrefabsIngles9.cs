@@ -16,9 +16,6 @@ namespace Player
 		}
 
 		// ---- shared ----
-		static void Prefabs_Ingles9_ProgressBarTimerGame(GameObject root) { Add(root, typeof(ProgressBarTimerGameController)); }
-		static void Prefabs_Ingles9_FinishGame(GameObject root) { Add(root, typeof(TextFinishGame)); Obj("Text", root, typeof(TextMesh)); }
-		static void Prefabs_Ingles9_HeartController(GameObject root) { Add(root, typeof(HeartsController)); }
 		static void Prefabs_Ingles9_TextoEfimero(GameObject root)
 		{
 			var t = Get<TextoEfimero>(Add(root, typeof(TextoEfimero)));

@@ -7,29 +7,19 @@ namespace Player
 	/// <summary>The English games of courses 4 to 6: each scene holds its game controller with the five levels, and the objects the level's scripts look up by name.</summary>
 	public static partial class Scenes
 	{
-		/// <summary>What each of these game scenes has: the camera markers, the audio manager, the English audios on the camera and the game controller with its five levels (inactive: it plays a copy of the chosen one; the fifth is the bonus level).</summary>
+		/// <summary>The five levels of one of these games (the framework's game scene around them), each set by level, and the English audios on the camera.</summary>
 		static void Game9<T>(Action<T> level, bool audiosByResources = false) where T : LevelController
 		{
-			var markers = Obj("cameraController", (Transform)null, typeof(CameraControllerGames));
-			var points = new GameObject[5];
-			for (int i = 0; i < 5; i++) (points[i] = Obj("Marker" + i, markers)).transform.position = new Vector3(0, 0, -10);
-			Get<CameraControllerGames>(markers)._positionMarkers = points;
-			Obj("_AudioManager", (Transform)null, typeof(AudioSource), typeof(AudioManager));
-			Get<MenuSolutionsController>(Obj("MenuSolutionsController", (Transform)null, typeof(MenuSolutionsController))).englishLanguage = true;
 			if (audiosByResources) Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
 			else Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip() };
-			var levels = new GameObject[5];
+			var levels = new LevelController[5];
 			for (int i = 0; i < 5; i++)
 			{
-				levels[i] = Obj("Level" + (i + 1), (Transform)null, typeof(T));
-				levels[i].SetActive(false);
-				T lc = Get<T>(levels[i]);
-				lc.level = i + 1;
-				lc.level5Bonus = i == 4;
-				lc.GEFinishGame = Resources.Load<GameObject>("Prefabs/Ingles9/FinishGame");
+				T lc = Level<T>(i + 1);
 				level(lc);
+				levels[i] = lc;
 			}
-			Get<GameController>(Obj("GameController", (Transform)null, typeof(GameController))).levels = levels;
+			GameScene(levels);
 		}
 
 		/// <summary>A script reference left empty in the inspector: it reads as null (as a missing reference does), so the engine puts no placeholder there.</summary>
@@ -83,8 +73,6 @@ namespace Player
 			Obj("NubeAnswers", (Transform)null);
 			Game9<LevelControllerIngles4>(lc =>
 			{
-				lc.progressBarTimerGame = Resources.Load<GameObject>("Prefabs/Ingles9/ProgressBarTimerGame");
-				lc.GEHeartController = Resources.Load<GameObject>("Prefabs/Ingles9/HeartController");
 				lc.GEOvni = Resources.Load<GameObject>("Prefabs/Ingles4/GEOvni");
 				lc.GEGroupChikens = Resources.Load<GameObject>("Prefabs/Ingles4/GEGroupChikens");
 				lc.PrefabHuevoFlotante = Resources.Load<GameObject>("Prefabs/Ingles4/HuevoFlotante");

@@ -7,23 +7,12 @@ namespace Game.Tests
 	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the game's own input.</summary>
 	public class Games9Tests : PlayTest
 	{
-		// TEMPORARY until PlayTest.Play comes from branch fw.
-		static T Play<T>(string game, int level) where T : LevelController
-		{
-			GamesManager.getInstance().LoadMyListSystemGames();
-			GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
-			PlayerController.getInstance().dataSystem._levelActualPlay = level;
-			Load(game);
-			GameController.getInstance().StartGame();
-			GameController.getInstance().menugames.ChangeScreen(StatusMenuGames.Game);
-			Run(1f);
-			return Object.FindObjectOfType<T>();
-		}
+		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
 
 		[Fact]
 		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
 		{
-			var lc = Play<LevelControllerIngles4>("Ingles4", 1);
+			var lc = Play<LevelControllerIngles4>("Ingles4");
 			ShootEgg4(lc, true);
 			Assert.Equal(1, lc.totalRights);
 			Assert.True(lc.score >= 2);
@@ -40,7 +29,7 @@ namespace Game.Tests
 		[Fact]
 		public void Ingles4_ALevelOfRightEggsEndsWithThreeStars()
 		{
-			var lc = Play<LevelControllerIngles4>("Ingles4", 1);
+			var lc = Play<LevelControllerIngles4>("Ingles4");
 			for (int i = 0; i < 10; i++) { ShootEgg4(lc, true); Run(2.5f); }
 			Assert.Equal(10, lc.totalRights);
 			Assert.Equal(3, lc.stars);
