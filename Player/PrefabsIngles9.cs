@@ -6,11 +6,12 @@ namespace Player
 	/// <summary>The prefabs of the English games of courses 4 to 6 (and the pieces they share under Prefabs/Ingles9).</summary>
 	public static partial class Prefabs
 	{
-		static GameObject Sprite9(string name, GameObject parent, params object[] components)
+		static GameObject Sprite9(string name, GameObject parent, params object[] components) { return SpriteOn9(Obj(name, parent, components)); }
+		/// <summary>A sprite on the object (blank art of 64 pixels), for what the code sizes or colours.</summary>
+		static GameObject SpriteOn9(GameObject g)
 		{
-			var g = Obj(name, parent, components);
 			var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32));
-			s.name = name;
+			s.name = g.name;
 			Add(g, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = s;
 			return g;
 		}
@@ -55,5 +56,26 @@ namespace Player
 			Obj("TopArrow", root).transform.localPosition = new Vector3(0, 1, 0);
 			Obj("BottomArrow", root);
 		}
+
+		// ---- Ingles4b ----
+		static void Prefabs_Ingles4b_Ship(GameObject root)
+		{
+			Sprite9("Ship", root);
+			Add(root, typeof(ClickShipMoveControllerIngles4b));
+			Obj("GEShipHead", root, typeof(BoxCollider2D)).transform.localPosition = new Vector3(0, 0.4f, 0);
+		}
+		static void Prefabs_Ingles4b_Answer(GameObject root)
+		{
+			Add(root, typeof(MeshRenderer), typeof(TextMesh), typeof(Rigidbody2D), typeof(Reubicador), typeof(AnswerControllerIngles4b), typeof(BubblesIngles4b));
+			var a = Get<AnswerControllerIngles4b>(root);
+			Obj("Shadow", root, typeof(MeshRenderer));
+			a.lvl = Scenes.None9<LevelControllerIngles4b>();
+			a.parachutesParent = root.transform;
+			a.geParachute = Resources.Load<GameObject>("Prefabs/Ingles4b/Parachute");
+			a.geWings = a.geEffectExplosion = a.geEffectExplosionWater = a.geEffectWordInWater = Scenes.Asset("Prefabs/Games/Effect");
+			Get<BubblesIngles4b>(root).geBubble = Scenes.Asset("Prefabs/Games/Effect");
+		}
+		static void Prefabs_Ingles4b_Parachute(GameObject root) { SpriteOn9(root); }
+		static void Prefabs_Ingles4b_Cloud(GameObject root) { SpriteOn9(root); }
 	}
 }

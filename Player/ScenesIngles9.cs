@@ -27,7 +27,7 @@ namespace Player
 		{
 			var g = new GameObject("none");
 			g.SetActive(false);
-			T c = (T)g.AddComponent(typeof(T));
+			T c = typeof(T) == typeof(Transform) ? (T)(Component)g.transform : (T)g.AddComponent(typeof(T));
 			UnityEngine.Object.DestroyImmediate(g);
 			return c;
 		}
@@ -82,6 +82,30 @@ namespace Player
 				lc.spriteBackGroundFloor = Sprites9(4);
 				lc.geHen = hen;
 			});
+		}
+
+		/// <summary>Ingles4b: answer words fall on parachutes into the sea; the ship sails under the right one to catch it.</summary>
+		static void Ingles4b()
+		{
+			Game9<LevelControllerIngles4b>(lc =>
+			{
+				lc.geShip = Resources.Load<GameObject>("Prefabs/Ingles4b/Ship");
+				lc.geAnswerLevel = Resources.Load<GameObject>("Prefabs/Ingles4b/Answer");
+				lc.GECloud = Resources.Load<GameObject>("Prefabs/Ingles4b/Cloud");
+			}, true);
+			Sprite9("fondo_level", null).transform.position = new Vector3(0, 0, 0);
+			Obj("GEGroupBottom", (Transform)null);
+			Sprite9("Sky", Obj("GESkies", (Transform)null));
+			Obj("questiontext", Obj("TextoBonus", (Transform)null), typeof(TextMesh));
+			Obj("GEBorderLeftClouds", (Transform)null);
+			foreach (string group in new[] { "GEGroupWaters", "GEGroupWatersMiddle", "GEGroupWatersBackGround" })
+				Obj("Water", Obj(group, (Transform)null), typeof(MeshRenderer), typeof(ScrollControllerIngles4b));
+			Obj("GEWaterMiddleRelleno", (Transform)null, typeof(MeshRenderer));
+			Obj("GEBorderLeft", (Transform)null);
+			Obj("GEBorderRight", (Transform)null);
+			Obj("GEInstantiateBubblesWater", (Transform)null).transform.position = new Vector3(0, -3, 0);
+			Obj("GEInstantiateShip", (Transform)null).transform.position = new Vector3(0, -2.5f, 0);
+			Obj("GEBottomEarth", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -6, 0);
 		}
 	}
 }

@@ -46,5 +46,28 @@ namespace Game.Tests
 			Named("GEBulletIngles4").transform.position = Saucer4().transform.position;
 			Run(0.1f);
 		}
+
+		[Fact]
+		public void Ingles4b_TheShipCatchesTheFallingWords()
+		{
+			var lc = Play<LevelControllerIngles4b>("Ingles4b");
+			Run(5f);
+			Catch4b(true);
+			Assert.Equal(1, lc.totalRights);
+			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Run(7f);
+			Catch4b(false);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// A word of the question now falling (right: the answer) goes into the ship's hold.
+		static void Catch4b(bool right)
+		{
+			var word = Object.FindObjectsOfType<AnswerControllerIngles4b>().Last(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
+			word.transform.position = Named("GEShipHead").transform.position;
+			Run(0.1f);
+		}
 	}
 }
