@@ -108,14 +108,15 @@ public class LevelControllerLengua1c : LevelController
 		// The portals are spread over the river, above the ducks' way.
 		for (int i = 0; i < jugada.respuestas.Count; i++)
 		{
-			GameObject portal = Instantiate(gePortal, UtilsCustom.getInstance().ScreenPositionVP((i + 1f) / (jugada.respuestas.Count + 1f), 0.8f, "fondo_level"), Quaternion.identity) as GameObject;
+			// Made through the Instantiator, which HidePortals and the ducks destroy them with.
+			GameObject portal = Instantiator.getInstance().InstantiateObjectAtPosition(gePortal, UtilsCustom.getInstance().ScreenPositionVP((i + 1f) / (jugada.respuestas.Count + 1f), 0.8f, "fondo_level"));
 			portal.name = "Portal" + i;
 			portal.GetComponent<AnswerControllerLengua1c>().answerID = i;
 			portal.GetComponentInChildren<TextMesh>().text = jugada.respuestas[i].ToString();
 			portals.Add(portal);
 		}
 
-		duck = (Instantiate(geDuck, GameObject.Find("MarkerStartDucksBot").transform.position, Quaternion.identity) as GameObject).GetComponent<DuckControllerLengua1c>();
+		duck = Instantiator.getInstance().InstantiateObjectAtPosition(geDuck, GameObject.Find("MarkerStartDucksBot").transform.position).GetComponent<DuckControllerLengua1c>();
 		StartCoroutine(WaitForStartDuck(0.1f));
 	}
 

@@ -1,0 +1,38 @@
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>The assets of the Spanish games of courses 1 to 3 (issue 10).</summary>
+	public static partial class Prefabs
+	{
+		/// <summary>Art of w x h units (blank art is 0.64 units square).</summary>
+		public static Sprite Art(string name, float w, float h) { return new Sprite { name = name, rect = new Rect(0, 0, w * 100, h * 100) }; }
+
+		/// <summary>An unregistered asset (a prefab field's value) with the components given.</summary>
+		static GameObject Asset(string name, params object[] components) { return Obj(name, (Transform)null, components); }
+
+		static GameObject Effect() { return (GameObject)Resources.Load("Prefabs/Games/Effect"); }
+
+		/// <summary>The line of ducks: head, body parts and tail, each a collider that meets the waterfall.</summary>
+		static void Prefabs_Lengua1c_GEDuckLengua1c(GameObject root)
+		{
+			var duck = Get<DuckControllerLengua1c>(Add(root, typeof(DuckControllerLengua1c)));
+			duck.geHead = Asset("DuckMom", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			duck.geBody = Asset("DuckBody", typeof(SpriteRenderer), typeof(Reubicador), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			duck.geTail = Asset("LastDuck", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			foreach (GameObject part in new[] { duck.geHead, duck.geBody, duck.geTail })
+			{
+				Get<Rigidbody2D>(part).isKinematic = true;
+				Get<DuckDeadControllerLengua1c>(part).DuckFallEffect = Effect();
+			}
+		}
+
+		/// <summary>A whirl portal: the answer's text over a tappable collider.</summary>
+		static void Prefabs_Lengua1c_GEPortalLengua1c(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua1c))).isKinematic = true;
+			Obj("answertext", root, typeof(TextMesh));
+		}
+	}
+}

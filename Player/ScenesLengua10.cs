@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>The Spanish games of courses 1 to 3 (issue 10): their scenes around the levels.</summary>
+	public static partial class Scenes
+	{
+		/// <summary>The five levels of a game, each given its game's inspector values.</summary>
+		static LevelController[] Levels<T>(Action<T> set) where T : LevelController
+		{
+			return Enumerable.Range(1, 5).Select(n => { T l = Level<T>(n); set(l); return (LevelController)l; }).ToArray();
+		}
+
+		/// <summary>A scene sprite of w x h units at (x, y), with the components given.</summary>
+		static GameObject Scenery(string name, float x, float y, float w, float h, params object[] components)
+		{
+			var g = Obj(name, (Transform)null, components);
+			Get<SpriteRenderer>(Add(g, typeof(SpriteRenderer))).sprite = Prefabs.Art(name, w, h);
+			g.transform.position = new Vector3(x, y, 0);
+			return g;
+		}
+
+		/// <summary>Lengua1c: ducks swim along the river to the waterfall; the answers are whirl portals above it.</summary>
+		static void Lengua1c()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Obj("MarkerStartDucksBot", (Transform)null).transform.position = new Vector3(-9, 0, 0);
+			Obj("MarkerFinalDucks", (Transform)null).transform.position = new Vector3(9, 0, 0);
+			Get<BoxCollider2D>(Scenery("WaterFall", 9.5f, 0, 1, 10, typeof(BoxCollider2D))).size = new Vector2(1, 10);
+			// The ducks' swim lasts from 20 s (easiest) to 10 s.
+			GameScene(Levels<LevelControllerLengua1c>(l => { l.geDuck = Asset("Prefabs/Lengua1c/GEDuckLengua1c"); l.gePortal = Asset("Prefabs/Lengua1c/GEPortalLengua1c"); l.minDifficulty = 20; l.maxDifficulty = 10; }));
+		}
+	}
+}

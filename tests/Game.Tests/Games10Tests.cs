@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The Spanish games of courses 1 to 3: each played at level 1, answered right and wrong through its own input.</summary>
+	public class Games10Tests : PlayTest
+	{
+		static T Controller<T>() where T : LevelController { return Object.FindObjectOfType<T>(); }
+		static int Correct(LevelController l) { return JugadaOf(l).indicerespuestacorrecta[0]; }
+		static JugadaRespuestasGeneral JugadaOf(LevelController l)
+		{
+			var list = (System.Collections.Generic.List<JugadaRespuestasGeneral>)l.GetType().GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(l);
+			return list[l.move];
+		}
+
+		/// <summary>A finger (and the mouse with it) at a world point for a frame, in the phase given.</summary>
+		static void Finger(Vector3 world, TouchPhase phase)
+		{
+			Vector3 screen = Camera.main.WorldToScreenPoint(world);
+			Input.SetMouse(0, phase != TouchPhase.Ended, screen);
+			Input.SetTouches(new Touch { position = screen, phase = phase });
+			Engine.Step();
+		}
+		/// <summary>A tap with the finger on an object.</summary>
+		static void Touch(string name) { Vector3 at = Named(name).transform.position; Finger(at, TouchPhase.Began); Finger(at, TouchPhase.Ended); }
+
+		[Fact]
+		public void Lengua1cTheDucksSwimIntoTheTappedPortal()
+		{
+			var level = (LevelControllerLengua1c)Play("Lengua1c");
+			Touch("Portal" + Correct(level));
+			Run(1.5f);
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			Run(1.5f);
+			Touch("Portal" + (Correct(level) + 1) % 3);
+			Run(1.5f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.GetComponentInChildren<HeartsController>().actualLives);
+			// Ducks left to swim fall down the waterfall: a fail.
+			Run(22f);
+			Assert.Equal(2, level.totalFails);
+			Assert.Equal(3, level.exerciseNow);
+		}
+	}
+}
