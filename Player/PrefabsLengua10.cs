@@ -34,5 +34,30 @@ namespace Player
 			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua1c))).isKinematic = true;
 			Obj("answertext", root, typeof(TextMesh));
 		}
+	
+
+		/// <summary>A gate: its answer's text, its doors and the ship it raises.</summary>
+		static void Prefabs_Lengua3c_GEAnswerLengua3c(GameObject root)
+		{
+			var gate = Get<AnswerControllerLengua3c>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerControllerLengua3c), typeof(Animator)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			gate.animatorGates = Get<Animator>(root);
+			gate.textMesh = Get<TextMesh>(Obj("answertext", root, typeof(TextMesh)));
+			var ship = Asset("GEShipLengua3c", typeof(SpriteRenderer), typeof(ShipControllerLengua3c));
+			Get<Rigidbody2D>(ship).isKinematic = true;
+			Get<ShipControllerLengua3c>(ship).geEffect = Obj("Fire", ship);
+			Get<ShipControllerLengua3c>(ship).geEffectExplosion = Effect();
+			Get<ShipControllerLengua3c>(ship).myListShipsSprites.Add(Art("Ship", 0.64f, 0.64f));
+			gate.geShip = ship;
+		}
+
+		/// <summary>An enemy crossing the sky; level 3 takes its third look.</summary>
+		static void Prefabs_Lengua3c_GEEnemyLengua3c(GameObject root)
+		{
+			var enemy = Get<EnemyControllerLengua3c>(Add(root, typeof(SpriteRenderer), typeof(EnemyControllerLengua3c)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			enemy.geEffect = enemy.geEffectSmoke = enemy.geEffectExplosion = Effect();
+			for (int i = 0; i < 3; i++) enemy.myListEnemiesSprites.Add(Art("Enemy" + i, 0.64f, 0.64f));
+		}
 	}
 }

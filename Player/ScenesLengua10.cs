@@ -33,5 +33,16 @@ namespace Player
 			// The ducks' swim lasts from 20 s (easiest) to 10 s.
 			GameScene(Levels<LevelControllerLengua1c>(l => { l.geDuck = Asset("Prefabs/Lengua1c/GEDuckLengua1c"); l.gePortal = Asset("Prefabs/Lengua1c/GEPortalLengua1c"); l.minDifficulty = 20; l.maxDifficulty = 10; }));
 		}
+	
+
+		/// <summary>Lengua3c: three gates hold the answers' ships; the right one flies up to the top blocker, enemies cross the sky.</summary>
+		static void Lengua3c()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Scenery("GEGameBackGround", 0, 0, 18, 10);
+			Get<BoxCollider2D>(Scenery("GEBlockUp", 0, 4.5f, 18, 1, typeof(BoxCollider2D))).size = new Vector2(30, 1);
+			// Enemies alive at once: none on the easiest setting, up to three.
+			GameScene(Levels<LevelControllerLengua3c>(l => { l.geAnswerLevel = Asset("Prefabs/Lengua3c/GEAnswerLengua3c"); l.geEnemy = Asset("Prefabs/Lengua3c/GEEnemyLengua3c"); l.show3Answers = true; l.maxDifficulty = 3; }));
+		}
 	}
 }

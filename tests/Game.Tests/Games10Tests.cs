@@ -24,7 +24,8 @@ namespace Game.Tests
 			Engine.Step();
 		}
 		/// <summary>A tap with the finger on an object.</summary>
-		static void Touch(string name) { Vector3 at = Named(name).transform.position; Finger(at, TouchPhase.Began); Finger(at, TouchPhase.Ended); }
+		static void Touch(string name) { Touch(Named(name)); }
+		static void Touch(GameObject g) { Vector3 at = g.transform.position; Finger(at, TouchPhase.Began); Finger(at, TouchPhase.Ended); }
 
 		[Fact]
 		public void Lengua1cTheDucksSwimIntoTheTappedPortal()
@@ -38,11 +39,28 @@ namespace Game.Tests
 			Touch("Portal" + (Correct(level) + 1) % 3);
 			Run(1.5f);
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, level.GetComponentInChildren<HeartsController>().actualLives);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 			// Ducks left to swim fall down the waterfall: a fail.
 			Run(22f);
 			Assert.Equal(2, level.totalFails);
 			Assert.Equal(3, level.exerciseNow);
+		}
+	
+
+		[Fact]
+		public void Lengua3cTheRightShipFliesUpAndAWrongOneExplodes()
+		{
+			var level = (LevelControllerLengua3c)Play("Lengua3c");
+			Run(2f);
+			System.Func<int, GameObject> gate = i => Object.FindObjectsOfType<AnswerControllerLengua3c>().First(a => a.answerIndex == i).gameObject;
+			Touch(gate(Correct(level)));
+			Run(6f);
+			Assert.Equal(1, level.totalRights);
+			Run(4f);
+			Touch(gate((Correct(level) + 1) % 3));
+			Run(0.5f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 	}
 }
