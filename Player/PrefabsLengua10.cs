@@ -59,5 +59,28 @@ namespace Player
 			enemy.geEffect = enemy.geEffectSmoke = enemy.geEffectExplosion = Effect();
 			for (int i = 0; i < 3; i++) enemy.myListEnemiesSprites.Add(Art("Enemy" + i, 0.64f, 0.64f));
 		}
+	
+
+		/// <summary>The flying player of Lengua1: its body catches the bubbles it touches.</summary>
+		static void Prefabs_Lengua1_player2dLengua1(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerControlLengua1)); }
+
+		/// <summary>The bubble spawner and its bubble: a letter on a falling trigger.</summary>
+		static void Prefabs_Lengua1_SpawnBurbujas(GameObject root)
+		{
+			var bubble = Asset("Burbuja", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(BurbujaControllerLengua1));
+			Get<CircleCollider2D>(bubble).isTrigger = true;
+			Obj("answertext", bubble, typeof(TextMesh));
+			var b = Get<BurbujaControllerLengua1>(bubble);
+			b.velocity = 0.1f;
+			b.destroyBallParticlesAir = b.destroyBallParticlesGround = Effect();
+			Get<BackgroundPropSpawnerLengua1>(Add(root, typeof(BackgroundPropSpawnerLengua1))).burbuja = bubble;
+		}
+		static void Prefabs_Lengua1_SpawnEnemies(GameObject root) { }
+		static void Prefabs_Lengua1_WallController(GameObject root)
+		{
+			Add(root, typeof(WallControllerLengua1));
+			Get<BoxCollider2D>(Obj("WallLeft", root, typeof(BoxCollider2D))).transform.position = new Vector3(-9.5f, 0, 0);
+			Get<BoxCollider2D>(Obj("WallRight", root, typeof(BoxCollider2D))).transform.position = new Vector3(9.5f, 0, 0);
+		}
 	}
 }

@@ -44,5 +44,21 @@ namespace Player
 			// Enemies alive at once: none on the easiest setting, up to three.
 			GameScene(Levels<LevelControllerLengua3c>(l => { l.geAnswerLevel = Asset("Prefabs/Lengua3c/GEAnswerLengua3c"); l.geEnemy = Asset("Prefabs/Lengua3c/GEEnemyLengua3c"); l.show3Answers = true; l.maxDifficulty = 3; }));
 		}
+	
+
+		/// <summary>Lengua1: the flying player catches the falling letter bubbles of the word in order.</summary>
+		static void Lengua1()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Get<BoxCollider2D>(Scenery("Suelo", 0, -5.5f, 18, 1, typeof(BoxCollider2D))).size = new Vector2(30, 1);
+			GameScene(Levels<LevelsControllerLengua1>(l =>
+			{
+				l.player = Asset("Prefabs/Lengua1/player2dLengua1");
+				l.SpawnBurbujas = Asset("Prefabs/Lengua1/SpawnBurbujas");
+				l.SpawnEnemies = Asset("Prefabs/Lengua1/SpawnEnemies");
+				l.WallController = Asset("Prefabs/Lengua1/WallController");
+				l.timeToDestroyBall = 3;
+			}));
+		}
 	}
 }

@@ -62,5 +62,30 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+	
+
+		[Fact]
+		public void Lengua1ThePlayerCatchesTheLettersOfTheWordInOrder()
+		{
+			var level = (LevelsControllerLengua1)Play("Lengua1");
+			GameObject player = Named("player2dLengua1(Clone)");
+			System.Action<System.Func<string, bool>> catchBubble = wanted =>
+			{
+				BurbujaControllerLengua1 bubble = null;
+				for (int i = 0; i < 100 && bubble == null; i++) { Run(0.2f); bubble = Object.FindObjectsOfType<BurbujaControllerLengua1>().FirstOrDefault(b => wanted(b.value)); }
+				player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+				player.transform.position = bubble.transform.position;
+				Engine.Step();
+			};
+			string word = JugadaOf(level).pregunta;
+			for (int i = 0; i < word.Length; i++)
+				catchBubble(v => v == JugadaOf(level).respuestas[JugadaOf(level).indicerespuestacorrecta[level.wordPos]].ToString());
+			Assert.Equal(1, level.totalRights);
+			Assert.NotEqual(word, JugadaOf(level).pregunta);
+			catchBubble(v => !JugadaOf(level).pregunta.Contains(v));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.True(player.GetComponent<PlayerControlLengua1>().falling);
+		}
 	}
 }
