@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The maths games of courses 5 and 6 and the science games: each played at level 1, answered once right and once wrong.</summary>
+	public class Games13Tests : PlayTest
+	{
+		static T Play13<T>(string game, int level = 1) where T : LevelController
+		{
+			GamesManager.getInstance().LoadMyListSystemGames();
+			GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
+			PlayerController.getInstance().dataSystem._levelActualPlay = level;
+			Load(game);
+			GameController.getInstance().StartGame();
+			GameController.getInstance().menugames.ChangeScreen(StatusMenuGames.Game);
+			Run(1f);
+			return Object.FindObjectOfType<T>();
+		}
+
+		[Fact]
+		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
+		{
+			var level = Play13<LevelControllerMatematicas5>("Matematicas5");
+			var ship = Named("GEShipCollider");
+			AnswerControllerMatematicas5 Answer(int index) { return Object.FindObjectsOfType<AnswerControllerMatematicas5>().First(a => a.answerindex == index); }
+			Answer(1).transform.position = ship.transform.position;
+			Run(0.1f);
+			Assert.Equal(1, level.totalRights);
+			Assert.Equal(1, level.exerciseNow);
+			Run(3.5f);
+			Answer(0).transform.position = ship.transform.position;
+			Run(0.1f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.True(level.score >= 2);
+			// A number that falls to the ground goes back up to wait for its next drop.
+			Run(3f);
+			var drop = Answer(0);
+			drop.GetComponent<Rigidbody2D>().isKinematic = false;
+			drop.transform.position = Named("GEBottomEarth").transform.position;
+			Run(0.1f);
+			Assert.True(drop.GetComponent<Rigidbody2D>().isKinematic);
+			Assert.False(drop.downEarth);
+			Assert.Equal(18.80517f, drop.transform.position.y, 3);
+		}
+	}
+}
