@@ -23,5 +23,74 @@ namespace Player
 			Get<BoxCollider2D>(Obj("GEShipCollider", root, typeof(BoxCollider2D))).isTrigger = true;
 		}
 		static void Prefabs_Matematicas5_Cloud(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+
+		// Matematicas5b: the ship with its motors, move and fire buttons and bullet; the answer enemies,
+		// the star, the small enemies with their bullet, and a barrier of three pieces.
+		static void Prefabs_Matematicas5b_Ship(GameObject root)
+		{
+			var ship = Get<ShipControllerMatematicas5b>(Add(root, typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(BoxCollider2D), typeof(ShipControllerMatematicas5b)));
+			Body13(root, true);
+			ship.geCenterShip = Obj("GECenterShip", root);
+			ship.geMotorLeft = Obj("GEMotorLeft", root, typeof(ParticleSystem), typeof(ShipMotorControllerMatematicas5b));
+			ship.geMotorRight = Obj("GEMotorRight", root, typeof(ParticleSystem), typeof(ShipMotorControllerMatematicas5b));
+			ship.geMoveControllerShip = Resources.Load<GameObject>("Prefabs/Matematicas5b/MoveControls");
+			ship.geShoot = Resources.Load<GameObject>("Prefabs/Matematicas5b/ShootButton");
+			ship.geBullet = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEShipBulletMatematicas5b");
+			ship.MaxVelocity = 5;
+			ship.Aceleration = 5;
+		}
+		static void Prefabs_Matematicas5b_MoveControls(GameObject root)
+		{
+			foreach (string side in new[] { "Left", "Right" })
+			{
+				var button = Obj("GEShipControl" + side + "Matematicas5b", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipMoveControllerMatematicas5b));
+				Body13(button, true);
+				Get<ShipMoveControllerMatematicas5b>(button).conrolLeft = side == "Left";
+			}
+		}
+		static void Prefabs_Matematicas5b_ShootButton(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipShootControllerMatematicas5b));
+			Body13(root, true);
+		}
+		static void Prefabs_Matematicas5b_GEShipBulletMatematicas5b(GameObject root) { Bullet13(root); Get<Rigidbody2D>(root).gravityScale = 0; }
+		static void Prefabs_Matematicas5b_GEMiniEnemyBulletMatematicas5b(GameObject root) { Bullet13(root); }
+		static void Bullet13(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ShipBulletControllerMatematicas5b));
+			Get<BoxCollider2D>(root).isTrigger = true;
+			Get<BoxCollider2D>(root).size = new Vector2(0.2f, 0.4f);
+		}
+		static void Prefabs_Matematicas5b_Enemy(GameObject root)
+		{
+			Enemy13(root, typeof(EnemyControllerMatematicas5b));
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Matematicas5b_Star(GameObject root) { Enemy13(root, typeof(EnemyControllerMatematicas5b)); }
+		static void Prefabs_Matematicas5b_MiniEnemy(GameObject root) { Enemy13(root, typeof(MiniEnemyControllerMatematicas5b)); }
+		static void Enemy13(GameObject root, System.Type script)
+		{
+			var enemy = Get<MiniEnemyControllerMatematicas5b>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), script));
+			Get<SpriteRenderer>(root).sprite = Resources.Load<Sprite>("Sprites/enemy");
+			enemy.lifes = 1;
+			enemy.sprites = new[] { Resources.Load<Sprite>("Sprites/enemy"), Resources.Load<Sprite>("Sprites/strongEnemy") };
+			enemy.geBulletMiniEnemy = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEMiniEnemyBulletMatematicas5b");
+		}
+		static void Prefabs_Matematicas5b_Block(GameObject root)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				var piece = Obj("Piece" + i, root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(BlockControllerMatematicas5b));
+				piece.transform.localPosition = new Vector3(i * 0.5f - 0.5f, 0, 0);
+				Get<BoxCollider2D>(piece).size = new Vector2(0.5f, 0.3f);
+			}
+		}
+
+		/// <summary>A body the code moves itself, out of gravity's pull.</summary>
+		static void Body13(GameObject g, bool kinematic)
+		{
+			Get<Rigidbody2D>(g).gravityScale = 0;
+			Get<Rigidbody2D>(g).isKinematic = kinematic;
+		}
 	}
 }

@@ -58,5 +58,29 @@ namespace Player
 				l.storm = l.level >= 4;
 			}
 		}
+
+		/// <summary>The ship shoots the enemy that carries the number completing the sum, under a squad of small enemies.</summary>
+		static void Matematicas5b()
+		{
+			Obj("cielo_matematicas5b", (Transform)null, typeof(SpriteRenderer));
+			Obj("questiontext", Obj("TextoBonus", (Transform)null), typeof(TextMesh));
+			foreach (string name in new[] { "GEBorderLeft", "GEBorderRight", "GEBottom", "GETop" })
+				Get<BoxCollider2D>(Obj(name, (Transform)null, typeof(BoxCollider2D))).size = new Vector2(40, 0.2f);
+			foreach (var l in Levels13<LevelControllerMatematicas5b>())
+			{
+				l.progressBarTimerGame = Asset13("Mates13/ProgressBarTimerGame");
+				l.GEHeartController = Asset13("Mates13/HeartController");
+				l.geShip = Asset13("Matematicas5b/Ship");
+				l.geAnswerLevel = Asset13("Matematicas5b/Enemy");
+				l.GEStarBonus = Asset13("Matematicas5b/Star");
+				l.geMiniEnemy = Asset13("Matematicas5b/MiniEnemy");
+				l.geBlock = Asset13("Matematicas5b/Block");
+				l.speedBulletShip = new Vector2(0, 300);
+				l.totalMiniEnemiesColumns = 5;
+				l.totalMiniEnemiesRows = 3;
+				l.minTimeToShootMiniEnemies = 2;
+				l.maxTimeToShootMiniEnemies = 4;
+			}
+		}
 	}
 }

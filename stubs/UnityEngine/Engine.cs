@@ -111,9 +111,10 @@ namespace UnityEngine
 			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>())
 				.Where(b => b.enabled && !b.destroyed && b.awoken).ToList();
 		}
+		/// <summary>Calls a frame message on each running behaviour whose Start has run (one made during the frame waits for the next).</summary>
 		static void Each(string name)
 		{
-			foreach (MonoBehaviour b in Running()) if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
+			foreach (MonoBehaviour b in Running()) if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
 		}
 
 		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene loads.</summary>

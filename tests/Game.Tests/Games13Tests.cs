@@ -45,5 +45,38 @@ namespace Game.Tests
 			Assert.False(drop.downEarth);
 			Assert.Equal(18.80517f, drop.transform.position.y, 3);
 		}
+
+		/// <summary>A finger on the object's screen point, in that phase, for a frame.</summary>
+		static void Touch13(GameObject g, TouchPhase phase)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(g.transform.position) });
+			Run(1 / 30f);
+		}
+
+		[Fact]
+		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
+		{
+			var level = Play13<LevelControllerMatematicas5b>("Matematicas5b");
+			Run(2.5f);
+			void Shoot(bool right)
+			{
+				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right);
+				Touch13(Named("ShootButton"), TouchPhase.Began);
+				Touch13(Named("ShootButton"), TouchPhase.Ended);
+				// The hit is taken on a clear spot, away from the other enemies.
+				Vector3 clear = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 10));
+				enemy.transform.position = Named("GEShipBulletMatematicas5b(Clone)").transform.position = clear;
+				Run(1 / 30f);
+			}
+			Shoot(true);
+			Assert.Equal(1, level.totalRights);
+			Assert.Contains("<color=lime>", level.menuGames.menuGamesPanelGame.GetTextQuestion());
+			Assert.Empty(Object.FindObjectsOfType<EnemyControllerMatematicas5b>());
+			Run(5f);
+			Shoot(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.True(level.score >= 2);
+		}
 	}
 }
