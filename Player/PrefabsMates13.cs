@@ -6,10 +6,6 @@ namespace Player
 	/// <summary>The prefabs of the maths games of courses 5 and 6 and of the science games.</summary>
 	public static partial class Prefabs
 	{
-		// The level's time bar and hearts, as these games instantiate them.
-		static void Prefabs_Mates13_ProgressBarTimerGame(GameObject root) { Add(root, typeof(ProgressBarTimerGameController)); }
-		static void Prefabs_Mates13_HeartController(GameObject root) { Add(root, typeof(HeartsController)); }
-
 		// Matematicas5: a falling number, the ship with the collider that catches it, a cloud.
 		static void Prefabs_Matematicas5_Answer(GameObject root)
 		{

@@ -8,31 +8,12 @@ namespace Player
 	/// <summary>The game scenes of the maths games of courses 5 and 6 and of the science games.</summary>
 	public static partial class Scenes
 	{
-		/// <summary>
-		/// What each of these game scenes holds: its sound manager, the camera rig the game controller
-		/// moves to the game screen (marker 4), the solutions settings, the menu background, and the game
-		/// controller with one inactive level object per level, each with the game's level controller
-		/// and its number (level 5 is the bonus level).
-		/// </summary>
-		static T[] Levels13<T>(int count = 5) where T : LevelController
+		/// <summary>The five levels of one of these games in its game scene, with the menu background (level 5 is the bonus level).</summary>
+		static T[] Levels13<T>() where T : LevelController
 		{
-			Obj("_AudioManager", (Transform)null, typeof(AudioSource), typeof(AudioManager));
-			var rig = Get<CameraControllerGames>(Obj("cameraController", (Transform)null, typeof(CameraControllerGames)));
-			rig._positionMarkers = Enumerable.Range(0, 5).Select(i => Obj("Marker" + i, rig.gameObject)).ToArray();
-			foreach (GameObject m in rig._positionMarkers) m.transform.position = new Vector3(0, 0, -10);
-			Obj("MenuSolutionsController", (Transform)null, typeof(MenuSolutionsController));
 			Obj("fondo_level", (Transform)null, typeof(SpriteRenderer));
-			var game = Get<GameController>(Obj("GameController", (Transform)null, typeof(GameController)));
-			game.levels = new GameObject[count];
-			var levels = new T[count];
-			for (int i = 0; i < count; i++)
-			{
-				game.levels[i] = Obj("Level" + (i + 1), game.gameObject);
-				game.levels[i].SetActive(false);
-				levels[i] = (T)game.levels[i].AddComponent(typeof(T));
-				levels[i].level = i + 1;
-				levels[i].level5Bonus = i == 4;
-			}
+			T[] levels = Enumerable.Range(1, 5).Select(n => Level<T>(n)).ToArray();
+			GameScene(levels);
 			return levels;
 		}
 
@@ -48,8 +29,6 @@ namespace Player
 			Get<BoxCollider2D>(Obj("GEBottomEarth", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(40, 1);
 			foreach (var l in Levels13<LevelControllerMatematicas5>())
 			{
-				l.progressBarTimerGame = Asset13("Mates13/ProgressBarTimerGame");
-				l.GEHeartController = Asset13("Mates13/HeartController");
 				l.geAnswerLevel = Asset13("Matematicas5/Answer");
 				l.GEShip = Asset13("Matematicas5/Ship");
 				l.GECloud = Asset13("Matematicas5/Cloud");
@@ -68,8 +47,6 @@ namespace Player
 				Get<BoxCollider2D>(Obj(name, (Transform)null, typeof(BoxCollider2D))).size = new Vector2(40, 0.2f);
 			foreach (var l in Levels13<LevelControllerMatematicas5b>())
 			{
-				l.progressBarTimerGame = Asset13("Mates13/ProgressBarTimerGame");
-				l.GEHeartController = Asset13("Mates13/HeartController");
 				l.geShip = Asset13("Matematicas5b/Ship");
 				l.geAnswerLevel = Asset13("Matematicas5b/Enemy");
 				l.GEStarBonus = Asset13("Matematicas5b/Star");
@@ -81,6 +58,13 @@ namespace Player
 				l.minTimeToShootMiniEnemies = 2;
 				l.maxTimeToShootMiniEnemies = 4;
 			}
+		}
+
+		/// <summary>Science2a: the answers' level template on a plain background.</summary>
+		static void Science2a()
+		{
+			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
+			Levels13<LevelControllerScience2a>();
 		}
 	}
 }

@@ -7,22 +7,10 @@ namespace Game.Tests
 	/// <summary>The maths games of courses 5 and 6 and the science games: each played at level 1, answered once right and once wrong.</summary>
 	public class Games13Tests : PlayTest
 	{
-		static T Play13<T>(string game, int level = 1) where T : LevelController
-		{
-			GamesManager.getInstance().LoadMyListSystemGames();
-			GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
-			PlayerController.getInstance().dataSystem._levelActualPlay = level;
-			Load(game);
-			GameController.getInstance().StartGame();
-			GameController.getInstance().menugames.ChangeScreen(StatusMenuGames.Game);
-			Run(1f);
-			return Object.FindObjectOfType<T>();
-		}
-
 		[Fact]
 		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
 		{
-			var level = Play13<LevelControllerMatematicas5>("Matematicas5");
+			var level = (LevelControllerMatematicas5)Play("Matematicas5");
 			var ship = Named("GEShipCollider");
 			AnswerControllerMatematicas5 Answer(int index) { return Object.FindObjectsOfType<AnswerControllerMatematicas5>().First(a => a.answerindex == index); }
 			Answer(1).transform.position = ship.transform.position;
@@ -56,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
 		{
-			var level = Play13<LevelControllerMatematicas5b>("Matematicas5b");
+			var level = (LevelControllerMatematicas5b)Play("Matematicas5b");
 			Run(2.5f);
 			void Shoot(bool right)
 			{
