@@ -88,5 +88,30 @@ namespace Player
 			Get<Rigidbody2D>(g).gravityScale = 0;
 			Get<Rigidbody2D>(g).isKinematic = kinematic;
 		}
+
+		// Matematicas5c: the meadow (its background sprite sets the camera) with six house markers, and a
+		// creature in its house with the three objects it may hold and their label.
+		static void Prefabs_Matematicas5c_Level(GameObject root)
+		{
+			Get<SpriteRenderer>(Obj("Fondo", root, typeof(SpriteRenderer))).sprite = Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f));
+			var markers = Obj("MarkersHouses", root);
+			for (int i = 0; i < 6; i++) Obj("Marker" + i, markers).transform.position = new Vector3(i % 3 * 4 - 4, i / 3 * 2.5f + 0.5f, 0);
+		}
+		static void Prefabs_Matematicas5c_Topito(GameObject root)
+		{
+			var topito = Get<TopitoControllerMatematicas5c>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TopitoControllerMatematicas5c)));
+			Body13(root, true);
+			Get<BoxCollider2D>(root).size = new Vector2(2, 2);
+			topito.spriteList = new[] { Resources.Load<Sprite>("Sprites/topito") };
+			topito.content = Obj("content", root);
+			topito.capacity = Obj("capacity", topito.content, typeof(SpriteRenderer), typeof(Reubicador));
+			topito.weight = Obj("weight", topito.content, typeof(SpriteRenderer), typeof(Reubicador));
+			topito.distance = Obj("distance", topito.content, typeof(SpriteRenderer), typeof(Reubicador));
+			topito.text = Get<TextMesh>(Obj("text", topito.content, typeof(TextMesh), typeof(MeshRenderer), typeof(Reubicador)));
+			topito.sprite = Obj("sprite", root, typeof(SpriteRenderer));
+			topito.house = Obj("house", root, typeof(HouseControllerMatematicas5c));
+			Get<HouseControllerMatematicas5c>(topito.house).front = Obj("front", topito.house, typeof(SpriteRenderer));
+			Get<HouseControllerMatematicas5c>(topito.house).back = Obj("back", topito.house, typeof(SpriteRenderer));
+		}
 	}
 }

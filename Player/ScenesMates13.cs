@@ -66,5 +66,16 @@ namespace Player
 			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
 			Levels13<LevelControllerScience2a>();
 		}
+
+		/// <summary>Creatures pop out of their houses holding a capacity, weight or distance; the child taps the one asked for.</summary>
+		static void Matematicas5c()
+		{
+			foreach (var l in Levels13<LevelControllerMatematicas5c>())
+			{
+				l.GELevel = Asset13("Matematicas5c/Level");
+				l.GETopito = Asset13("Matematicas5c/Topito");
+				l.housesColor = Color.white;
+			}
+		}
 	}
 }

@@ -66,5 +66,30 @@ namespace Game.Tests
 			Assert.Equal(2, level.exerciseNow);
 			Assert.True(level.score >= 2);
 		}
+
+		[Fact]
+		public void Matematicas5cTheChildTapsTheCreatureWithTheAskedMeasureThenAnother()
+		{
+			var level = (LevelControllerMatematicas5c)Play("Matematicas5c");
+			// The asked measure ends the question ("Toca el peso: 2 kg"); the tap counts while its holder is out.
+			void TapOut(bool right)
+			{
+				string asked = level.menuGames.menuGamesPanelGame.GetTextQuestion().Split(':').Last().Trim();
+				for (int i = 0; i < 90; i++, Run(1 / 30f))
+				{
+					var out_ = Object.FindObjectsOfType<TopitoControllerMatematicas5c>().FirstOrDefault(t => !t.isReady() && t.sprite.transform.localScale.x > 0.5f
+						&& (t.text.text.Replace("\n", "").Replace(" ", "") == asked.Replace(" ", "")) == right);
+					if (out_ != null) { Touch13(out_.gameObject, TouchPhase.Began); Touch13(out_.gameObject, TouchPhase.Ended); return; }
+				}
+				Assert.Fail("no creature came out with the answer");
+			}
+			TapOut(true);
+			Assert.Equal(1, level.totalRights);
+			Run(3.5f);
+			TapOut(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
