@@ -45,5 +45,9 @@ namespace Player
 			Get<UnityEngine.UI.Button>(Obj("ButtonPortada", cover, typeof(UnityEngine.UI.Button))).onClick.AddListener(() => load.ShowPortada(false));
 			cover.SetActive(false);
 		}
+
+		// Not built yet: the main menu and the levels screen (the shell's jobs).
+		static void SceneMain() { }
+		static void SceneLevels() { }
 	}
 }

@@ -36,8 +36,5 @@ namespace Player
 				shop.buttomControllerGamesSelectLevel[n - 1] = level;
 			}
 		}
-
-		/// <summary>The family account's login, where the subscription prompt leads: its screen is not among the scripts.</summary>
-		static void SceneLoginUserManager() { }
 	}
 }
