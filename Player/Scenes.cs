@@ -46,9 +46,7 @@ namespace Player
 			cover.SetActive(false);
 		}
 
-		// The shell's screens: their objects come with the shell's jobs.
-		static void SceneLogin() { }
-		static void SceneManagerProfile() { }
+		// Not built yet: the main menu and the levels screen (the shell's jobs).
 		static void SceneMain() { }
 		static void SceneLevels() { }
 	}
