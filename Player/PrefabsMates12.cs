@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using static Player.Kit;
 
@@ -119,5 +120,67 @@ namespace Player
 			Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer), typeof(Reubicador));
 		}
 		static void Mates12_Matematicas3b_Light(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+
+		// Matematicas4b: the kitchen (table of pizzas, Pizz'o'matic with its three lanes), a pizza of
+		// portions, the delivery and cleaner robots, an ingredient.
+		static void Mates12_Matematicas4b_Kitchen(GameObject root)
+		{
+			var table = Obj("Table", root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(TableControllerMatematicas4b));
+			table.transform.position = new Vector3(-3, -1, 0);
+			Get<BoxCollider2D>(table).size = new Vector2(5, 2);
+			Get<BoxCollider2D>(table).isTrigger = true;
+			var t = Get<TableControllerMatematicas4b>(table);
+			t.positions = Enumerable.Range(0, 4).Select(i => { var p = Obj("Position" + i, table); p.transform.position = new Vector3(-4.5f + i, -1, 0); return p; }).ToArray();
+			t.exitPosition = Obj("Exit", table);
+			t.exitPosition.transform.position = new Vector3(-8, -1, 0);
+
+			var machine = Get<PizzomaticControllerMatematicas4b>(Obj("Pizzomatic", root, typeof(PizzomaticControllerMatematicas4b)));
+			machine.transform.position = new Vector3(0, 10, 0);
+			machine.textMeshCurrentQuantity = new TextMesh[3];
+			machine.textMeshGoalQuantity = new TextMesh[3];
+			machine.foodGenerationPoints = new Transform[3];
+			machine.carouselsList = new Transform[3];
+			machine.holes = new HoleControllerMatematicas4b[3];
+			for (int i = 0; i < 3; i++)
+			{
+				var monitor = Obj("Monitor" + i, machine.gameObject);
+				machine.textMeshCurrentQuantity[i] = Get<TextMesh>(Obj("Current", monitor, typeof(TextMesh)));
+				machine.textMeshGoalQuantity[i] = Get<TextMesh>(Obj("Goal", monitor, typeof(TextMesh)));
+				machine.foodGenerationPoints[i] = Obj("Generation" + i, machine.gameObject).transform;
+				machine.foodGenerationPoints[i].position = new Vector3(-6, 9 + i, 0);
+				machine.carouselsList[i] = Obj("Conveyor" + i, machine.gameObject, typeof(ConveyorMatematicas4b)).transform;
+				var hole = Obj("Hole" + i, machine.gameObject, typeof(BoxCollider2D), typeof(HoleControllerMatematicas4b));
+				hole.transform.position = new Vector3(2, 9 + i, 0);
+				Get<BoxCollider2D>(hole).isTrigger = true;
+				Get<HoleControllerMatematicas4b>(hole).type = i;
+				machine.holes[i] = Get<HoleControllerMatematicas4b>(hole);
+			}
+			machine.foodTemplates = new[] { "Wheat", "Meat", "Vegetables" }.Select((n, i) => Scenes.Asset("Mates12/Matematicas4b/" + n)).ToArray();
+			machine.fxError = Obj("FxError", machine.gameObject, typeof(ParticleSystem));
+			Obj("Smoke", machine.fxError, typeof(ParticleSystem));
+		}
+		static void Ingredient12(GameObject root, int type)
+		{
+			Get<IngredientControllerMatematicas4b>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(IngredientControllerMatematicas4b))).type = type;
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Obj("Text", root, typeof(TextMesh));
+		}
+		static void Mates12_Matematicas4b_Wheat(GameObject root) { Ingredient12(root, 0); }
+		static void Mates12_Matematicas4b_Meat(GameObject root) { Ingredient12(root, 1); }
+		static void Mates12_Matematicas4b_Vegetables(GameObject root) { Ingredient12(root, 2); }
+		static void Mates12_Matematicas4b_Pizza(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(CircleCollider2D), typeof(PizzaControllerMatematicas4b), typeof(PizzaDragableMatematicas4b), typeof(Reubicador));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Get<PizzaControllerMatematicas4b>(root).pizzaPortions = Enumerable.Range(1, 4).Select(d => Obj("Portion" + d, (Transform)null, typeof(SpriteRenderer))).ToArray();
+		}
+		static void Mates12_Matematicas4b_DeliveryBot(GameObject root)
+		{
+			Get<BoxCollider2D>(Add(root, typeof(BoxCollider2D), typeof(DeliveryBotControllerMatematicas4b))).isTrigger = true;
+			Get<BoxCollider2D>(root).size = new Vector2(1.5f, 1.5f);
+			Obj("Text", root, typeof(TextMesh));
+			Get<DeliveryBotControllerMatematicas4b>(root).pizzaPosition = Obj("PizzaPosition", root).transform;
+		}
+		static void Mates12_Matematicas4b_CleanerBot(GameObject root) { Add(root, typeof(CleanerBotControllerMatematicas4b)); }
 	}
 }

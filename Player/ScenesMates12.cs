@@ -151,5 +151,27 @@ namespace Player
 			var obstacles = Obj("GEGroupObstacles", (Transform)null);
 			for (int o = 1; o <= 3; o++) Obj("GEObstacle" + o, obstacles, typeof(SpriteRenderer));
 		}
+
+		/// <summary>A pizzeria: the child drags to the delivery robot the pizza with the portions it asks for
+		/// or, in the Pizz'o'matic levels, lets the right amounts of each ingredient into the machine.</summary>
+		static void Matematicas4b()
+		{
+			Func<string, float, float, Transform> mark = (n, x, y) => { var m = Obj(n, (Transform)null); m.transform.position = new Vector3(x, y, 0); return m.transform; };
+			var second = mark("SecondPositionMarker", 0, -10);
+			var starts = new[] { mark("DeliveryStart1", 8, 0.5f), mark("DeliveryStart2", 8, -1.5f) };
+			var ends = new[] { mark("DeliveryEnd1", 3, 0.5f), mark("DeliveryEnd2", 3, -1.5f) };
+			mark("PizzaSpawnPosition", -6, -1);
+			mark("FridgeMarker", -6, 8);
+			Game12<LevelControllerMatematicas4b>(l =>
+			{
+				l.GELevel = Asset("Mates12/Matematicas4b/Kitchen");
+				l.lvlSecondPositionMarker = second;
+				l.deliveryBotStartPosition = starts;
+				l.deliveryBotEndPosition = ends;
+				l.pizzaTemplate = Asset("Mates12/Matematicas4b/Pizza");
+				l.deliveryBotTemplate = Asset("Mates12/Matematicas4b/DeliveryBot");
+				l.cleanerBotTemplate = Asset("Mates12/Matematicas4b/CleanerBot");
+			});
+		}
 	}
 }

@@ -17,13 +17,16 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
-		// A finger pressed at one world point, moved to another and lifted there, a frame each.
-		static void Drag(Vector3 from, Vector3 to)
+		// A finger pressed at one world point, moved to another, held there some frames and lifted.
+		static void Drag(Vector3 from, Vector3 to, int hold = 1)
 		{
 			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(from) });
 			Engine.Step();
-			Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
-			Engine.Step();
+			for (int i = 0; i < hold; i++)
+			{
+				Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
+				Engine.Step();
+			}
 			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
 			Engine.Step();
 		}
@@ -166,6 +169,24 @@ namespace Game.Tests
 				Run(1f);
 				Assert.Equal(k + 1, lc.exerciseNow);
 				Run(2f);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas4bThePizzaDraggedToTheRobotIsChecked()
+		{
+			var lc = (LevelControllerMatematicas4b)Play("Matematicas4b");
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().Any(b => !b.getSomePizza));
+				Run(1.5f);
+				var bot = Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().First(b => !b.getSomePizza);
+				var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First(p => !p.ItCrashed() && (p.answerText == bot.questionText) == (k == 0));
+				Drag(pizza.transform.position, bot.transform.position, 10);
+				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
