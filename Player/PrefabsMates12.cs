@@ -182,5 +182,20 @@ namespace Player
 			Get<DeliveryBotControllerMatematicas4b>(root).pizzaPosition = Obj("PizzaPosition", root).transform;
 		}
 		static void Mates12_Matematicas4b_CleanerBot(GameObject root) { Add(root, typeof(CleanerBotControllerMatematicas4b)); }
+
+		// Matematicas4c: a picture frame carrying a shape (front, border, back), the paint shot, Bolin.
+		static void Mates12_Matematicas4c_Picture(GameObject root)
+		{
+			var a = Get<AnswerControllerMatematicas4c>(Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AnswerControllerMatematicas4c)));
+			Get<Rigidbody2D>(root).gravityScale = 0;
+			Get<BoxCollider2D>(root).size = new Vector2(1.5f, 1.5f);
+			a.sprRendererFront = Get<SpriteRenderer>(Obj("Front", root, typeof(SpriteRenderer)));
+			a.sprRendererFrontBorder = Get<SpriteRenderer>(Obj("Border", root, typeof(SpriteRenderer)));
+			a.sprRendererBack = Get<SpriteRenderer>(Obj("Back", root, typeof(SpriteRenderer)));
+			a.myLisPicturesBorders = new System.Collections.Generic.List<Sprite> { new Sprite { name = "red" }, new Sprite { name = "green" }, new Sprite { name = "blue" } };
+			a.gePointToEffects = Obj("Effects", root);
+		}
+		static void Mates12_Matematicas4c_Shoot(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+		static void Mates12_Matematicas4c_Bolin(GameObject root) { Add(root, typeof(SpriteRenderer)); }
 	}
 }

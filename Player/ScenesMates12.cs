@@ -173,5 +173,35 @@ namespace Player
 				l.cleanerBotTemplate = Asset("Mates12/Matematicas4b/CleanerBot");
 			});
 		}
+
+		/// <summary>Picture frames carrying shapes slide along three rows; the child paints those with the shape asked for
+		/// (in the cube levels, with the colour of the chosen paint cube).</summary>
+		static void Matematicas4c()
+		{
+			Game12<LevelControllerMatematicas4c>(l =>
+			{
+				l.geAnswerLevel1 = Asset("Mates12/Matematicas4c/Picture");
+				l.geShoot = Asset("Mates12/Matematicas4c/Shoot");
+				l.geBolin = Asset("Mates12/Matematicas4c/Bolin");
+				// The shapes as the data's counters number them, and the paint of each cube.
+				l.myListAnswersSprites = new[] { "circulo", "cuadrado", "triangulo", "estrella" }.Select(n => new Sprite { name = n }).ToList();
+				l.myListSprtShoot = Sprites12(3).ToList();
+				l.myListSprtFakes = Sprites12(2).ToList();
+				l.countAnswersFails = 2;
+				// Seconds a picture takes along its row, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
+			});
+			Get<SpriteRenderer>(Obj("GEGameBackGround", (Transform)null, typeof(SpriteRenderer))).sprite = new Sprite { name = "wall", rect = new Rect(0, 0, 1920, 1080) };
+			for (int r = 1; r <= 3; r++) Obj("GEInstantiateTarget" + r, (Transform)null).transform.position = new Vector3(0, 2.5f * (r - 2), 0);
+			for (int c = 1; c <= 3; c++)
+			{
+				var cube = Obj("GECube" + c, (Transform)null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CubeControllerMatematicas4c));
+				Get<Rigidbody2D>(cube).isKinematic = true;
+				Get<CubeControllerMatematicas4c>(cube).cube = c - 1;
+				cube.transform.position = new Vector3(2 * (c - 2), -4, 0);
+			}
+			Obj("GEBlockDown", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -8, 0);
+		}
 	}
 }

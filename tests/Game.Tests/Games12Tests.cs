@@ -192,5 +192,28 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas4cATapPaintsThePicture()
+		{
+			var lc = (LevelControllerMatematicas4c)Play("Matematicas4c");
+			string[] shapes = { "círculo", "cuadrado", "triángulo", "estrella" }, names = { "circulo", "cuadrado", "triangulo", "estrella" };
+			var played = new System.Collections.Generic.List<AnswerControllerMatematicas4c>();
+			for (int k = 0; k < 2; k++)
+			{
+				System.Func<AnswerControllerMatematicas4c[]> shown = () => Object.FindObjectsOfType<AnswerControllerMatematicas4c>().Where(p => p.showItem && !played.Contains(p)).ToArray();
+				RunUntil(() => shown().Length == 3);
+				Run(1f);
+				string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+				string right = names[System.Array.FindIndex(shapes, question.Contains)];
+				var pictures = shown();
+				played.AddRange(pictures);
+				Touch(pictures.First(p => (p.sprRendererFront.sprite.name == right) == (k == 0)).transform.position);
+				Assert.Equal(k + 1, lc.exerciseNow);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
+		}
 	}
 }
