@@ -197,5 +197,45 @@ namespace Player
 		}
 		static void Mates12_Matematicas4c_Shoot(GameObject root) { Add(root, typeof(SpriteRenderer)); }
 		static void Mates12_Matematicas4c_Bolin(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+
+		// Mates4: a chip carrying an answer (picked from the blackboard, carried by the machine's hook and
+		// let into a hole of the robot's board), the board with its hole, the hook machine and its buttons.
+		static void Mates12_Mates4_Chip(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(ItemControllerMates4), typeof(AnswerControllerMates4));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Obj("Text", root, typeof(SpriteRenderer), typeof(TextMesh));
+		}
+		static void Mates12_Mates4_Board(GameObject root)
+		{
+			Add(root, typeof(Animation), typeof(AddRigidBMates4));
+			var hole = Obj("Trigger1", root, typeof(BoxCollider2D), typeof(BoardCablesControllerMates4));
+			// Tall enough to take the hook's chip with the ads banner shown or not.
+			hole.transform.position = new Vector3(2, 1, 0);
+			Get<BoxCollider2D>(hole).isTrigger = true;
+			Get<BoxCollider2D>(hole).size = new Vector2(1, 12);
+			Obj("Hole", hole, typeof(SpriteRenderer));
+			Get<BoardCablesControllerMates4>(hole).LuzEfecto = Get<LuzParpadeanteMates4>(Obj("LuzEfecto", root, typeof(SpriteRenderer), typeof(LuzParpadeanteMates4)));
+		}
+		static void Mates12_Mates4_Hole(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+		static void Mates12_Mates4_WordPosition(GameObject root) { Add(root, typeof(WordPositionMates4)); }
+		static void Mates12_Mates4_Machine(GameObject root)
+		{
+			var m = Get<MaquinaSeleccionMates4>(Add(root, typeof(MaquinaSeleccionMates4)));
+			m.movingGancho = Obj("Gancho", root);
+			m.movingGancho.transform.localPosition = new Vector3(0, 2, 0);
+			m.markerChip = Obj("MarkerChip", m.movingGancho);
+			m.electricEffect = Obj("Electric", root);
+			m.controlsCanvasPrefab = Scenes.Asset("Mates12/Mates4/Controls");
+			// The hook starts with no chip: a removed component reads as none, where a blank placeholder would not.
+			m.itemActual = m.electricEffect.AddComponent<ItemControllerMates4>();
+			Object.DestroyImmediate(m.itemActual);
+		}
+		static void Mates12_Mates4_Controls(GameObject root)
+		{
+			Add(root, typeof(Canvas));
+			Obj("BotonReset", root, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+			Obj("BotonColocar", root, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+		}
 	}
 }

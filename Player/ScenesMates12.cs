@@ -203,5 +203,33 @@ namespace Player
 			}
 			Obj("GEBlockDown", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -8, 0);
 		}
+
+		/// <summary>A robot opens its head: the child picks the chip with the answer from the blackboard and lets the
+		/// machine's hook drop it into the hole of the robot's board.</summary>
+		static void Mates4()
+		{
+			Game12<Level1Mates4>(l =>
+			{
+				l.geRobotBoard = l.geRobotBoard2 = l.geRobotBoard4 = l.geRobotBoard5 = l.geRobotBoard7 = Asset("Mates12/Mates4/Board");
+				l.SmallChip = l.BigChip = l.BigMediumChip = l.BigBigChip = Asset("Mates12/Mates4/Chip");
+				l.SmallChipHole = l.BigChipHole = Asset("Mates12/Mates4/Hole");
+				l.WordPosition = Asset("Mates12/Mates4/WordPosition");
+				l.MaquinaRecogeChipsPrefab = Asset("Mates12/Mates4/Machine");
+				// Seconds of the hook's sweep, from the easiest to the hardest.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 3;
+			});
+			Get<SpriteRenderer>(Obj("GERiticulaGame", (Transform)null, typeof(SpriteRenderer))).sprite = new Sprite { name = "grid", rect = new Rect(0, 0, 1920, 1080) };
+			Obj("GEBackGroundPause", (Transform)null);
+			Obj("GECenterBlackboard", (Transform)null).transform.position = new Vector3(-3, 10, 0);
+			Obj("Blackboard", (Transform)null, typeof(Animator));
+			Obj("Head", Obj("Robot", (Transform)null, typeof(Animation)), typeof(Animation));
+			Obj("Chest", Obj("2Robot", (Transform)null, typeof(Animation)), typeof(Animation));
+			foreach (string part in new[] { "Eyes", "Mouth", "2Eyes", "2Mouth", "2Body" })
+			{
+				var g = Obj(part, (Transform)null);
+				foreach (string face in new[] { "Normal", "Happy", "Sad", "Good", "Bad" }) Obj(face, g, typeof(SpriteRenderer));
+			}
+		}
 	}
 }

@@ -215,5 +215,27 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Mates4TheHookDropsTheChosenChipIntoTheBoard()
+		{
+			var lc = (Level1Mates4)Play("Mates4");
+			var button = Object.FindObjectsOfType<UnityEngine.UI.Button>().First(b => b.name == "BotonColocar");
+			for (int k = 0; k < 2; k++)
+			{
+				RunUntil(() => lc.cantouch && GameObject.Find("Board") != null && Object.FindObjectsOfType<ItemControllerMates4>().Length == 3);
+				Run(1f);
+				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
+				var chip = Object.FindObjectsOfType<ItemControllerMates4>().First(c => (c.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
+				Player.Host.Tap(chip.gameObject);
+				RunUntil(() => button.interactable && chip.itemisontrigger, 15);
+				Tap("BotonColocar");
+				Run(1f);
+				Assert.Equal(k + 1, lc.exerciseNow);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
+		}
 	}
 }
