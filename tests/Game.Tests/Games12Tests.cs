@@ -237,5 +237,55 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas4bThePizzomaticMakesAPizzaOfTheExactAmountsAndBreaksPastOne()
+		{
+			var lc = (LevelControllerMatematicas4b)Play("Matematicas4b", 3);
+			var machine = lc.pizzomaticController;
+			System.Func<float[]> goals = () => lc.actualJugadaRespuestas[lc.move].pregunta.Split('_').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			Run(3f);
+			// As the holes of the three lanes take ingredients of their own kind.
+			for (int lane = 0; lane < 2; lane++) machine.AddIngredientValue(lane, goals()[lane], machine.holes[lane].gameObject);
+			Assert.Equal(0, lc.exerciseNow);
+			machine.AddIngredientValue(2, goals()[2], machine.holes[2].gameObject);
+			Assert.Equal(1, lc.totalRights);
+			Run(6f);
+			machine.AddIngredientValue(1, goals()[1] + 0.1f, machine.holes[1].gameObject);
+			Assert.Equal("¡ERROR!", machine.textMeshCurrentQuantity[1].text);
+			Assert.Equal(1, lc.totalFails);
+			// A pizza shows its portions of the fraction, a whole one all of them.
+			Assert.Equal(new[] { 3, 4, 1 }, new[] { PizzaControllerMatematicas4b.CalculateFixedNumerator(3, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(4, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(5, 4) });
+		}
+
+		[Fact]
+		public void APieceCountsOnlyWhenItsRuleAllows()
+		{
+			// Matematicas2 (Mates2's detector): a robot in front of the controller counts only while its door is open.
+			Play("Matematicas2");
+			Run(3f);
+			var detector = Object.FindObjectOfType<doorDetectorControllerMates2>();
+			var robot = Named("RobotCentro");
+			detector.touchedGE = robot;
+			robot.GetComponent<NuevoRobotMatematicas2>().GEDoor.GetComponent<StatusDoor>().ClosedDoor = true;
+			Assert.Null(detector.GetTouchedGE());
+			robot.GetComponent<NuevoRobotMatematicas2>().GEDoor.GetComponent<StatusDoor>().ClosedDoor = false;
+			Assert.Same(robot, detector.GetTouchedGE());
+
+			// Matematicas3b: past the easiest difficulty the landing mark helps only from the second miss in a row.
+			GamesManager.getInstance().GetInfoGame("Matematicas3b").ConfiggameDifficulty = 0.5f;
+			Play("Matematicas3b");
+			var sling = Object.FindObjectOfType<SlingShotControllerMatematicas3b>();
+			Vector3 stone = Camera.main.WorldToScreenPoint(sling.geStone.transform.position);
+			for (int misses = 1; misses <= 2; misses++)
+			{
+				sling.failShoot = misses;
+				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = stone });
+				Engine.Step();
+				Assert.Equal(misses == 2, sling.geTarget.activeSelf);
+				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = stone });
+				Run(1f);
+			}
+		}
 	}
 }
