@@ -1149,7 +1149,9 @@ public class Level1Mates4 : LevelController
             // The particle is parented to the board so it is destroyed along with it.
             particle.transform.SetParent(Board.transform);
             particle.transform.localPosition = Vector3.zero;
-            GEInstantiateHeartController.GetComponent<HeartsController>().RemoveLive();
+            // Level 5 has no lives: a timeout there reaches this with no heart controller.
+            if (GEInstantiateHeartController != null)
+                GEInstantiateHeartController.GetComponent<HeartsController>().RemoveLive();
 
             RobotSad();
             // The sad face shows for 0.5 s before the exercise is marked as failed.
