@@ -44,9 +44,22 @@ namespace Player
 				{
 					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+					if (t.TypeInitializer != null) Initializer(t)();
 				}
 		}
+
+		/// <summary>Runs a type's static initializer again (reflection's Invoke runs it only once per process).</summary>
+		static Action Initializer(Type t)
+		{
+			Action a;
+			if (initializers.TryGetValue(t, out a)) return a;
+			var m = new System.Reflection.Emit.DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			var il = m.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			return initializers[t] = (Action)m.CreateDelegate(typeof(Action));
+		}
+		static readonly System.Collections.Generic.Dictionary<Type, Action> initializers = new System.Collections.Generic.Dictionary<Type, Action>();
 
 		/// <summary>Loads a scene at once, as the engine does at the end of a frame.</summary>
 		public static void Load(string scene)

@@ -334,6 +334,7 @@ namespace UnityEngine
 					if (v == null || f.IsInitOnly) continue;
 					object m;
 					if (map.TryGetValue(v, out m)) f.SetValue(c, m);
+					else if (v is Events.UnityEventBase) f.SetValue(c, ((Events.UnityEventBase)v).Copy());
 					else if (v is Array)
 					{
 						Array a = (Array)((Array)v).Clone();

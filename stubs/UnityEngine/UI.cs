@@ -9,10 +9,16 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 a);
 	public delegate void UnityAction<T0, T1>(T0 a, T1 b);
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		/// <summary>A copy for an instantiated object: the listeners it has so far, in a list of its own.</summary>
+		internal UnityEventBase Copy() { var e = (UnityEventBase)MemberwiseClone(); e.Detach(); return e; }
+		internal abstract void Detach();
+	}
 	public class UnityEvent : UnityEventBase
 	{
 		List<UnityAction> calls = new List<UnityAction>();
+		internal override void Detach() { calls = new List<UnityAction>(calls); }
 		public void AddListener(UnityAction a) { calls.Add(a); }
 		public void RemoveListener(UnityAction a) { calls.Remove(a); }
 		public void RemoveAllListeners() { calls.Clear(); }
@@ -22,6 +28,7 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		internal override void Detach() { calls = new List<UnityAction<T0>>(calls); }
 		public void AddListener(UnityAction<T0> a) { calls.Add(a); }
 		public void RemoveListener(UnityAction<T0> a) { calls.Remove(a); }
 		public void RemoveAllListeners() { calls.Clear(); }
