@@ -95,7 +95,7 @@ namespace Player
 			return g;
 		}
 
-		/// <summary>A tap: the object's Button or Toggle, else the mouse pressed on it for a frame (OnMouseDown, then OnMouseUp).</summary>
+		/// <summary>A tap: the object's Button or Toggle, else the mouse pressed on it for a frame (OnMouseDown, then OnMouseUpAsButton and OnMouseUp).</summary>
 		public static void Tap(GameObject g)
 		{
 			Button b = g.GetComponent<Button>();
@@ -110,8 +110,8 @@ namespace Player
 				Send(g, "OnMouseDown");
 				Engine.Step();
 				Input.SetMouse(0, false, at);
+				Send(g, "OnMouseUpAsButton"); // the engine sends it before OnMouseUp
 				Send(g, "OnMouseUp");
-				Send(g, "OnMouseUpAsButton");
 			}
 			Engine.Step();
 		}

@@ -116,6 +116,199 @@ namespace Player
 			foreach (var panel in canvas.GetComponentsInChildren<PanelFragmentManagerSceneManagerProfile>(true)) panel.menuManagerUISceneManagerProfile = menu;
 		}
 
+		/// <summary>Main menu: the courses (planets, downloaded before they open), the subjects of the opened course and their games,
+		/// the language buttons and the lights.</summary>
+		static void SceneMain()
+		{
+			Sound();
+			var canvas = Obj("CanvasControllerMenuManager", (Transform)null, typeof(Canvas), typeof(MenuUIManager));
+			var menu = Get<MenuUIManager>(canvas);
+			menu.gePanelPlanets = Obj("PanelPlanets", canvas);
+			menu.gePanelSubjects = Obj("PanelSubjects", canvas);
+			menu.gePanelGames = Obj("PanelGames", canvas);
+			var wall = Obj("UIFrontInvisibleWall", canvas, typeof(Image));
+			wall.SetActive(false);
+			string[] isos = { "es_ES", "en_EN", "pt_BR" };
+			menu.uiButtons = new Button[isos.Length];
+			for (int i = 0; i < isos.Length; i++)
+			{
+				var selector = Get<LanguageButtonSelector>(Obj("ButtonLanguage_" + isos[i], canvas, typeof(LanguageButtonSelector)));
+				selector.iso = isos[i];
+				selector.controller = canvas;
+				menu.uiButtons[i] = Btn(selector.name, selector.gameObject, selector.ClickedButton);
+			}
+			var lightsUI = Get<MenuUILights>(Add(Obj("ButtonLights", canvas, typeof(Image), typeof(Button)), typeof(MenuUILights)));
+			lightsUI.actualImage = Get<Image>(lightsUI.gameObject);
+			lightsUI.actualImage.sprite = lightsUI.onSprite = Resources.Load<Sprite>("onSprite");
+			Get<Button>(lightsUI.gameObject).onClick.AddListener(lightsUI.SwitchLight);
+			var lights = Get<MenuLightsController>(Obj("Lights", (Transform)null, typeof(MenuLightsController)));
+			lights.lightsList = new System.Collections.Generic.List<GameObject>();
+			for (int i = 0; i < 3; i++) lights.lightsList.Add(Obj("Light" + i, lights.gameObject, typeof(SpriteRenderer)));
+			Obj("MenuStartController", (Transform)null, typeof(MenuStartController));
+
+			var camera = Get<CameraControllerMain>(Obj("cameraController", (Transform)null, typeof(CameraControllerMain)));
+			camera._positionMarkers = new[] { Marker("MarkerPlanets", camera.gameObject, 0), Marker("MarkerCourse", camera.gameObject, -20), Marker("MarkerGame", camera.gameObject, -40) };
+
+			var courses = Get<AssetsBundleController>(Obj("AssetsBundleController", (Transform)null, typeof(AssetsBundleController)));
+			courses.listButtomControllerCourse = new ButtomControllerCourse[6];
+			for (int c = 1; c <= 6; c++)
+			{
+				var planet = Obj("ButtonCourse" + c, menu.gePanelPlanets, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(ButtomControllerCourse));
+				planet.transform.position = new Vector3(2.5f * c - 8.75f, 0, 0);
+				planet.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+				var course = courses.listButtomControllerCourse[c - 1] = Get<ButtomControllerCourse>(planet);
+				course.idCourse = c;
+				course.CursoActual = (GamesManager.Cursos)c;
+				course.timeToDelete = 1.5f;
+				course.menuUIManager = menu;
+				course.uiFrontInvisibleWall = wall;
+				course.assetsBundleController = courses;
+				course.downloadingText = Mesh("TextDownloading" + c, planet);
+				course.loadingText = Mesh("TextLoading" + c, planet);
+				Mesh("TextCourse" + c, planet, c + "primaria");
+			}
+			var subjects = new[] { GamesManager.Asignaturas.Ingles, GamesManager.Asignaturas.Lengua, GamesManager.Asignaturas.Matematicas, GamesManager.Asignaturas.Science };
+			for (int s = 0; s < subjects.Length; s++)
+			{
+				var subject = Get<ButtomControllerSubjects>(Obj("ButtonSubject" + subjects[s], menu.gePanelSubjects, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(ButtomControllerSubjects)));
+				subject.transform.position = new Vector3(3 * s - 4.5f, -20, 0);
+				subject.TipoAsignaturaActual = subjects[s];
+				subject.menuUIManager = menu;
+			}
+			for (int g = 0; g < 4; g++)
+			{
+				var game = Get<ButtomControllerGames>(Obj("ButtonGame" + g, menu.gePanelGames, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(ButtomControllerGames)));
+				game.transform.position = new Vector3(3 * g - 4.5f, -20, 0);
+				game.indexGame = g;
+				game.menuUIManager = menu;
+				game.textName = Mesh("TextGame" + g, game.gameObject);
+			}
+			menu.gePanelSubjects.SetActive(false);
+			menu.gePanelGames.SetActive(false);
+		}
+
+		/// <summary>Levels screen of the chosen game: a level button each (its trophy shows its stars), the gates that open up to the
+		/// level reached, the play mode panel (alone or against a friend), the difficulty, the medals and the games info.</summary>
+		static void SceneLevels()
+		{
+			Sound();
+			var features = Get<FeaturesController>(Obj("FeaturesController", (Transform)null, typeof(FeaturesController)));
+			features.enableFriends = features.enableChallenges = features.enableSceneLevelsUI = true;
+			var canvas = Obj("CanvasSceneLevels", (Transform)null, typeof(Canvas), typeof(CanvasSceneLevels));
+			var levels = Get<CanvasSceneLevels>(canvas);
+
+			// The camera flies to the tapped level; reaching it loads the game.
+			GameObject eye = Camera.main.gameObject;
+			Add(eye, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CameraControllerGamesSelectLevel));
+			Get<BoxCollider2D>(eye).isTrigger = true;
+			Get<BoxCollider2D>(eye).size = new Vector2(4, 4);
+			Get<Rigidbody2D>(eye).isKinematic = true;
+			var gates = Get<CameraControllerGamesSelectLevel>(eye);
+			gates._positionMarkers = new[] { Marker("MarkerTop", canvas, -8), Marker("MarkerGame", canvas, 30), Marker("MarkerInfo", canvas, 50) };
+			gates.goDarkSpeed = 1;
+			gates._otherMarker = Empty<Transform>();
+			var shop = Get<ButtonShopControllerSceneLevel>(Obj("ButtonShopController", canvas, typeof(ButtonShopControllerSceneLevel)));
+			shop.cameraControllerGamesSelectLevel = gates;
+			levels.buttonShopControllerSceneLevel = shop;
+			var buttons = new ButtomControllerGamesSelectLevel[5];
+			for (int l = 1; l <= 5; l++)
+			{
+				var g = Obj("ButtonLevel" + l, (Transform)null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(ButtomControllerGamesSelectLevel));
+				g.transform.position = new Vector3(6 * l - 18, 6, 0);
+				Get<BoxCollider2D>(g).size = new Vector2(2, 12); // the camera flying in enters it
+				var level = buttons[l - 1] = Get<ButtomControllerGamesSelectLevel>(g);
+				level.startLevel = l;
+				level.toScreen = 1;
+				level.thisPosition = g.transform;
+				level.cameraControllerGamesSelectLevel = gates;
+				level.buttonShopControllerSceneLevel = shop;
+				level.canvasSceneLevels = levels;
+				level.GEroad = Obj("Road", g, typeof(Animation));
+				level.GEroad.SetActive(false);
+				level.ParticulasLevel5 = Obj("Particles", g, typeof(ParticleSystem));
+				foreach (string part in new[] { "GETrophy", "GELaurel", "Shine1", "Shine2" })
+					typeof(ButtomControllerGamesSelectLevel).GetField(part).SetValue(level, Obj(part, g, typeof(SpriteRenderer)));
+			}
+			shop.buttomControllerGamesSelectLevel = buttons;
+			gates.listButtomControllerGamesSelectLevel = buttons;
+			gates.imageBlock = new GameObject[4];
+			gates.gateLeft = new Animation[4];
+			gates.gateRight = new Animation[4];
+			gates.zurcos = new Animation[4];
+			for (int i = 0; i < 4; i++)
+			{
+				gates.imageBlock[i] = Obj("Lock" + (i + 1), buttons[i].gameObject, typeof(SpriteRenderer));
+				gates.gateLeft[i] = Get<Animation>(Obj("GateLeft" + (i + 1), (Transform)null, typeof(Animation)));
+				gates.gateRight[i] = Get<Animation>(Obj("GateRight" + (i + 1), (Transform)null, typeof(Animation)));
+				gates.zurcos[i] = Get<Animation>(Obj("Energy" + (i + 1), (Transform)null, typeof(Animation)));
+			}
+			gates.imageShop = new[] { Obj("ImageShop", (Transform)null, typeof(SpriteRenderer)) };
+
+			levels.gePanelUI = Obj("PanelUI", canvas);
+			Obj("PanelTop", levels.gePanelUI);
+			Obj("PanelBottom", levels.gePanelUI);
+			levels.panelBottomSpriteRenderer = Get<Image>(Obj("ImageBottom", levels.gePanelUI, typeof(Image)));
+			levels.geTitleGame = Text("TextTitleGame", Obj("ContentTitle", levels.gePanelUI));
+			levels.rctLabel = Obj("Label", Obj("ContentLabel", levels.gePanelUI)).GetComponent<RectTransform>();
+			levels.titleDifficulty = Text("TextDifficulty", levels.gePanelUI);
+			levels.titleDifficultyFreemium = Text("TextDifficultyFreemium", levels.gePanelUI);
+			string[] difficulties = { "labelDifficultyEasy", "labelDifficultyNormal", "labelDifficultyHard" };
+			levels.difficultyButtons = new Button[3];
+			for (int d = 0; d < 3; d++)
+			{
+				var b = levels.difficultyButtons[d] = Btn("ButtonDifficulty" + (d + 1), levels.gePanelUI, () => { });
+				Get<DifficultyParamsSceneLevels>(Add(b.gameObject, typeof(DifficultyParamsSceneLevels))).difficulty = d;
+				Get<TextLanguage>(Obj("Text", b.gameObject, typeof(Text), typeof(TextLanguage))).keyText = difficulties[d];
+				b.onClick.AddListener(() => levels.SetDifficulty(b.gameObject));
+			}
+			foreach (string medal in new[] { "geMedalGold", "geMedalSilver", "geMedalBronze" })
+			{
+				var g = Obj(medal.Substring(2), levels.gePanelUI);
+				Text("TextCount", g);
+				Obj("ImageMedal", g, typeof(Image)).SetActive(false);
+				typeof(CanvasSceneLevels).GetField(medal).SetValue(levels, g);
+			}
+			levels.geLogoAsignatura = Get<Image>(Obj("ImageSubject", levels.gePanelUI, typeof(Image)));
+			Text("TextCourse", levels.geLogoAsignatura.gameObject);
+			levels.spriteListLogosAsignatura = new Sprite[4];
+			Btn("ButtonBack", levels.gePanelUI, levels.OnClickBack);
+			Btn("ButtonSound", levels.gePanelUI, levels.OnClickSound);
+			Btn("ButtonMusic", levels.gePanelUI, levels.OnClickMusic);
+
+			levels.gePanelModeGame = Obj("PanelModeGame", canvas, typeof(Image));
+			for (int p = 0; p < 2; p++) Text("TextTitleLevel", Obj("Title", Obj("PopupModeGame" + p, levels.gePanelModeGame)));
+			Btn("ButtonPlaySingle", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickPlayGameModeGame);
+			Btn("ButtonPlayChallenge", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickShowPanelFriendsChallenge);
+			Btn("ButtonCloseModeGame", levels.gePanelModeGame, levels.OnClickClosePanelModeGame);
+			levels.gePanelModeGame.SetActive(false);
+			levels.geLabelActualLevel = Obj("LabelActualLevel", Obj("PanelLevel", canvas));
+			levels.geLabelActualLevel.transform.parent.gameObject.SetActive(false);
+
+			levels.gePanelFirendsModeChallenge = Obj("PanelFriendsChallenge", canvas);
+			var popup = Obj("PopupFriends", levels.gePanelFirendsModeChallenge);
+			levels.geLoadingFriendsChallenge = Obj("LoadingFriends", popup);
+			levels.geNoFriendsChallenge = Text("TextNoFriends", popup).gameObject;
+			levels.geInnerFriendsPanelChallenge = Obj("InnerFriends", popup);
+			levels.listViewFriendsChallenge = ListView("ListViewFriends", levels.geInnerFriendsPanelChallenge, "Prefabs/Shell/ItemFriend");
+			Btn("ButtonCloseFriends", popup, levels.OnClickClosePanelFriendsChallenge);
+			levels.gePanelFirendsModeChallenge.SetActive(false);
+
+			levels.gePanelLanguage = Obj("PanelLanguage", canvas);
+			levels.gePanelLanguage.SetActive(false);
+			levels.geButtonLanguage = Btn("ButtonLanguage", canvas, levels.ShowPanelLanguage).gameObject;
+			levels.gePanelInfo = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels));
+			var info = Get<PanelInfoSceneLevels>(levels.gePanelInfo);
+			info.canvasSceneLevels = levels;
+			info.canvasSceneLogin = Empty<SceneLoginMenuUIController>();
+			info.cameraController = gates;
+			info.titleTop = levels.geTitleGame;
+			info.noGamesText = Text("TextNoGames", levels.gePanelInfo).gameObject;
+			info.listViewInfo = ListView("ListViewInfo", levels.gePanelInfo, "Prefabs/Shell/ItemGame");
+			Btn("ButtonCloseInfo", levels.gePanelInfo, info.OnClickClose);
+			levels.gePanelInfo.SetActive(false);
+			levels.geButtonInfo = Btn("ButtonInfo", canvas, levels.OnClickInfo).gameObject;
+		}
+
 		/// <summary>The on-screen keyboard: three layouts of keys (a Button with its label) and the function keys, as Keyboard reads them by name.
 		/// A tap on a login field brings it up for that field; ENTER moves to the field below, and on the password logs in.</summary>
 		static void OnScreenKeyboard(SceneLoginMenuUIController login)
@@ -168,6 +361,20 @@ namespace Player
 			f.textComponent = Text("Text", f.gameObject);
 			return f;
 		}
+		/// <summary>A world text; with a key, TextLanguage shows it in the app's language.</summary>
+		static TextMesh Mesh(string name, GameObject parent, string key = null)
+		{
+			var g = Obj(name, parent, typeof(TextMesh));
+			if (key != null) Get<TextLanguage>(Add(g, typeof(TextLanguage))).keyText = key;
+			return Get<TextMesh>(g);
+		}
+		/// <summary>A camera position at that height.</summary>
+		static GameObject Marker(string name, GameObject parent, float y)
+		{
+			var g = Obj(name, parent);
+			g.transform.position = new Vector3(0, y, -10);
+			return g;
+		}
 		/// <summary>A list view filled with copies of the item prefab at that Resources path.</summary>
 		static ListViewController ListView(string name, GameObject parent, string item)
 		{
@@ -196,6 +403,15 @@ namespace Player
 			Text("TextName", root);
 			Text("TextSubject", root);
 			Obj("ImageIcon", root, typeof(Image));
+		}
+		/// <summary>A row of the friends to challenge: its highlight, name, school and avatar (children 0 to 3).</summary>
+		static void Prefabs_Shell_ItemFriend(GameObject root)
+		{
+			Add(root, typeof(Image), typeof(Button));
+			Obj("ImageSelected", root, typeof(Image));
+			Text("TextName", root);
+			Text("TextSchool", root);
+			Obj("ImageAvatar", root, typeof(Image));
 		}
 		/// <summary>A row of the profiles list: the row plays the profile, its edit button edits it; the name and avatar are children 0 and 1.</summary>
 		static void Prefabs_Shell_ItemProfile(GameObject root)

@@ -327,7 +327,13 @@ namespace Server
 
 		List<object> GamesJson(Profile p)
 		{
-			return p.Games.Select(kv => (object)O("nombre", kv.Key, "nivel", kv.Value.Level, "dificultad", 0, "niveles", kv.Value.Stars.ToList())).ToList();
+			return p.Games.Select(kv => (object)O("nombre", kv.Key, "nivel", kv.Value.Level, "dificultad", 0, "niveles", Stars(kv.Value))).ToList();
+		}
+
+		/// <summary>The stars of each of the game's four levels (0 for a level not played), and of the bonus level once played.</summary>
+		static List<int> Stars(GameStars g)
+		{
+			return Enumerable.Range(0, Math.Max(4, g.Stars.Count)).Select(i => i < g.Stars.Count ? g.Stars[i] : 0).ToList();
 		}
 
 		List<object> MedalsJson(Profile p)
