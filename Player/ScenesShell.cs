@@ -132,10 +132,11 @@ namespace Player
 			menu.uiButtons = new Button[isos.Length];
 			for (int i = 0; i < isos.Length; i++)
 			{
-				var selector = Get<LanguageButtonSelector>(Obj("ButtonLanguage_" + isos[i], canvas, typeof(LanguageButtonSelector)));
+				var selector = Get<LanguageButtonSelector>(Obj("ButtonLanguage_" + isos[i], canvas, typeof(Image), typeof(Button), typeof(LanguageButtonSelector)));
 				selector.iso = isos[i];
 				selector.controller = canvas;
-				menu.uiButtons[i] = Btn(selector.name, selector.gameObject, selector.ClickedButton);
+				menu.uiButtons[i] = Get<Button>(selector.gameObject);
+				menu.uiButtons[i].onClick.AddListener(selector.ClickedButton);
 			}
 			var lightsUI = Get<MenuUILights>(Add(Obj("ButtonLights", canvas, typeof(Image), typeof(Button)), typeof(MenuUILights)));
 			lightsUI.actualImage = Get<Image>(lightsUI.gameObject);
