@@ -24,6 +24,7 @@ namespace Player
 			login.uiInputFieldPassword = Field("UIInputFieldPasswordChild", fields);
 			login.uiInputFieldPassword.contentType = InputField.ContentType.Password;
 			Btn("ButtonLogin", fields, login.OnClickLogin);
+			Btn("ButtonSignUp", panel, login.OnClickSignUp);
 
 			var info = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels)); // child 1
 			var games = login.panelInfoSceneLevels = Get<PanelInfoSceneLevels>(info);
