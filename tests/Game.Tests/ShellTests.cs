@@ -12,45 +12,240 @@ namespace Game.Tests
 		static string Scene { get { return SceneManager.GetActiveScene().name; } }
 		static string Alert { get { return Named("TextAlertDescription").GetComponent<Text>().text; } }
 		static string Lt(string key) { return LTController.getInstance().getText(key); }
-		/// <summary>The app boots and its cover leads to the login, with no saved session.</summary>
-		static void Boot()
+		static string Shown(string name) { return Named(name).GetComponentInChildren<Text>().text; }
+		static void RunTo(string scene) { RunUntil(() => Scene == scene); Run(0.5f); }
+		static int first;
+		/// <summary>What the server stand-in (shared by the tests) received since this test booted the app.</summary>
+		static System.Collections.Generic.List<global::Server.Request> Requests { get { lock (Server) return Server.Requests.Skip(first).ToList(); } }
+
+		/// <summary>The app boots, its cover leads to the login and, with a user and password, on.</summary>
+		static void Boot(string user = null, string password = null, string next = null)
 		{
+			lock (Server) first = Server.Requests.Count;
 			Load("SceneLoad");
-			Run(1f);
+			RunUntil(() => GameObject.Find("ButtonPortada") != null);
 			Tap("ButtonPortada");
-			Run(0.5f);
+			RunTo("SceneLogin");
+			if (user == null) return;
+			Type("UIInputFieldAliasChild", user);
+			Type("UIInputFieldPasswordChild", password);
+			Tap("ButtonLogin");
+			RunTo(next);
+		}
+
+		/// <summary>From the main menu to a game's levels screen: the course downloaded (a subscriber is asked at once for its own) and opened, the subject, the game.</summary>
+		static void ToLevels(string subject, int game, int course = 2)
+		{
+			if (GameObject.Find("ButtonAlertOption1") == null) Tap("ButtonCourse" + course);
+			Tap("ButtonAlertOption1");
+			RunUntil(() => Named("ButtonCourse" + course).GetComponent<ButtomControllerCourse>().isLocal);
+			Tap("ButtonCourse" + course);
+			Run(3.5f);
+			Tap("ButtonSubject" + subject);
+			Tap("ButtonGame" + game);
+			RunTo("SceneLevels");
 		}
 
 		[Fact]
 		public void TheUserManagerTypesOnTheKeyboardAndReachesItsProfiles()
 		{
-			Server.AddAccount("ana@test", "pw1");
-			Server.AddProfile("ana@test", "luna", "moon", "Luna", 2);
+			Server.AddAccount("kb@test", "pw1");
+			Server.AddProfile("kb@test", "kbkid", "moon", "Luna", 2);
 			Boot();
 			Tap("UIInputFieldAliasChild");
-			foreach (string key in "a n a @ t e s t ENTERSpecial p w 1 ENTERSpecial".Split(' ')) Tap(key);
-			Run(1.5f);
-			Assert.Equal("SceneManagerProfile", Scene);
+			foreach (string key in "k b @ t e s t ENTERSpecial p w 1 ENTERSpecial".Split(' ')) Tap(key);
+			RunTo("SceneManagerProfile");
 			Assert.True(PlayerController.getInstance().dataSystem.loginUserManager);
-			Assert.Equal("ana@test", PlayerController.getInstance().dataSystem.usernameSession);
-			Assert.Equal("Luna", Named("ListViewProfiles item at (0)").GetComponentInChildren<Text>().text);
+			Assert.Equal("kb@test", PlayerController.getInstance().dataSystem.usernameSession);
+			Assert.Equal("Luna", Shown("ListViewProfiles item at (0)"));
 		}
 
 		[Fact]
 		public void AWrongPasswordShowsTheErrorAndAnEmptyFieldIsNotSent()
 		{
-			Server.AddAccount("ana@test", "pw1");
+			Server.AddAccount("wrong@test", "pw1");
 			Boot();
-			Type("UIInputFieldAliasChild", "ana@test");
+			Type("UIInputFieldAliasChild", "wrong@test");
 			Tap("ButtonLogin");
 			Assert.Equal(Lt("alertFillFields"), Alert);
-			Assert.DoesNotContain(Server.Requests, r => r.Path == "/oauth/v2/token");
+			Assert.DoesNotContain(Requests, r => r.Path == "/oauth/v2/token");
 			Tap("ButtonAlertClose");
 			Type("UIInputFieldPasswordChild", "nope");
 			Tap("ButtonLogin");
-			Run(1f);
+			RunUntil(() => GameObject.Find("TextAlertDescription") != null && Alert != "");
 			Assert.Equal(Lt("alertErrorLogin"), Alert);
 			Assert.Equal("SceneLogin", Scene);
+		}
+
+		[Fact]
+		public void TheMoreGamesSignOpensTheGamesInfoInPlaceOfTheLogin()
+		{
+			Boot();
+			Player.Host.Touch(Named("CartelMasJuegosLogin"));
+			Assert.Equal(Lt("infoAll"), Shown("TextTitleTop"));
+			Assert.Null(GameObject.Find("PanelLogin"));
+			Tap("ButtonCloseInfo");
+			Assert.NotNull(GameObject.Find("PanelLogin"));
+		}
+
+		[Fact]
+		public void AUserManagerSignsUpLogsInAndChangesItsAccount()
+		{
+			Server.AddAccount("taken@test", "x");
+			Boot();
+			Tap("ButtonSignUp");
+			Run(0.5f);
+			Type("UIInputFieldEmail", "taken@test");
+			Type("UIInputFieldPassword", "clave");
+			Type("UIInputFieldRepeatPassword", "clave");
+			Tap("ButtonRegister");
+			RunUntil(() => Alert != "");
+			Assert.Equal(Lt("alertErrorUserManagerExist"), Alert);
+			Tap("ButtonAlertClose");
+			Type("UIInputFieldEmail", "mama@test");
+			Tap("ButtonRegister");
+			RunUntil(() => Alert != "");
+			Tap("ButtonAlertClose");
+			RunTo("SceneLogin");
+			Type("UIInputFieldAliasChild", "mama@test");
+			Type("UIInputFieldPasswordChild", "clave");
+			Tap("ButtonLogin");
+			RunTo("SceneManagerProfile");
+			Tap("ButtonMyAccount");
+			Type("UIInputFieldMobile", "600111222");
+			Type("UIInputFieldPassword", "nueva");
+			Type("UIInputFieldRepeatPassword", "nueva");
+			Tap("ButtonModifyAccount");
+			RunUntil(() => Alert != "");
+			Assert.Equal(Lt("alertModifyUserManagerOk"), Alert);
+			var account = Server.Accounts.Single(a => a.Email == "mama@test");
+			Assert.Equal("nueva", account.Password);
+			Assert.Equal("600111222", account.Mobile);
+		}
+
+		[Fact]
+		public void AProfileIsCreatedEditedAndDeletedOnThePlatformAndOneIsChosenToPlay()
+		{
+			Server.AddAccount("fam@test", "pw");
+			Server.AddProfile("fam@test", "famkid", "pw", "Kid", 1);
+			Boot("fam@test", "pw", "SceneManagerProfile");
+			Tap("ButtonNewProfile");
+			Type("UIInputFieldRegisterChildAlias", "famsol");
+			Type("UIInputFieldRegisterChildName", "Sol");
+			Type("UIInputFieldRegisterChildPassword", "sun");
+			Type("UIInputFieldRegisterChildRepeatPassword", "sun");
+			Tap("ButtonCreateProfile");
+			Assert.Equal(Lt("alertChildChooseCourse"), Alert);
+			Tap("ButtonAlertClose");
+			Tap("ItemCourse3");
+			Tap("ButtonNextAvatar");
+			Tap("ButtonCreateProfile");
+			RunUntil(() => Alert == Lt("alertRegisterProfileOk"));
+			Tap("ButtonAlertClose");
+			RunUntil(() => GameObject.Find("ListViewProfiles item at (1)") != null);
+			var sol = Server.FindProfile("famsol");
+			Assert.Equal(3, sol.Course);
+			Assert.Equal(1, sol.AvatarId);
+
+			string row = "CanvasControllerMenuManager/PanelProfile/ListViewProfiles/ListViewProfiles item at (1)";
+			Tap(row + "/ButtonEdit");
+			Assert.Equal("3º Primaria", Shown("ComboBoxCourse"));
+			Type("UIInputFieldRegisterChildName", "Solete");
+			Tap("ItemCourse4");
+			Tap("ButtonModifyProfile");
+			RunUntil(() => Alert == Lt("alertEditProfileOk"));
+			Assert.Equal("Solete", sol.FirstName);
+			Assert.Equal(4, sol.Course);
+			Tap("ButtonAlertClose");
+			RunUntil(() => Shown(row) == "Solete");
+			Tap(row + "/ButtonEdit");
+			Tap("ButtonDeleteProfile");
+			Tap("ButtonAlertOption1");
+			RunUntil(() => Alert == Lt("alertDeleteProfileOk"));
+			Assert.Null(Server.FindProfile("famsol"));
+			Tap("ButtonAlertClose");
+			RunUntil(() => GameObject.Find("ListViewProfiles item at (1)") == null);
+			Assert.Equal("Kid", Shown("ListViewProfiles item at (0)"));
+
+			Tap("ListViewProfiles item at (0)");
+			RunTo("SceneMain");
+			Assert.Equal("famkid", PlayerController.getInstance().dataSystem._enanoActual.Username);
+		}
+
+		[Fact]
+		public void ALanguageButtonSwitchesTheLanguageAndTheTextsShown()
+		{
+			Server.AddAccount("lang@test", "pw");
+			Server.AddProfile("lang@test", "langkid", "pw", "Kid", 1);
+			Boot("langkid", "pw", "SceneMain");
+			Assert.Equal("1º Primaria", Named("TextCourse1").GetComponent<TextMesh>().text);
+			Tap("ButtonLanguage_en_EN");
+			RunUntil(() => GameObject.Find("TextCourse1") != null && Named("TextCourse1").GetComponent<TextMesh>().text == "1st Grade");
+			Assert.Equal("en_EN", SystemConfig.getInstance().actualLanguage.iso);
+			Assert.Equal("en_EN", Server.FindProfile("langkid").Language);
+		}
+
+		[Fact]
+		public void TheMainMenuDownloadsACourseThenOpensASubjectAndAGamesLevels()
+		{
+			Server.AddAccount("menu@test", "pw");
+			Server.AddProfile("menu@test", "menukid", "pw", "Kid", 2);
+			Boot("menukid", "pw", "SceneMain");
+			Tap("ButtonCourse2");
+			Assert.Equal(Lt("alertDownloadCourse"), Alert);
+			Tap("ButtonAlertOption1");
+			RunUntil(() => Named("ButtonCourse2").GetComponent<ButtomControllerCourse>().isLocal);
+			Assert.Equal(9, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/1/Android/")));
+			Tap("ButtonCourse2");
+			Run(3.5f);
+			Assert.Null(GameObject.Find("PanelPlanets"));
+			Tap("ButtonSubjectIngles");
+			Assert.Equal("Ingles2b", Named("TextGame1").GetComponent<TextMesh>().text);
+			Tap("ButtonGame1");
+			RunTo("SceneLevels");
+			Assert.Equal("Ingles2b", GamesManager.getInstance().myGameSelect.Configtitle);
+			Assert.Contains(Requests, r => r.Path == "/api/JugadasJson" && r.Query["slug"] == "Ingles2b");
+		}
+
+		[Fact]
+		public void TheLevelsShowTheirStarsALockedLevelStaysShutAndAnOpenOneStartsTheGame()
+		{
+			Server.AddAccount("lv@test", "pw").Subscription = true;
+			Server.AddProfile("lv@test", "lvkid", "pw", "Kid", 2).Games["Ingles2b"] = new global::Server.GameStars { Level = 3, Stars = { 3, 2 } };
+			Boot("lvkid", "pw", "SceneMain");
+			ToLevels("Ingles", 1);
+			Assert.Equal("spriteLaurelGold", Named("ButtonLevel1/GELaurel").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal("spriteLaurelSilver", Named("ButtonLevel2/GELaurel").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Null(Named("ButtonLevel3/GELaurel").GetComponent<SpriteRenderer>().sprite);
+			Assert.Equal("1 / 4", Shown("MedalGold"));
+			Tap("ButtonLevel4");
+			Assert.Null(GameObject.Find("PanelModeGame"));
+			Tap("ButtonLevel2");
+			Tap("ButtonPlaySingle");
+			RunTo("Ingles2b");
+			Assert.Equal(2, PlayerController.getInstance().dataSystem._levelActualPlay);
+		}
+
+		[Fact]
+		public void AFriendFromTheListIsChallengedAndTheBattleStarts()
+		{
+			Server.AddAccount("ch@test", "pw").Subscription = true;
+			Server.AddProfile("ch@test", "chkid", "pw", "Kid", 2).Friends.Add("chfriend");
+			Server.AddAccount("ch2@test", "pw");
+			Server.AddProfile("ch2@test", "chfriend", "pw", "Amiga", 2);
+			Boot("chkid", "pw", "SceneMain");
+			ToLevels("Ingles", 1);
+			Tap("ButtonLevel1");
+			Tap("ButtonPlayChallenge");
+			RunUntil(() => GameObject.Find("ListViewFriends item at (0)") != null);
+			Assert.Equal("Amiga", Named("ListViewFriends item at (0)").transform.GetChild(1).GetComponent<Text>().text);
+			Tap("ListViewFriends item at (0)");
+			Tap("ButtonAlertOption1");
+			RunTo("Ingles2b");
+			var battle = Server.Battles.Single();
+			Assert.Equal("chfriend", battle.Rival.Username);
+			Assert.Equal("Ingles2b", battle.Slug);
+			Assert.Contains(Server.Messages, m => m.To == battle.Rival.Id && m.Type == 2);
 		}
 	}
 }
