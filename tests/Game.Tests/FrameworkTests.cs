@@ -154,5 +154,46 @@ namespace Game.Tests
 			Run(3f);
 			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
 		}
+	
+		[Fact]
+		public void ATouchReachesTheGameThroughKeyListenerOnlyWhilePlaying()
+		{
+			Play("Science2a");
+			var body = new GameObject("Body", typeof(Rigidbody2D), typeof(BoxCollider2D));
+			body.transform.position = new Vector3(1, 1, 0);
+			GameObject touched = null;
+			KeyListener.onLeftPressedWithGameObject += (at, g) => touched = g;
+			System.Action touch = () => { Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(body.transform.position) }); Engine.Step(); };
+			Tap("ButtonPause");
+			touch();
+			Assert.Null(touched);
+			Tap("ButtonResume");
+			touch();
+			Assert.Same(body, touched);
+		}
+	
+		[Fact]
+		public void ALoadHeldBackWaitsUntilTheSceneIsActivated()
+		{
+			Load("SceneLoad");
+			SceneLoadController.getInstance().StartLoading("SceneLevels", false);
+			Run(1f);
+			Assert.Equal("SceneLoad", SceneManager.GetActiveScene().name);
+			SceneLoadController.getInstance().ActivateScene();
+			Run(0.1f);
+			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void TheSceneMusicPlaysOnTheBackgroundSound()
+		{
+			Load("SceneLoad");
+			var music = new GameObject("SceneLoadMusic").AddComponent<SceneLoadMusic>();
+			music.MusicaLogin = new AudioClip { name = "login" };
+			Run(0.1f);
+			var background = Named("SoundManagerBackGround").GetComponent<AudioSource>();
+			Assert.True(background.isPlaying);
+			Assert.Same(music.MusicaLogin, background.clip);
+		}
 	}
 }
