@@ -220,7 +220,8 @@ namespace Server
 		}
 
 		/// <summary>Each play (an object with "juego") raises its level's best stars, and the game's
-		/// level by one (up to 4) when played at the reached level with a star or more.</summary>
+		/// level by one (up to 4) when played at the reached level with a star or more; it wins the
+		/// profile's medals of that game not yet achieved.</summary>
 		Reply SetMetrics(Request r)
 		{
 			Metrics.Add(r.Body);
@@ -236,7 +237,9 @@ namespace Server
 				if (level >= 1) g.Stars[level - 1] = Math.Max(g.Stars[level - 1], stars);
 				if (stars >= 1 && level == g.Level && g.Level < 4) g.Level++;
 				profile.Score += Num(play, "score");
-				games.Add(O("slug", slug, "nivel", g.Level, "medallas", new List<object>()));
+				var won = profile.Medals.Where(m => m.GameSlug == slug && !m.Achieved).ToList();
+				won.ForEach(m => m.Achieved = true);
+				games.Add(O("slug", slug, "nivel", g.Level, "medallas", won.Select(m => (object)O("nombre", m.Name, "url", m.Url)).ToList()));
 			}
 			return Json(O("juegos", games));
 		}

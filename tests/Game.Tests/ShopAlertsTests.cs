@@ -22,6 +22,33 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
+		/// <summary>A child of a new family account logged in by a saved session, as the app starts; its profile on the server.</summary>
+		static global::Server.Profile LogIn(string alias)
+		{
+			Server.AddAccount(alias + "@shop.test", "secret");
+			var profile = Server.AddProfile(alias + "@shop.test", alias, "pw", alias, 2);
+			PlayerController.getInstance().dataSystem.usernameSession = alias;
+			PlayerController.getInstance().dataSystem.passwordSession = "pw";
+			PlayerController.getInstance().SaveGame();
+			Load("SceneLoad");
+			Run(1f);
+			Tap("ButtonPortada");
+			RunUntil(() => Server.Requests.Any(r => r.Path == "/api/set-user-variables" && r.Query["access_token"] == PlayerController.getInstance().dataSystem._access_token));
+			return profile;
+		}
+
+		/// <summary>Answers the ten questions of a level of the answers' template, the first wrongly, and lets it end.</summary>
+		static void AnswerAll(LevelController level)
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				Run(0.5f);
+				if (i == 0) level.FailExercise(level.gameObject); else level.RightPosition(level.gameObject);
+				Run(3f);
+			}
+			Run(3f);
+		}
+
 		/// <summary>Taps the gate's keys: the question's words as digits, or each digit one more when wrong.</summary>
 		static void AnswerGate(bool right)
 		{
@@ -170,6 +197,44 @@ namespace Game.Tests
 			Run(0.2f);
 			Assert.Equal(new[] { true, true }, answers);
 			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
+		}
+	
+		[Fact]
+		public void APlayedGamesMovesAndResultAreRecordedAndSentToThePlatform()
+		{
+			int events = Server.Events.Count;
+			var me = LogIn("mia");
+			Assert.Contains(Server.Events.Skip(events), e => e["event"] == "openAppNew" && e["platform"] == SystemConfig.getInstance().GetPlatform());
+			AnswerAll(Play("Science2a"));
+			var play = System.Text.Json.JsonDocument.Parse(Server.Metrics.Last(m => m.Contains("Science2a"))).RootElement[0];
+			Assert.Equal(me.Id, play.GetProperty("enano").GetInt32());
+			Assert.Equal("9", play.GetProperty("aciertos").GetString());
+			Assert.Equal("3", play.GetProperty("estrellas").GetString());
+			var moves = play.GetProperty("jugadas").EnumerateArray().ToList();
+			Assert.Equal(10, moves.Count);
+			Assert.Equal(new[] { "1", "0" }, new[] { moves[0].GetProperty("fallos").GetString(), moves[0].GetProperty("acierto").GetString() });
+			Assert.All(moves.Skip(1), m => Assert.Equal("1", m.GetProperty("acierto").GetString()));
+			Assert.Empty(PlayerController.getInstance().dataSystem._enanoActual._metrics);
+		}
+
+		[Fact]
+		public void AMedalWonInAGameShowsWithItsFireworksUntilAccepted()
+		{
+			var me = LogIn("leo");
+			me.Medals.Add(new global::Server.Medal { Name = "Científico", GameSlug = "Science2a", Achieved = false });
+			AnswerAll(Play("Science2a"));
+			RunUntil(() => GameObject.Find("GEAlertMedal") != null);
+			Assert.False(Named("GEAlertMedal").GetComponent<FireworksController>().enabled);
+			Run(2.5f);
+			Assert.Equal(T("alertHasObtained") + "Científico", Named("TextTitle").GetComponent<TextMesh>().text);
+			Assert.True(Named("GEAlertMedal").GetComponent<FireworksController>().enabled);
+			Assert.NotNull(Named("GEAlertMedal").transform.Find("Fireworks"));
+			Run(1.5f);
+			Tap("ButtonAccept");
+			Run(1f);
+			Assert.Null(GameObject.Find("GEAlertMedal"));
+			Assert.True(Camera.main.transform.position.x > -100); // the camera back from the alert
+			Assert.True(me.Medals[0].Achieved);
 		}
 	}
 }
