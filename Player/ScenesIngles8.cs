@@ -1,0 +1,121 @@
+using System;
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>Scenes of the English games of courses 1 to 3 (Ingles1a to Ingles3c).</summary>
+	public static partial class Scenes
+	{
+		// A sprite of a real picture's size (pixels at 100 a unit), for the backgrounds the camera fits to.
+		static Sprite Picture8(float width = 1920, float height = 1080) { return new Sprite { name = "picture", rect = new Rect(0, 0, width, height) }; }
+
+		// The game scene around the five levels of T, each set up by setup; "fondo_level" the background.
+		static void Game8<T>(Action<T> setup) where T : LevelController
+		{
+			Get<SpriteRenderer>(Obj("fondo_level", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			var levels = new LevelController[5];
+			for (int n = 1; n <= 5; n++)
+			{
+				T level = Level<T>(n);
+				setup(level);
+				levels[n - 1] = level;
+			}
+			GameScene(levels);
+		}
+
+		/// <summary>Ingles2a: the robot thinks the answers in clouds that open and close; a tap on the right cloud answers.</summary>
+		static void Ingles2a()
+		{
+			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip { name = "0" } };
+			var sky = Obj("GEBackclouds", (Transform)null);
+			foreach (string name in new[] { "BackgroundLevelDia", "BackgroundLevelTarde", "BackgroundLevelNoche" })
+				Obj(name, sky, typeof(SpriteRenderer));
+			Game8<LevelAnswersControllerIngles2aLv1>(lc =>
+			{
+				lc.geRobot = Asset("Prefabs/Ingles2a/Robot");
+			});
+		}
+
+		/// <summary>Ingles2b: a class of pupils in three rows; the pupil holding the right answer is tapped.</summary>
+		static void Ingles2b()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			Get<SpriteRenderer>(Obj("zone_camera", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			var seats = new Transform[9];
+			for (int i = 0; i < seats.Length; i++)
+				(seats[i] = Obj("Seat" + i, (Transform)null).transform).position = new Vector3(2 * (i % 3) - 2, 2 * (i / 3) - 2, 0);
+			Game8<LevelControllerIngles2b>(lc =>
+			{
+				lc.GEBolinTemplate = Asset("Prefabs/Ingles2b/Bolin");
+				lc.sprBolinesLvl1 = new Sprite[seats.Length];
+				for (int i = 0; i < seats.Length; i++) lc.sprBolinesLvl1[i] = new Sprite { name = "bolin" + (i + 1) };
+				lc.sprBolinesGeneric = new[] { new Sprite { name = "bolin" } };
+				lc.rowsCapacity = new[] { 3, 3, 3 };
+				lc.worldPositions = seats;
+			});
+		}
+
+		/// <summary>Ingles2c: the boring machine is dragged into the rock of the right answer, among wandering ants.</summary>
+		static void Ingles2c()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			var rocks = Obj("GERockPositions", (Transform)null);
+			for (int i = 0; i < 6; i++)
+				Obj("Rock" + i, rocks).transform.position = new Vector3(2 + 3 * (i % 2), 3 - 2.5f * (i / 2), 0);
+			var ants = Obj("GEAntPositions", (Transform)null);
+			for (int i = 0; i < 13; i++)
+				Obj("Ant" + i, ants).transform.position = new Vector3(-4 + (i % 7) * 2, i < 7 ? 4.5f : -4.5f, 0);
+			Game8<LevelControllerIngles2c>(lc =>
+			{
+				lc.geRockRandomPosition = rocks;
+				lc.geAntRandomPosition = ants;
+				lc.rockTemplate = new[] { Asset("Prefabs/Ingles2c/Rock"), Asset("Prefabs/Ingles2c/Rock") };
+				lc.geBackgroundsList = Asset("Prefabs/Ingles2c/Backgrounds");
+				lc.geAnts = Asset("Prefabs/Ingles2c/GEAntIngles2c");
+				lc.geTBM = Asset("Prefabs/Ingles2c/TBM");
+			});
+		}
+
+		/// <summary>Ingles3c: the animals stand on their marks; the ones the question names are dragged into the van.</summary>
+		static void Ingles3c()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			for (int i = 0; i < 4; i++)
+				Obj("Mark" + i, (Transform)null).transform.position = new Vector3(-6 + 2.5f * i, -2, 0);
+			var van = Obj("VanIngles3c", (Transform)null, typeof(SpriteRenderer));
+			van.transform.position = new Vector3(5, 0, 0);
+			Get<BoxCollider2D>(Obj("VanTrigger", Obj("Body", van), typeof(BoxCollider2D), typeof(VanTriggerIngles3c))).isTrigger = true;
+			string[] animals = { "Cat", "Dog", "Cow", "Pig", "Duck", "Horse" };
+			Game8<LevelControllerIngles3c>(lc =>
+			{
+				lc.animalTemplates = new GameObject[animals.Length];
+				lc.animalSounds = new AudioClip[animals.Length];
+				for (int i = 0; i < animals.Length; i++)
+				{
+					lc.animalTemplates[i] = Asset("Prefabs/Ingles3c/Anim" + animals[i] + "Ingles3c");
+					lc.animalSounds[i] = new AudioClip { name = animals[i] };
+				}
+			});
+		}
+
+		/// <summary>Ingles3b: a memory board; a pair (an activity and its day, and its time from level 3) fills the calendar.</summary>
+		static void Ingles3b()
+		{
+			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
+			Get<SpriteRenderer>(Obj("GEBackGround", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Game8<LevelControllerIngles3b>(lc =>
+			{
+				lc.groupBy3Cards = lc.level >= 3;
+				lc.geCard = Asset("Prefabs/Ingles3b/Card");
+				lc.geCalendar = Asset("Prefabs/Ingles3b/Calendar");
+				lc.gePostIt = Asset("Prefabs/Ingles3b/PostIt");
+				lc.geTimeTextCalendar = Asset("Prefabs/Ingles3b/TimeText");
+				// the card's back and face by its kind: word, day, time, blank
+				lc.myCardsItem = new System.Collections.Generic.List<LevelControllerIngles3b.CardsItem>();
+				for (int i = 0; i < 4; i++)
+					lc.myCardsItem.Add(new LevelControllerIngles3b.CardsItem { sprtBack = new Sprite { name = "back" + i }, sprtFront = new Sprite { name = "front" + i } });
+			});
+		}
+	}
+}

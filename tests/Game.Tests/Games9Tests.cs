@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the game's own input.</summary>
+	public class Games9Tests : PlayTest
+	{
+		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
+
+		[Fact]
+		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
+		{
+			var lc = Play<LevelControllerIngles4>("Ingles4");
+			ShootEgg4(lc, true);
+			Assert.Equal(1, lc.totalRights);
+			Assert.True(lc.score >= 2);
+			Run(2.5f);
+			var saucer = Saucer4();
+			ShootEgg4(lc, false);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Run(1.5f);
+			Assert.Same(saucer, Saucer4());
+		}
+
+		[Fact]
+		public void Ingles4_ALevelOfRightEggsEndsWithThreeStars()
+		{
+			var lc = Play<LevelControllerIngles4>("Ingles4");
+			for (int i = 0; i < 10; i++) { ShootEgg4(lc, true); Run(2.5f); }
+			Assert.Equal(10, lc.totalRights);
+			Assert.Equal(3, lc.stars);
+		}
+
+		// The saucer of this question (a hit one flies off slowly).
+		static OvniControllerIngles4 Saucer4() { return Object.FindObjectsOfType<OvniControllerIngles4>().Last(); }
+
+		// Taps an egg (the hen shoots it on release), then puts the egg on the saucer.
+		static void ShootEgg4(LevelControllerIngles4 lc, bool right)
+		{
+			var eggs = Enumerable.Range(0, 4).Select(i => Named("GEAnswer" + i).GetComponent<AnswerControllerIngles4>());
+			Tap(eggs.First(e => (e.answerindex == 0) == right).name);
+			Named("GEBulletIngles4").transform.position = Saucer4().transform.position;
+			Run(0.1f);
+		}
+
+		[Fact]
+		public void Ingles4b_TheShipCatchesTheFallingWords()
+		{
+			var lc = Play<LevelControllerIngles4b>("Ingles4b");
+			Run(5f);
+			Catch4b(true);
+			Assert.Equal(1, lc.totalRights);
+			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Run(7f);
+			Catch4b(false);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// A word of the question now falling (right: the answer) goes into the ship's hold.
+		static void Catch4b(bool right)
+		{
+			var word = Object.FindObjectsOfType<AnswerControllerIngles4b>().Last(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
+			word.transform.position = Named("GEShipHead").transform.position;
+			Run(0.1f);
+		}
+	}
+}
