@@ -17,7 +17,7 @@ namespace Player
 		public const string FirstScene = "SceneLoad";
 		public static Server.PlatformServer Server;
 
-		/// <summary>A fresh engine whose saved data lives in dataPath, with the server stand-in running.</summary>
+		/// <summary>A fresh engine whose saved data lives in dataPath, with the server stand-in running and holding nothing yet.</summary>
 		public static void Setup(string dataPath)
 		{
 			Directory.CreateDirectory(dataPath);
@@ -34,6 +34,7 @@ namespace Player
 				// HttpClient reads the proxy setting once, at its first request.
 				Environment.SetEnvironmentVariable("http_proxy", Server.Url);
 			}
+			else Server.Reset();
 		}
 
 		/// <summary>A program start: the game's and the libraries' static state as when first loaded.</summary>

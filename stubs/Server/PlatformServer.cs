@@ -138,6 +138,16 @@ namespace Server
 			lock (clients) { foreach (var c in clients) c.Close(); clients.Clear(); }
 		}
 
+		/// <summary>Forgets what the clients did and were given: accounts, messages, battles, sessions, the requests, metrics and events received, and the tables set by tests.</summary>
+		public void Reset()
+		{
+			lock (this)
+			{
+				Accounts.Clear(); Messages.Clear(); Battles.Clear(); Translations.Clear(); Moves.Clear(); Maintenance.Clear();
+				Requests.Clear(); Metrics.Clear(); Events.Clear(); tokens.Clear(); BundleVersion = 1;
+			}
+		}
+
 		/// <summary>A user manager (family account); it logs in with its email.</summary>
 		public Account AddAccount(string email, string password)
 		{
