@@ -196,25 +196,26 @@ public class AlertNotifications : MonoBehaviour, MenuAlertsUIInterface, WebServi
 
         string urlAssetBundle = SystemConfig.getInstance().UrlAssetBundles + SystemConfig.getInstance().version + "/";
 
-        // Example: course 3 on Android gives UrlAssetBundles + version + "/Android/3.unity3d".
+        // Example: Science2a on Android gives UrlAssetBundles + version + "/Android/Science2a.unity3d",
+        // the game's bundle as AssetsBundleManager downloads it.
         // Editors use the Android bundles, and any other platform keeps only the folder URL.
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.WP8Player || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WebGLPlayer)
         {
             if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor)
             {
-                urlAssetBundle = urlAssetBundle + "Android/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "Android/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                urlAssetBundle = urlAssetBundle + "iOS/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "iOS/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.WP8Player)
             {
-                urlAssetBundle = urlAssetBundle + "WP8/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "WP8/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                urlAssetBundle = urlAssetBundle + "WebGl/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "WebGl/" + myGame.Configtitle + ".unity3d";
             }
         }
 
@@ -237,19 +238,19 @@ public class AlertNotifications : MonoBehaviour, MenuAlertsUIInterface, WebServi
         {
             if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor)
             {
-                urlAssetBundle = urlAssetBundle + "Android/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "Android/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                urlAssetBundle = urlAssetBundle + "iOS/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "iOS/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.WP8Player)
             {
-                urlAssetBundle = urlAssetBundle + "WP8/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "WP8/" + myGame.Configtitle + ".unity3d";
             }
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                urlAssetBundle = urlAssetBundle + "WebGl/" + myGame.Configcourse + ".unity3d";
+                urlAssetBundle = urlAssetBundle + "WebGl/" + myGame.Configtitle + ".unity3d";
             }
         }
 

@@ -236,5 +236,76 @@ namespace Game.Tests
 			Assert.True(Camera.main.transform.position.x > -100); // the camera back from the alert
 			Assert.True(me.Medals[0].Achieved);
 		}
+	
+		/// <summary>What the platform answers the app.</summary>
+		class Answers : WebServiceInterface
+		{
+			public readonly System.Collections.Generic.Dictionary<int, object> Got = new System.Collections.Generic.Dictionary<int, object>();
+			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
+		}
+
+		// AlertNotifications' answers to a friend's invitation and to a challenge (its button 1 accepts).
+		const int Invitation = 10, Challenge = 11;
+
+		/// <summary>The platform's messages, listed for the child as the app asks for them.</summary>
+		static System.Collections.Generic.List<ObjectMessage> Messages(int enano)
+		{
+			var answers = new Answers();
+			WebServiceController.getInstance().GetListMessages(enano, answers);
+			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetListMessages));
+			return (System.Collections.Generic.List<ObjectMessage>)answers.Got[WebServiceController.SIOperation_GetListMessages];
+		}
+
+		/// <summary>A message shown as the main menu shows its news: the panel that slides in.</summary>
+		static AlertNotifications Show(ObjectMessage message)
+		{
+			MenuAlertsUI.getInstance().ShowAlertNotification(message, null, -1);
+			Run(0.7f);
+			return UnityEngine.Object.FindObjectsOfType<AlertNotifications>().Last();
+		}
+
+		/// <summary>A message shown, answered with that button, and its panel closed.</summary>
+		static void Answer(ObjectMessage message, int operation, int button)
+		{
+			AlertNotifications panel = Show(message);
+			panel.RequestAlert(null, operation, button);
+			Player.Host.Tap(panel.GetComponent<PanelAlertNotificationUI>().geButtonClose);
+			RunUntil(() => !GameObject.Find("ImageAlertLoading"));
+		}
+
+		[Fact]
+		public void MessagesAreListedReadAndRemovedAndInvitationsAndChallengesAnswered()
+		{
+			var me = LogIn("ivo");
+			Server.AddProfile("ivo@shop.test", "sol", "pw");
+			Server.AddProfile("ivo@shop.test", "ada", "pw");
+			var news = Server.AddMessage(me.Id, "platform", "Novedades", "Nuevos juegos#de ciencias");
+			Server.AddMessage(me.Id, "sol", "sol", type: 1);
+			Server.AddMessage(me.Id, "ada", "ada", type: 1);
+			Server.Battles.Add(new global::Server.Battle { Id = 900, Master = Server.FindProfile("sol"), Rival = me, Slug = "Science2a", Level = 1 });
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			Load("SceneMain");
+			var list = Messages(me.Id);
+			Assert.Equal(new[] { "Novedades", "sol", "ada", "sol" }, list.Select(m => m.Title));
+			Assert.Equal("Nuevos juegos\nde ciencias", list[0].Description);
+			Assert.Equal(900, list[3].Battle.IdBattle);
+			Assert.Equal("Science2a", list[3].Battle.GameSlug);
+			var answers = new Answers();
+			WebServiceController.getInstance().PostMessageAsReaded(list[0].IdMessage, answers);
+			Show(list[0]);
+			Assert.Equal("Novedades", Shown("TextNotificationTitle"));
+			Tap("ButtonNotificationClose");
+			Run(1f);
+			Assert.Null(GameObject.Find("PanelAlertNotification(Clone)"));
+			Assert.True(news.Read);
+			WebServiceController.getInstance().PostRemoveMessage(list[0].IdMessage, answers);
+			Answer(list[1], Invitation, 1);
+			Answer(list[2], Invitation, 2);
+			Answer(list[3], Challenge, 2);
+			Run(1f);
+			Assert.Equal(new[] { "sol" }, me.Friends);
+			Assert.Equal(4, Server.Battles[0].Status); // rejected
+			Assert.Empty(Messages(me.Id));
+		}
 	}
 }
