@@ -20,7 +20,7 @@ namespace Player
 		static void Prefabs_General_GEInstantiator(GameObject root) { Add(root, typeof(Instantiator)); }
 		static void Prefabs_General_GELeanTweenController(GameObject root) { Add(root, typeof(LeanTweenController)); }
 		static void Prefabs_General_GEStorecontroller(GameObject root) { Add(root, typeof(StoreController)); }
-		static void Prefabs_General_AssetsBundleManager(GameObject root) { Add(root, typeof(AssetsBundleManager)); }
+		static void Prefabs_General_AssetsBundleManager(GameObject root) { Add(root, typeof(AssetsBundleManager), typeof(AssetsBundleManagerDownload)); }
 		static void Prefabs_General_GECallJavaPluginGeneralAndroid(GameObject root) { Add(root, typeof(CallJavaPluginGeneralAndroid)); }
 		static void Prefabs_General_GECallJavaPluginNaranyaCustomAndroid(GameObject root) { Add(root, typeof(CallJavaPluginNaranyaCustomAndroid)); }
 		static void Prefabs_General_GETouchBlock(GameObject root) { Add(root, typeof(BoxCollider2D)); }

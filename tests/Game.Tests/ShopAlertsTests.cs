@@ -307,5 +307,54 @@ namespace Game.Tests
 			Assert.Equal(4, Server.Battles[0].Status); // rejected
 			Assert.Empty(Messages(me.Id));
 		}
+	
+		/// <summary>Follows a bundle download.</summary>
+		class Downloads : AssetsBundleInterface
+		{
+			public bool Done, Failed;
+			public void StarDownload() { }
+			public void UpdateStatusDownload(float progress) { }
+			public void FinishDownload(bool error, bool moreDownloads) { Done = !moreDownloads; Failed |= error; }
+		}
+
+		[Fact]
+		public void AnAcceptedChallengeNeedsItsGameDownloadedThenItsResultIsSentAndShown()
+		{
+			Application.platform = RuntimePlatform.Android;
+			try
+			{
+				var me = LogIn("eli");
+				var sol = Server.AddProfile("eli@shop.test", "sol", "pw");
+				var battle = new global::Server.Battle { Id = 900, Master = sol, Rival = me, Slug = "Science2a", Level = 1 };
+				battle.Results[sol.Id] = new System.Collections.Generic.Dictionary<string, string> { { "score", "8" }, { "totalQuestions", "10" }, { "rightQuestions", "4" }, { "totalTime", "60" }, { "GameTime", "5" } };
+				Server.Battles.Add(battle);
+				Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+				Load("SceneMain");
+				ObjectMessage challenge = Messages(me.Id).Single();
+				Show(challenge).RequestAlert(null, Challenge, 1);
+				Assert.Equal(T("alertCheckAssetsCourse") + GamesManager.getInstance().GetInfoGame("Science2a").Configcoursetitle, Shown("TextAlertDescription"));
+				Tap("ButtonAlertClose");
+				var downloads = new Downloads();
+				AssetsBundleManager.getInstance().CheckGame(downloads, "Science2a");
+				RunUntil(() => downloads.Done);
+				Assert.False(downloads.Failed);
+				Answer(challenge, Challenge, 1);
+				RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Science2a");
+				Assert.Equal(2, Server.Requests.Count(r => r.Path == "/uploads/AssetBundles/1/Android/Science2a.unity3d"));
+				Run(0.5f);
+				Tap("ButtonPlay");
+				Run(1f);
+				AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>());
+				RunUntil(() => GameObject.Find("PanelAlertResultBattle(Clone)"));
+				Assert.Equal(3, battle.Status);
+				Assert.Contains(T("labelWinBattle"), Shown("TextBattleResult"));
+				Assert.Equal(new[] { "eli", "9", "1" }, new[] { Shown("TextUser1Name"), Shown("TextUser1Rights"), Shown("TextUser1Fails") });
+				Assert.Equal(new[] { "sol", "4", "6", "8" }, new[] { Shown("TextUser2Name"), Shown("TextUser2Rights"), Shown("TextUser2Fails"), Shown("TextUser2Score") });
+				Tap("ButtonBattleClose");
+				RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "SceneMain");
+				Assert.Equal(ObjectBattle.StatusBattle.NoBattle, PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle);
+			}
+			finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+		}
 	}
 }
