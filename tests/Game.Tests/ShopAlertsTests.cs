@@ -356,5 +356,26 @@ namespace Game.Tests
 			}
 			finally { Application.platform = RuntimePlatform.LinuxPlayer; }
 		}
+	
+		[Fact]
+		public void TheRankingOfTheChosenCourseComesInOrderWithTheMedals()
+		{
+			var me = LogIn("ari");
+			me.Score = 12;
+			Server.AddProfile("ari@shop.test", "bo", "pw", "Bo", 2).Score = 30;
+			Server.AddProfile("ari@shop.test", "di", "pw", "Di", 3).Score = 50;
+			var cy = Server.AddProfile("ari@shop.test", "cy", "pw", "Cy", 2);
+			cy.Score = 5;
+			cy.Medals.Add(new global::Server.Medal { Name = "Oro", GameSlug = "Science2a" });
+			GamesManager.getInstance().CourseSelect = 2;
+			var answers = new Answers();
+			WebServiceController.getInstance().GetRanking(answers);
+			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetRanking));
+			Ranking.getInstance().setListRanking((System.Collections.Generic.List<Enano>)answers.Got[WebServiceController.SIOperation_GetRanking]);
+			var ranking = Ranking.getInstance().getListRanking();
+			Assert.Equal(new[] { "Bo", "ari", "Cy" }, ranking.Select(e => e.FirstName));
+			Assert.Equal(new[] { 30, 12, 5 }, ranking.Select(e => e.ScoreTotal));
+			Assert.Equal("Science2a", ranking[2].ListLogros.Single().Slug);
+		}
 	}
 }
