@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -62,36 +64,32 @@ namespace Game.Tests
 		{
 			Build(SystemConfig.ModeCompile.GamesPPD, SystemConfig.CompilarPlataforma.AppleStore);
 			Application.platform = RuntimePlatform.IPhonePlayer;
-			try
-			{
-				GamesManager.getInstance().CourseSelect = 2;
-				GamesManager.getInstance().SubjectSelect = 3;
-				PlayerController.getInstance().dataSystem._level = 2;
-				StoreController.getInstance().InicializeStore();
-				Load("SceneShop");
-				Tap("ButtonLevel2");
-				Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
-				AnswerGate(false);
-				Assert.Equal(T("alertErrorParentalGate"), Shown("TextAlertDescription"));
-				Tap("ButtonAlertClose");
-				AnswerGate(true);
-				Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
-				Assert.Contains("Matematicas", Shown("TextDescriptionSubject"));
-				Tap("ButtonBuyCourse");
-				Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
-				Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
-				Tap("ButtonAlertClose");
-				Tap("ButtonCloseShop");
-				Run(0.1f);
-				Assert.Null(GameObject.Find("PanelAlertShop(Clone)"));
-				Assert.True(Named("ButtonBuy").activeSelf);
-				Assert.False(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
-				Tap("ButtonLevel2");
-				Assert.NotEmpty(Shown("TextQuestion"));
-			}
-			finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+			GamesManager.getInstance().CourseSelect = 2;
+			GamesManager.getInstance().SubjectSelect = 3;
+			PlayerController.getInstance().dataSystem._level = 2;
+			StoreController.getInstance().InicializeStore();
+			Load("SceneShop");
+			Tap("ButtonLevel2");
+			Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
+			AnswerGate(false);
+			Assert.Equal(T("alertErrorParentalGate"), Shown("TextAlertDescription"));
+			Tap("ButtonAlertClose");
+			AnswerGate(true);
+			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
+			Assert.Contains("Matematicas", Shown("TextDescriptionSubject"));
+			Tap("ButtonBuyCourse");
+			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
+			Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
+			Tap("ButtonAlertClose");
+			Tap("ButtonCloseShop");
+			Run(0.1f);
+			Assert.Null(GameObject.Find("PanelAlertShop(Clone)"));
+			Assert.True(Named("ButtonBuy").activeSelf);
+			Assert.False(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
+			Tap("ButtonLevel2");
+			Assert.NotEmpty(Shown("TextQuestion"));
 		}
-	
+
 		[Fact]
 		public void TheSubscriptionPromptClosesOnNoAndLeadsToTheFamilyLoginOnYes()
 		{
@@ -108,17 +106,17 @@ namespace Game.Tests
 			Run(0.5f);
 			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
 			Assert.False(MenuAlertsUI.getInstance().gePanelBackGround.activeSelf);
-			Assert.Equal("SceneShop", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal("SceneShop", SceneManager.GetActiveScene().name);
 			Tap("ButtonLevel2");
 			Tap("ButtonAlertOption1");
 			Run(0.5f);
-			Assert.Equal("SceneLoginUserManager", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal("SceneLoginUserManager", SceneManager.GetActiveScene().name);
 		}
-	
+
 		/// <summary>What the store tells its caller.</summary>
 		class StoreProbe : StoreInterface
 		{
-			public readonly System.Collections.Generic.List<StoreController.statusCodeRequest> Told = new System.Collections.Generic.List<StoreController.statusCodeRequest>();
+			public readonly List<StoreController.statusCodeRequest> Told = new List<StoreController.statusCodeRequest>();
 			public void RequestStoreController(StoreController.operationCodeRequest operation, StoreController.statusCodeRequest statusCode, object resultObject) { Told.Add(statusCode); }
 		}
 
@@ -126,32 +124,28 @@ namespace Game.Tests
 		public void OperatorStoresAndAnotherAccountsPendingPurchaseNeverSubscribe()
 		{
 			Application.platform = RuntimePlatform.Android;
-			try
-			{
-				Load("SceneLoad");
-				Run(1f);
-				Assert.False(PlayerController.getInstance().dataSystem.IsMobileOperatorPendingRegister());
-				SystemConfig.getInstance().TipoCompilarPlataforma = SystemConfig.CompilarPlataforma.Naranya;
-				StoreController store = StoreController.getInstance();
-				store.SavePurchaseItemServer(new ObjectPurchase { Platform = "naranya", Sku = store.itemSubscriptionNaranya, User_email = "other@test", Id_subscription = "sub1" });
-				Load("SceneShop");
-				store.InicializeStore();
-				Run(1f);
-				var probe = new StoreProbe();
-				store.CheckIsPurchaseSubscription(probe);
-				store.PurchaseItem(store.itemSubscriptionNaranya, probe);
-				Named("MembershipBridge").GetComponent<MembershipBridge>().getSubStatus();
-				Run(1f);
-				Assert.Contains(Server.Requests, r => r.Path == "/api/post-subscription-user" && r.Form["id_subscription"] == "sub1");
-				Assert.Equal("", PlayerPrefs.GetString("storecontroller_sku"));
-				Assert.Empty(probe.Told);
-				Assert.Null(MembershipBridge.myStatus);
-				Assert.False(PlayerController.getInstance().dataSystem.userManager.IsSubscription);
-				Assert.False(PlayerController.getInstance().dataSystem._enanoActual.Suscription);
-			}
-			finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+			Load("SceneLoad");
+			Run(1f);
+			Assert.False(PlayerController.getInstance().dataSystem.IsMobileOperatorPendingRegister());
+			SystemConfig.getInstance().TipoCompilarPlataforma = SystemConfig.CompilarPlataforma.Naranya;
+			StoreController store = StoreController.getInstance();
+			store.SavePurchaseItemServer(new ObjectPurchase { Platform = "naranya", Sku = store.itemSubscriptionNaranya, User_email = "other@test", Id_subscription = "sub1" });
+			Load("SceneShop");
+			store.InicializeStore();
+			Run(1f);
+			var probe = new StoreProbe();
+			store.CheckIsPurchaseSubscription(probe);
+			store.PurchaseItem(store.itemSubscriptionNaranya, probe);
+			Named("MembershipBridge").GetComponent<MembershipBridge>().getSubStatus();
+			Run(1f);
+			Assert.Contains(Server.Requests, r => r.Path == "/api/post-subscription-user" && r.Form["id_subscription"] == "sub1");
+			Assert.Equal("", PlayerPrefs.GetString("storecontroller_sku"));
+			Assert.Empty(probe.Told);
+			Assert.Null(MembershipBridge.myStatus);
+			Assert.False(PlayerController.getInstance().dataSystem.userManager.IsSubscription);
+			Assert.False(PlayerController.getInstance().dataSystem._enanoActual.Suscription);
 		}
-	
+
 		[Fact]
 		public void OnlyAPurchaseRecordedByTheTestUnlocksItsCourseAndIsSentToThePlatform()
 		{
@@ -169,13 +163,13 @@ namespace Game.Tests
 			Assert.Equal(new[] { StoreController.statusCodeRequest.HandleonPurchaseFailed }, probe.Told);
 			Assert.False(store.CheckIsPurchasePPD(false));
 		}
-	
+
 		[Fact]
 		public void WithTheServerDownTheConnectionCheckSaysSoAndItsRetryAnswersOnceItIsBack()
 		{
 			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
 			Load("SceneShop");
-			var answers = new System.Collections.Generic.List<bool>();
+			var answers = new List<bool>();
 			InternetController.getInstance().CheckInternet(answers.Add);
 			Run(0.2f);
 			Assert.Equal(new[] { true }, answers);
@@ -198,7 +192,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { true, true }, answers);
 			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
 		}
-	
+
 		[Fact]
 		public void APlayedGamesMovesAndResultAreRecordedAndSentToThePlatform()
 		{
@@ -236,11 +230,11 @@ namespace Game.Tests
 			Assert.True(Camera.main.transform.position.x > -100); // the camera back from the alert
 			Assert.True(me.Medals[0].Achieved);
 		}
-	
+
 		/// <summary>What the platform answers the app.</summary>
 		class Answers : WebServiceInterface
 		{
-			public readonly System.Collections.Generic.Dictionary<int, object> Got = new System.Collections.Generic.Dictionary<int, object>();
+			public readonly Dictionary<int, object> Got = new Dictionary<int, object>();
 			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
 		}
 
@@ -248,12 +242,12 @@ namespace Game.Tests
 		const int Invitation = 10, Challenge = 11;
 
 		/// <summary>The platform's messages, listed for the child as the app asks for them.</summary>
-		static System.Collections.Generic.List<ObjectMessage> Messages(int enano)
+		static List<ObjectMessage> Messages(int enano)
 		{
 			var answers = new Answers();
 			WebServiceController.getInstance().GetListMessages(enano, answers);
 			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetListMessages));
-			return (System.Collections.Generic.List<ObjectMessage>)answers.Got[WebServiceController.SIOperation_GetListMessages];
+			return (List<ObjectMessage>)answers.Got[WebServiceController.SIOperation_GetListMessages];
 		}
 
 		/// <summary>A message shown as the main menu shows its news: the panel that slides in.</summary>
@@ -307,7 +301,7 @@ namespace Game.Tests
 			Assert.Equal(4, Server.Battles[0].Status); // rejected
 			Assert.Empty(Messages(me.Id));
 		}
-	
+
 		/// <summary>Follows a bundle download.</summary>
 		class Downloads : AssetsBundleInterface
 		{
@@ -321,42 +315,38 @@ namespace Game.Tests
 		public void AnAcceptedChallengeNeedsItsGameDownloadedThenItsResultIsSentAndShown()
 		{
 			Application.platform = RuntimePlatform.Android;
-			try
-			{
-				var me = LogIn("eli");
-				var sol = Server.AddProfile("eli@shop.test", "sol", "pw");
-				var battle = new global::Server.Battle { Id = 900, Master = sol, Rival = me, Slug = "Science2a", Level = 1 };
-				battle.Results[sol.Id] = new System.Collections.Generic.Dictionary<string, string> { { "score", "8" }, { "totalQuestions", "10" }, { "rightQuestions", "4" }, { "totalTime", "60" }, { "GameTime", "5" } };
-				Server.Battles.Add(battle);
-				Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
-				Load("SceneMain");
-				ObjectMessage challenge = Messages(me.Id).Single();
-				Show(challenge).RequestAlert(null, Challenge, 1);
-				Assert.Equal(T("alertCheckAssetsCourse") + GamesManager.getInstance().GetInfoGame("Science2a").Configcoursetitle, Shown("TextAlertDescription"));
-				Tap("ButtonAlertClose");
-				var downloads = new Downloads();
-				AssetsBundleManager.getInstance().CheckGame(downloads, "Science2a");
-				RunUntil(() => downloads.Done);
-				Assert.False(downloads.Failed);
-				Answer(challenge, Challenge, 1);
-				RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Science2a");
-				Assert.Equal(2, Server.Requests.Count(r => r.Path == "/uploads/AssetBundles/1/Android/Science2a.unity3d"));
-				Run(0.5f);
-				Tap("ButtonPlay");
-				Run(1f);
-				AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>());
-				RunUntil(() => GameObject.Find("PanelAlertResultBattle(Clone)"));
-				Assert.Equal(3, battle.Status);
-				Assert.Contains(T("labelWinBattle"), Shown("TextBattleResult"));
-				Assert.Equal(new[] { "eli", "9", "1" }, new[] { Shown("TextUser1Name"), Shown("TextUser1Rights"), Shown("TextUser1Fails") });
-				Assert.Equal(new[] { "sol", "4", "6", "8" }, new[] { Shown("TextUser2Name"), Shown("TextUser2Rights"), Shown("TextUser2Fails"), Shown("TextUser2Score") });
-				Tap("ButtonBattleClose");
-				RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "SceneMain");
-				Assert.Equal(ObjectBattle.StatusBattle.NoBattle, PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle);
-			}
-			finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+			var me = LogIn("eli");
+			var sol = Server.AddProfile("eli@shop.test", "sol", "pw");
+			var battle = new global::Server.Battle { Id = 900, Master = sol, Rival = me, Slug = "Science2a", Level = 1 };
+			battle.Results[sol.Id] = new Dictionary<string, string> { { "score", "8" }, { "totalQuestions", "10" }, { "rightQuestions", "4" }, { "totalTime", "60" }, { "GameTime", "5" } };
+			Server.Battles.Add(battle);
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			Load("SceneMain");
+			ObjectMessage challenge = Messages(me.Id).Single();
+			Show(challenge).RequestAlert(null, Challenge, 1);
+			Assert.Equal(T("alertCheckAssetsCourse") + GamesManager.getInstance().GetInfoGame("Science2a").Configcoursetitle, Shown("TextAlertDescription"));
+			Tap("ButtonAlertClose");
+			var downloads = new Downloads();
+			AssetsBundleManager.getInstance().CheckGame(downloads, "Science2a");
+			RunUntil(() => downloads.Done);
+			Assert.False(downloads.Failed);
+			Answer(challenge, Challenge, 1);
+			RunUntil(() => SceneManager.GetActiveScene().name == "Science2a");
+			Assert.Equal(2, Server.Requests.Count(r => r.Path == "/uploads/AssetBundles/1/Android/Science2a.unity3d"));
+			Run(0.5f);
+			Tap("ButtonPlay");
+			Run(1f);
+			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>());
+			RunUntil(() => GameObject.Find("PanelAlertResultBattle(Clone)"));
+			Assert.Equal(3, battle.Status);
+			Assert.Contains(T("labelWinBattle"), Shown("TextBattleResult"));
+			Assert.Equal(new[] { "eli", "9", "1" }, new[] { Shown("TextUser1Name"), Shown("TextUser1Rights"), Shown("TextUser1Fails") });
+			Assert.Equal(new[] { "sol", "4", "6", "8" }, new[] { Shown("TextUser2Name"), Shown("TextUser2Rights"), Shown("TextUser2Fails"), Shown("TextUser2Score") });
+			Tap("ButtonBattleClose");
+			RunUntil(() => SceneManager.GetActiveScene().name == "SceneMain");
+			Assert.Equal(ObjectBattle.StatusBattle.NoBattle, PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle);
 		}
-	
+
 		[Fact]
 		public void TheRankingOfTheChosenCourseComesInOrderWithTheMedals()
 		{
@@ -371,7 +361,7 @@ namespace Game.Tests
 			var answers = new Answers();
 			WebServiceController.getInstance().GetRanking(answers);
 			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetRanking));
-			Ranking.getInstance().setListRanking((System.Collections.Generic.List<Enano>)answers.Got[WebServiceController.SIOperation_GetRanking]);
+			Ranking.getInstance().setListRanking((List<Enano>)answers.Got[WebServiceController.SIOperation_GetRanking]);
 			var ranking = Ranking.getInstance().getListRanking();
 			Assert.Equal(new[] { "Bo", "ari", "Cy" }, ranking.Select(e => e.FirstName));
 			Assert.Equal(new[] { 30, 12, 5 }, ranking.Select(e => e.ScoreTotal));
