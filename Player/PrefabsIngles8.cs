@@ -10,7 +10,7 @@ namespace Player
 		static void Prefabs_Ingles2a_Robot(GameObject root)
 		{
 			Obj("Child", Obj("Robotito", root, typeof(SpriteRenderer)), typeof(SpriteRenderer));
-			Obj("Text", Obj("Globo", root), typeof(TextMesh));
+			Obj("Text", Obj("Globo", root), typeof(TextMesh), typeof(MeshRenderer));
 			var clouds = Obj("Nubes", Obj("Pensamiento", root));
 			string[] names = { "NubeAbjDer", "NubeAbjIzq", "NubeArrIzq", "NubeArrDer", "NubeCentro" };
 			for (int i = 0; i < names.Length; i++)
@@ -21,7 +21,7 @@ namespace Player
 				Get<LeantweenNubePensamiento>(cloud).Touchable = true;
 				Get<PolygonCollider2D>(cloud).enabled = false;
 				Get<Rigidbody2D>(cloud).isKinematic = true;
-				Obj("Text", Obj("Grande", cloud), typeof(TextMesh));
+				Obj("Text", Obj("Grande", cloud), typeof(TextMesh), typeof(MeshRenderer));
 			}
 		}
 
@@ -31,15 +31,15 @@ namespace Player
 			var bolin = Get<BolinControllerIngles2b>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(BolinControllerIngles2b)));
 			Get<Rigidbody2D>(root).isKinematic = true;
 			bolin.GETextBubble = Obj("GETextBubble", root, typeof(SpriteRenderer));
-			Obj("answerText", bolin.GETextBubble, typeof(TextMesh), typeof(BoxCollider2D));
-			bolin.GEText = Obj("GEText", root, typeof(TextMesh));
+			Obj("answerText", bolin.GETextBubble, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D));
+			bolin.GEText = Obj("GEText", root, typeof(TextMesh), typeof(MeshRenderer));
 		}
 
 		// Ingles2c: a rock with its answer, an ant, the scenery with its top wall, and the boring machine.
 		static void Prefabs_Ingles2c_Rock(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(RockControllerIngles2c));
-			Obj("Text", root, typeof(TextMesh));
+			Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer));
 		}
 		static void Prefabs_Ingles2c_GEAntIngles2c(GameObject root)
 		{
@@ -94,18 +94,35 @@ namespace Player
 		{
 			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles3b))).isKinematic = true;
 			Get<SpriteRenderer>(Obj("GeBack", root, typeof(SpriteRenderer))).sprite = new Sprite { name = "card", rect = new Rect(0, 0, 100, 140) };
-			Obj("answertext", root, typeof(TextMesh));
+			Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer));
 		}
 		static void Prefabs_Ingles3b_Calendar(GameObject root)
 		{
 			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CalendarControllerIngles3b))).isKinematic = true;
-			Obj("GETitle", root, typeof(TextMesh));
+			Obj("GETitle", root, typeof(TextMesh), typeof(MeshRenderer));
 		}
 		static void Prefabs_Ingles3b_PostIt(GameObject root)
 		{
-			Obj("answertext", root, typeof(TextMesh));
+			Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer));
 			Obj("GEPostItFinish", root, typeof(SpriteRenderer)).transform.localScale = Vector3.zero;
 		}
-		static void Prefabs_Ingles3b_TimeText(GameObject root) { Add(root, typeof(TextMesh)); }
+		static void Prefabs_Ingles3b_TimeText(GameObject root) { Add(root, typeof(TextMesh), typeof(MeshRenderer)); }
+
+		// Ingles3: the food a word flies on (small for short words), the saucepan and its smoke.
+		static void Prefabs_Ingles3_FoodSmall(GameObject root) { Food8(root, true); }
+		static void Prefabs_Ingles3_FoodBig(GameObject root) { Food8(root, false); }
+		static void Food8(GameObject root, bool small)
+		{
+			Get<AnswerControllerIngles3>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(Rigidbody2D), typeof(AnswerControllerIngles3), typeof(ItemControllerIngles3))).small = small;
+			Get<ItemControllerIngles3>(root).lvl1 = Missing8<Level1Ingles3>();
+			Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
+		}
+		static void Prefabs_Ingles3_Saucepan(GameObject root)
+		{
+			var front = Obj("FrontSaucepan", root, typeof(BoxCollider2D), typeof(SaucepanControllerIngles3));
+			Get<BoxCollider2D>(front).isTrigger = true;
+			Get<SaucepanControllerIngles3>(front).lvl1 = Missing8<Level1Ingles3>();
+		}
+		static void Prefabs_Ingles3_Smoke(GameObject root) { Add(root, typeof(ParticleSystem)); }
 	}
 }

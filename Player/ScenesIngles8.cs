@@ -117,5 +117,26 @@ namespace Player
 					lc.myCardsItem.Add(new LevelControllerIngles3b.CardsItem { sprtBack = new Sprite { name = "back" + i }, sprtFront = new Sprite { name = "front" + i } });
 			});
 		}
+
+		/// <summary>Ingles3: the words of a sentence fly up as food; slicing them in order drops them into the saucepan.</summary>
+		static void Ingles3()
+		{
+			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip { name = "0" } };
+			Obj("GEBackGroundLevel", (Transform)null, typeof(SpriteRenderer));
+			var board = Obj("BlackBoard", (Transform)null);
+			Obj("Text", board, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D));
+			Obj("PrincipalText", board, typeof(TextMesh), typeof(MeshRenderer));
+			Obj("LeftMarker", (Transform)null).transform.position = new Vector3(-6, -5, 0);
+			Obj("RightMarker", (Transform)null).transform.position = new Vector3(6, -5, 0);
+			Obj("GESaucepanPosition", (Transform)null).transform.position = new Vector3(0, -3, 0);
+			Game8<Level1Ingles3>(lc =>
+			{
+				lc.food = new System.Collections.Generic.List<GameObject> { Asset("Prefabs/Ingles3/FoodSmall"), Asset("Prefabs/Ingles3/FoodBig") };
+				lc.geSaucepan = Asset("Prefabs/Ingles3/Saucepan");
+				lc.GEColumnBlack = lc.GEColumnWhite = Asset("Prefabs/Ingles3/Smoke");
+				lc.minSpeedFood = lc.maxSpeedFood = 12;
+				lc.minGravityFood = lc.maxGravityFood = 1;
+			});
+		}
 	}
 }

@@ -28,6 +28,26 @@ namespace Game.Tests
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
 			Engine.Step();
 		}
+		// A finger swiped over a flying object (KeyListener's move event), where it is in the next frame
+		// and no other object is.
+		static void Swipe(GameObject g)
+		{
+			Vector2 next = Vector2.zero;
+			for (int i = 0; i < 300; i++)
+			{
+				Engine.Step();
+				next = (Vector2)g.transform.position + g.GetComponent<Rigidbody2D>().velocity * Engine.FrameTime;
+				if (g.GetComponent<ItemControllerIngles3>().startAnimation && Physics2D.OverlapPointAll(next).All(c => c.attachedRigidbody != null && c.attachedRigidbody.gameObject == g)) break;
+			}
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(next) });
+			Engine.Step();
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(next) });
+			Engine.Step();
+		}
+		static GameObject Word(int index)
+		{
+			return Object.FindObjectsOfType<AnswerControllerIngles3>().First(a => a.name.StartsWith("food") && a.answerindex == index).gameObject;
+		}
 		static int Lives(LevelController lc) { return lc.GetComponentInChildren<HeartsController>().actualLives; }
 
 		[Fact]
@@ -128,6 +148,21 @@ namespace Game.Tests
 			Assert.False(word[1].upCard || other.upCard);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(3, Lives(lc)); // the hearts of this game do not break
+		}
+
+		[Fact]
+		public void Ingles3TheWordsSlicedInOrderScoreAndAWrongOneCostsALife()
+		{
+			var lc = Play("Ingles3");
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
+			for (int i = 0; i < move.respuestas.Count; i++)
+				Swipe(Word(i));
+			Assert.Equal(1, lc.totalRights);
+			Run(2f);
+			Swipe(Word(1));
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Lives(lc));
 		}
 	}
 }
