@@ -40,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
-			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
+			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload();
 			SceneManager.active = new SceneManagement.Scene();
 		}
 
