@@ -124,5 +124,56 @@ namespace Player
 			Get<SaucepanControllerIngles3>(front).lvl1 = Missing8<Level1Ingles3>();
 		}
 		static void Prefabs_Ingles3_Smoke(GameObject root) { Add(root, typeof(ParticleSystem)); }
+
+		// Ingles1a: the effects (drawn over the people), the bus (its seat first, its body, door and inside), a
+		// person (body, label and head, the label copied when it boards), a letter, the number's cloud, the
+		// hearts of the pronouns, a number and a pronoun.
+		static void Prefabs_Ingles1a_Effect(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+		static void Prefabs_Ingles1a_Bus(GameObject root)
+		{
+			Obj("Seat", root);
+			Obj("Guagua", root, typeof(SpriteRenderer));
+			Obj("GEDoorBus", root, typeof(SpriteRenderer));
+			Obj("GEBusInside", root).transform.localPosition = new Vector3(-1, -1, 0);
+		}
+		static void Prefabs_Ingles1a_answerPerson(GameObject root)
+		{
+			var answer = Get<AnswerControllerIngles1a>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles1a)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			var person = Obj("answerpeople", root, typeof(SpriteRenderer), typeof(Reubicador), typeof(Animator));
+			answer.Texto = Obj("answertext", person, typeof(TextMesh), typeof(MeshRenderer), typeof(Reubicador), typeof(EliminarTextoIngles1a));
+			answer.Imagen = Obj("answerhead", person, typeof(SpriteRenderer), typeof(Reubicador));
+			Obj("answerbody", person, typeof(SpriteRenderer), typeof(Reubicador));
+		}
+		static void Prefabs_Ingles1a_answerLetter(GameObject root)
+		{
+			var answer = Get<AnswerControllerIngles1a>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles1a), typeof(LettersIdleIngles1a)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			answer.Texto = Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer));
+			answer.Imagen = root;
+			Get<LettersIdleIngles1a>(root).levelController = Missing8<LevelAnswersControllerIngles1aLv1>();
+		}
+		static void Prefabs_Ingles1a_CloudNumber(GameObject root)
+		{
+			Get<LeantweenNubePensamiento>(Add(root, typeof(LeantweenNubePensamiento))).setCloud = false;
+			Obj("Text", Obj("Grande", root), typeof(TextMesh), typeof(MeshRenderer));
+		}
+		static void Prefabs_Ingles1a_Hearts(GameObject root)
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				var heart = Obj("answerHeart" + i, root, typeof(SpriteRenderer), typeof(PolygonCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(AnswerControllerIngles1a), typeof(PlayPronounSoundsIngles1a));
+				Get<Rigidbody2D>(heart).isKinematic = true;
+				Get<AnswerControllerIngles1a>(heart).answerindex = i - 1;
+				Get<AnswerControllerIngles1a>(heart).Texto = Get<AnswerControllerIngles1a>(heart).Imagen = heart;
+				Get<PlayPronounSoundsIngles1a>(heart).levelAnswerControllerIngles1aLv1 = Missing8<LevelAnswersControllerIngles1aLv1>();
+				heart.SetActive(false);
+			}
+		}
+		static void Prefabs_Ingles1a_Number(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(Animation)); }
+		static void Prefabs_Ingles1a_Pronoun(GameObject root)
+		{
+			Get<PlayPronounSoundsIngles1a>(Add(root, typeof(SpriteRenderer), typeof(Animation), typeof(PlayPronounSoundsIngles1a))).levelAnswerControllerIngles1aLv1 = Missing8<LevelAnswersControllerIngles1aLv1>();
+		}
 	}
 }

@@ -138,5 +138,49 @@ namespace Player
 				lc.minGravityFood = lc.maxGravityFood = 1;
 			});
 		}
+
+		/// <summary>
+		/// Ingles1a: the bus stops and people run about (levels 1, 2), letters rock under a rolling number
+		/// (3), hearts pop around a pronoun (4); the right ones are tapped.
+		/// </summary>
+		static void Ingles1a()
+		{
+			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController), typeof(AudiosBonusIngles2))).audios = new[] { new AudioClip { name = "0" } };
+			Obj("MenuPause", (Transform)null);
+			// levels 1 and 2: the street, its spots, the bus stop and the robot that asks
+			Get<SpriteRenderer>(Obj("BackgroundLevel", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Obj("Street", Obj("Scenario", (Transform)null), typeof(SpriteRenderer));
+			Obj("GEPositionInstantiateBus", (Transform)null).transform.position = new Vector3(0, 2, 0);
+			Spots8("PointsListLevel1", 11, 5, -6, -3.5f, 3, 2);
+			var robot = Obj("PackRobotCustomIngles1a", (Transform)null, typeof(Animation), typeof(Robot));
+			Get<Robot>(robot).GESpeak = Obj("GESpeak", robot);
+			Obj("questiontext", Get<Robot>(robot).GESpeak, typeof(TextMesh), typeof(MeshRenderer));
+			Get<Animator>(Obj("Robotito", Obj("GEPositionRobotito", robot, typeof(Animation)), typeof(Animator))).runtimeAnimatorController = new RuntimeAnimatorController { name = "Robotito" };
+			Get<Robot>(robot).Fuego = Obj("Fuego", robot, typeof(Animation));
+			// levels 3 and 4: the field and its spots
+			Get<SpriteRenderer>(Obj("FondoLvl2y3Ingles1a", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Spots8("PointsListLevel3", 11, 5, -6, -3.5f, 3, 2);
+			Spots8("PointsListLevel4", 7, 4, -4.5f, -3, 3, 2.5f);
+			Game8<LevelAnswersControllerIngles1aLv1>(lc =>
+			{
+				lc.GEEffectRight = lc.GEEffectError = Asset("Prefabs/Ingles1a/Effect");
+				lc.geBus = Asset("Prefabs/Ingles1a/Bus");
+				lc.geAnswerLevel1 = Asset("Prefabs/Ingles1a/answerPerson");
+				lc.geAnswerLevel3 = Asset("Prefabs/Ingles1a/answerLetter");
+				lc.geCloudNumber = Asset("Prefabs/Ingles1a/CloudNumber");
+				lc.geHeartslvl4 = Asset("Prefabs/Ingles1a/Hearts");
+				GameObject number = Asset("Prefabs/Ingles1a/Number"), pronoun = Asset("Prefabs/Ingles1a/Pronoun");
+				lc.geOne = lc.geTwo = lc.geThree = lc.geFour = lc.geFive = lc.geSix = lc.geSeven = lc.geEight = lc.geNine = lc.geTen = number;
+				lc.geI = lc.geYou = lc.geHe = lc.geShe = lc.geIt = lc.geWe = lc.geThey = pronoun;
+			});
+		}
+
+		// A list of spots, in rows of perRow from (x, y), dx and dy apart.
+		static void Spots8(string name, int count, int perRow, float x, float y, float dx, float dy)
+		{
+			var list = Obj(name, (Transform)null);
+			for (int i = 0; i < count; i++)
+				Obj("Point" + i, list).transform.position = new Vector3(x + dx * (i % perRow), y + dy * (i / perRow), 0);
+		}
 	}
 }

@@ -28,17 +28,23 @@ namespace Game.Tests
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
 			Engine.Step();
 		}
+		// Frames run until nothing but g is under its point (what moves might cover it); the point.
+		static Vector2 Alone(GameObject g, System.Func<bool> ready = null)
+		{
+			for (int i = 0; i < 300; i++)
+			{
+				Engine.Step();
+				Rigidbody2D body = g.GetComponent<Rigidbody2D>();
+				Vector2 next = (Vector2)g.transform.position + body.velocity * Engine.FrameTime;
+				if ((ready == null || ready()) && Physics2D.OverlapPointAll(next).All(c => c.attachedRigidbody == body)) return next;
+			}
+			return g.transform.position;
+		}
 		// A finger swiped over a flying object (KeyListener's move event), where it is in the next frame
 		// and no other object is.
 		static void Swipe(GameObject g)
 		{
-			Vector2 next = Vector2.zero;
-			for (int i = 0; i < 300; i++)
-			{
-				Engine.Step();
-				next = (Vector2)g.transform.position + g.GetComponent<Rigidbody2D>().velocity * Engine.FrameTime;
-				if (g.GetComponent<ItemControllerIngles3>().startAnimation && Physics2D.OverlapPointAll(next).All(c => c.attachedRigidbody != null && c.attachedRigidbody.gameObject == g)) break;
-			}
+			Vector2 next = Alone(g, () => g.GetComponent<ItemControllerIngles3>().startAnimation);
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(next) });
 			Engine.Step();
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(next) });
@@ -163,6 +169,34 @@ namespace Game.Tests
 			Swipe(Word(1));
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
+		}
+
+		[Fact]
+		public void Ingles1aThePeopleAskedForBoardInOrderAndAnotherCostsALife()
+		{
+			var lc = Play("Ingles1a");
+			Run(5f);
+			var move = Move1a(lc);
+			foreach (int right in move.indicerespuestacorrecta)
+			{
+				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == right && a.isFreeMoving).gameObject;
+				Alone(person);
+				Touch(person);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Run(8f);
+			move = Move1a(lc);
+			var wrong = Object.FindObjectsOfType<AnswerControllerIngles1a>().First(a => !move.indicerespuestacorrecta.Contains(a.answerindex) && a.isFreeMoving).gameObject;
+			Alone(wrong);
+			Touch(wrong);
+			Assert.Equal(1, lc.failsExercise);
+			Assert.Equal(2, Lives(lc));
+		}
+		// The question played, by the id the level describes it with.
+		static JugadaRespuestasGeneral Move1a(LevelController lc)
+		{
+			int id = int.Parse(lc.getPlayDescription().Split('-')[0].Replace("Id = ", ""));
+			return JugadasLevelsGeneral.getInstance().LevelMoves(new[] { lc.level }).Single(j => j.id == id);
 		}
 	}
 }
