@@ -198,5 +198,63 @@ namespace Game.Tests
 			int id = int.Parse(lc.getPlayDescription().Split('-')[0].Replace("Id = ", ""));
 			return JugadasLevelsGeneral.getInstance().LevelMoves(new[] { lc.level }).Single(j => j.id == id);
 		}
+
+		[Fact]
+		public void Ingles3cAtLevel3TheVanLeavesOnlyWithBothAnimals()
+		{
+			var lc = Play("Ingles3c", 3);
+			Run(1.5f);
+			var van = Object.FindObjectOfType<VanTriggerIngles3c>().transform.position;
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 3 }).Single(j => j.pregunta == question);
+			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
+			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(0, lc.totalRights);
+			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[1]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(1, lc.totalRights);
+		}
+
+		[Fact]
+		public void Ingles1aAtLevel1ThePeopleMustBoardInTheOrderAsked()
+		{
+			var lc = Play("Ingles1a");
+			Run(5f);
+			var move = Move1a(lc);
+			while (move.indicerespuestacorrecta.Count < 2)
+			{
+				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[0] && a.isFreeMoving).gameObject;
+				Alone(person);
+				Touch(person);
+				Run(8f);
+				move = Move1a(lc);
+			}
+			var second = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[1] && a.isFreeMoving).gameObject;
+			Alone(second);
+			Touch(second);
+			Assert.Equal(1, lc.failsExercise);
+		}
+
+		[Fact]
+		public void Ingles2TheBonusVoiceSaysTheWordItsClipIsNamedAfter()
+		{
+			var voice = new GameObject("voice").AddComponent<AudioSource>().gameObject.AddComponent<AudiosBonusIngles2>();
+			voice.audiosLetras = new[] { new AudioClip { name = "Tom" }, new AudioClip { name = "Anna" } };
+			voice.startAudioLetra(" ANNA ");
+			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
+			voice.startAudioLetra("PETER");
+			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
+		}
+
+		[Fact]
+		public void Ingles1cTheVanShakesDownToItsDepthAndBack()
+		{
+			var van = new GameObject("van").AddComponent<ShakeVanIngles1c>();
+			van.moveY = -1;
+			van.vel = 0.5f;
+			Run(0.55f);
+			Assert.InRange(van.transform.localPosition.y, -1.001f, -0.85f);
+			Run(0.5f);
+			Assert.InRange(van.transform.localPosition.y, -0.15f, 0.001f);
+		}
 	}
 }
