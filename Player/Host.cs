@@ -44,8 +44,18 @@ namespace Player
 				{
 					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+					if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
 				}
+		}
+
+		/// <summary>Runs a static constructor again (reflection's Invoke does not run one that has run).</summary>
+		static void Rerun(System.Reflection.ConstructorInfo cctor)
+		{
+			var m = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
+			var il = m.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, cctor);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			m.Invoke(null, null);
 		}
 
 		/// <summary>Loads a scene at once, as the engine does at the end of a frame.</summary>

@@ -107,6 +107,9 @@ namespace Player
 			menu.gePanelRate = Panel("PanelRate", root, typeof(PanelFragmentManagerMenuGames), menu);
 		}
 
+		/// <summary>The on-screen keyboard (Keyboard.getInstance).</summary>
+		static void Prefabs_General_Keyboard(GameObject root) { Add(root, typeof(Keyboard)); }
+
 		/// <summary>The demo build's label over a game.</summary>
 		static void _EtiquetaDemo(GameObject root) { Obj("TextDemo", root, typeof(TextMesh)); }
 
@@ -118,7 +121,7 @@ namespace Player
 		static void Prefabs_Games_HeartController(GameObject root) { Add(root, typeof(HeartsController)); }
 		/// <summary>The banner of a level ended early (LevelController.GEFinishGame).</summary>
 		static void Prefabs_Games_FinishGame(GameObject root) { Obj("TextFinish", Add(root, typeof(TextFinishGame)), typeof(TextMesh)); }
-		/// <summary>A hit or fail effect: it shows and goes.</summary>
-		static void Prefabs_Games_Effect(GameObject root) { Add(root, typeof(ParticleSystem)); }
+		/// <summary>A hit or fail effect: it goes when its particles are done.</summary>
+		static void Prefabs_Games_Effect(GameObject root) { Add(root, typeof(ParticleSystem), typeof(CFX_AutoDestructShuriken)); }
 	}
 }

@@ -120,7 +120,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type t)
 		{
-			Component c = (Component)Activator.CreateInstance(t);
+			Component c = (Component)Activator.CreateInstance(t, true);
 			c.Attach(this);
 			components.Add(c);
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))

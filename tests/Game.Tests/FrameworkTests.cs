@@ -195,5 +195,76 @@ namespace Game.Tests
 			Assert.True(background.isPlaying);
 			Assert.Same(music.MusicaLogin, background.clip);
 		}
+	
+		[Fact]
+		public void ADragPullsTheBodyWithTheFingerAndLetsItGo()
+		{
+			Play("Science2a");
+			var body = new GameObject("Piece", typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(BoxCollider2D));
+			var drag = body.AddComponent<DragableController>();
+			Run(0.1f);
+			System.Action<TouchPhase, Vector3> touch = (phase, at) => { Input.SetTouches(new Touch { phase = phase, position = Camera.main.WorldToScreenPoint(at) }); Engine.Step(); };
+			touch(TouchPhase.Began, Vector3.zero);
+			Assert.True(body.GetComponent<SpringJoint2D>().enabled);
+			touch(TouchPhase.Moved, new Vector3(2, 1, 0));
+			Assert.Equal(new Vector2(2, 1), body.GetComponent<SpringJoint2D>().connectedAnchor);
+			touch(TouchPhase.Ended, new Vector3(2, 1, 0));
+			Assert.False(body.GetComponent<SpringJoint2D>().enabled);
+			Assert.True(body.GetComponent<Rigidbody2D>().isKinematic);
+		}
+
+		[Fact]
+		public void TheHelpHandPlaysItsGesturesInTurn()
+		{
+			var hand = new GameObject("Hand", typeof(SpriteRenderer));
+			var bubble = new GameObject("Bubble");
+			bubble.transform.SetParent(hand.transform);
+			new GameObject("Text", typeof(TextMesh)).transform.SetParent(bubble.transform);
+			new GameObject("DownParticle").transform.SetParent(hand.transform);
+			var help = hand.AddComponent<HelpSystem>();
+			help.downSprite = new Sprite { name = "down" };
+			help.AddAction(new HelpSystemAction(HelpSystemAction.Gesture.DOWN, new Vector3(1, 0, 0), "Toca aquí", 1f));
+			help.AddAction(new HelpSystemAction(HelpSystemAction.Gesture.DRAG, new Vector3(1, 0, 0), new Vector3(3, 2, 0), 1f));
+			Assert.Equal(2f, help.PlayAnimation());
+			Run(0.1f);
+			Assert.Same(help.downSprite, hand.GetComponent<SpriteRenderer>().sprite);
+			Assert.Equal("Toca aquí", bubble.GetComponentInChildren<TextMesh>().text);
+			Run(2f);
+			Assert.Equal(new Vector3(3, 2, 0), hand.transform.position);
+			Assert.True(Named("DownParticle").activeSelf);
+		}
+
+		[Fact]
+		public void HelpersKeepTheirRules()
+		{
+			// Reubicador: a sprite goes in front of its parent and follows it; or behind it.
+			var parent = new GameObject("Parent", typeof(SpriteRenderer));
+			var child = new GameObject("Child", typeof(SpriteRenderer));
+			child.transform.SetParent(parent.transform);
+			child.AddComponent<Reubicador>();
+			parent.GetComponent<SpriteRenderer>().sortingOrder = 10;
+			Run(0.1f);
+			Assert.Equal(11, child.GetComponent<SpriteRenderer>().sortingOrder);
+			parent.GetComponent<SpriteRenderer>().sortingOrder = 20;
+			child.GetComponent<Reubicador>().forceBehindFather = true;
+			Run(0.1f);
+			Assert.Equal(19, child.GetComponent<SpriteRenderer>().sortingOrder);
+
+			// ClockAnalogRobotito: 15:20 puts the hour hand at 3 and the minute hand at 4 (clockwise).
+			var clock = new GameObject("Clock").AddComponent<ClockAnalogRobotito>();
+			clock.hour = new GameObject("Hour");
+			clock.minutes = new GameObject("Minutes");
+			clock.UpdateClockAnalog("15:20");
+			Assert.Equal(270f, clock.hour.transform.localEulerAngles.z, 1);
+			Assert.Equal(240f, clock.minutes.transform.localEulerAngles.z, 1);
+
+			// UtilsCustom: wrapping, distinct draws outside the forbidden numbers, colouring a part.
+			var utils = UtilsCustom.getInstance();
+			Assert.Equal("one two\nthree", utils.ResolveTextSize("one two three", 10));
+			int[] drawn = utils.GetUniqueRandomInt(3, 0, 4, new System.Collections.Generic.List<int> { 1 });
+			Assert.Equal(new[] { 0, 2, 3 }, drawn.OrderBy(n => n));
+			Assert.Null(utils.GetUniqueRandomInt(4, 0, 4, new System.Collections.Generic.List<int> { 1 }));
+			Assert.Equal("ab<color=red>cd</color>e", utils.ChangeTextPartialColor("abcde", "red", 2, 2));
+		}
 	}
 }
