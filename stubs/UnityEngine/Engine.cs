@@ -111,6 +111,7 @@ namespace UnityEngine
 			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>())
 				.Where(b => b.enabled && !b.destroyed && b.awoken).ToList();
 		}
+		/// <summary>Calls name on each running behaviour that has started (one made during this frame starts in the next, before its first Update).</summary>
 		static void Each(string name)
 		{
 			foreach (MonoBehaviour b in Running()) if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, name);
@@ -119,6 +120,8 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, destroys, scene loads.</summary>
 		public static void Step()
 		{
+			// a frame lasts a little real time too, so the game's own worker threads keep pace
+			System.Threading.Thread.Sleep(1);
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Running()) if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
 			Each("FixedUpdate");
@@ -334,6 +337,7 @@ namespace UnityEngine
 					if (v == null || f.IsInitOnly) continue;
 					object m;
 					if (map.TryGetValue(v, out m)) f.SetValue(c, m);
+					else if (v is Events.UnityEventBase) f.SetValue(c, ((Events.UnityEventBase)v).Copy(o => map.TryGetValue(o, out object to) ? to : o));
 					else if (v is Array)
 					{
 						Array a = (Array)((Array)v).Clone();

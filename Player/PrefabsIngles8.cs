@@ -1,0 +1,111 @@
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>Prefabs of the English games of courses 1 to 3 (Ingles1a to Ingles3c).</summary>
+	public static partial class Prefabs
+	{
+		// Ingles2a: the robot whose five thought clouds hold the answers, its mood sprite and its speech bubble.
+		static void Prefabs_Ingles2a_Robot(GameObject root)
+		{
+			Obj("Child", Obj("Robotito", root, typeof(SpriteRenderer)), typeof(SpriteRenderer));
+			Obj("Text", Obj("Globo", root), typeof(TextMesh));
+			var clouds = Obj("Nubes", Obj("Pensamiento", root));
+			string[] names = { "NubeAbjDer", "NubeAbjIzq", "NubeArrIzq", "NubeArrDer", "NubeCentro" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				var cloud = Obj(names[i], clouds, typeof(LeantweenNubePensamiento), typeof(AnswerControllerIngles2a), typeof(PolygonCollider2D), typeof(Rigidbody2D));
+				cloud.transform.localPosition = new Vector3(3 * i - 6, 3, 0);
+				Get<LeantweenNubePensamiento>(cloud).PlayAutomatically = false;
+				Get<LeantweenNubePensamiento>(cloud).Touchable = true;
+				Get<PolygonCollider2D>(cloud).enabled = false;
+				Get<Rigidbody2D>(cloud).isKinematic = true;
+				Obj("Text", Obj("Grande", cloud), typeof(TextMesh));
+			}
+		}
+
+		// Ingles2b: a pupil and its answer bubble.
+		static void Prefabs_Ingles2b_Bolin(GameObject root)
+		{
+			var bolin = Get<BolinControllerIngles2b>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(BolinControllerIngles2b)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			bolin.GETextBubble = Obj("GETextBubble", root, typeof(SpriteRenderer));
+			Obj("answerText", bolin.GETextBubble, typeof(TextMesh), typeof(BoxCollider2D));
+			bolin.GEText = Obj("GEText", root, typeof(TextMesh));
+		}
+
+		// Ingles2c: a rock with its answer, an ant, the scenery with its top wall, and the boring machine.
+		static void Prefabs_Ingles2c_Rock(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(RockControllerIngles2c));
+			Obj("Text", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles2c_GEAntIngles2c(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AntControllerIngles2c))).isKinematic = true;
+			Get<BoxCollider2D>(root).size = new Vector2(0.5f, 0.5f);
+		}
+		static void Prefabs_Ingles2c_Backgrounds(GameObject root) { Obj("ColiderLimitTop", root, typeof(BoxCollider2D)); }
+		static void Prefabs_Ingles2c_TBM(GameObject root)
+		{
+			var tbm = Get<TBMControllerIngles2c>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(TBMControllerIngles2c), typeof(DragableIngles2c)));
+			Get<Rigidbody2D>(root).gravityScale = 0;
+			Get<Rigidbody2D>(root).isKinematic = true;
+			tbm.GEDrill = Obj("GEDrill", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEBody = Obj("GEBody", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEWhellRight = Obj("GEWhellRight", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.GEWhellLeft = Obj("GEWhellLeft", root, typeof(SpriteRenderer), typeof(Reubicador));
+			tbm.effectSparks = Obj("Sparks", root, typeof(ParticleEmitter));
+		}
+
+		// Ingles3c: an animal (its name as the van's trigger and the animal's sounds and triggers read it) and
+		// the body that is dragged.
+		static void Prefabs_Ingles3c_AnimCatIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimDogIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimCowIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimPigIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimDuckIngles3c(GameObject root) { Animal8(root); }
+		static void Prefabs_Ingles3c_AnimHorseIngles3c(GameObject root) { Animal8(root); }
+		static void Animal8(GameObject root)
+		{
+			Add(root, typeof(AnswerControllerIngles3c));
+			var body = Obj("Body", root, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(AnimalAnimatorControllerIngles3c), typeof(DraggableIngles3c));
+			Get<Rigidbody2D>(body).gravityScale = 0;
+			Get<Rigidbody2D>(body).isKinematic = true;
+			Get<BoxCollider2D>(body).enabled = false;
+			// Set when the level deals the animal and when it starts: left empty, so the body keeps no
+			// child but its own pictures (StopAllAnimations hides each).
+			Get<DraggableIngles3c>(body).lvl = Missing8<LevelControllerIngles3c>();
+			Get<DraggableIngles3c>(body).menuGames = Missing8<MenuGames>();
+		}
+
+		// An inspector reference left empty that the code sets when it runs (no placeholder is made for it).
+		static T Missing8<T>() where T : Component
+		{
+			var g = new GameObject("missing");
+			T c = g.AddComponent<T>();
+			Object.DestroyImmediate(g);
+			return c;
+		}
+
+		// Ingles3b: a card (its back's height spaces the rows), the calendar, a post-it and a time label.
+		static void Prefabs_Ingles3b_Card(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles3b))).isKinematic = true;
+			Get<SpriteRenderer>(Obj("GeBack", root, typeof(SpriteRenderer))).sprite = new Sprite { name = "card", rect = new Rect(0, 0, 100, 140) };
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles3b_Calendar(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CalendarControllerIngles3b))).isKinematic = true;
+			Obj("GETitle", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles3b_PostIt(GameObject root)
+		{
+			Obj("answertext", root, typeof(TextMesh));
+			Obj("GEPostItFinish", root, typeof(SpriteRenderer)).transform.localScale = Vector3.zero;
+		}
+		static void Prefabs_Ingles3b_TimeText(GameObject root) { Add(root, typeof(TextMesh)); }
+	}
+}
