@@ -34,6 +34,12 @@ namespace Player
 				// HttpClient reads the proxy setting once, at its first request.
 				Environment.SetEnvironmentVariable("http_proxy", Server.Url);
 			}
+			else lock (Server)
+			{
+				// the server outlives the app, but each run starts from an empty one
+				Server.Accounts.Clear(); Server.Messages.Clear(); Server.Battles.Clear(); Server.Moves.Clear(); Server.Maintenance.Clear();
+				Server.Translations.Clear(); Server.Requests.Clear(); Server.Metrics.Clear(); Server.Events.Clear();
+			}
 		}
 
 		/// <summary>A program start: the game's and the libraries' static state as when first loaded.</summary>
