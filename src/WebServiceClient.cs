@@ -16,6 +16,12 @@ public class WebServiceClient : MonoBehaviour {
 	/// </summary>
 	private const int HTTP_StatusCodeNoAnswer = 500;
 
+	// Callers send a request and load the next scene at once (the stars after a login, the
+	// metrics, the language), so the answer must outlive the scene that asked.
+	void Awake () {
+		DontDestroyOnLoad (gameObject);
+	}
+
 	/// <summary>
 	/// Starts the request; the answer comes later through RequestClient. login keeps the parameters
 	/// (the password) out of the debug log.
