@@ -34,6 +34,12 @@ namespace Player
 				// HttpClient reads the proxy setting once, at its first request.
 				Environment.SetEnvironmentVariable("http_proxy", Server.Url);
 			}
+			else lock (Server)
+			{
+				// the server outlives the app, but each run starts from an empty one
+				Server.Accounts.Clear(); Server.Messages.Clear(); Server.Battles.Clear(); Server.Moves.Clear(); Server.Maintenance.Clear();
+				Server.Translations.Clear(); Server.Requests.Clear(); Server.Metrics.Clear(); Server.Events.Clear();
+			}
 		}
 
 		/// <summary>A program start: the game's and the libraries' static state as when first loaded.</summary>
@@ -44,22 +50,19 @@ namespace Player
 				{
 					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) Initializer(t)();
+					if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
 				}
 		}
 
-		/// <summary>Runs a type's static initializer again (reflection's Invoke runs it only once per process).</summary>
-		static Action Initializer(Type t)
+		/// <summary>Runs a static constructor again (reflection's Invoke does not run one that has run).</summary>
+		static void Rerun(System.Reflection.ConstructorInfo cctor)
 		{
-			Action a;
-			if (initializers.TryGetValue(t, out a)) return a;
-			var m = new System.Reflection.Emit.DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			var m = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
 			var il = m.GetILGenerator();
-			il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Call, cctor);
 			il.Emit(System.Reflection.Emit.OpCodes.Ret);
-			return initializers[t] = (Action)m.CreateDelegate(typeof(Action));
+			m.Invoke(null, null);
 		}
-		static readonly System.Collections.Generic.Dictionary<Type, Action> initializers = new System.Collections.Generic.Dictionary<Type, Action>();
 
 		/// <summary>Loads a scene at once, as the engine does at the end of a frame.</summary>
 		public static void Load(string scene)

@@ -28,6 +28,32 @@ namespace Game.Tests
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
 			Engine.Step();
 		}
+		// Frames run until nothing but g is under its point (what moves might cover it); the point.
+		static Vector2 Alone(GameObject g, System.Func<bool> ready = null)
+		{
+			for (int i = 0; i < 300; i++)
+			{
+				Engine.Step();
+				Rigidbody2D body = g.GetComponent<Rigidbody2D>();
+				Vector2 next = (Vector2)g.transform.position + body.velocity * Engine.FrameTime;
+				if ((ready == null || ready()) && Physics2D.OverlapPointAll(next).All(c => c.attachedRigidbody == body)) return next;
+			}
+			return g.transform.position;
+		}
+		// A finger swiped over a flying object (KeyListener's move event), where it is in the next frame
+		// and no other object is.
+		static void Swipe(GameObject g)
+		{
+			Vector2 next = Alone(g, () => g.GetComponent<ItemControllerIngles3>().startAnimation);
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(next) });
+			Engine.Step();
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(next) });
+			Engine.Step();
+		}
+		static GameObject Word(int index)
+		{
+			return Object.FindObjectsOfType<AnswerControllerIngles3>().First(a => a.name.StartsWith("food") && a.answerindex == index).gameObject;
+		}
 		static int Lives(LevelController lc) { return lc.GetComponentInChildren<HeartsController>().actualLives; }
 
 		[Fact]
@@ -128,6 +154,107 @@ namespace Game.Tests
 			Assert.False(word[1].upCard || other.upCard);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(3, Lives(lc)); // the hearts of this game do not break
+		}
+
+		[Fact]
+		public void Ingles3TheWordsSlicedInOrderScoreAndAWrongOneCostsALife()
+		{
+			var lc = Play("Ingles3");
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
+			for (int i = 0; i < move.respuestas.Count; i++)
+				Swipe(Word(i));
+			Assert.Equal(1, lc.totalRights);
+			Run(2f);
+			Swipe(Word(1));
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, Lives(lc));
+		}
+
+		[Fact]
+		public void Ingles1aThePeopleAskedForBoardInOrderAndAnotherCostsALife()
+		{
+			var lc = Play("Ingles1a");
+			Run(5f);
+			var move = Move1a(lc);
+			foreach (int right in move.indicerespuestacorrecta)
+			{
+				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == right && a.isFreeMoving).gameObject;
+				Alone(person);
+				Touch(person);
+			}
+			Assert.Equal(1, lc.totalRights);
+			Run(8f);
+			move = Move1a(lc);
+			var wrong = Object.FindObjectsOfType<AnswerControllerIngles1a>().First(a => !move.indicerespuestacorrecta.Contains(a.answerindex) && a.isFreeMoving).gameObject;
+			Alone(wrong);
+			Touch(wrong);
+			Assert.Equal(1, lc.failsExercise);
+			Assert.Equal(2, Lives(lc));
+		}
+		// The question played, by the id the level describes it with.
+		static JugadaRespuestasGeneral Move1a(LevelController lc)
+		{
+			int id = int.Parse(lc.getPlayDescription().Split('-')[0].Replace("Id = ", ""));
+			return JugadasLevelsGeneral.getInstance().LevelMoves(new[] { lc.level }).Single(j => j.id == id);
+		}
+
+		[Fact]
+		public void Ingles3cAtLevel3TheVanLeavesOnlyWithBothAnimals()
+		{
+			var lc = Play("Ingles3c", 3);
+			Run(1.5f);
+			var van = Object.FindObjectOfType<VanTriggerIngles3c>().transform.position;
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 3 }).Single(j => j.pregunta == question);
+			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
+			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(0, lc.totalRights);
+			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[1]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Assert.Equal(1, lc.totalRights);
+		}
+
+		[Fact]
+		public void Ingles1aAtLevel1ThePeopleMustBoardInTheOrderAsked()
+		{
+			var lc = Play("Ingles1a");
+			Run(5f);
+			var move = Move1a(lc);
+			while (move.indicerespuestacorrecta.Count < 2)
+			{
+				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[0] && a.isFreeMoving).gameObject;
+				Alone(person);
+				Touch(person);
+				Run(8f);
+				move = Move1a(lc);
+			}
+			var second = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[1] && a.isFreeMoving).gameObject;
+			Alone(second);
+			Touch(second);
+			Assert.Equal(1, lc.failsExercise);
+		}
+
+		[Fact]
+		public void Ingles2TheBonusVoiceSaysTheWordItsClipIsNamedAfter()
+		{
+			var voice = new GameObject("voice").AddComponent<AudioSource>().gameObject.AddComponent<AudiosBonusIngles2>();
+			voice.audiosLetras = new[] { new AudioClip { name = "Tom" }, new AudioClip { name = "Anna" } };
+			voice.startAudioLetra(" ANNA ");
+			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
+			voice.startAudioLetra("PETER");
+			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
+		}
+
+		[Fact]
+		public void Ingles1cTheVanShakesDownToItsDepthAndBack()
+		{
+			var van = new GameObject("van").AddComponent<ShakeVanIngles1c>();
+			van.moveY = -1;
+			van.vel = 0.5f;
+			Run(0.55f);
+			Assert.InRange(van.transform.localPosition.y, -1.001f, -0.85f);
+			Run(0.5f);
+			Assert.InRange(van.transform.localPosition.y, -0.15f, 0.001f);
 		}
 	}
 }
