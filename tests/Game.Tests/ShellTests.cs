@@ -218,6 +218,8 @@ namespace Game.Tests
 			Assert.Equal("spriteLaurelSilver", Named("ButtonLevel2/GELaurel").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Null(Named("ButtonLevel3/GELaurel").GetComponent<SpriteRenderer>().sprite);
 			Assert.Equal("1 / 4", Shown("MedalGold"));
+			Tap("ButtonDifficulty3");
+			Assert.Equal(2, GamesManager.getInstance().myGameSelect.ConfiggameDifficulty);
 			Tap("ButtonLevel4");
 			Assert.Null(GameObject.Find("PanelModeGame"));
 			Tap("ButtonLevel2");
