@@ -34,6 +34,12 @@ namespace Player
 				// HttpClient reads the proxy setting once, at its first request.
 				Environment.SetEnvironmentVariable("http_proxy", Server.Url);
 			}
+			else lock (Server)
+			{
+				// the server outlives the app, but each run starts from an empty one
+				Server.Accounts.Clear(); Server.Messages.Clear(); Server.Battles.Clear(); Server.Moves.Clear(); Server.Maintenance.Clear();
+				Server.Translations.Clear(); Server.Requests.Clear(); Server.Metrics.Clear(); Server.Events.Clear();
+			}
 		}
 
 		/// <summary>A program start: the game's and the libraries' static state as when first loaded.</summary>
@@ -44,8 +50,18 @@ namespace Player
 				{
 					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+					if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
 				}
+		}
+
+		/// <summary>Runs a static constructor again (reflection's Invoke does not run one that has run).</summary>
+		static void Rerun(System.Reflection.ConstructorInfo cctor)
+		{
+			var m = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, cctor.DeclaringType.Module, true);
+			var il = m.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, cctor);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			m.Invoke(null, null);
 		}
 
 		/// <summary>Loads a scene at once, as the engine does at the end of a frame.</summary>
@@ -82,7 +98,7 @@ namespace Player
 			return g;
 		}
 
-		/// <summary>A tap: the object's Button or Toggle, else the mouse pressed on it for a frame (OnMouseDown, then OnMouseUp).</summary>
+		/// <summary>A tap: the object's Button or Toggle, else the mouse pressed on it for a frame (OnMouseDown, then OnMouseUpAsButton and OnMouseUp).</summary>
 		public static void Tap(GameObject g)
 		{
 			Button b = g.GetComponent<Button>();
@@ -97,8 +113,8 @@ namespace Player
 				Send(g, "OnMouseDown");
 				Engine.Step();
 				Input.SetMouse(0, false, at);
+				Send(g, "OnMouseUpAsButton"); // the engine sends it before OnMouseUp
 				Send(g, "OnMouseUp");
-				Send(g, "OnMouseUpAsButton");
 			}
 			Engine.Step();
 		}
