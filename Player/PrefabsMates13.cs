@@ -113,5 +113,67 @@ namespace Player
 			Get<HouseControllerMatematicas5c>(topito.house).front = Obj("front", topito.house, typeof(SpriteRenderer));
 			Get<HouseControllerMatematicas5c>(topito.house).back = Obj("back", topito.house, typeof(SpriteRenderer));
 		}
+
+		// Matematicas6: the ship that gravity pulls down, its jump and fire buttons and bullet, a wave
+		// that carries the bubbles (a bubble: its value, its power and a second factor), an asteroid.
+		static void Prefabs_Matematicas6_NaveMatematicas6(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(NaveControllerMatematicas6));
+			Get<Rigidbody2D>(root).gravityScale = 0.3f;
+		}
+		static void Prefabs_Matematicas6_JumpButton(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(JumpControllerMatematicas6));
+			Body13(root, true);
+			Get<JumpControllerMatematicas6>(root).jumpForce = new Vector2(0, 150);
+			Get<JumpControllerMatematicas6>(root).VariacionFuerza = 1;
+		}
+		static void Prefabs_Matematicas6_ShootButton(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShootControllerMatematicas6));
+			Body13(root, true);
+			Get<ShootControllerMatematicas6>(root).bullet = Resources.Load<GameObject>("Prefabs/Matematicas6/BulletMatematicas6");
+		}
+		static void Prefabs_Matematicas6_BulletMatematicas6(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(bulletControllerMatematicas6));
+			Body13(root, false);
+			Get<bulletControllerMatematicas6>(root).force = new Vector2(300, 0);
+			Get<bulletControllerMatematicas6>(root).damage = 1;
+		}
+		static void Prefabs_Matematicas6_BlockAnswers(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(SpeedControllerMatematicas6));
+			Body13(root, true);
+		}
+		static void Prefabs_Matematicas6_Bubble(GameObject root)
+		{
+			var bubble = Get<BubbleControllerMatematicas6>(Add(root, typeof(CircleCollider2D), typeof(BubbleControllerMatematicas6)));
+			Get<CircleCollider2D>(root).isTrigger = true;
+			GameObject Part(string name, GameObject parent)
+			{
+				var part = Obj(name, parent, typeof(SpriteRenderer));
+				Get<SpriteRenderer>(part).sprite = Sprite.Create(new Texture2D(200, 200), new Rect(0, 0, 200, 200), new Vector2(0.5f, 0.5f));
+				return part;
+			}
+			GameObject Value(string name, GameObject parent) { return Obj(name, parent, typeof(TextMesh), typeof(MeshRenderer)); }
+			bubble.valueObject = Value("value", Part("main", root));
+			bubble.valueObject2 = Value("power", bubble.BubblePotencia = Part("BubblePotencia", root));
+			bubble.subBubble = Obj("subBubble", root);
+			bubble.valueSubObject = Value("value", Part("main", bubble.subBubble));
+			bubble.valueSubObject2 = Value("power", bubble.BubblePotencia2 = Part("BubblePotencia2", bubble.subBubble));
+			bubble.GEOperator = Obj("operator", bubble.subBubble);
+		}
+		static void Prefabs_Matematicas6_GEAsteroid(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(SpeedControllerMatematicas6));
+			Body13(root, true);
+			var asteroid = Obj("AsteroidMatematicas6", root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AsteroidControllerMatematicas6));
+			Body13(asteroid, true);
+			Get<CircleCollider2D>(asteroid).isTrigger = true;
+			Get<AsteroidControllerMatematicas6>(asteroid).sprites = new[] { Resources.Load<Sprite>("Sprites/asteroid") };
+			Get<AsteroidControllerMatematicas6>(asteroid).GEAsteroid = root;
+			Get<AsteroidControllerMatematicas6>(asteroid).lifes = 2;
+		}
 	}
 }

@@ -77,5 +77,22 @@ namespace Player
 				l.housesColor = Color.white;
 			}
 		}
+
+		/// <summary>Waves of answer bubbles cross space; the child flies the ship into the power that is the product.</summary>
+		static void Matematicas6()
+		{
+			foreach (var l in Levels13<LevelControllerMatematicas6>())
+			{
+				l.geShip = Asset13("Matematicas6/NaveMatematicas6");
+				l.geJumpButton = Asset13("Matematicas6/JumpButton");
+				l.geShootButton = Asset13("Matematicas6/ShootButton");
+				l.geBlockAnswers = Asset13("Matematicas6/BlockAnswers");
+				l.geBubble = Asset13("Matematicas6/Bubble");
+				l.geAsteroid = Asset13("Matematicas6/GEAsteroid");
+				// Seconds a wave or an asteroid takes to cross the screen, shorter with difficulty.
+				l.minDifficulty = 12;
+				l.maxDifficulty = 8;
+			}
+		}
 	}
 }

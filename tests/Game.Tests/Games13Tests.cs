@@ -91,5 +91,30 @@ namespace Game.Tests
 			Assert.Equal(2, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas6TheShipFliesIntoTheRightPowerThenAWrongOne()
+		{
+			var level = (LevelControllerMatematicas6)Play("Matematicas6");
+			var ship = level.geShipInstantiated;
+			// The jump button, held, pushes the ship up.
+			Touch13(Named("JumpButton(Clone)"), TouchPhase.Began);
+			Run(0.1f);
+			Assert.True(ship.GetComponent<Rigidbody2D>().velocity.y > 0);
+			Touch13(Named("JumpButton(Clone)"), TouchPhase.Ended);
+			void FlyInto(bool right)
+			{
+				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right);
+				ship.transform.position = bubble.transform.position;
+				Run(1 / 30f);
+			}
+			FlyInto(true);
+			Assert.Equal(1, level.totalRights);
+			Run(2.5f);
+			FlyInto(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
