@@ -175,5 +175,29 @@ namespace Player
 			Get<AsteroidControllerMatematicas6>(asteroid).GEAsteroid = root;
 			Get<AsteroidControllerMatematicas6>(asteroid).lifes = 2;
 		}
+
+		// Matematicas6b: the car (body, brake and turn lights), the steering wheel, an answer gate.
+		static void Prefabs_Matematicas6b_Car(GameObject root)
+		{
+			var car = Get<CarControllerMatematicas6b>(Add(root, typeof(BoxCollider), typeof(Rigidbody), typeof(Animator), typeof(CarControllerMatematicas6b)));
+			Get<Rigidbody>(root).isKinematic = true;
+			Get<BoxCollider>(root).size = new Vector3(1, 1.5f, 1);
+			car.bodywork = Obj("bodywork", root, typeof(SpriteRenderer));
+			car.breakLights = Obj("breakLights", root, typeof(SpriteRenderer));
+			car.leftLight = Obj("leftLight", root, typeof(SpriteRenderer));
+			car.rightLight = Obj("rightLight", root, typeof(SpriteRenderer));
+		}
+		static void Prefabs_Matematicas6b_SteeringWheel(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(SteeringWheelMatematicas6b));
+			Body13(root, true);
+		}
+		static void Prefabs_Matematicas6b_Goal(GameObject root)
+		{
+			Add(root, typeof(BoxCollider));
+			Get<BoxCollider>(root).isTrigger = true;
+			Get<BoxCollider>(root).size = new Vector3(3, 0.5f, 1);
+			Obj("text", root, typeof(TextMesh));
+		}
 	}
 }

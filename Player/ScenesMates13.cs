@@ -94,5 +94,19 @@ namespace Player
 				l.maxDifficulty = 8;
 			}
 		}
+
+		/// <summary>A row of answer gates comes down the road; the child steers the car through the right one.</summary>
+		static void Matematicas6b()
+		{
+			foreach (var l in Levels13<LevelControllerMatematicas6b>())
+			{
+				l.geCar = Asset13("Matematicas6b/Car");
+				l.geSteeringWheel = Asset13("Matematicas6b/SteeringWheel");
+				l.geGoal = Asset13("Matematicas6b/Goal");
+				// Seconds a row of gates takes down the road, shorter with difficulty.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 4;
+			}
+		}
 	}
 }

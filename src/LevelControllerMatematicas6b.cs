@@ -129,6 +129,8 @@ public class LevelControllerMatematicas6b : LevelController
 		geInstantiatedGoals = Instantiator.getInstance().InstantiateEmptyObject();
 		geInstantiatedGoals.name = "GEGoals";
 		float topY = UtilsCustom.getInstance().ScreenPositionVP(0.5f, 1.1f, "fondo_level").y;
+		// The row starts above the screen, so moving it to bottomY takes the gates down to it.
+		geInstantiatedGoals.transform.position = new Vector3(0, topY, 0);
 		int[] order = UtilsCustom.getInstance().GetUniqueRandomInt(jugada.respuestas.Count, 0, jugada.respuestas.Count);
 		for (int i = 0; i < order.Length; i++) {
 			float x = Mathf.Lerp(roadLeftX, roadRightX, (i + 0.5f) / order.Length);

@@ -123,6 +123,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Running()) if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
 			Each("FixedUpdate");
 			Physics2D.Step();
+			Physics.Step();
 			Each("Update");
 			foreach (var s in scheduled.Where(s => s.Key <= Time.time).ToList()) { scheduled.Remove(s); s.Value(); }
 			foreach (Invocation i in invokes.Where(i => i.time <= Time.time).ToList())

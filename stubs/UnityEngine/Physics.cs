@@ -1,5 +1,5 @@
 // Engine stand-in (UnityEngine): 2D physics as plain hit tests of the colliders' bounds, bodies
-// that move by their velocity, and the trigger and collision messages.
+// that move by their velocity, and the trigger and collision messages; 3D triggers by the same bounds tests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,9 +48,23 @@ namespace UnityEngine
 		}
 	}
 	public class EdgeCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
-	public class Collider : Behaviour { public bool isTrigger; public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } } }
-	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
-	public class SphereCollider : Collider { public float radius = 0.5f; }
+	public class Collider : Behaviour
+	{
+		public bool isTrigger;
+		protected virtual Vector3 Size { get { return Vector3.one; } }
+		protected virtual Vector3 Center { get { return Vector3.zero; } }
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 s = Vector3.Scale(Size, transform.lossyScale);
+				return new Bounds(transform.TransformPoint(Center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+			}
+		}
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+	}
+	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; protected override Vector3 Size { get { return size; } } protected override Vector3 Center { get { return center; } } }
+	public class SphereCollider : Collider { public float radius = 0.5f; protected override Vector3 Size { get { return Vector3.one * radius * 2; } } }
 	public class PhysicsMaterial2D : Object { public float bounciness, friction = 0.4f; }
 
 	public enum ForceMode2D { Force, Impulse }
@@ -122,10 +136,34 @@ namespace UnityEngine
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 	public struct RaycastHit { public Collider collider; public Vector3 point; public Transform transform { get { return collider == null ? null : collider.transform; } } }
+	/// <summary>3D physics: no ray hits; each frame, OnTriggerEnter/Stay/Exit(Collider) to both sides of each pair of
+	/// colliders whose bounds begin, go on or end overlapping, one of them a trigger and one with a Rigidbody.</summary>
 	public sealed class Physics
 	{
 		public static bool Raycast(Ray r, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray r, out RaycastHit hit, float d) { hit = new RaycastHit(); return false; }
+		static HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
+		internal static void Step()
+		{
+			List<Collider> all = Object.FindObjectsOfType<Collider>().ToList();
+			var now = new HashSet<Tuple<Collider, Collider>>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if ((a.isTrigger || b.isTrigger) && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.attachedRigidbody != b.attachedRigidbody
+						&& a.bounds.Intersects(b.bounds)) now.Add(Tuple.Create(a, b));
+				}
+			foreach (var p in now) Send(p, contacts.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (var p in contacts.Where(p => !now.Contains(p)).ToList()) Send(p, "OnTriggerExit");
+			contacts = now;
+		}
+		static void Send(Tuple<Collider, Collider> p, string msg)
+		{
+			foreach (var side in new[] { p, Tuple.Create(p.Item2, p.Item1) })
+				if (side.Item1 != null && side.Item2 != null)
+					foreach (MonoBehaviour m in side.Item1.gameObject.GetComponents<MonoBehaviour>()) if (m.enabled) Engine.Call(m, msg, side.Item2);
+		}
 	}
 
 	public struct LayerMask
