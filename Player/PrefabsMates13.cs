@@ -199,5 +199,38 @@ namespace Player
 			Get<BoxCollider>(root).size = new Vector3(3, 0.5f, 1);
 			Obj("text", root, typeof(TextMesh));
 		}
+
+		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point (the joints that
+		// hold it are not simulated here, so it does not fall by itself) and its shadow; a container
+		// with its lit bulb, its label and the box the figure falls into; a button.
+		static void Prefabs_Matematicas6c_Geometric0(GameObject root) { Geometric13(root); }
+		static void Prefabs_Matematicas6c_Geometric1(GameObject root) { Geometric13(root); }
+		static void Prefabs_Matematicas6c_Geometric2(GameObject root) { Geometric13(root); }
+		static void Geometric13(GameObject root)
+		{
+			var claw = Get<GeometricControllerMatematicas6c>(Add(root, typeof(GeometricControllerMatematicas6c)));
+			var point = Obj("point", root, typeof(Rigidbody2D));
+			Body13(point, true);
+			claw.point = point.transform;
+			claw.geFigure = Obj("figure", point, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DistanceJoint2D), typeof(HingeJoint2D), typeof(Reubicador), typeof(FigureControllerMatematicas6c));
+			Body13(claw.geFigure, false);
+			claw.geFigure.transform.localPosition = new Vector3(0, -1, 0);
+			Get<FigureControllerMatematicas6c>(claw.geFigure).distJoin = Get<DistanceJoint2D>(claw.geFigure);
+			claw.geShadow = Obj("shadow", root, typeof(SpriteRenderer));
+		}
+		static void Prefabs_Matematicas6c_Container(GameObject root)
+		{
+			var container = Get<ContainerControllerMatematicas6c>(Add(root, typeof(PolygonCollider2D), typeof(ContainerControllerMatematicas6c)));
+			container.grStrContainer = Obj("StrContainer", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Reubicador));
+			container.bulb = Obj("bulb", root, typeof(SpriteRenderer));
+			container.geText = Obj("text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
+			Get<BoxCollider2D>(container.geText).size = new Vector2(2, 1);
+			container.geStrFigure = Obj("figure", root, typeof(SpriteRenderer), typeof(Reubicador));
+		}
+		static void Prefabs_Matematicas6c_Button(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D));
+			Body13(root, true);
+		}
 	}
 }

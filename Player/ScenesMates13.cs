@@ -108,5 +108,36 @@ namespace Player
 				l.maxDifficulty = 4;
 			}
 		}
+
+		/// <summary>
+		/// A claw holds a figure over three columns of containers going round their lanes; the child moves
+		/// the claw with the buttons and drops the figure into the container with its number of sides
+		/// while it is lit (in the nearest lane).
+		/// </summary>
+		static void Matematicas6c()
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				var column = Obj("GEPositions" + (i + 1), (Transform)null);
+				for (int lane = 0; lane < 3; lane++)
+				{
+					var at = Obj("Lane" + lane, column);
+					at.transform.position = new Vector3(i * 4 - 4, lane * 1.2f - 3, 0);
+					at.transform.localScale = Vector3.one * (1 - lane * 0.2f);
+				}
+			}
+			var floor = Obj("LimitDown", (Transform)null, typeof(BoxCollider2D));
+			floor.transform.position = new Vector3(0, -6, 0);
+			Get<BoxCollider2D>(floor).size = new Vector2(40, 1);
+			foreach (var l in Levels13<LevelControllerMatematicas6c>())
+			{
+				l.geGeometrics = new[] { Asset13("Matematicas6c/Geometric0"), Asset13("Matematicas6c/Geometric1"), Asset13("Matematicas6c/Geometric2") };
+				l.geContainer = Asset13("Matematicas6c/Container");
+				Get<ButtonsControllerMatematicas6c>(Obj("Buttons", l.gameObject, typeof(ButtonsControllerMatematicas6c))).geButtonTemplate = Asset13("Matematicas6c/Button");
+				// Seconds a container takes from one lane to the next, shorter with difficulty.
+				l.minDifficulty = 2;
+				l.maxDifficulty = 1.2f;
+			}
+		}
 	}
 }

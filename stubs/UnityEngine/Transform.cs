@@ -27,6 +27,8 @@ namespace UnityEngine
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
+			// As the engine does, a transform is never put under itself or its own children.
+			if (p != null && p.IsChildOf(this)) { Debug.LogError("A transform cannot be its own parent or its child's child: " + name); return; }
 			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
 			bool wasActive = gameObject.activeInHierarchy;
 			if (parentT != null) parentT.children.Remove(this);

@@ -149,5 +149,41 @@ namespace Game.Tests
 			Assert.Equal(2, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Matematicas6cTheClawDropsTheFigureIntoTheLitContainerWithItsSidesThenAnother()
+		{
+			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
+			// The claw moves right while its button is held.
+			var figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+			float x = figure.transform.position.x;
+			Touch13(Named("rightButton"), TouchPhase.Began);
+			Run(0.3f);
+			Touch13(Named("rightButton"), TouchPhase.Ended);
+			Assert.True(figure.transform.position.x > x);
+			// Dropped, the figure falls into a container when that one is lit (its box takes it then).
+			void DropInto(bool right)
+			{
+				figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+				string correct = level.getPlayDescription().Split(new[] { "indicerespuestacorrecta = { " }, 0)[1].Split('-')[0];
+				ContainerControllerMatematicas6c lit = null;
+				for (int i = 0; i < 450 && lit == null; i++, Run(1 / 30f))
+					lit = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().FirstOrDefault(c => c.grStrContainer.GetComponent<BoxCollider2D>().enabled
+						&& c.name.EndsWith(correct) == right);
+				Assert.NotNull(lit);
+				Touch13(Named("downButton"), TouchPhase.Began);
+				Touch13(Named("downButton"), TouchPhase.Ended);
+				figure.transform.position = lit.grStrContainer.transform.position;
+				Run(1f);
+			}
+			DropInto(true);
+			Assert.Equal(1, level.totalRights);
+			// The containers of the answered question leave, and those of the next come.
+			Run(5f);
+			DropInto(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
