@@ -232,5 +232,47 @@ namespace Player
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D));
 			Body13(root, true);
 		}
+
+		// Science1a: the patient (one body, hair, face, trousers and shirt to choose from, and the body
+		// parts the questions of each type ask for, hidden until shown), the stethoscope, the X-ray panel.
+		static void Prefabs_Science1a_Person(GameObject root)
+		{
+			var person = Get<PersonControllerScience1a>(Add(root, typeof(PersonControllerScience1a)));
+			GameObject Sprite13(string name) { return Obj(name, root, typeof(SpriteRenderer)); }
+			person.GEBody = Sprite13("body");
+			person.ListColorBody = new System.Collections.Generic.List<Color> { Color.white };
+			person.ListColorEyes = person.ListColorHair = person.ListColorTrousers = person.ListColorShirts = new System.Collections.Generic.List<Color> { Color.black };
+			person.ListHair = new System.Collections.Generic.List<GameObject> { Sprite13("hair") };
+			person.ListTailHair = new System.Collections.Generic.List<GameObject> { Sprite13("tail") };
+			person.ListTrousers = new System.Collections.Generic.List<GameObject> { Sprite13("trousers") };
+			person.ListShirts = new System.Collections.Generic.List<GameObject> { Sprite13("shirt") };
+			person.ListFace = new System.Collections.Generic.List<Face> { new Face { GEHappy = Sprite13("happy"), GEUnhappy = Sprite13("unhappy"), GEBrow = Sprite13("brow"), GEEyes = Sprite13("eyes") } };
+			System.Collections.Generic.List<GameObject> Parts(params int[] ids)
+			{
+				var parts = new System.Collections.Generic.List<GameObject>();
+				for (int i = 0; i < ids.Length; i++)
+				{
+					var part = Obj("part" + ids[i], root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerLevelScience1a));
+					part.transform.localPosition = new Vector3(i * 1.2f - 3, 0, 0);
+					Get<AnswerLevelScience1a>(part).idAnswer = ids[i];
+					part.SetActive(false);
+					parts.Add(part);
+				}
+				return parts;
+			}
+			person.listType1 = Parts(2, 3, 5, 8, 10, 14, 15);
+			person.listType2 = Parts(25, 26, 27, 28, 29);
+			person.listType3 = Parts(4, 6, 19, 21);
+			person.listType4 = Parts(7, 16, 17, 18, 20, 22);
+		}
+		static void Prefabs_Science1a_Stethoscope(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(CircleCollider2D), typeof(StethoscopeControllerScience1a), typeof(DragableScience1a));
+			Body13(root, true);
+		}
+		static void Prefabs_Science1a_PanelXRays(GameObject root)
+		{
+			for (int i = 0; i < 3; i++) Obj("xray" + i, root, typeof(SpriteRenderer));
+		}
 	}
 }

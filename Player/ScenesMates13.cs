@@ -139,5 +139,29 @@ namespace Player
 				l.maxDifficulty = 1.2f;
 			}
 		}
+
+		/// <summary>A patient walks into the surgery; the child puts the stethoscope on the body part asked for.</summary>
+		static void Science1a()
+		{
+			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
+			Obj("GEpositionPersonMedical", (Transform)null).transform.position = new Vector3(0, -1, 0);
+			Obj("GEpositionPersonExit", (Transform)null).transform.position = new Vector3(-12, -1, 0);
+			Obj("GEpositionStethoscope", (Transform)null).transform.position = new Vector3(6, -3, 0);
+			foreach (var l in Levels13<LevelControllerScience1a>())
+			{
+				l.sprtBackGroundGame = Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f));
+				l.gePerson = Asset13("Science1a/Person");
+				l.geStethoscope = Asset13("Science1a/Stethoscope");
+				l.gePanelXRays = Asset13("Science1a/PanelXRays");
+				l.initialScaleStethoscope = l.initialScaleStethoscopeType3 = l.initialScaleStethoscopeType4 = 1;
+				l.positionCameraType3 = l.positionCameraType4 = new Vector3(0, 0, -10);
+				l.sizeOrthographicType3 = l.sizeOrthographicType4 = 3;
+				// Two wrong body parts are shown beside the right one.
+				l.maxDifficulty = 2;
+				// Levels 1 and 3 have 7 and 6 patients, and none comes twice.
+				if (l.level == 1) l.exercise = 7;
+				if (l.level == 3) l.exercise = 6;
+			}
+		}
 	}
 }

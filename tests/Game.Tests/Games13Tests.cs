@@ -185,5 +185,31 @@ namespace Game.Tests
 			Assert.Equal(2, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+
+		[Fact]
+		public void Science1aTheStethoscopeGoesOnTheAskedPartThenOnAnother()
+		{
+			var level = (LevelControllerScience1a)Play("Science1a");
+			var stethoscope = Object.FindObjectOfType<StethoscopeControllerScience1a>();
+			// The stethoscope, taken and let go over a shown part (the spring that pulls it along is not simulated here).
+			void Listen(bool right)
+			{
+				Run(2.5f);
+				var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
+					.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
+				var part = Object.FindObjectsOfType<AnswerLevelScience1a>().First(p => (p.idAnswer == (int)asked[level.move].respuestas[0]) == right);
+				Touch13(stethoscope.gameObject, TouchPhase.Began);
+				stethoscope.transform.position = part.transform.position;
+				Touch13(part.gameObject, TouchPhase.Ended);
+				Run(0.5f);
+			}
+			Listen(true);
+			Assert.Equal(1, level.totalRights);
+			Run(5f);
+			Listen(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
