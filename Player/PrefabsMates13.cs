@@ -93,7 +93,7 @@ namespace Player
 		// creature in its house with the three objects it may hold and their label.
 		static void Prefabs_Matematicas5c_Level(GameObject root)
 		{
-			Get<SpriteRenderer>(Obj("Fondo", root, typeof(SpriteRenderer))).sprite = Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f));
+			Get<SpriteRenderer>(Obj("Fondo", root, typeof(SpriteRenderer))).sprite = Scenes.Background13();
 			var markers = Obj("MarkersHouses", root);
 			for (int i = 0; i < 6; i++) Obj("Marker" + i, markers).transform.position = new Vector3(i % 3 * 4 - 4, i / 3 * 2.5f + 0.5f, 0);
 		}

@@ -60,12 +60,20 @@ namespace Player
 			}
 		}
 
-		/// <summary>Science2a: the answers' level template on a plain background.</summary>
-		static void Science2a()
+		/// <summary>
+		/// Science1c and Science2a: the level template of the science quizzes on its background; this
+		/// commit gives them no answers to touch yet (their SetObjects and OnTouch are empty).
+		/// </summary>
+		static void Science1c() { Quiz13<LevelControllerScience1c>(l => l.sprtBackGroundGame = Background13()); }
+		static void Science2a() { Quiz13<LevelControllerScience2a>(l => l.sprtBackGroundGame = Background13()); }
+		static void Quiz13<T>(Action<T> set) where T : LevelController
 		{
 			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
-			Levels13<LevelControllerScience2a>();
+			foreach (var l in Levels13<T>()) set(l);
 		}
+
+		/// <summary>A background picture of 16 by 9 units, which the level fits the camera to.</summary>
+		internal static Sprite Background13() { return Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f)); }
 
 		/// <summary>Creatures pop out of their houses holding a capacity, weight or distance; the child taps the one asked for.</summary>
 		static void Matematicas5c()
@@ -149,7 +157,7 @@ namespace Player
 			Obj("GEpositionStethoscope", (Transform)null).transform.position = new Vector3(6, -3, 0);
 			foreach (var l in Levels13<LevelControllerScience1a>())
 			{
-				l.sprtBackGroundGame = Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f));
+				l.sprtBackGroundGame = Background13();
 				l.gePerson = Asset13("Science1a/Person");
 				l.geStethoscope = Asset13("Science1a/Stethoscope");
 				l.gePanelXRays = Asset13("Science1a/PanelXRays");

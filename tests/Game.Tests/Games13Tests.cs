@@ -211,5 +211,42 @@ namespace Game.Tests
 			Assert.Equal(2, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+
+		/// <summary>A quiz level with nothing to answer yet: it asks, the clock runs out, no star, the end screen.</summary>
+		static void TimeRunsOut13(string game, System.Action<LevelController> asks)
+		{
+			var level = Play(game);
+			asks(level);
+			Run(61f);
+			Assert.True(level.finished);
+			Assert.Equal(0, level.stars);
+			Run(2f);
+			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+		}
+
+		[Fact]
+		public void Science1cAsksAndEndsWhenTheTimeRunsOutAndItsAnswersPanelShowsTheListedOnes()
+		{
+			TimeRunsOut13("Science1c", l => Assert.EndsWith("I will learn programming", l.menuGames.menuGamesPanelGame.GetTextQuestion()));
+			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
+			var panel = new GameObject("Answers");
+			var answers = panel.AddComponent<AnswersScience1c>();
+			answers.preguntaActual = new GameObject("Question").AddComponent<UnityEngine.UI.Text>();
+			for (int id = 1; id <= 5; id++)
+			{
+				var answer = new GameObject("Answer" + id);
+				answer.transform.SetParent(panel.transform);
+				answer.AddComponent<idAnswersScience1c>().id = id;
+			}
+			Run(0.1f);
+			Assert.StartsWith("¿que mar", answers.preguntaActual.text);
+			Assert.Equal(new[] { true, true, true, true, false }, panel.GetComponentsInChildren<idAnswersScience1c>(true).Select(a => a.gameObject.activeSelf));
+		}
+
+		[Fact]
+		public void Science2aTakesALevel1QuestionOfItsDataAndEndsWhenTheTimeRunsOut()
+		{
+			TimeRunsOut13("Science2a", l => Assert.InRange(int.Parse(l.getPlayDescription().Split('-')[0].Substring(5)), 1, 10));
+		}
 	}
 }
