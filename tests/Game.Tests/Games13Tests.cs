@@ -68,6 +68,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Matematicas5bABarrierPieceFadesUnderFireAndBreaksAtTheThirdHit()
+		{
+			Play("Matematicas5b");
+			var piece = Object.FindObjectOfType<BlockControllerMatematicas5b>();
+			var bullet = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEShipBulletMatematicas5b");
+			void Hit() { Object.Instantiate(bullet, piece.transform.position, Quaternion.identity); Run(1 / 30f); }
+			Hit();
+			Assert.Equal(0.6f, piece.GetComponent<SpriteRenderer>().color.a, 3);
+			Hit();
+			Hit();
+			Assert.True(piece == null);
+		}
+
+		[Fact]
 		public void Matematicas5cTheChildTapsTheCreatureWithTheAskedMeasureThenAnother()
 		{
 			var level = (LevelControllerMatematicas5c)Play("Matematicas5c");
@@ -187,6 +201,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Matematicas6cAFigureDroppedBesideTheContainersIsAFail()
+		{
+			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
+			Touch13(Named("downButton"), TouchPhase.Began);
+			Touch13(Named("downButton"), TouchPhase.Ended);
+			Run(2.5f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(1, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Null(Object.FindObjectOfType<FigureControllerMatematicas6c>());
+		}
+
+		[Fact]
 		public void Science1aTheStethoscopeGoesOnTheAskedPartThenOnAnother()
 		{
 			var level = (LevelControllerScience1a)Play("Science1a");
@@ -203,6 +230,15 @@ namespace Game.Tests
 				Touch13(part.gameObject, TouchPhase.Ended);
 				Run(0.5f);
 			}
+			// Let go over no part, it goes back to its place and nothing is answered.
+			Run(2.5f);
+			Vector3 home = stethoscope.transform.position;
+			Touch13(stethoscope.gameObject, TouchPhase.Began);
+			stethoscope.transform.position = home + new Vector3(0, 5, 0);
+			Touch13(stethoscope.gameObject, TouchPhase.Ended);
+			Run(0.6f);
+			Assert.Equal(home, stethoscope.transform.position);
+			Assert.Equal(0, level.rightsExercise + level.failsExercise);
 			Listen(true);
 			Assert.Equal(1, level.totalRights);
 			Run(5f);
