@@ -1,0 +1,86 @@
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	/// <summary>The assets of the Spanish games of courses 1 to 3 (issue 10).</summary>
+	public static partial class Prefabs
+	{
+		/// <summary>Art of w x h units (blank art is 0.64 units square).</summary>
+		public static Sprite Art(string name, float w, float h) { return new Sprite { name = name, rect = new Rect(0, 0, w * 100, h * 100) }; }
+
+		/// <summary>An unregistered asset (a prefab field's value) with the components given.</summary>
+		static GameObject Asset(string name, params object[] components) { return Obj(name, (Transform)null, components); }
+
+		static GameObject Effect() { return (GameObject)Resources.Load("Prefabs/Games/Effect"); }
+
+		/// <summary>The line of ducks: head, body parts and tail, each a collider that meets the waterfall.</summary>
+		static void Prefabs_Lengua1c_GEDuckLengua1c(GameObject root)
+		{
+			var duck = Get<DuckControllerLengua1c>(Add(root, typeof(DuckControllerLengua1c)));
+			duck.geHead = Asset("DuckMom", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			duck.geBody = Asset("DuckBody", typeof(SpriteRenderer), typeof(Reubicador), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			duck.geTail = Asset("LastDuck", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
+			foreach (GameObject part in new[] { duck.geHead, duck.geBody, duck.geTail })
+			{
+				Get<Rigidbody2D>(part).isKinematic = true;
+				Get<DuckDeadControllerLengua1c>(part).DuckFallEffect = Effect();
+			}
+		}
+
+		/// <summary>A whirl portal: the answer's text over a tappable collider.</summary>
+		static void Prefabs_Lengua1c_GEPortalLengua1c(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua1c))).isKinematic = true;
+			Obj("answertext", root, typeof(TextMesh));
+		}
+	
+
+		/// <summary>A gate: its answer's text, its doors and the ship it raises.</summary>
+		static void Prefabs_Lengua3c_GEAnswerLengua3c(GameObject root)
+		{
+			var gate = Get<AnswerControllerLengua3c>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerControllerLengua3c), typeof(Animator)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			gate.animatorGates = Get<Animator>(root);
+			gate.textMesh = Get<TextMesh>(Obj("answertext", root, typeof(TextMesh)));
+			var ship = Asset("GEShipLengua3c", typeof(SpriteRenderer), typeof(ShipControllerLengua3c));
+			Get<Rigidbody2D>(ship).isKinematic = true;
+			Get<ShipControllerLengua3c>(ship).geEffect = Obj("Fire", ship);
+			Get<ShipControllerLengua3c>(ship).geEffectExplosion = Effect();
+			Get<ShipControllerLengua3c>(ship).myListShipsSprites.Add(Art("Ship", 0.64f, 0.64f));
+			gate.geShip = ship;
+		}
+
+		/// <summary>An enemy crossing the sky; level 3 takes its third look.</summary>
+		static void Prefabs_Lengua3c_GEEnemyLengua3c(GameObject root)
+		{
+			var enemy = Get<EnemyControllerLengua3c>(Add(root, typeof(SpriteRenderer), typeof(EnemyControllerLengua3c)));
+			Get<Rigidbody2D>(root).isKinematic = true;
+			enemy.geEffect = enemy.geEffectSmoke = enemy.geEffectExplosion = Effect();
+			for (int i = 0; i < 3; i++) enemy.myListEnemiesSprites.Add(Art("Enemy" + i, 0.64f, 0.64f));
+		}
+	
+
+		/// <summary>The flying player of Lengua1: its body catches the bubbles it touches.</summary>
+		static void Prefabs_Lengua1_player2dLengua1(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerControlLengua1)); }
+
+		/// <summary>The bubble spawner and its bubble: a letter on a falling trigger.</summary>
+		static void Prefabs_Lengua1_SpawnBurbujas(GameObject root)
+		{
+			var bubble = Asset("Burbuja", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(BurbujaControllerLengua1));
+			Get<CircleCollider2D>(bubble).isTrigger = true;
+			Obj("answertext", bubble, typeof(TextMesh));
+			var b = Get<BurbujaControllerLengua1>(bubble);
+			b.velocity = 0.1f;
+			b.destroyBallParticlesAir = b.destroyBallParticlesGround = Effect();
+			Get<BackgroundPropSpawnerLengua1>(Add(root, typeof(BackgroundPropSpawnerLengua1))).burbuja = bubble;
+		}
+		static void Prefabs_Lengua1_SpawnEnemies(GameObject root) { }
+		static void Prefabs_Lengua1_WallController(GameObject root)
+		{
+			Add(root, typeof(WallControllerLengua1));
+			Get<BoxCollider2D>(Obj("WallLeft", root, typeof(BoxCollider2D))).transform.position = new Vector3(-9.5f, 0, 0);
+			Get<BoxCollider2D>(Obj("WallRight", root, typeof(BoxCollider2D))).transform.position = new Vector3(9.5f, 0, 0);
+		}
+	}
+}
