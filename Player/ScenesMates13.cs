@@ -60,12 +60,20 @@ namespace Player
 			}
 		}
 
-		/// <summary>Science2a: the answers' level template on a plain background.</summary>
-		static void Science2a()
+		/// <summary>
+		/// Science1c and Science2a: the level template of the science quizzes on its background; this
+		/// commit gives them no answers to touch yet (their SetObjects and OnTouch are empty).
+		/// </summary>
+		static void Science1c() { Quiz13<LevelControllerScience1c>(l => l.sprtBackGroundGame = Background13()); }
+		static void Science2a() { Quiz13<LevelControllerScience2a>(l => l.sprtBackGroundGame = Background13()); }
+		static void Quiz13<T>(Action<T> set) where T : LevelController
 		{
 			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
-			Levels13<LevelControllerScience2a>();
+			foreach (var l in Levels13<T>()) set(l);
 		}
+
+		/// <summary>A background picture of 16 by 9 units, which the level fits the camera to.</summary>
+		internal static Sprite Background13() { return Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f)); }
 
 		/// <summary>Creatures pop out of their houses holding a capacity, weight or distance; the child taps the one asked for.</summary>
 		static void Matematicas5c()
@@ -75,6 +83,92 @@ namespace Player
 				l.GELevel = Asset13("Matematicas5c/Level");
 				l.GETopito = Asset13("Matematicas5c/Topito");
 				l.housesColor = Color.white;
+			}
+		}
+
+		/// <summary>Waves of answer bubbles cross space; the child flies the ship into the power that is the product.</summary>
+		static void Matematicas6()
+		{
+			foreach (var l in Levels13<LevelControllerMatematicas6>())
+			{
+				l.geShip = Asset13("Matematicas6/NaveMatematicas6");
+				l.geJumpButton = Asset13("Matematicas6/JumpButton");
+				l.geShootButton = Asset13("Matematicas6/ShootButton");
+				l.geBlockAnswers = Asset13("Matematicas6/BlockAnswers");
+				l.geBubble = Asset13("Matematicas6/Bubble");
+				l.geAsteroid = Asset13("Matematicas6/GEAsteroid");
+				// Seconds a wave or an asteroid takes to cross the screen, shorter with difficulty.
+				l.minDifficulty = 12;
+				l.maxDifficulty = 8;
+			}
+		}
+
+		/// <summary>A row of answer gates comes down the road; the child steers the car through the right one.</summary>
+		static void Matematicas6b()
+		{
+			foreach (var l in Levels13<LevelControllerMatematicas6b>())
+			{
+				l.geCar = Asset13("Matematicas6b/Car");
+				l.geSteeringWheel = Asset13("Matematicas6b/SteeringWheel");
+				l.geGoal = Asset13("Matematicas6b/Goal");
+				// Seconds a row of gates takes down the road, shorter with difficulty.
+				l.minDifficulty = 6;
+				l.maxDifficulty = 4;
+			}
+		}
+
+		/// <summary>
+		/// A claw holds a figure over three columns of containers going round their lanes; the child moves
+		/// the claw with the buttons and drops the figure into the container with its number of sides
+		/// while it is lit (in the nearest lane).
+		/// </summary>
+		static void Matematicas6c()
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				var column = Obj("GEPositions" + (i + 1), (Transform)null);
+				for (int lane = 0; lane < 3; lane++)
+				{
+					var at = Obj("Lane" + lane, column);
+					at.transform.position = new Vector3(i * 4 - 4, lane * 1.2f - 3, 0);
+					at.transform.localScale = Vector3.one * (1 - lane * 0.2f);
+				}
+			}
+			var floor = Obj("LimitDown", (Transform)null, typeof(BoxCollider2D));
+			floor.transform.position = new Vector3(0, -6, 0);
+			Get<BoxCollider2D>(floor).size = new Vector2(40, 1);
+			foreach (var l in Levels13<LevelControllerMatematicas6c>())
+			{
+				l.geGeometrics = new[] { Asset13("Matematicas6c/Geometric0"), Asset13("Matematicas6c/Geometric1"), Asset13("Matematicas6c/Geometric2") };
+				l.geContainer = Asset13("Matematicas6c/Container");
+				Get<ButtonsControllerMatematicas6c>(Obj("Buttons", l.gameObject, typeof(ButtonsControllerMatematicas6c))).geButtonTemplate = Asset13("Matematicas6c/Button");
+				// Seconds a container takes from one lane to the next, shorter with difficulty.
+				l.minDifficulty = 2;
+				l.maxDifficulty = 1.2f;
+			}
+		}
+
+		/// <summary>A patient walks into the surgery; the child puts the stethoscope on the body part asked for.</summary>
+		static void Science1a()
+		{
+			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
+			Obj("GEpositionPersonMedical", (Transform)null).transform.position = new Vector3(0, -1, 0);
+			Obj("GEpositionPersonExit", (Transform)null).transform.position = new Vector3(-12, -1, 0);
+			Obj("GEpositionStethoscope", (Transform)null).transform.position = new Vector3(6, -3, 0);
+			foreach (var l in Levels13<LevelControllerScience1a>())
+			{
+				l.sprtBackGroundGame = Background13();
+				l.gePerson = Asset13("Science1a/Person");
+				l.geStethoscope = Asset13("Science1a/Stethoscope");
+				l.gePanelXRays = Asset13("Science1a/PanelXRays");
+				l.initialScaleStethoscope = l.initialScaleStethoscopeType3 = l.initialScaleStethoscopeType4 = 1;
+				l.positionCameraType3 = l.positionCameraType4 = new Vector3(0, 0, -10);
+				l.sizeOrthographicType3 = l.sizeOrthographicType4 = 3;
+				// Two wrong body parts are shown beside the right one.
+				l.maxDifficulty = 2;
+				// Levels 1 and 3 have 7 and 6 patients, and none comes twice.
+				if (l.level == 1) l.exercise = 7;
+				if (l.level == 3) l.exercise = 6;
 			}
 		}
 	}
