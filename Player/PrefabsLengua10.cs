@@ -12,6 +12,10 @@ namespace Player
 		/// <summary>An unregistered asset (a prefab field's value) with the components given.</summary>
 		static GameObject Asset(string name, params object[] components) { return Obj(name, (Transform)null, components); }
 
+		/// <summary>A reference left at None where the code tests it for null (the engine fills empty ones with
+		/// placeholders): an object already gone, which compares equal to null as a missing reference does.</summary>
+		public static GameObject None() { var g = new GameObject("None"); Object.DestroyImmediate(g); return g; }
+
 		static GameObject Effect() { return (GameObject)Resources.Load("Prefabs/Games/Effect"); }
 
 		/// <summary>The line of ducks: head, body parts and tail, each a collider that meets the waterfall.</summary>
@@ -82,5 +86,35 @@ namespace Player
 			Get<BoxCollider2D>(Obj("WallLeft", root, typeof(BoxCollider2D))).transform.position = new Vector3(-9.5f, 0, 0);
 			Get<BoxCollider2D>(Obj("WallRight", root, typeof(BoxCollider2D))).transform.position = new Vector3(9.5f, 0, 0);
 		}
+	
+
+		/// <summary>A word tyre: dragged on its spring, its inner collider meets a wheel slot.</summary>
+		static void Prefabs_Lengua1b_GETireLengua1b(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(SpringJoint2D), typeof(DragableLengua1B), typeof(TireControllerLengua1b));
+			Obj("answertext", root, typeof(TextMesh));
+			var inner = Obj("innerTireCollider", root, typeof(CircleCollider2D));
+			Get<CircleCollider2D>(inner).isTrigger = true;
+			Get<TireControllerLengua1b>(root).innerTrigger = inner;
+			Get<TireControllerLengua1b>(root).GEAttachedTrigger = None();
+		}
+
+		/// <summary>The cars of 2, 3 and 4 wheel slots, one a correct answer each.</summary>
+		static void Car(GameObject root, int slots)
+		{
+			Add(root, typeof(SpriteRenderer));
+			for (int i = 0; i < slots; i++)
+			{
+				var slot = Obj("Tire" + i, root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TirePositionLengua1b));
+				slot.transform.localPosition = new Vector3((i - (slots - 1) / 2f) * 2f, -0.5f, 0);
+				Get<BoxCollider2D>(slot).isTrigger = true;
+				Get<Rigidbody2D>(slot).isKinematic = true;
+				Get<TirePositionLengua1b>(slot).answerID = i;
+				Get<TirePositionLengua1b>(slot).GEAttachedTire = None();
+			}
+		}
+		static void Prefabs_Lengua1b_GECar2Lengua1b(GameObject root) { Car(root, 2); }
+		static void Prefabs_Lengua1b_GECar3Lengua1b(GameObject root) { Car(root, 3); }
+		static void Prefabs_Lengua1b_GECar4Lengua1b(GameObject root) { Car(root, 4); }
 	}
 }

@@ -60,5 +60,20 @@ namespace Player
 				l.timeToDestroyBall = 3;
 			}));
 		}
+	
+
+		/// <summary>Lengua1b: word tyres are dragged onto the car's wheel slots and hammered home, a tap a letter.</summary>
+		static void Lengua1b()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			// A tyre left on its slot must be hammered within 8 s (easiest) to 4 s.
+			GameScene(Levels<LevelControllerLengua1b>(l =>
+			{
+				l.GETireTemplate = Asset("Prefabs/Lengua1b/GETireLengua1b");
+				l.GECarTemplates = new[] { Asset("Prefabs/Lengua1b/GECar2Lengua1b"), Asset("Prefabs/Lengua1b/GECar3Lengua1b"), Asset("Prefabs/Lengua1b/GECar4Lengua1b") };
+				l.minDifficulty = 8;
+				l.maxDifficulty = 4;
+			}));
+		}
 	}
 }

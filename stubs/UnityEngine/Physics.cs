@@ -86,7 +86,10 @@ namespace UnityEngine
 		internal void Integrate(float dt)
 		{
 			if (!simulated || isKinematic && velocity == Vector2.zero && angularVelocity == 0) return;
-			if (!isKinematic) velocity += Physics2D.gravity * gravityScale * dt;
+			// An enabled spring joint with no connected body holds its body at its anchor (a world point).
+			SpringJoint2D spring = GetComponent<SpringJoint2D>();
+			if (!isKinematic && spring != null && spring.enabled && spring.connectedBody == null) velocity = (spring.connectedAnchor - (Vector2)transform.position) / dt;
+			else if (!isKinematic) velocity += Physics2D.gravity * gravityScale * dt;
 			velocity *= 1 / (1 + drag * dt);
 			if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0;
 			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;

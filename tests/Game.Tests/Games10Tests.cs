@@ -87,5 +87,39 @@ namespace Game.Tests
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 			Assert.True(player.GetComponent<PlayerControlLengua1>().falling);
 		}
+	
+
+		/// <summary>Drags a body by the finger from where it is (falling or not) to a point.</summary>
+		static void Drag(GameObject body, Vector3 to)
+		{
+			Rigidbody2D rb = body.GetComponent<Rigidbody2D>();
+			Vector3 from = body.transform.position + (Vector3)((rb.velocity + Physics2D.gravity * rb.gravityScale * Time.fixedDeltaTime) * Time.fixedDeltaTime);
+			Finger(from, TouchPhase.Began);
+			for (int i = 1; i <= 20; i++) Finger(Vector3.Lerp(from, to, i / 10f), i <= 10 ? TouchPhase.Moved : TouchPhase.Stationary);
+			Finger(to, TouchPhase.Ended);
+		}
+
+		[Fact]
+		public void Lengua1bTyresDraggedOntoTheCarAreHammeredHome()
+		{
+			var level = (LevelControllerLengua1b)Play("Lengua1b");
+			Run(2.5f);
+			var jugada = JugadaOf(level);
+			foreach (var slot in Object.FindObjectsOfType<TirePositionLengua1b>())
+			{
+				var tire = Object.FindObjectsOfType<TireControllerLengua1b>().First(t => t.GEAttachedTrigger == null && t.answerIDs.Contains(jugada.indicerespuestacorrecta[slot.answerID]));
+				Drag(tire.gameObject, slot.transform.position);
+				Assert.Equal(slot.gameObject, tire.GEAttachedTrigger);
+				for (int i = 0; i < tire.nClicks; i++) { Touch(tire.gameObject); Run(0.2f); }
+			}
+			Assert.Equal(1, level.totalRights);
+			// 2 a slot, and the flat 2 of an answer slower than the reference time.
+			Assert.Equal(2 + 2 * jugada.indicerespuestacorrecta.Count, level.score);
+			Run(10.5f);
+			var wrong = Object.FindObjectsOfType<TireControllerLengua1b>().First(t => t.answerIDs.All(id => id == -1));
+			Drag(wrong.gameObject, Object.FindObjectOfType<TirePositionLengua1b>().transform.position);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
