@@ -116,5 +116,37 @@ namespace Player
 		static void Prefabs_Lengua1b_GECar2Lengua1b(GameObject root) { Car(root, 2); }
 		static void Prefabs_Lengua1b_GECar3Lengua1b(GameObject root) { Car(root, 3); }
 		static void Prefabs_Lengua1b_GECar4Lengua1b(GameObject root) { Car(root, 4); }
+	
+
+		/// <summary>The ball seen from behind (no gravity until it goes wide), its glow, trail, shadow and aiming arrow.</summary>
+		static void Prefabs_Lengua2b_GEBallLengua2b(GameObject root)
+		{
+			var ball = Get<BallControllerLengua2b>(Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(TrailRenderer), typeof(BallControllerLengua2b)));
+			root.transform.localScale = new Vector3(0.2552424f, 0.2552424f, 0.2552424f);
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Get<Rigidbody2D>(root).gravityScale = 0;
+			ball.Brillo = Obj("Brillo", root, typeof(SpriteRenderer));
+			ball.Estela = Get<TrailRenderer>(root);
+			ball.GEShadow = Asset("Shadow", typeof(SpriteRenderer), typeof(ShadowMovementLengua2b));
+			ball.geArrow = Asset("Arrow", typeof(SpriteRenderer));
+			Obj("Top", ball.geArrow).transform.localPosition = Vector3.up;
+			Obj("Bottom", ball.geArrow);
+			ball.geEffectExplosion = Effect();
+		}
+
+		static void Prefabs_Lengua2b_GEGoalKeeperLengua2b(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator));
+			Get<BoxCollider2D>(root).size = new Vector2(1, 2);
+		}
+
+		/// <summary>An answer hanging in the goal: its text over the area the ball must reach.</summary>
+		static void Prefabs_Lengua2b_GEAnswerLengua2b(GameObject root)
+		{
+			var area = Get<BoxCollider2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D)));
+			area.size = new Vector2(1.5f, 1.5f);
+			area.isTrigger = true;
+			Obj("answertext", root, typeof(TextMesh));
+		}
 	}
 }

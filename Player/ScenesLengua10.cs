@@ -75,5 +75,26 @@ namespace Player
 				l.maxDifficulty = 4;
 			}));
 		}
+	
+
+		/// <summary>Lengua2b: a penalty: aimed and shot at the answer hanging in the goal, past the keeper.</summary>
+		static void Lengua2b()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Get<CircleCollider2D>(Scenery("GECenterInstantiateBall", 0, -3, 1, 1, typeof(CircleCollider2D))).isTrigger = true;
+			foreach (string post in new[] { "Left", "Right" })
+				Get<BoxCollider2D>(Scenery(post, post == "Left" ? -7 : 7, 0, 0.3f, 2, typeof(BoxCollider2D))).isTrigger = true;
+			Get<BoxCollider2D>(Scenery("Up", 0, 1.2f, 14, 0.3f, typeof(BoxCollider2D))).isTrigger = true;
+			Scenery("GEFloor", 0, -8, 18, 1, typeof(BoxCollider2D));
+			Scenery("BrokenCamera", 0, 0, 18, 10);
+			GameScene(Levels<LevelAnswersControllerLengua2b>(l =>
+			{
+				l.geBall = Asset("Prefabs/Lengua2b/GEBallLengua2b");
+				l.geGoalKeeper = Asset("Prefabs/Lengua2b/GEGoalKeeperLengua2b");
+				l.geAnswer = Asset("Prefabs/Lengua2b/GEAnswerLengua2b");
+				// The stands of the crowd, started with the level they cheer.
+				Obj("Gradas", l.gameObject, typeof(Animator), typeof(StepsController));
+			}));
+		}
 	}
 }

@@ -121,5 +121,28 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
+	
+
+		[Fact]
+		public void Lengua2bTheBallShotAtAnAnswerPastTheKeeperIsChecked()
+		{
+			var level = (LevelAnswersControllerLengua2b)Play("Lengua2b");
+			System.Action<int> shoot = i =>
+			{
+				Transform answer = Named("Answer" + i).transform, keeper = Named("GEGoalKeeperLengua2b(Clone)").transform;
+				for (int k = 0; k < 100 && Mathf.Abs(keeper.position.x - answer.position.x) < 5; k++) Run(0.1f);
+				Vector3 ball = Object.FindObjectOfType<BallControllerLengua2b>().transform.position, aim = ball + (answer.position - ball).normalized * 1.5f;
+				Finger(ball, TouchPhase.Began);
+				Finger(aim, TouchPhase.Moved);
+				Finger(aim, TouchPhase.Ended);
+				Run(1f);
+			};
+			shoot(Correct(level));
+			Assert.Equal(1, level.totalRights);
+			Run(1f);
+			shoot((Correct(level) + 1) % 3);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
 	}
 }
