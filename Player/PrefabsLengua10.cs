@@ -148,5 +148,29 @@ namespace Player
 			area.isTrigger = true;
 			Obj("answertext", root, typeof(TextMesh));
 		}
+	
+
+		/// <summary>The lower zone: the force field, the word-type labels (polysemic, family, antonym, synonym) and the question's word.</summary>
+		static void Prefabs_Lengua3_ZonaBaja(GameObject root)
+		{
+			var field = Obj("CampoDeFuerza", root, typeof(BoxCollider2D), typeof(ForceFieldTrigger));
+			field.transform.localPosition = new Vector3(0, 1.5f, 0);
+			Get<BoxCollider2D>(field).size = new Vector2(6, 1);
+			Get<BoxCollider2D>(field).isTrigger = true;
+			var types = Obj("MarkerTipoPalabra", root);
+			foreach (string type in new[] { "Polisemicas", "Familia", "Antonimos", "Sinonimos" }) Obj(type, types, typeof(MeshRenderer), typeof(TextMesh));
+			Obj("answertext", Obj("MarkerPalabra", root), typeof(TextMesh));
+		}
+
+		/// <summary>A word asteroid: its text first, its glow, dragged on its spring.</summary>
+		static void Prefabs_Lengua3_AsteroidLengua3(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(AsteroidLengua3), typeof(DragableLengua3), typeof(AnswerControllerLengua3));
+			Obj("answertext", root, typeof(TextMesh));
+			Obj("Resplandor", root, typeof(SpriteRenderer));
+			Get<Rigidbody2D>(root).mass = 10;
+			Get<AsteroidLengua3>(root).forceMin = 0.5f;
+			Get<AsteroidLengua3>(root).forceMax = 1;
+		}
 	}
 }

@@ -96,5 +96,28 @@ namespace Player
 				Obj("Gradas", l.gameObject, typeof(Animator), typeof(StepsController));
 			}));
 		}
+	
+
+		/// <summary>Lengua3: word asteroids float in space; the one that answers is dragged into the force field.</summary>
+		static void Lengua3()
+		{
+			Scenery("fondo_level2", 0, 0, 18, 10);
+			Obj("top", (Transform)null).transform.position = new Vector3(0, 5, 0);
+			Transform[] markers = Enumerable.Range(0, 5).Select(i => Obj("MarkerAsteroid" + i, (Transform)null).transform).ToArray();
+			for (int i = 0; i < markers.Length; i++) markers[i].position = new Vector3(-6 + 3 * i, 2 - (i % 2), 0);
+			// Asteroids: fewer than the questions of a level (level 4 doubles them); a push every 3 s (easiest) to 1 s.
+			GameScene(Levels<Level1Lengua3>(l =>
+			{
+				l.ZonaBaja = Asset("Prefabs/Lengua3/ZonaBaja");
+				l.AsteroidPrefab = Asset("Prefabs/Lengua3/AsteroidLengua3");
+				l.AsteroidsSprites = new[] { Prefabs.Art("Asteroid", 1, 1) };
+				l.AsteroidsSpritesOn = new[] { Prefabs.Art("AsteroidOn", 1, 1) };
+				l.markersAsteroid = markers;
+				l.NumberOfAsteroids = 5;
+				l.minDifficulty = 3;
+				l.maxDifficulty = 1;
+				l.EfectoImpacto = l.RightAnimation = l.FailAnimation = Asset("Prefabs/Games/Effect");
+			}));
+		}
 	}
 }

@@ -8,6 +8,8 @@ namespace Game.Tests
 	public class Games10Tests : PlayTest
 	{
 		static T Controller<T>() where T : LevelController { return Object.FindObjectOfType<T>(); }
+		/// <summary>The lives left (Lengua3 makes two heart controllers and takes lives from the second).</summary>
+		static int Lives() { return Object.FindObjectsOfType<HeartsController>().Min(h => h.actualLives); }
 		static int Correct(LevelController l) { return JugadaOf(l).indicerespuestacorrecta[0]; }
 		static JugadaRespuestasGeneral JugadaOf(LevelController l)
 		{
@@ -39,7 +41,7 @@ namespace Game.Tests
 			Touch("Portal" + (Correct(level) + 1) % 3);
 			Run(1.5f);
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 			// Ducks left to swim fall down the waterfall: a fail.
 			Run(22f);
 			Assert.Equal(2, level.totalFails);
@@ -60,7 +62,7 @@ namespace Game.Tests
 			Touch(gate((Correct(level) + 1) % 3));
 			Run(0.5f);
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 	
 
@@ -84,7 +86,7 @@ namespace Game.Tests
 			Assert.NotEqual(word, JugadaOf(level).pregunta);
 			catchBubble(v => !JugadaOf(level).pregunta.Contains(v));
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 			Assert.True(player.GetComponent<PlayerControlLengua1>().falling);
 		}
 	
@@ -94,6 +96,9 @@ namespace Game.Tests
 		{
 			Rigidbody2D rb = body.GetComponent<Rigidbody2D>();
 			Vector3 from = body.transform.position + (Vector3)((rb.velocity + Physics2D.gravity * rb.gravityScale * Time.fixedDeltaTime) * Time.fixedDeltaTime);
+			// The finger goes on the body's side away from the nearest other body, so that one is not the touched.
+			Rigidbody2D other = Object.FindObjectsOfType<Rigidbody2D>().Where(o => o != rb).OrderBy(o => (o.transform.position - body.transform.position).magnitude).FirstOrDefault();
+			if (other != null) from += (body.transform.position - other.transform.position).normalized * 0.4f * body.transform.lossyScale.x;
 			Finger(from, TouchPhase.Began);
 			for (int i = 1; i <= 20; i++) Finger(Vector3.Lerp(from, to, i / 10f), i <= 10 ? TouchPhase.Moved : TouchPhase.Stationary);
 			Finger(to, TouchPhase.Ended);
@@ -119,7 +124,7 @@ namespace Game.Tests
 			var wrong = Object.FindObjectsOfType<TireControllerLengua1b>().First(t => t.answerIDs.All(id => id == -1));
 			Drag(wrong.gameObject, Object.FindObjectOfType<TirePositionLengua1b>().transform.position);
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 	
 
@@ -142,7 +147,24 @@ namespace Game.Tests
 			Run(1f);
 			shoot((Correct(level) + 1) % 3);
 			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
+		}
+	
+
+		[Fact]
+		public void Lengua3TheAsteroidDraggedIntoTheForceFieldIsChecked()
+		{
+			var level = (Level1Lengua3)Play("Lengua3");
+			Vector3 field = Named("CampoDeFuerza").transform.position;
+			int id = level.actualJugadaRespuestas[level.i].id;
+			Drag(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber != id).gameObject, field);
+			Assert.Equal(1, level.failsExercise);
+			Assert.Equal(2, Lives());
+			Run(0.5f);
+			Drag(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber == id).gameObject, field);
+			Assert.Equal(1, level.totalRights);
+			Assert.Equal(1, level.totalFails);
+			Assert.NotEqual(id, level.actualJugadaRespuestas[level.i].id);
 		}
 	}
 }
