@@ -172,5 +172,61 @@ namespace Player
 			Get<AsteroidLengua3>(root).forceMin = 0.5f;
 			Get<AsteroidLengua3>(root).forceMax = 1;
 		}
+	
+
+		static void Prefabs_Lengua3b_GELevelLengua3b(GameObject root) { }
+
+		/// <summary>A fish: its bubbles first, its word, and the big word shown while the hook hovers it.</summary>
+		static void Prefabs_Lengua3b_GEFishLengua3b(GameObject root)
+		{
+			var fish = Get<FishControllerLengua3b>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(Reubicador), typeof(FishControllerLengua3b)));
+			Get<Rigidbody2D>(root).gravityScale = 0;
+			Get<BoxCollider2D>(root).size = new Vector2(0.6f, 0.4f);
+			Obj("Bubbles", root);
+			Obj("answerText", root, typeof(MeshRenderer), typeof(TextMesh), typeof(Reubicador));
+			fish.bigWord = Asset("BigWord", typeof(BigWordControllerLengua1b));
+		}
+
+		static void Prefabs_Lengua3b_BadBottleLengua3b(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(BadObjectControllerLengua3b)); }
+
+		/// <summary>The boat, above the water, and its hook on a thread with the bell that rings over a fish.</summary>
+		static void Prefabs_Lengua3b_BoatTemplate(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator));
+			Get<BoxCollider2D>(root).isTrigger = true;
+			root.transform.position = new Vector3(0, 2, 0);
+			var origin = Obj("ThreadOrigin", root);
+			var hook = Obj("Hook", root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(HookControllerLengua3b));
+			hook.transform.localPosition = new Vector3(0, -0.5f, 0);
+			Get<BoxCollider2D>(hook).isTrigger = true;
+			Get<BoxCollider2D>(hook).size = new Vector2(0.2f, 0.2f);
+			Get<Rigidbody2D>(hook).isKinematic = true;
+			var h = Get<HookControllerLengua3b>(hook);
+			h.GEBell = Obj("Bell", root);
+			h.threadOrigin = origin.transform;
+			h.threadEnd = Obj("ThreadEnd", hook).transform;
+			h.GEThread = Asset("Thread", typeof(SpriteRenderer));
+			h.helpParticle = Obj("HelpParticle", hook);
+		}
+
+		/// <summary>The buckets of sentence types 1-3, 4 and 5: answers 0 and 1, each a bucket named after its answer.</summary>
+		static void Buckets(GameObject root, string first, string second)
+		{
+			var buckets = Get<BucketsControllerLengua3b>(Add(root, typeof(BucketsControllerLengua3b)));
+			Obj("Fondo", root, typeof(SpriteRenderer));
+			buckets.answersID = new[] { 0, 1 };
+			buckets.bucketsTexts = new[] { first, second };
+			buckets.bucketsSprites = new[] { Art("Bucket", 1, 1) };
+			buckets.bucketsInnerSprites = new[] { Art("BucketInner", 1, 1) };
+			var bucket = buckets.GEBucketTemplate = Asset("Bucket", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua3b));
+			Get<Rigidbody2D>(bucket).isKinematic = true;
+			Obj("Outer", bucket, typeof(SpriteRenderer));
+			Obj("Inner", bucket, typeof(SpriteRenderer));
+			Obj("Water", bucket);
+			Obj("answertext", bucket, typeof(TextMesh));
+		}
+		static void Prefabs_Lengua3b_GEBuckets0Lengua3b(GameObject root) { Buckets(root, "b g ll", "v j y"); }
+		static void Prefabs_Lengua3b_GEBuckets1Lengua3b(GameObject root) { Buckets(root, "c", "z"); }
+		static void Prefabs_Lengua3b_GEBuckets2Lengua3b(GameObject root) { Buckets(root, "1", "2"); }
 	}
 }

@@ -119,5 +119,39 @@ namespace Player
 				l.EfectoImpacto = l.RightAnimation = l.FailAnimation = Asset("Prefabs/Games/Effect");
 			}));
 		}
+	
+
+		/// <summary>Lengua3b: fish carry the sentence's words; the hook lands those that answer and each goes in its bucket.</summary>
+		static void Lengua3b()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Scenery("26_mar", 0, -2, 18, 6);
+			Scenery("26_mar_profundo", 0, -3, 18, 4);
+			Scenery("26_cieloSprite", 0, 3, 18, 4);
+			Get<BoxCollider2D>(Scenery("WaterSurface", 0, 1, 18, 0.1f, typeof(BoxCollider2D))).isTrigger = true;
+			Obj("rInit", (Transform)null).transform.position = new Vector3(-7, -1, 0);
+			Obj("rMin", (Transform)null).transform.position = new Vector3(-7, -3.5f, 0);
+			Obj("rMax", (Transform)null).transform.position = new Vector3(-7, -1, 0);
+			Sprite[] backgrounds = Enumerable.Range(0, 4).Select(i => Prefabs.Art("Background" + i, 18, 10)).ToArray();
+			// The water of this screen: surface at y 1, fish no lower than -4, swimming between x -7 and 7.
+			GameScene(Levels<LevelControllerLengua3b>(l =>
+			{
+				l.GELevel = Asset("Prefabs/Lengua3b/GELevelLengua3b");
+				l.GEFishTemplates = new[] { Asset("Prefabs/Lengua3b/GEFishLengua3b") };
+				l.GEBoatTemplate = Asset("Prefabs/Lengua3b/BoatTemplate");
+				l.GEBadObjectTemplate = new[] { Asset("Prefabs/Lengua3b/BadBottleLengua3b") };
+				l.GEBucketsTemplates = Enumerable.Range(0, 3).Select(i => Asset("Prefabs/Lengua3b/GEBuckets" + i + "Lengua3b")).ToArray();
+				l.skyBackgrounds = l.waterBackgrounds = backgrounds;
+				l.splashEffect = Asset("Prefabs/Games/Effect");
+				l.GECurrentFish = l.GEInstantiatedBuckets = Prefabs.None();
+				l.topLimit = 1;
+				l.bottomLimit = -4;
+				l.leftLimit = -7;
+				l.rightLimit = 7;
+				// Fish swim at 1 (easiest) to 2 units a second; buckets stay 3 s to 1 s.
+				l.minDifficulty = 1;
+				l.maxDifficulty = 2;
+			}));
+		}
 	}
 }

@@ -166,5 +166,35 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.NotEqual(id, level.actualJugadaRespuestas[level.i].id);
 		}
+	
+
+		[Fact]
+		public void Lengua3bTheHookedFishGoesInItsBucket()
+		{
+			var level = (LevelControllerLengua3b)Play("Lengua3b");
+			System.Func<System.Func<FishControllerLengua3b, bool>, FishControllerLengua3b> land = wanted =>
+			{
+				FishControllerLengua3b fish = null;
+				for (int i = 0; i < 100 && fish == null; i++) { Run(0.2f); var all = Object.FindObjectsOfType<FishControllerLengua3b>(); fish = all.FirstOrDefault(f => wanted(f) && Mathf.Abs(f.transform.position.x) < 5 && all.All(o => o == f || Mathf.Abs(o.transform.position.x - f.transform.position.x) > 0.6f || Mathf.Abs(o.transform.position.y - f.transform.position.y) > 0.5f)); }
+				Touch(fish.gameObject);
+				Run(0.5f);
+				Finger(new Vector3(0, 3, 0), TouchPhase.Began);
+				Finger(new Vector3(0, 3, 0), TouchPhase.Ended);
+				Run(3f);
+				return level.GECurrentFish.GetComponent<FishControllerLengua3b>();
+			};
+			var first = land(f => f.answerID >= 0);
+			Touch("Bucket_" + first.answerID);
+			Assert.Equal(5, level.score);
+			Run(5f);
+			land(f => f.answerID >= 0 && f.answerID != first.answerID);
+			Touch("Bucket_" + (1 - first.answerID));
+			Assert.Equal(1, level.totalRights);
+			Run(9f);
+			var third = land(f => f.answerID >= 0);
+			Touch("Bucket_" + (1 - third.answerID));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Lives());
+		}
 	}
 }
