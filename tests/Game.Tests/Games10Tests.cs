@@ -74,10 +74,12 @@ namespace Game.Tests
 			System.Action<System.Func<string, bool>> catchBubble = wanted =>
 			{
 				BurbujaControllerLengua1 bubble = null;
-				for (int i = 0; i < 100 && bubble == null; i++) { Run(0.2f); bubble = Object.FindObjectsOfType<BurbujaControllerLengua1>().FirstOrDefault(b => wanted(b.value)); }
+				for (int i = 0; i < 100 && bubble == null; i++) { Run(0.2f); var all = Object.FindObjectsOfType<BurbujaControllerLengua1>(); bubble = all.FirstOrDefault(b => wanted(b.value) && all.All(o => o == b || (o.transform.position - b.transform.position).magnitude > 1.5f)); }
 				player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				player.transform.position = bubble.transform.position;
 				Engine.Step();
+				// Out of the way of the other bubbles till the next catch.
+				player.transform.position = new Vector3(30, 0, 0);
 			};
 			string word = JugadaOf(level).pregunta;
 			for (int i = 0; i < word.Length; i++)
