@@ -16,6 +16,8 @@ namespace Player
 		/// placeholders): an object already gone, which compares equal to null as a missing reference does.</summary>
 		public static GameObject None() { var g = new GameObject("None"); Object.DestroyImmediate(g); return g; }
 
+		public static T None<T>() where T : Component { var g = new GameObject("None"); T c = g.AddComponent<T>(); Object.DestroyImmediate(g); return c; }
+
 		static GameObject Effect() { return (GameObject)Resources.Load("Prefabs/Games/Effect"); }
 
 		/// <summary>The line of ducks: head, body parts and tail, each a collider that meets the waterfall.</summary>
@@ -228,5 +230,29 @@ namespace Player
 		static void Prefabs_Lengua3b_GEBuckets0Lengua3b(GameObject root) { Buckets(root, "b g ll", "v j y"); }
 		static void Prefabs_Lengua3b_GEBuckets1Lengua3b(GameObject root) { Buckets(root, "c", "z"); }
 		static void Prefabs_Lengua3b_GEBuckets2Lengua3b(GameObject root) { Buckets(root, "1", "2"); }
+	
+
+		/// <summary>Game 1 of Lengua2a: the word hangs as fruit cubes joined by branches.</summary>
+		static void Prefabs_Lengua2a_Game1Lengua2a(GameObject root)
+		{
+			var game = Get<Game1Lengua2a>(Add(root, typeof(Game1Lengua2a)));
+			game.word = Asset("Word", typeof(Animation));
+			game.ropesprite = new[] { Art("Rama", 1, 0.3f), Art("RamaHojas", 1, 0.3f) };
+			game.fruitSprite = new[] { Art("Fruta", 1, 1) };
+			game.geAnswerLevel1 = Asset("Cube", typeof(SpriteRenderer));
+			Obj("answertext", game.geAnswerLevel1, typeof(TextMesh));
+			game.PrefabFlechas = Asset("Flechas", typeof(SpriteRenderer));
+			game.animationRight = game.animationError = Effect();
+		}
+
+		/// <summary>Game 2 of Lengua2a (kept inactive till the level hands itself to it): the fruit thrown from the bag.</summary>
+		static void Prefabs_Lengua2a_Game2Lengua2a(GameObject root)
+		{
+			var game = Get<Game2Lengua2a>(Add(root, typeof(Game2Lengua2a)));
+			game.geAnswerLevel1 = Asset("Fruit", typeof(SpriteRenderer));
+			Obj("answertext", game.geAnswerLevel1, typeof(TextMesh));
+			game.fruitSprite = new[] { Art("Fruta", 1, 1) };
+			root.SetActive(false);
+		}
 	}
 }

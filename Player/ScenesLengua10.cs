@@ -153,5 +153,56 @@ namespace Player
 				l.maxDifficulty = 2;
 			}));
 		}
+	
+
+		/// <summary>
+		/// Lengua2a: game 1 (levels 1 and 3) cuts the word's branches at its syllables and picks the stressed one;
+		/// game 2 (levels 2 and 4) throws the word's fruit to the hippo of its stress (h1 aguda ... h4 sobresdrújula).
+		/// </summary>
+		static void Lengua2a()
+		{
+			// Game 1, by the river.
+			Obj("MarkerCortar", (Transform)null).transform.position = new Vector3(0, 0, -10);
+			Scenery("backgroundGame", 0, 0, 18, 10);
+			Scenery("paisaje", 0, 0, 18, 10);
+			Obj("VCenter", (Transform)null);
+			// Game 2, the hippos' pond: the fruit starts in the bag at the centre of their ring.
+			Obj("MarkerRepartir", (Transform)null).transform.position = new Vector3(0, 51, -10);
+			Scenery("fondo_level2", 0, 51, 10, 8);
+			Scenery("bag", 0, 51, 1, 1, typeof(bagtrigger));
+			var hippos = Obj("hippos", (Transform)null);
+			hippos.transform.position = new Vector3(0, 51, 0);
+			for (int i = 1; i <= 4; i++) Hippo("h" + i, hippos);
+			GameScene(Levels<LevelControllerLengua2a>(l =>
+			{
+				l.geGame1 = Asset("Prefabs/Lengua2a/Game1Lengua2a");
+				l.geGame2 = Asset("Prefabs/Lengua2a/Game2Lengua2a");
+				l.PrefabEfectoCortar = Asset("Prefabs/Games/Effect");
+				l.PrefabVidas = Asset("Prefabs/Games/HeartController");
+				l.EfectoCortar = l.GEInstantiateHeartController = Prefabs.None();
+				l.customController = Prefabs.None<CustomController>();
+				// Levels 3 and 4 are the hard ones: every stress type, and the fourth hippo.
+				l.leveleasy = l.level < 3;
+				l.levelhard = !l.leveleasy;
+			}));
+		}
+
+		/// <summary>A hippo of the ring: it swallows fruit at its mouth, and a thought of clouds floats over its head.</summary>
+		static void Hippo(string name, GameObject ring)
+		{
+			var hippo = Obj(name, ring, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Animator), typeof(HipposTrigger));
+			Get<BoxCollider2D>(hippo).isTrigger = true;
+			Get<BoxCollider2D>(hippo).size = new Vector2(1.5f, 1.5f);
+			var h = Get<HipposTrigger>(hippo);
+			h.TragarPoint = Obj("TragarPoint", hippo);
+			var thought = Get<PensamientoHipopotamoLengua2>(Obj("Pensamiento", hippo, typeof(PensamientoHipopotamoLengua2)));
+			thought.CabezaHipo = Obj("Cabeza", hippo);
+			thought.MarcadorNube = Obj("MarcadorNube", hippo);
+			thought.MarcadorNube.transform.localPosition = new Vector3(1, 2, 0);
+			thought.NubeGrande = Obj("NubeGrande", hippo, typeof(SpriteRenderer), typeof(Animation));
+			thought.NubeMedia = Obj("NubeMedia", hippo, typeof(SpriteRenderer), typeof(Animation));
+			thought.NubeChica = Obj("NubeChica", hippo, typeof(SpriteRenderer), typeof(Animation));
+			h.GOPensamiento = thought.gameObject;
+		}
 	}
 }

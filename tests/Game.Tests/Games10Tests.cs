@@ -198,5 +198,54 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
+	
+
+		[Fact]
+		public void Lengua2aTheWordIsCutAtItsSyllablesAndItsStressPicked()
+		{
+			var level = (LevelControllerLengua2a)Play("Lengua2a");
+			Run(2.5f);
+			var game = Object.FindObjectOfType<Game1Lengua2a>();
+			foreach (int i in game.ansidx) Touch("rope[" + i + "]");
+			Touch(game.cubes[game.acentuar[0]]);
+			Run(0.5f);
+			Assert.Equal(1, level.totalRights);
+			Run(4f);
+			game = Object.FindObjectOfType<Game1Lengua2a>();
+			Touch("rope[" + Enumerable.Range(0, game.tamristra - 1).First(i => !game.ansidx.Contains(i)) + "]");
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Lives());
+		}
+	
+
+		[Fact]
+		public void Lengua2aLevel2TheFruitThrownToTheHippoOfItsStressIsEaten()
+		{
+			var level = (LevelControllerLengua2a)Play("Lengua2a", 2);
+			Assert.True(level.typeGame2);
+			System.Action<string> throwAt = hippo =>
+			{
+				GameObject fruit = Named("fruit");
+				Vector3 from = fruit.transform.position, to = Named(hippo).transform.position;
+				Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(from));
+				fruit.SendMessage("OnMouseDown");
+				for (int i = 1; i <= 6; i++)
+				{
+					Vector3 at = Vector3.Lerp(from, to, i * 0.1f);
+					Input.SetMouse(0, i < 6, Camera.main.WorldToScreenPoint(at));
+					fruit.SendMessage("OnMouseDrag");
+					// The release comes in the frame after the spring's pull, before the fruit's Update.
+					if (i == 6) { fruit.GetComponent<Rigidbody2D>().MovePosition(at); fruit.SendMessage("OnMouseUp"); }
+					Engine.Step();
+				}
+				Run(1.5f);
+			};
+			throwAt("h" + Object.FindObjectOfType<Throw>().typeQuestion);
+			Assert.Equal(1, level.totalRights);
+			Run(1f);
+			throwAt("h" + (Object.FindObjectOfType<Throw>().typeQuestion % 3 + 1));
+			Run(1f);
+			Assert.Equal(1, level.totalFails);
+		}
 	}
 }
