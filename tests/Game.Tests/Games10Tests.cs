@@ -247,5 +247,58 @@ namespace Game.Tests
 			Run(1f);
 			Assert.Equal(1, level.totalFails);
 		}
+	
+
+		/// <summary>Games that drop each played question need a level's worth in their data: Lengua1 one more (its first
+		/// draw is never played) and a spare, Lengua3 more than its asteroids (doubled on level 4), Lengua2a a level of each mode.</summary>
+		[Fact]
+		public void EachLevelHasTheQuestionsItsGameUses()
+		{
+			GamesManager.getInstance().LoadMyListSystemGames();
+			System.Func<string, int[], System.Func<JugadaRespuestasGeneral, bool>, int> count = (game, levels, kept) =>
+			{
+				JugadasLevelsGeneral.getInstance().ResetJugadasLevel();
+				GamesManager.getInstance().myGameSelect = GamesManager.getInstance().GetInfoGame(game);
+				return JugadasLevelsGeneral.getInstance().LevelMoves(levels).Count(kept);
+			};
+			for (int n = 1; n <= 4; n++)
+			{
+				Assert.True(count("Lengua1", new[] { n }, j => true) >= 12);
+				Assert.True(count("Lengua1b", new[] { n }, j => j.respuestas.Count < 8) >= 10);
+				Assert.True(count("Lengua3b", new[] { n }, j => j.pregunta.Split(' ').Length <= 12) >= 10);
+			}
+			Assert.True(count("Lengua3", new[] { 1 }, j => true) > 10);
+			Assert.True(count("Lengua3", new[] { 3, 4 }, j => true) > 2 * 5);
+			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo == 2 || j.tipo == 3) >= 10);
+			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo != 4) >= 10);
+		}
+
+		/// <summary>Lengua2's thought: the small clouds sit on the line from the head to the big one, which drifts to its
+		/// marker but is kept on screen.</summary>
+		[Fact]
+		public void Lengua2TheThoughtCloudsFollowTheHeadAndStayOnScreen()
+		{
+			Player.Kit.MainCamera();
+			System.Func<string, float, GameObject> cloud = (name, x) =>
+			{
+				var g = new GameObject(name);
+				g.AddComponent<Animation>();
+				g.AddComponent<SpriteRenderer>().sprite = Player.Prefabs.Art(name, 1, 1);
+				g.transform.position = new Vector3(x, 2, 0);
+				return g;
+			};
+			var thought = new GameObject("Pensamiento").AddComponent<PensamientoHipopotamoLengua2>();
+			thought.CabezaHipo = new GameObject("Cabeza");
+			thought.MarcadorNube = new GameObject("Marcador");
+			thought.MarcadorNube.transform.position = new Vector3(20, 2, 0);
+			thought.NubeGrande = cloud("NubeGrande", 8.7f);
+			thought.NubeMedia = cloud("NubeMedia", 0);
+			thought.NubeChica = cloud("NubeChica", 0);
+			thought.Init();
+			Run(3f);
+			Vector3 big = thought.NubeGrande.transform.position;
+			Assert.True((big * 0.2f - thought.NubeChica.transform.position).magnitude < 0.01f);
+			Assert.True(thought.NubeGrande.GetComponent<Renderer>().bounds.max.x <= Camera.main.ViewportToWorldPoint(Vector3.one).x + 0.01f);
+		}
 	}
 }
