@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The shop and its parental gate, alerts, notifications, medals, battles, ranking, metrics and the connection check.</summary>
+	public class ShopAlertsTests : PlayTest
+	{
+		static string Shown(string name) { return Named(name).GetComponent<Text>().text; }
+		static string T(string key) { return LTController.getInstance().getText(key); }
+
+		/// <summary>The build the scenes run in, and its texts.</summary>
+		static void Build(SystemConfig.ModeCompile mode, SystemConfig.CompilarPlataforma platform)
+		{
+			SystemConfig.getInstance().modeCompile = mode;
+			SystemConfig.getInstance().TipoCompilarPlataforma = platform;
+			SystemConfig.getInstance().ModeDeveloper = true; // the http URLs, as the scene table sets for SceneLoad
+			LTController.getInstance().ForeceChangeLanguage("es_ES");
+			Run(0.1f);
+		}
+
+		/// <summary>A child of a new family account logged in by a saved session, as the app starts; its profile on the server.</summary>
+		static global::Server.Profile LogIn(string alias)
+		{
+			Server.AddAccount(alias + "@shop.test", "secret");
+			var profile = Server.AddProfile(alias + "@shop.test", alias, "pw", alias, 2);
+			PlayerController.getInstance().dataSystem.usernameSession = alias;
+			PlayerController.getInstance().dataSystem.passwordSession = "pw";
+			PlayerController.getInstance().SaveGame();
+			Load("SceneLoad");
+			Run(1f);
+			Tap("ButtonPortada");
+			RunUntil(() => Server.Requests.Any(r => r.Path == "/api/set-user-variables" && r.Query["access_token"] == PlayerController.getInstance().dataSystem._access_token));
+			return profile;
+		}
+
+		/// <summary>Answers the ten questions of a level of the answers' template, the first wrongly, and lets it end.</summary>
+		static void AnswerAll(LevelController level)
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				Run(0.5f);
+				if (i == 0) level.FailExercise(level.gameObject); else level.RightPosition(level.gameObject);
+				Run(3f);
+			}
+			Run(3f);
+		}
+
+		/// <summary>Taps the gate's keys: the question's words as digits, or each digit one more when wrong.</summary>
+		static void AnswerGate(bool right)
+		{
+			string[] words = { "cero", "uno", "dos", "tres", "cuatro", "cinco", "seis", "siete", "ocho", "nueve" };
+			foreach (string w in Shown("TextQuestion").Split(new[] { ", " }, StringSplitOptions.None))
+				Tap("ButtonNumber" + (Array.IndexOf(words, w) + (right ? 0 : 1)) % 10);
+		}
+
+		[Fact]
+		public void TheGateRefusesAWrongAnswerAndABoughtCourseEndsUnpaid()
+		{
+			Build(SystemConfig.ModeCompile.GamesPPD, SystemConfig.CompilarPlataforma.AppleStore);
+			Application.platform = RuntimePlatform.IPhonePlayer;
+			GamesManager.getInstance().CourseSelect = 2;
+			GamesManager.getInstance().SubjectSelect = 3;
+			PlayerController.getInstance().dataSystem._level = 2;
+			StoreController.getInstance().InicializeStore();
+			Load("SceneShop");
+			Tap("ButtonLevel2");
+			Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
+			AnswerGate(false);
+			Assert.Equal(T("alertErrorParentalGate"), Shown("TextAlertDescription"));
+			Tap("ButtonAlertClose");
+			AnswerGate(true);
+			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
+			Assert.Contains("Matematicas", Shown("TextDescriptionSubject"));
+			Tap("ButtonBuyCourse");
+			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
+			Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
+			Tap("ButtonAlertClose");
+			Tap("ButtonCloseShop");
+			Run(0.1f);
+			Assert.Null(GameObject.Find("PanelAlertShop(Clone)"));
+			Assert.True(Named("ButtonBuy").activeSelf);
+			Assert.False(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
+			Tap("ButtonLevel2");
+			Assert.NotEmpty(Shown("TextQuestion"));
+		}
+
+		[Fact]
+		public void TheSubscriptionPromptClosesOnNoAndLeadsToTheFamilyLoginOnYes()
+		{
+			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
+			PlayerController.getInstance().dataSystem._level = 2;
+			Load("SceneShop");
+			Run(0.1f);
+			Assert.Null(GameObject.Find("ButtonBuy"));
+			Tap("ButtonLevel2");
+			Assert.Equal(T("alertAdviseSubscriptionGameCenterQuestion"), Shown("TextAlertDescription"));
+			Assert.Equal(T("buttonNo"), Shown("TextButtonAlertOption2"));
+			Assert.True(Named("PanelBackGround").activeSelf);
+			Tap("ButtonAlertOption2");
+			Run(0.5f);
+			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
+			Assert.False(MenuAlertsUI.getInstance().gePanelBackGround.activeSelf);
+			Assert.Equal("SceneShop", SceneManager.GetActiveScene().name);
+			Tap("ButtonLevel2");
+			Tap("ButtonAlertOption1");
+			Run(0.5f);
+			Assert.Equal("SceneLoginUserManager", SceneManager.GetActiveScene().name);
+		}
+
+		/// <summary>What the store tells its caller.</summary>
+		class StoreProbe : StoreInterface
+		{
+			public readonly List<StoreController.statusCodeRequest> Told = new List<StoreController.statusCodeRequest>();
+			public void RequestStoreController(StoreController.operationCodeRequest operation, StoreController.statusCodeRequest statusCode, object resultObject) { Told.Add(statusCode); }
+		}
+
+		[Fact]
+		public void OperatorStoresAndAnotherAccountsPendingPurchaseNeverSubscribe()
+		{
+			Application.platform = RuntimePlatform.Android;
+			Load("SceneLoad");
+			Run(1f);
+			Assert.False(PlayerController.getInstance().dataSystem.IsMobileOperatorPendingRegister());
+			SystemConfig.getInstance().TipoCompilarPlataforma = SystemConfig.CompilarPlataforma.Naranya;
+			StoreController store = StoreController.getInstance();
+			store.SavePurchaseItemServer(new ObjectPurchase { Platform = "naranya", Sku = store.itemSubscriptionNaranya, User_email = "other@test", Id_subscription = "sub1" });
+			Load("SceneShop");
+			store.InicializeStore();
+			Run(1f);
+			var probe = new StoreProbe();
+			store.CheckIsPurchaseSubscription(probe);
+			store.PurchaseItem(store.itemSubscriptionNaranya, probe);
+			Named("MembershipBridge").GetComponent<MembershipBridge>().getSubStatus();
+			Run(1f);
+			Assert.Contains(Server.Requests, r => r.Path == "/api/post-subscription-user" && r.Form["id_subscription"] == "sub1");
+			Assert.Equal("", PlayerPrefs.GetString("storecontroller_sku"));
+			Assert.Empty(probe.Told);
+			Assert.Null(MembershipBridge.myStatus);
+			Assert.False(PlayerController.getInstance().dataSystem.userManager.IsSubscription);
+			Assert.False(PlayerController.getInstance().dataSystem._enanoActual.Suscription);
+		}
+
+		[Fact]
+		public void OnlyAPurchaseRecordedByTheTestUnlocksItsCourseAndIsSentToThePlatform()
+		{
+			Build(SystemConfig.ModeCompile.GamesPPD, SystemConfig.CompilarPlataforma.GooglePlay);
+			GamesManager.getInstance().CourseSelect = 3;
+			GamesManager.getInstance().SubjectSelect = 1;
+			Unibill.Unibiller.RecordPurchase("ppd_course3_inapp2");
+			StoreController store = StoreController.getInstance();
+			store.InicializeStore();
+			Run(0.5f);
+			Assert.True(store.CheckIsPurchasePPD(true));
+			Assert.Contains(Server.Requests, r => r.Path == "/api/inapp" && r.Form["inapp"] == "ppd_course3_inapp2");
+			var probe = new StoreProbe();
+			store.PurchaseItem(store.GetItemPPD(false), probe);
+			Assert.Equal(new[] { StoreController.statusCodeRequest.HandleonPurchaseFailed }, probe.Told);
+			Assert.False(store.CheckIsPurchasePPD(false));
+		}
+
+		[Fact]
+		public void WithTheServerDownTheConnectionCheckSaysSoAndItsRetryAnswersOnceItIsBack()
+		{
+			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
+			Load("SceneShop");
+			var answers = new List<bool>();
+			InternetController.getInstance().CheckInternet(answers.Add);
+			Run(0.2f);
+			Assert.Equal(new[] { true }, answers);
+			Assert.Contains(Server.Requests, r => r.Host == "google.com");
+			int port = Server.Port;
+			Server.Stop();
+			try
+			{
+				InternetController.getInstance().CheckInternet(answers.Add);
+				Run(0.2f);
+				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
+				Tap("ButtonAlertOption1");
+				Run(0.2f);
+				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
+				Assert.Single(answers);
+			}
+			finally { Server.Start(port); }
+			Tap("ButtonAlertOption1");
+			Run(0.2f);
+			Assert.Equal(new[] { true, true }, answers);
+			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
+		}
+
+		[Fact]
+		public void APlayedGamesMovesAndResultAreRecordedAndSentToThePlatform()
+		{
+			int events = Server.Events.Count;
+			var me = LogIn("mia");
+			Assert.Contains(Server.Events.Skip(events), e => e["event"] == "openAppNew" && e["platform"] == SystemConfig.getInstance().GetPlatform());
+			AnswerAll(Play("Science2a"));
+			var play = System.Text.Json.JsonDocument.Parse(Server.Metrics.Last(m => m.Contains("Science2a"))).RootElement[0];
+			Assert.Equal(me.Id, play.GetProperty("enano").GetInt32());
+			Assert.Equal("9", play.GetProperty("aciertos").GetString());
+			Assert.Equal("3", play.GetProperty("estrellas").GetString());
+			var moves = play.GetProperty("jugadas").EnumerateArray().ToList();
+			Assert.Equal(10, moves.Count);
+			Assert.Equal(new[] { "1", "0" }, new[] { moves[0].GetProperty("fallos").GetString(), moves[0].GetProperty("acierto").GetString() });
+			Assert.All(moves.Skip(1), m => Assert.Equal("1", m.GetProperty("acierto").GetString()));
+			Assert.Empty(PlayerController.getInstance().dataSystem._enanoActual._metrics);
+		}
+
+		[Fact]
+		public void AMedalWonInAGameShowsWithItsFireworksUntilAccepted()
+		{
+			var me = LogIn("leo");
+			me.Medals.Add(new global::Server.Medal { Name = "Científico", GameSlug = "Science2a", Achieved = false });
+			AnswerAll(Play("Science2a"));
+			RunUntil(() => GameObject.Find("GEAlertMedal") != null);
+			Assert.False(Named("GEAlertMedal").GetComponent<FireworksController>().enabled);
+			Run(2.5f);
+			Assert.Equal(T("alertHasObtained") + "Científico", Named("TextTitle").GetComponent<TextMesh>().text);
+			Assert.True(Named("GEAlertMedal").GetComponent<FireworksController>().enabled);
+			Assert.NotNull(Named("GEAlertMedal").transform.Find("Fireworks"));
+			Run(1.5f);
+			Tap("ButtonAccept");
+			Run(1f);
+			Assert.Null(GameObject.Find("GEAlertMedal"));
+			Assert.True(Camera.main.transform.position.x > -100); // the camera back from the alert
+			Assert.True(me.Medals[0].Achieved);
+		}
+
+		/// <summary>What the platform answers the app.</summary>
+		class Answers : WebServiceInterface
+		{
+			public readonly Dictionary<int, object> Got = new Dictionary<int, object>();
+			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
+		}
+
+		// AlertNotifications' answers to a friend's invitation and to a challenge (its button 1 accepts).
+		const int Invitation = 10, Challenge = 11;
+
+		/// <summary>The platform's messages, listed for the child as the app asks for them.</summary>
+		static List<ObjectMessage> Messages(int enano)
+		{
+			var answers = new Answers();
+			WebServiceController.getInstance().GetListMessages(enano, answers);
+			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetListMessages));
+			return (List<ObjectMessage>)answers.Got[WebServiceController.SIOperation_GetListMessages];
+		}
+
+		/// <summary>A message shown as the main menu shows its news: the panel that slides in.</summary>
+		static AlertNotifications Show(ObjectMessage message)
+		{
+			MenuAlertsUI.getInstance().ShowAlertNotification(message, null, -1);
+			Run(0.7f);
+			return UnityEngine.Object.FindObjectsOfType<AlertNotifications>().Last();
+		}
+
+		/// <summary>A message shown, answered with that button, and its panel closed.</summary>
+		static void Answer(ObjectMessage message, int operation, int button)
+		{
+			AlertNotifications panel = Show(message);
+			panel.RequestAlert(null, operation, button);
+			Player.Host.Tap(panel.GetComponent<PanelAlertNotificationUI>().geButtonClose);
+			RunUntil(() => !GameObject.Find("ImageAlertLoading"));
+		}
+
+		[Fact]
+		public void MessagesAreListedReadAndRemovedAndInvitationsAndChallengesAnswered()
+		{
+			var me = LogIn("ivo");
+			Server.AddProfile("ivo@shop.test", "sol", "pw");
+			Server.AddProfile("ivo@shop.test", "ada", "pw");
+			var news = Server.AddMessage(me.Id, "platform", "Novedades", "Nuevos juegos#de ciencias");
+			Server.AddMessage(me.Id, "sol", "sol", type: 1);
+			Server.AddMessage(me.Id, "ada", "ada", type: 1);
+			Server.Battles.Add(new global::Server.Battle { Id = 900, Master = Server.FindProfile("sol"), Rival = me, Slug = "Science2a", Level = 1 });
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			Load("SceneMain");
+			var list = Messages(me.Id);
+			Assert.Equal(new[] { "Novedades", "sol", "ada", "sol" }, list.Select(m => m.Title));
+			Assert.Equal("Nuevos juegos\nde ciencias", list[0].Description);
+			Assert.Equal(900, list[3].Battle.IdBattle);
+			Assert.Equal("Science2a", list[3].Battle.GameSlug);
+			var answers = new Answers();
+			WebServiceController.getInstance().PostMessageAsReaded(list[0].IdMessage, answers);
+			Show(list[0]);
+			Assert.Equal("Novedades", Shown("TextNotificationTitle"));
+			Tap("ButtonNotificationClose");
+			Run(1f);
+			Assert.Null(GameObject.Find("PanelAlertNotification(Clone)"));
+			Assert.True(news.Read);
+			WebServiceController.getInstance().PostRemoveMessage(list[0].IdMessage, answers);
+			Answer(list[1], Invitation, 1);
+			Answer(list[2], Invitation, 2);
+			Answer(list[3], Challenge, 2);
+			Run(1f);
+			Assert.Equal(new[] { "sol" }, me.Friends);
+			Assert.Equal(4, Server.Battles[0].Status); // rejected
+			Assert.Empty(Messages(me.Id));
+		}
+
+		/// <summary>Follows a bundle download.</summary>
+		class Downloads : AssetsBundleInterface
+		{
+			public bool Done, Failed;
+			public void StarDownload() { }
+			public void UpdateStatusDownload(float progress) { }
+			public void FinishDownload(bool error, bool moreDownloads) { Done = !moreDownloads; Failed |= error; }
+		}
+
+		[Fact]
+		public void AnAcceptedChallengeNeedsItsGameDownloadedThenItsResultIsSentAndShown()
+		{
+			Application.platform = RuntimePlatform.Android;
+			var me = LogIn("eli");
+			var sol = Server.AddProfile("eli@shop.test", "sol", "pw");
+			var battle = new global::Server.Battle { Id = 900, Master = sol, Rival = me, Slug = "Science2a", Level = 1 };
+			battle.Results[sol.Id] = new Dictionary<string, string> { { "score", "8" }, { "totalQuestions", "10" }, { "rightQuestions", "4" }, { "totalTime", "60" }, { "GameTime", "5" } };
+			Server.Battles.Add(battle);
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			Load("SceneMain");
+			ObjectMessage challenge = Messages(me.Id).Single();
+			Show(challenge).RequestAlert(null, Challenge, 1);
+			Assert.Equal(T("alertCheckAssetsCourse") + GamesManager.getInstance().GetInfoGame("Science2a").Configcoursetitle, Shown("TextAlertDescription"));
+			Tap("ButtonAlertClose");
+			var downloads = new Downloads();
+			AssetsBundleManager.getInstance().CheckGame(downloads, "Science2a");
+			RunUntil(() => downloads.Done);
+			Assert.False(downloads.Failed);
+			Answer(challenge, Challenge, 1);
+			RunUntil(() => SceneManager.GetActiveScene().name == "Science2a");
+			Assert.Equal(2, Server.Requests.Count(r => r.Path == "/uploads/AssetBundles/1/Android/Science2a.unity3d"));
+			Run(0.5f);
+			Tap("ButtonPlay");
+			Run(1f);
+			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>());
+			RunUntil(() => GameObject.Find("PanelAlertResultBattle(Clone)"));
+			Assert.Equal(3, battle.Status);
+			Assert.Contains(T("labelWinBattle"), Shown("TextBattleResult"));
+			Assert.Equal(new[] { "eli", "9", "1" }, new[] { Shown("TextUser1Name"), Shown("TextUser1Rights"), Shown("TextUser1Fails") });
+			Assert.Equal(new[] { "sol", "4", "6", "8" }, new[] { Shown("TextUser2Name"), Shown("TextUser2Rights"), Shown("TextUser2Fails"), Shown("TextUser2Score") });
+			Tap("ButtonBattleClose");
+			RunUntil(() => SceneManager.GetActiveScene().name == "SceneMain");
+			Assert.Equal(ObjectBattle.StatusBattle.NoBattle, PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle);
+		}
+
+		[Fact]
+		public void TheRankingOfTheChosenCourseComesInOrderWithTheMedals()
+		{
+			var me = LogIn("ari");
+			me.Score = 12;
+			Server.AddProfile("ari@shop.test", "bo", "pw", "Bo", 2).Score = 30;
+			Server.AddProfile("ari@shop.test", "di", "pw", "Di", 3).Score = 50;
+			var cy = Server.AddProfile("ari@shop.test", "cy", "pw", "Cy", 2);
+			cy.Score = 5;
+			cy.Medals.Add(new global::Server.Medal { Name = "Oro", GameSlug = "Science2a" });
+			GamesManager.getInstance().CourseSelect = 2;
+			var answers = new Answers();
+			WebServiceController.getInstance().GetRanking(answers);
+			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetRanking));
+			Ranking.getInstance().setListRanking((List<Enano>)answers.Got[WebServiceController.SIOperation_GetRanking]);
+			var ranking = Ranking.getInstance().getListRanking();
+			Assert.Equal(new[] { "Bo", "ari", "Cy" }, ranking.Select(e => e.FirstName));
+			Assert.Equal(new[] { 30, 12, 5 }, ranking.Select(e => e.ScoreTotal));
+			Assert.Equal("Science2a", ranking[2].ListLogros.Single().Slug);
+		}
+	}
+}
