@@ -86,14 +86,7 @@ namespace UnityEngine
 		internal void Integrate(float dt)
 		{
 			if (!simulated || isKinematic && velocity == Vector2.zero && angularVelocity == 0) return;
-			// An enabled spring joint with no connected body holds its body at its anchor (a world point);
-			// left to configure itself, the anchor starts where the body is.
-			SpringJoint2D spring = GetComponent<SpringJoint2D>();
-			bool held = !isKinematic && spring != null && spring.enabled && spring.connectedBody == null && (spring.configured || !spring.autoConfigureConnectedAnchor);
-			if (spring != null && spring.enabled && !spring.configured && spring.autoConfigureConnectedAnchor) spring.connectedAnchor = transform.position;
-			if (spring != null && spring.enabled) spring.configured = true;
-			if (held) velocity = (spring.connectedAnchor - (Vector2)transform.position) / dt;
-			else if (!isKinematic) velocity += Physics2D.gravity * gravityScale * dt;
+			if (!isKinematic) velocity += Physics2D.gravity * gravityScale * dt;
 			velocity *= 1 / (1 + drag * dt);
 			if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0;
 			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;
@@ -103,7 +96,7 @@ namespace UnityEngine
 	}
 	public class Joint2D : Behaviour { public Rigidbody2D connectedBody; public bool enableCollision; public float breakForce = float.PositiveInfinity; }
 	public class AnchoredJoint2D : Joint2D { public Vector2 anchor, connectedAnchor; public bool autoConfigureConnectedAnchor = true; }
-	public class SpringJoint2D : AnchoredJoint2D { public float distance = 1, frequency = 1, dampingRatio; public bool autoConfigureDistance = true; internal bool configured; }
+	public class SpringJoint2D : AnchoredJoint2D { public float distance = 1, frequency = 1, dampingRatio; public bool autoConfigureDistance = true; }
 	public class DistanceJoint2D : AnchoredJoint2D { public float distance = 1; public bool maxDistanceOnly, autoConfigureDistance = true; }
 	public class HingeJoint2D : AnchoredJoint2D { public bool useMotor; }
 	public class Rigidbody : Component { public Vector3 velocity; public bool isKinematic, useGravity = true; public void AddForce(Vector3 f) { velocity += f; } }

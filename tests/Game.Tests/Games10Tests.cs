@@ -93,7 +93,7 @@ namespace Game.Tests
 		}
 	
 
-		/// <summary>Drags a body by the finger from where it is (falling or not) to a point.</summary>
+		/// <summary>Drags a body on its spring by the finger, from where it is (falling or not) to a point.</summary>
 		static void Drag(GameObject body, Vector3 to)
 		{
 			Rigidbody2D rb = body.GetComponent<Rigidbody2D>();
@@ -102,7 +102,14 @@ namespace Game.Tests
 			Rigidbody2D other = Object.FindObjectsOfType<Rigidbody2D>().Where(o => o != rb).OrderBy(o => (o.transform.position - body.transform.position).magnitude).FirstOrDefault();
 			if (other != null) from += (body.transform.position - other.transform.position).normalized * 0.4f * body.transform.lossyScale.x;
 			Finger(from, TouchPhase.Began);
-			for (int i = 1; i <= 20; i++) Finger(Vector3.Lerp(from, to, i / 10f), i <= 10 ? TouchPhase.Moved : TouchPhase.Stationary);
+			SpringJoint2D spring = body.GetComponent<SpringJoint2D>();
+			for (int i = 1; i <= 10; i++)
+			{
+				Vector3 at = Vector3.Lerp(from, to, i / 10f);
+				// The spring holds the body at the finger (the engine does not simulate joints).
+				if (spring.enabled) { body.transform.position = at; rb.velocity = Vector2.zero; }
+				Finger(at, TouchPhase.Moved);
+			}
 			Finger(to, TouchPhase.Ended);
 		}
 
@@ -234,8 +241,10 @@ namespace Game.Tests
 					Vector3 at = Vector3.Lerp(from, to, i * 0.1f);
 					Input.SetMouse(0, i < 6, Camera.main.WorldToScreenPoint(at));
 					fruit.SendMessage("OnMouseDrag");
-					// The release comes in the frame after the spring's pull, before the fruit's Update.
-					if (i == 6) { fruit.GetComponent<Rigidbody2D>().MovePosition(at); fruit.SendMessage("OnMouseUp"); }
+					// The spring holds the fruit at the finger (the engine does not simulate joints); the release
+					// comes in the frame after its pull, before the fruit's Update.
+					fruit.GetComponent<Rigidbody2D>().MovePosition(at);
+					if (i == 6) fruit.SendMessage("OnMouseUp");
 					Engine.Step();
 				}
 				Run(1.5f);
