@@ -40,7 +40,6 @@ namespace Player
 			Get<Rigidbody2D>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua1c))).isKinematic = true;
 			Obj("answertext", root, typeof(TextMesh));
 		}
-	
 
 		/// <summary>A gate: its answer's text, its doors and the ship it raises.</summary>
 		static void Prefabs_Lengua3c_GEAnswerLengua3c(GameObject root)
@@ -65,7 +64,6 @@ namespace Player
 			enemy.geEffect = enemy.geEffectSmoke = enemy.geEffectExplosion = Effect();
 			for (int i = 0; i < 3; i++) enemy.myListEnemiesSprites.Add(Art("Enemy" + i, 0.64f, 0.64f));
 		}
-	
 
 		/// <summary>The flying player of Lengua1: its body catches the bubbles it touches.</summary>
 		static void Prefabs_Lengua1_player2dLengua1(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PlayerControlLengua1)); }
@@ -88,7 +86,6 @@ namespace Player
 			Get<BoxCollider2D>(Obj("WallLeft", root, typeof(BoxCollider2D))).transform.position = new Vector3(-9.5f, 0, 0);
 			Get<BoxCollider2D>(Obj("WallRight", root, typeof(BoxCollider2D))).transform.position = new Vector3(9.5f, 0, 0);
 		}
-	
 
 		/// <summary>A word tyre: dragged on its spring, its inner collider meets a wheel slot.</summary>
 		static void Prefabs_Lengua1b_GETireLengua1b(GameObject root)
@@ -118,7 +115,6 @@ namespace Player
 		static void Prefabs_Lengua1b_GECar2Lengua1b(GameObject root) { Car(root, 2); }
 		static void Prefabs_Lengua1b_GECar3Lengua1b(GameObject root) { Car(root, 3); }
 		static void Prefabs_Lengua1b_GECar4Lengua1b(GameObject root) { Car(root, 4); }
-	
 
 		/// <summary>The ball seen from behind (no gravity until it goes wide), its glow, trail, shadow and aiming arrow.</summary>
 		static void Prefabs_Lengua2b_GEBallLengua2b(GameObject root)
@@ -150,7 +146,6 @@ namespace Player
 			area.isTrigger = true;
 			Obj("answertext", root, typeof(TextMesh));
 		}
-	
 
 		/// <summary>The lower zone: the force field, the word-type labels (polysemic, family, antonym, synonym) and the question's word.</summary>
 		static void Prefabs_Lengua3_ZonaBaja(GameObject root)
@@ -174,7 +169,6 @@ namespace Player
 			Get<AsteroidLengua3>(root).forceMin = 0.5f;
 			Get<AsteroidLengua3>(root).forceMax = 1;
 		}
-	
 
 		static void Prefabs_Lengua3b_GELevelLengua3b(GameObject root) { }
 
@@ -230,7 +224,6 @@ namespace Player
 		static void Prefabs_Lengua3b_GEBuckets0Lengua3b(GameObject root) { Buckets(root, "b g ll", "v j y"); }
 		static void Prefabs_Lengua3b_GEBuckets1Lengua3b(GameObject root) { Buckets(root, "c", "z"); }
 		static void Prefabs_Lengua3b_GEBuckets2Lengua3b(GameObject root) { Buckets(root, "1", "2"); }
-	
 
 		/// <summary>Game 1 of Lengua2a: the word hangs as fruit cubes joined by branches.</summary>
 		static void Prefabs_Lengua2a_Game1Lengua2a(GameObject root)

@@ -33,7 +33,6 @@ namespace Player
 			// The ducks' swim lasts from 20 s (easiest) to 10 s.
 			GameScene(Levels<LevelControllerLengua1c>(l => { l.geDuck = Asset("Prefabs/Lengua1c/GEDuckLengua1c"); l.gePortal = Asset("Prefabs/Lengua1c/GEPortalLengua1c"); l.minDifficulty = 20; l.maxDifficulty = 10; }));
 		}
-	
 
 		/// <summary>Lengua3c: three gates hold the answers' ships; the right one flies up to the top blocker, enemies cross the sky.</summary>
 		static void Lengua3c()
@@ -44,7 +43,6 @@ namespace Player
 			// Enemies alive at once: none on the easiest setting, up to three.
 			GameScene(Levels<LevelControllerLengua3c>(l => { l.geAnswerLevel = Asset("Prefabs/Lengua3c/GEAnswerLengua3c"); l.geEnemy = Asset("Prefabs/Lengua3c/GEEnemyLengua3c"); l.show3Answers = true; l.maxDifficulty = 3; }));
 		}
-	
 
 		/// <summary>Lengua1: the flying player catches the falling letter bubbles of the word in order.</summary>
 		static void Lengua1()
@@ -60,7 +58,6 @@ namespace Player
 				l.timeToDestroyBall = 3;
 			}));
 		}
-	
 
 		/// <summary>Lengua1b: word tyres are dragged onto the car's wheel slots and hammered home, a tap a letter.</summary>
 		static void Lengua1b()
@@ -75,7 +72,6 @@ namespace Player
 				l.maxDifficulty = 4;
 			}));
 		}
-	
 
 		/// <summary>Lengua2b: a penalty: aimed and shot at the answer hanging in the goal, past the keeper.</summary>
 		static void Lengua2b()
@@ -96,7 +92,6 @@ namespace Player
 				Obj("Gradas", l.gameObject, typeof(Animator), typeof(StepsController));
 			}));
 		}
-	
 
 		/// <summary>Lengua3: word asteroids float in space; the one that answers is dragged into the force field.</summary>
 		static void Lengua3()
@@ -119,7 +114,6 @@ namespace Player
 				l.EfectoImpacto = l.RightAnimation = l.FailAnimation = Asset("Prefabs/Games/Effect");
 			}));
 		}
-	
 
 		/// <summary>Lengua3b: fish carry the sentence's words; the hook lands those that answer and each goes in its bucket.</summary>
 		static void Lengua3b()
@@ -153,7 +147,6 @@ namespace Player
 				l.maxDifficulty = 2;
 			}));
 		}
-	
 
 		/// <summary>
 		/// Lengua2a: game 1 (levels 1 and 3) cuts the word's branches at its syllables and picks the stressed one;

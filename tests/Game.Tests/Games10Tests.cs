@@ -47,7 +47,6 @@ namespace Game.Tests
 			Assert.Equal(2, level.totalFails);
 			Assert.Equal(3, level.exerciseNow);
 		}
-	
 
 		[Fact]
 		public void Lengua3cTheRightShipFliesUpAndAWrongOneExplodes()
@@ -64,7 +63,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
-	
 
 		[Fact]
 		public void Lengua1ThePlayerCatchesTheLettersOfTheWordInOrder()
@@ -91,7 +89,6 @@ namespace Game.Tests
 			Assert.Equal(2, Lives());
 			Assert.True(player.GetComponent<PlayerControlLengua1>().falling);
 		}
-	
 
 		/// <summary>Drags a body on its spring by the finger, from where it is (falling or not) to a point.</summary>
 		static void Drag(GameObject body, Vector3 to)
@@ -135,7 +132,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
-	
 
 		[Fact]
 		public void Lengua2bTheBallShotAtAnAnswerPastTheKeeperIsChecked()
@@ -158,7 +154,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
-	
 
 		[Fact]
 		public void Lengua3TheAsteroidDraggedIntoTheForceFieldIsChecked()
@@ -175,7 +170,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.NotEqual(id, level.actualJugadaRespuestas[level.i].id);
 		}
-	
 
 		[Fact]
 		public void Lengua3bTheHookedFishGoesInItsBucket()
@@ -205,7 +199,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
-	
 
 		[Fact]
 		public void Lengua2aTheWordIsCutAtItsSyllablesAndItsStressPicked()
@@ -223,7 +216,6 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
-	
 
 		[Fact]
 		public void Lengua2aLevel2TheFruitThrownToTheHippoOfItsStressIsEaten()
@@ -256,7 +248,6 @@ namespace Game.Tests
 			Run(1f);
 			Assert.Equal(1, level.totalFails);
 		}
-	
 
 		/// <summary>Games that drop each played question need a level's worth in their data: Lengua1 one more (its first
 		/// draw is never played) and a spare, Lengua3 more than its asteroids (doubled on level 4), Lengua2a a level of each mode.</summary>
