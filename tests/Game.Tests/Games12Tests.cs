@@ -17,24 +17,20 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
-		// A finger pressed at one world point, moved to another, held there some frames and lifted.
-		static void Drag(Vector3 from, Vector3 to, int hold = 1)
+		// A finger pressed at one world point, moved to another, held there some frames and lifted; the body
+		// it drags on a spring joint (which the engine does not simulate) is held at the finger.
+		static void Drag(Vector3 from, Vector3 to, int hold = 1, GameObject body = null)
 		{
 			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(from) });
 			Engine.Step();
 			for (int i = 0; i < hold; i++)
 			{
+				if (body != null) body.transform.position = to;
 				Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
 				Engine.Step();
 			}
 			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
 			Engine.Step();
-		}
-
-		// Runs frames until the condition holds (at most the seconds given).
-		static void RunUntil(System.Func<bool> done, float seconds = 10)
-		{
-			for (float t = 0; t < seconds && !done(); t += 0.1f) Run(0.1f);
 		}
 
 		// The answer of a question "a + b =" or "a - b =".
@@ -99,7 +95,7 @@ namespace Game.Tests
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var bubble = Object.FindObjectsOfType<SateliteControllerMatematicas2b>().First(b => (b.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
 				Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(bubble.transform.position));
-				RunUntil(() => lc.exerciseNow > k, 30);
+				RunUntil(() => lc.exerciseNow > k);
 				Input.SetMouse(0, false, Input.mousePosition);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -133,7 +129,7 @@ namespace Game.Tests
 			var lc = (LevelAnswersControllerMatematicas3Lv1)Play("Matematicas3");
 			for (int k = 0; k < 2; k++)
 			{
-				RunUntil(() => !lc.blockButton && Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().Length == 3, 5);
+				RunUntil(() => !lc.blockButton && Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().Length == 3);
 				Run(2f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var basket = Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().First(b => (b.transform.Find("answertext1").GetComponent<TextMesh>().text == right) == (k == 0));
@@ -185,7 +181,7 @@ namespace Game.Tests
 				Run(1.5f);
 				var bot = Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().First(b => !b.getSomePizza);
 				var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First(p => !p.ItCrashed() && (p.answerText == bot.questionText) == (k == 0));
-				Drag(pizza.transform.position, bot.transform.position, 10);
+				Drag(pizza.transform.position, bot.transform.position, 2, pizza.gameObject);
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -228,7 +224,7 @@ namespace Game.Tests
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var chip = Object.FindObjectsOfType<ItemControllerMates4>().First(c => (c.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
 				Player.Host.Tap(chip.gameObject);
-				RunUntil(() => button.interactable && chip.itemisontrigger, 15);
+				RunUntil(() => button.interactable && chip.itemisontrigger);
 				Tap("BotonColocar");
 				Run(1f);
 				Assert.Equal(k + 1, lc.exerciseNow);
