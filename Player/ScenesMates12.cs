@@ -58,6 +58,8 @@ namespace Player
 				n.GEDoor = GameObject.Find("Door" + (r + 1));
 				n.RobotDigitalAbajo = n.RobotDigitalArriba = Asset("Mates12/Matematicas2/Robot");
 				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = Asset("Mates12/Matematicas2/RobotAnalog");
+				// The robot in front of the door is the holder's first child, as the level's lookups expect; its label
+				// and the level (set again at each question) are given so that no placeholder comes before it.
 				n.Robot = (GameObject)UnityEngine.Object.Instantiate(n.RobotDigitalAbajo, robot.transform);
 				n.Marker = n.Robot.transform.GetChild(1).gameObject;
 				n.GELevel = robot;
@@ -96,7 +98,8 @@ namespace Player
 		/// <summary>Balloons carrying answers rise into the sky; the child pops the right one, while seagulls fly by.</summary>
 		static void Matematicas2c()
 		{
-			var seagulls = Obj("SeagullPositionl", (Transform)null);
+			// Seagulls come from the left and fly right (a position named with an 'r' sends them left).
+			var seagulls = Obj("SeagullLeft", (Transform)null);
 			seagulls.transform.position = new Vector3(-30, 30, 0);
 			Game12<LevelControllerMatematicas2c>(l =>
 			{
