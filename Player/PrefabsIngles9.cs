@@ -77,5 +77,20 @@ namespace Player
 		}
 		static void Prefabs_Ingles4b_Parachute(GameObject root) { SpriteOn9(root); }
 		static void Prefabs_Ingles4b_Cloud(GameObject root) { SpriteOn9(root); }
+
+		// ---- Ingles4c ----
+		static void Prefabs_Ingles4c_Level(GameObject root) { }
+		static void Prefabs_Ingles4c_Bolin(GameObject root) { Add(SpriteOn9(root), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(BolinControllerIngles4c)).GetComponent<Rigidbody2D>().isKinematic = true; }
+		static void Prefabs_Ingles4c_InitBurrow(GameObject root) { SpriteOn9(root); }
+		static void Prefabs_Ingles4c_Burrows(GameObject root)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				var b = Sprite9("Burrow" + i, root, typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(BurrowControllerIngles4c));
+				Get<Rigidbody2D>(b).isKinematic = true;
+				b.transform.localPosition = new Vector3(-4.5f + 3 * i, 1, 0);
+				Get<BurrowControllerIngles4c>(b).textAnswer = Get<TextMesh>(Obj("TextAnswer", b, typeof(TextMesh)));
+			}
+		}
 	}
 }

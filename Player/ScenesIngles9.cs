@@ -107,5 +107,26 @@ namespace Player
 			Obj("GEInstantiateShip", (Transform)null).transform.position = new Vector3(0, -2.5f, 0);
 			Obj("GEBottomEarth", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -6, 0);
 		}
+
+		/// <summary>Ingles4c: a row of bolins; the child picks the bolin of the asked place, then the burrow of the right word.</summary>
+		static void Ingles4c()
+		{
+			var positions = Obj("GEBolinPositions", (Transform)null);
+			for (int i = 0; i < 22; i++) Obj("Position" + i, positions).transform.position = new Vector3(-11 + 1.1f * i, -3, 0);
+			Game9<LevelControllerIngles4c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles4c/Level");
+				lc.bolinTemplate = Asset("Prefabs/Ingles4c/Bolin");
+				lc.geInstantiatorBurrows = Asset("Prefabs/Ingles4c/Burrows");
+				lc.geInitBurrow = Asset("Prefabs/Ingles4c/InitBurrow");
+				lc.geBolinPositions = positions;
+			}, true);
+			var back = Sprite9("fondo_level", null, typeof(BackgroundEffectControllerIngles4c));
+			back.transform.localScale = new Vector3(40, 40, 1);
+			var effect = Get<BackgroundEffectControllerIngles4c>(back);
+			effect.background = Get<SpriteRenderer>(back);
+			effect.backgrounds = Sprites9(4);
+			effect.burrowSprites = Sprites9(4);
+		}
 	}
 }

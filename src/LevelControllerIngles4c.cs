@@ -182,9 +182,9 @@ public class LevelControllerIngles4c : LevelController
                     bolinsList[0] = geTouched;
                     bolinsList[bolinController.finalPosition] = null;
                     bolinController.SelectBolin();
-                    // One fewer bolin in the row, so the next appended bolin takes the freed last
-                    // position.
-                    finalPositionIndex--;
+                    // One fewer bolin in the row: ReorganizaBolins has set finalPositionIndex to the
+                    // list's count (the catapult's slot 0 included), which is the freed last
+                    // position, so the next appended bolin takes it.
                     selectBolin = true;
 
                     //Eliminar Juego seleccionado de la lista de juegos

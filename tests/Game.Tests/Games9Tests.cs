@@ -9,6 +9,16 @@ namespace Game.Tests
 	{
 		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
 
+		// A finger on the object for a frame (the games that listen through KeyListener take touches).
+		static void Touch(GameObject g)
+		{
+			Vector2 at = Camera.main.WorldToScreenPoint(g.transform.position);
+			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+			Run(0.03f);
+			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+			Run(0.03f);
+		}
+
 		[Fact]
 		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
 		{
@@ -68,6 +78,32 @@ namespace Game.Tests
 			var word = Object.FindObjectsOfType<AnswerControllerIngles4b>().Last(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
 			word.transform.position = Named("GEShipHead").transform.position;
 			Run(0.1f);
+		}
+
+		[Fact]
+		public void Ingles4c_TheAskedBolinGoesIntoTheBurrowOfTheWord()
+		{
+			var lc = Play<LevelControllerIngles4c>("Ingles4c");
+			Run(10f);
+			Touch(Bolin4c(lc, true));
+			Run(3f);
+			Assert.Contains("<color=lime>_</color>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Touch(Object.FindObjectsOfType<BurrowControllerIngles4c>().First(b => b.GetAnswerIndex() == 0).gameObject);
+			Assert.Equal(1, lc.totalRights);
+			Run(3.5f);
+			// A new bolin takes the freed place at the end of the row: one bolin a place.
+			Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Object.FindObjectsOfType<BolinControllerIngles4c>().Select(b => b.finalPosition).OrderBy(p => p));
+			Touch(Bolin4c(lc, false));
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// The bolin in the row place the question asks for (or another one).
+		static GameObject Bolin4c(LevelController lc, bool right)
+		{
+			int asked = System.Array.FindIndex(new[] { "First", "Second", "Third", "Fourth", "Fifth" }, o => lc.menuGames.menuGamesPanelGame.uiTextQuestion.text.Contains(">" + o + "<")) + 1;
+			return Object.FindObjectsOfType<BolinControllerIngles4c>().First(b => b.finalPosition > 0 && (b.finalPosition == asked) == right).gameObject;
 		}
 	}
 }
