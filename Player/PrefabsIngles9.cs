@@ -17,6 +17,8 @@ namespace Player
 		}
 
 		// ---- shared ----
+		/// <summary>An effect the game itself removes (the framework's effect goes by itself when its particles are done).</summary>
+		static void Prefabs_Ingles9_Effect(GameObject root) { Add(root, typeof(ParticleSystem)); }
 		static void Prefabs_Ingles9_TextoEfimero(GameObject root)
 		{
 			var t = Get<TextoEfimero>(Add(root, typeof(TextoEfimero)));
@@ -72,7 +74,8 @@ namespace Player
 			a.lvl = Scenes.None9<LevelControllerIngles4b>();
 			a.parachutesParent = root.transform;
 			a.geParachute = Resources.Load<GameObject>("Prefabs/Ingles4b/Parachute");
-			a.geWings = a.geEffectExplosion = a.geEffectExplosionWater = a.geEffectWordInWater = Scenes.Asset("Prefabs/Games/Effect");
+			a.geWings = Scenes.Asset("Prefabs/Ingles9/Effect");
+			a.geEffectExplosion = a.geEffectExplosionWater = a.geEffectWordInWater = Scenes.Asset("Prefabs/Games/Effect");
 			Get<BubblesIngles4b>(root).geBubble = Scenes.Asset("Prefabs/Games/Effect");
 		}
 		static void Prefabs_Ingles4b_Parachute(GameObject root) { SpriteOn9(root); }

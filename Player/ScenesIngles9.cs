@@ -92,6 +92,7 @@ namespace Player
 				lc.geShip = Resources.Load<GameObject>("Prefabs/Ingles4b/Ship");
 				lc.geAnswerLevel = Resources.Load<GameObject>("Prefabs/Ingles4b/Answer");
 				lc.GECloud = Resources.Load<GameObject>("Prefabs/Ingles4b/Cloud");
+				lc.GEEffectRightAnswer = Asset("Prefabs/Ingles9/Effect");
 			}, true);
 			Sprite9("fondo_level", null).transform.position = new Vector3(0, 0, 0);
 			Obj("GEGroupBottom", (Transform)null);
