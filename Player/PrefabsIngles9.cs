@@ -95,5 +95,41 @@ namespace Player
 				Get<BurrowControllerIngles4c>(b).textAnswer = Get<TextMesh>(Obj("TextAnswer", b, typeof(TextMesh)));
 			}
 		}
+
+		// ---- Ingles5b ----
+		static Sprite[] Sprites9(int n)
+		{
+			var s = new Sprite[n];
+			for (int i = 0; i < n; i++) { s[i] = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32)); s[i].name = "sprite" + i; }
+			return s;
+		}
+		/// <summary>A body floating in space (no gravity there).</summary>
+		static GameObject Floating9(GameObject g) { Add(g, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().gravityScale = 0; return g; }
+		static void Prefabs_Ingles5b_Level(GameObject root) { Sprite9("Background", root); }
+		static void Prefabs_Ingles5b_Planet(GameObject root) { SpriteOn9(root); }
+		static void Prefabs_Ingles5b_SpaceShip(GameObject root)
+		{
+			Floating9(SpriteOn9(root));
+			Add(root, typeof(BoxCollider2D), typeof(SpaceShipControllerIngles5b), typeof(SpaceShipDragableIngles5b));
+			Get<BoxCollider2D>(root).isTrigger = true;
+			var ship = Get<SpaceShipControllerIngles5b>(root);
+			ship.spaceShips = Sprites9(2);
+			ship.explosionParticles = Obj("Explosion", root, typeof(ParticleSystem));
+			ship.coolExplossion = Obj("CoolExplosion", root, typeof(ParticleSystem));
+			ship.motorParticles = Get<SpaceShipDragableIngles5b>(root).motorParticles = Obj("Motor", root, typeof(ParticleSystem));
+		}
+		static void Prefabs_Ingles5b_AsteroidManager(GameObject root)
+		{
+			var m = Get<AsteroidManagerIngles5b>(Add(root, typeof(AsteroidManagerIngles5b)));
+			m.asteroidTemplate = Resources.Load<GameObject>("Prefabs/Ingles5b/Asteroid");
+			m.asteroidTextures = Sprites9(2);
+		}
+		static void Prefabs_Ingles5b_Asteroid(GameObject root) { Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(AsteroidControllerIngles5b)); }
+		static void Prefabs_Ingles5b_AnswerManager(GameObject root) { Get<AnswerManagerIngles5b>(Add(root, typeof(AnswerManagerIngles5b))).answerTemplate = Resources.Load<GameObject>("Prefabs/Ingles5b/Answer"); }
+		static void Prefabs_Ingles5b_Answer(GameObject root)
+		{
+			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(AsteroidControllerIngles5b));
+			Obj("Text", Sprite9("Board", root), typeof(TextMesh));
+		}
 	}
 }

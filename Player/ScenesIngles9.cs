@@ -129,5 +129,21 @@ namespace Player
 			effect.backgrounds = Sprites9(4);
 			effect.burrowSprites = Sprites9(4);
 		}
+
+		/// <summary>Ingles5b: the spaceship flies into the asteroid of the right answer and avoids the others.</summary>
+		static void Ingles5b()
+		{
+			Game9<LevelControllerIngles5b>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles5b/Level");
+				lc.geSpaceShipTemplate = Asset("Prefabs/Ingles5b/SpaceShip");
+				lc.geAsteroidManager = Asset("Prefabs/Ingles5b/AsteroidManager");
+				lc.geAnswerManager = Asset("Prefabs/Ingles5b/AnswerManager");
+				lc.backGroundPlanetTemplate = Asset("Prefabs/Ingles5b/Planet");
+				lc.backGroundTextures = Sprites9(4);
+				lc.backGroundPlanetTextures = Sprites9(2);
+			}, true);
+			Sprite9("fondo_level", null);
+		}
 	}
 }

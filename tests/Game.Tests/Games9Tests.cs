@@ -105,5 +105,25 @@ namespace Game.Tests
 			int asked = System.Array.FindIndex(new[] { "First", "Second", "Third", "Fourth", "Fifth" }, o => lc.menuGames.menuGamesPanelGame.uiTextQuestion.text.Contains(">" + o + "<")) + 1;
 			return Object.FindObjectsOfType<BolinControllerIngles4c>().First(b => b.finalPosition > 0 && (b.finalPosition == asked) == right).gameObject;
 		}
+
+		[Fact]
+		public void Ingles5b_TheShipFliesIntoTheRightAnswer()
+		{
+			var lc = Play<LevelControllerIngles5b>("Ingles5b");
+			FlyInto5b("Answer_RIGHT");
+			Assert.Equal(1, lc.totalRights);
+			Run(4f);
+			FlyInto5b("Answer_WRONG");
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// The ship goes onto an answer of the question now floating (the old ones no longer collide).
+		static void FlyInto5b(string answer)
+		{
+			Object.FindObjectOfType<SpaceShipControllerIngles5b>().transform.position = Object.FindObjectsOfType<Collider2D>().First(c => c.enabled && c.name == answer).transform.position;
+			Run(0.1f);
+		}
 	}
 }
