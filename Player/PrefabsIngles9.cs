@@ -131,5 +131,37 @@ namespace Player
 			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(AsteroidControllerIngles5b));
 			Obj("Text", Sprite9("Board", root), typeof(TextMesh));
 		}
+
+		// ---- Ingles5c ----
+		static void Prefabs_Ingles5c_WallIntro(GameObject root) { SpriteOn9(root); }
+		static void Prefabs_Ingles5c_Wall(GameObject root)
+		{
+			SpriteOn9(root);
+			var windows = Obj("Windows", root);
+			for (int i = 0; i < 8; i++) Obj("Window" + i, windows, typeof(Animator)).transform.localPosition = new Vector3(-4.2f + 1.2f * i, 0, 0);
+		}
+		static void Prefabs_Ingles5c_Hose(GameObject root)
+		{
+			var hose = Get<HoseController>(Add(root, typeof(HoseController)));
+			hose.geInstantiatedManguera = Obj("Manguera", root);
+			hose.geInstantitedLiquid = Obj("Liquid", root, typeof(ParticleSystem));
+			hose.geEfectoSalpicadura = Resources.Load<GameObject>("Prefabs/Ingles5c/Splash");
+		}
+		static void Prefabs_Ingles5c_Splash(GameObject root) { Add(root, typeof(ParticleEmitter)); }
+		static void Prefabs_Ingles5c_Bolin(GameObject root)
+		{
+			var bolin = SpriteOn9(Obj("Bolin", root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(AnswerControllerIngles5c)));
+			Get<Rigidbody2D>(bolin).isKinematic = true;
+			var answer = Get<AnswerControllerIngles5c>(bolin);
+			answer.bolinSprites.Add(Sprites9(1)[0]);
+			answer.GETextoEfimero = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
+			answer.level = Scenes.None9<LevelControllerIngles5c>();
+		}
+		/// <summary>A fire in a window: its flames grow from nothing.</summary>
+		static void Prefabs_Ingles5c_Fire(GameObject root)
+		{
+			Add(root, typeof(FireControllerIngles5c));
+			for (int i = 0; i < 2; i++) Get<SpriteRenderer>(Sprite9("Flame" + i, root, typeof(Animator))).color = new Color(1, 1, 1, 0);
+		}
 	}
 }

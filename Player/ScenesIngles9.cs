@@ -145,5 +145,21 @@ namespace Player
 			}, true);
 			Sprite9("fondo_level", null);
 		}
+
+		/// <summary>Ingles5c: bolins call from the windows of a burning building; the hose puts out the fire of the right word.</summary>
+		static void Ingles5c()
+		{
+			Game9<LevelControllerIngles5c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles5c/Wall");
+				lc.GELevelIntro = Asset("Prefabs/Ingles5c/WallIntro");
+				lc.GEHose = Asset("Prefabs/Ingles5c/Hose");
+				lc.GEBolin = Asset("Prefabs/Ingles5c/Bolin");
+				lc.GEFire = Asset("Prefabs/Ingles5c/Fire");
+			}, true);
+			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			Obj("Door", (Transform)null, typeof(Animator));
+			Obj("DoorBackground", (Transform)null);
+		}
 	}
 }

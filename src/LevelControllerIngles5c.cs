@@ -691,9 +691,10 @@ public class LevelControllerIngles5c : LevelController {
 				if (correctAnswers == actualJugadaRespuestas[move].indicerespuestacorrecta.Count) {
 					PlayEnglishAudios (ge, actualJugadaRespuestas [move].preguntaaudio);
 					AudioManager.SetToggle ("FireOn", false);
-				} else {
-					pressing = false;
 				}
+				// This fire is out, so the hold ends here: the next blank takes a new press, and no
+				// blank past the last one is checked while the sentence plays.
+				pressing = false;
 				actualAnswer++;
 			} else {
 				SuicideAnimation (ge);

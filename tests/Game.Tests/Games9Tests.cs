@@ -125,5 +125,32 @@ namespace Game.Tests
 			Object.FindObjectOfType<SpaceShipControllerIngles5b>().transform.position = Object.FindObjectsOfType<Collider2D>().First(c => c.enabled && c.name == answer).transform.position;
 			Run(0.1f);
 		}
+
+		[Fact]
+		public void Ingles5c_TheHosePutsOutTheFireOfTheRightWord()
+		{
+			var lc = Play<LevelControllerIngles5c>("Ingles5c");
+			Run(4.5f);
+			Hose5c(true);
+			Assert.Equal(1, lc.totalRights);
+			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Run(4f);
+			Hose5c(false);
+			Run(2f);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// The hose held on a bolin of the building (the one of the right word, or another) until its fire is out.
+		static void Hose5c(bool right)
+		{
+			var bolin = Object.FindObjectsOfType<AnswerControllerIngles5c>().Last(b => b.GetComponent<Collider2D>().enabled && (b.answerID == 0) == right);
+			Vector2 at = Camera.main.WorldToScreenPoint(bolin.transform.position);
+			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+			Run(3f);
+			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+			Run(0.1f);
+		}
 	}
 }
