@@ -163,5 +163,31 @@ namespace Player
 			Add(root, typeof(FireControllerIngles5c));
 			for (int i = 0; i < 2; i++) Get<SpriteRenderer>(Sprite9("Flame" + i, root, typeof(Animator))).color = new Color(1, 1, 1, 0);
 		}
+
+		// ---- Ingles6 ----
+		static void Prefabs_Ingles6_Snake(GameObject root)
+		{
+			var snake = Get<ControllerSnakeIngles6>(Add(root, typeof(ControllerSnakeIngles6)));
+			snake.GroupWordsIngles6 = Resources.Load<GameObject>("Prefabs/Ingles6/GroupWords");
+			snake.geAnswerLevel1 = Resources.Load<GameObject>("Prefabs/Ingles6/Cube");
+			snake.letrisSprite = Sprites9(3);
+			snake.EfectoEstrellaPrefab = Scenes.Asset("Prefabs/Ingles9/Effect");
+		}
+		static void Prefabs_Ingles6_GroupWords(GameObject root) { }
+		/// <summary>A ball of the snake (the head too): the others pass through it, and it tells the head when touched.</summary>
+		static void Prefabs_Ingles6_Cube(GameObject root)
+		{
+			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D));
+			Get<CircleCollider2D>(root).isTrigger = true;
+			Get<Rigidbody2D>(root).isKinematic = true;
+			Obj("Sprite", root);
+		}
+		static void Prefabs_Ingles6_Satelite(GameObject root)
+		{
+			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(SateliteControllerIngles6));
+			Get<SateliteControllerIngles6>(root).lvl = Scenes.None9<LevelControllerIngles6>();
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles6_PopupStar(GameObject root) { Get<PopupStarControllerIngles6>(Add(SpriteOn9(root), typeof(PopupStarControllerIngles6))).Text = Get<TextMesh>(Obj("Text", root, typeof(TextMesh))); }
 	}
 }

@@ -161,5 +161,34 @@ namespace Player
 			Obj("Door", (Transform)null, typeof(Animator));
 			Obj("DoorBackground", (Transform)null);
 		}
+
+		/// <summary>Ingles6: the snake eats the satellites of the sentence's words in order and keeps off walls, blocks and its own tail.</summary>
+		static void Ingles6()
+		{
+			var places = new System.Collections.Generic.List<GameObject>();
+			var grid = Obj("GEItemsPositions", (Transform)null);
+			for (int x = -2; x <= 2; x++)
+				for (int y = -1; y <= 1; y++)
+				{
+					var place = Obj("Position", grid);
+					place.transform.position = new Vector3(2 * x, 2 * y, 0);
+					places.Add(place);
+				}
+			Game9<LevelControllerIngles6>(lc =>
+			{
+				lc.Snake = Asset("Prefabs/Ingles6/Snake");
+				lc.GESatelite = Asset("Prefabs/Ingles6/Satelite");
+				lc.PopupEstrella = Asset("Prefabs/Ingles6/PopupStar");
+				lc.SpritesSateliteBackground = Sprites9(2);
+				lc.itemsPositions = places;
+			});
+			Sprite9("fondo_level", null);
+			Sprite9("geBackGroundGame", null);
+			foreach (string wall in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj(wall, (Transform)null, typeof(BoxCollider2D));
+			var blocks = Obj("GEGroupBlocks", (Transform)null);
+			foreach (string block in new[] { "GEBlock", "GEBlock2", "GEBlock3", "GEBlock4" }) Sprite9(block, blocks, typeof(BoxCollider2D)).transform.position = new Vector3(0, 2.5f, 0);
+			foreach (string start in new[] { "GEInstantiateSnakePosition", "GEInstantiateSnakePosition2", "GEInstantiateSnakePosition3", "GEInstantiateSnakePosition4" })
+				Obj(start, (Transform)null).transform.position = new Vector3(-3.5f, -0.5f, 0);
+		}
 	}
 }

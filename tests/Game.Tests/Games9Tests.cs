@@ -152,5 +152,30 @@ namespace Game.Tests
 			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
 			Run(0.1f);
 		}
+
+		[Fact]
+		public void Ingles6_TheSnakeEatsTheWordsInOrder()
+		{
+			var lc = Play<LevelControllerIngles6>("Ingles6");
+			Eat6(lc, 0);
+			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Assert.Equal(0, lc.totalRights);
+			Eat6(lc, 1);
+			Assert.Equal(1, lc.totalRights);
+			Run(2.5f);
+			Eat6(lc, 1);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Run(2f);
+			Assert.Equal(2, Object.FindObjectsOfType<SateliteControllerIngles6>().Length);
+		}
+
+		// The snake's head goes onto the satellite of that word.
+		static void Eat6(LevelControllerIngles6 lc, int word)
+		{
+			lc.GEHeadSnake.transform.position = Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word).transform.position;
+			Run(0.1f);
+		}
 	}
 }
