@@ -189,5 +189,42 @@ namespace Player
 			Obj("answertext", root, typeof(TextMesh));
 		}
 		static void Prefabs_Ingles6_PopupStar(GameObject root) { Get<PopupStarControllerIngles6>(Add(SpriteOn9(root), typeof(PopupStarControllerIngles6))).Text = Get<TextMesh>(Obj("Text", root, typeof(TextMesh))); }
+
+		// ---- Ingles6b ----
+		static void Prefabs_Ingles6b_Level(GameObject root) { Obj("Borders", root); }
+		static void Prefabs_Ingles6b_Floor(GameObject root)
+		{
+			for (int i = 0; i < 4; i++) Obj("LandingPoint" + i, root).transform.localPosition = new Vector3(-6 + 4 * i, -3, 0);
+		}
+		static void Prefabs_Ingles6b_LandingPlatform(GameObject root)
+		{
+			Add(SpriteOn9(root), typeof(BoxCollider2D));
+			Obj("Text", root, typeof(TextMesh));
+		}
+		static void Prefabs_Ingles6b_Border(GameObject root)
+		{
+			Add(root, typeof(BoxCollider2D), typeof(BordersIngles6b));
+			Get<BoxCollider2D>(root).isTrigger = true;
+			Get<BordersIngles6b>(root).ephemeralText = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
+		}
+		static void Prefabs_Ingles6b_SpaceShip(GameObject root)
+		{
+			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpaceShipControllerIngles6b));
+			Sprite9("Ship", root);
+			var ship = Get<SpaceShipControllerIngles6b>(root);
+			ship.lvlController = Scenes.None9<LevelControllerIngles6b>();
+			ship.motorPosition = Obj("Motor", root).transform;
+			ship.leftSystem = Get<ParticleSystem>(Obj("Left", root, typeof(ParticleSystem)));
+			ship.rightSystem = Get<ParticleSystem>(Obj("Right", root, typeof(ParticleSystem)));
+			ship.bottomSystem = Get<ParticleSystem>(Obj("Bottom", root, typeof(ParticleSystem)));
+		}
+		static void Prefabs_Ingles6b_GUIController(GameObject root)
+		{
+			var gui = Get<GUIControllerIngles6b>(Add(root, typeof(GUIControllerIngles6b)));
+			gui.geJoystick = gui.geForceButton = Resources.Load<GameObject>("Prefabs/Ingles6b/Control");
+			gui.joystickSprites = Sprites9(3);
+			gui.buttonSprites = Sprites9(2);
+		}
+		static void Prefabs_Ingles6b_Control(GameObject root) { Add(SpriteOn9(root), typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().isKinematic = true; }
 	}
 }

@@ -190,5 +190,22 @@ namespace Player
 			foreach (string start in new[] { "GEInstantiateSnakePosition", "GEInstantiateSnakePosition2", "GEInstantiateSnakePosition3", "GEInstantiateSnakePosition4" })
 				Obj(start, (Transform)null).transform.position = new Vector3(-3.5f, -0.5f, 0);
 		}
+
+		/// <summary>Ingles6b: the spaceship lands softly on the platform of the right word.</summary>
+		static void Ingles6b()
+		{
+			Game9<LevelControllerIngles6b>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles6b/Level");
+				lc.spaceShipTemplate = Asset("Prefabs/Ingles6b/SpaceShip");
+				lc.geGUIController = Asset("Prefabs/Ingles6b/GUIController");
+				lc.landingPlatformTemplate = Asset("Prefabs/Ingles6b/LandingPlatform");
+				lc.floorsTemplate = new[] { Asset("Prefabs/Ingles6b/Floor") };
+				lc.borderTemplate = Asset("Prefabs/Ingles6b/Border");
+				// The ship falls by the level's difficulty (its gravity scale).
+				lc.minDifficulty = 0.3f;
+			}, true);
+			Sprite9("fondo_level", null);
+		}
 	}
 }

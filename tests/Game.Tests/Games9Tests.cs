@@ -177,5 +177,27 @@ namespace Game.Tests
 			lc.GEHeadSnake.transform.position = Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word).transform.position;
 			Run(0.1f);
 		}
+
+		[Fact]
+		public void Ingles6b_TheShipLandsOnTheRightWord()
+		{
+			var lc = Play<LevelControllerIngles6b>("Ingles6b");
+			Run(6f);
+			Land6b("LandingPlatform_RIGHT");
+			Assert.Equal(1, lc.totalRights);
+			Assert.DoesNotContain("_", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
+			Run(8f);
+			Land6b("LandingPlatform_FAIL");
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// The falling ship comes down on that platform.
+		static void Land6b(string platform)
+		{
+			Object.FindObjectOfType<SpaceShipControllerIngles6b>().transform.position = Named(platform).transform.position;
+			Run(0.1f);
+		}
 	}
 }
