@@ -226,5 +226,41 @@ namespace Player
 			gui.buttonSprites = Sprites9(2);
 		}
 		static void Prefabs_Ingles6b_Control(GameObject root) { Add(SpriteOn9(root), typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().isKinematic = true; }
+
+		// ---- Ingles6c ----
+		static void Prefabs_Ingles6c_Level(GameObject root) { }
+		static void Prefabs_Ingles6c_Buttons(GameObject root)
+		{
+			var b = Get<ButtonsControllerIngles6c>(Add(root, typeof(ButtonsControllerIngles6c)));
+			b.geButtonTemplate = Resources.Load<GameObject>("Prefabs/Ingles6b/Control");
+		}
+		static void Prefabs_Ingles6c_Tank(GameObject root)
+		{
+			Floating9(SpriteOn9(root));
+			Add(root, typeof(BoxCollider2D), typeof(TankControllerIngles6c));
+			Get<TankControllerIngles6c>(root).geBullet = Resources.Load<GameObject>("Prefabs/Ingles6c/Bullet");
+		}
+		static void Prefabs_Ingles6c_Bullet(GameObject root)
+		{
+			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(BulletControllerIngles6c));
+			Get<CircleCollider2D>(root).isTrigger = true;
+		}
+		/// <summary>A balloon (child 0) holding by its rope (child 1) the box (child 2) of a word (the box's child 0).</summary>
+		static void Prefabs_Ingles6c_Balloon(GameObject root)
+		{
+			Add(Floating9(root), typeof(CircleCollider2D), typeof(BalloonControllerIngles6c));
+			Get<CircleCollider2D>(root).isTrigger = true;
+			var balloon = Get<BalloonControllerIngles6c>(root);
+			balloon.strBalloon = Get<SpriteRenderer>(Sprite9("Balloon", root));
+			balloon.geRope = Sprite9("Rope", root);
+			var box = Sprite9("Box", root, typeof(BoxCollider2D), typeof(BoxAnswerIngles6c));
+			balloon.strBox = Get<SpriteRenderer>(box);
+			balloon.colliderBox = Get<BoxCollider2D>(box);
+			balloon.colliderBox.isTrigger = true;
+			Get<BoxAnswerIngles6c>(box).balloonControllerIngles6c = balloon;
+			balloon.geText = Obj("Text", box, typeof(TextMesh), typeof(BoxCollider2D));
+			Get<BoxCollider2D>(balloon.geText).isTrigger = true;
+		}
+		static void Prefabs_Ingles6c_Meteorite(GameObject root) { Add(SpriteOn9(root), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(MeteoriteControllerIngles6c)).GetComponent<Rigidbody2D>().isKinematic = true; }
 	}
 }

@@ -207,5 +207,32 @@ namespace Player
 			}, true);
 			Sprite9("fondo_level", null);
 		}
+
+		/// <summary>Ingles6c: the tank shoots the balloons of the words in order, and breaks the falling meteorites.</summary>
+		static void Ingles6c()
+		{
+			var starts = Obj("GEInitPositions", (Transform)null);
+			var ends = Obj("GEFinalPositions", (Transform)null);
+			for (int i = 0; i < 3; i++)
+			{
+				Obj("Init" + i, starts).transform.position = new Vector3(-3 + 3 * i, 27, 0);
+				Obj("Final" + i, ends).transform.position = new Vector3(-3 + 3 * i, 17, 0);
+			}
+			Game9<LevelControllerIngles6c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles6c/Level");
+				lc.geButtons = Asset("Prefabs/Ingles6c/Buttons");
+				lc.geTank = Asset("Prefabs/Ingles6c/Tank");
+				lc.geBalloonTemplate = Asset("Prefabs/Ingles6c/Balloon");
+				lc.meteoriteTemplate = Asset("Prefabs/Ingles6c/Meteorite");
+				lc.geInitPositions = starts;
+				lc.geFinalPositions = ends;
+				// The balloons fly in at the level's difficulty (their speed).
+				lc.minDifficulty = 1;
+				lc.maxDifficulty = 2;
+			}, true);
+			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			Obj("GEInstantiatedPositionTank", (Transform)null).transform.position = new Vector3(0, -3.5f, 0);
+		}
 	}
 }

@@ -199,5 +199,28 @@ namespace Game.Tests
 			Object.FindObjectOfType<SpaceShipControllerIngles6b>().transform.position = Named(platform).transform.position;
 			Run(0.1f);
 		}
+
+		[Fact]
+		public void Ingles6c_TheTankShootsTheWordsInOrder()
+		{
+			var lc = Play<LevelControllerIngles6c>("Ingles6c");
+			Run(9f);
+			int words = Object.FindObjectsOfType<BalloonControllerIngles6c>().Length;
+			for (int word = 0; word < words; word++) Shoot6c(word);
+			Assert.Equal(1, lc.totalRights);
+			Run(12f);
+			Shoot6c(1);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		// The shoot button fires the tank, and its bullet goes into the balloon of that word.
+		static void Shoot6c(int word)
+		{
+			Touch(Named("downButton"));
+			Object.FindObjectsOfType<BulletControllerIngles6c>().Last().transform.position = Object.FindObjectsOfType<BalloonControllerIngles6c>().First(b => b.answerIndex == word).transform.position;
+			Run(0.1f);
+		}
 	}
 }
