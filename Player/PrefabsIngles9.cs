@@ -262,5 +262,36 @@ namespace Player
 			Get<BoxCollider2D>(balloon.geText).isTrigger = true;
 		}
 		static void Prefabs_Ingles6c_Meteorite(GameObject root) { Add(SpriteOn9(root), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(MeteoriteControllerIngles6c)).GetComponent<Rigidbody2D>().isKinematic = true; }
+
+		// ---- Ingles5 ----
+		/// <summary>A town map: its background, the airstrip and the cells where the robot can stand, row by row.</summary>
+		static void Map5(GameObject root, string background, int rows, int columns)
+		{
+			Sprite9(background, root);
+			Obj("LandingStrip", root).transform.position = new Vector3(4, -8, 0);
+			var cells = Obj("GEListGroupPositionsWalk", root, typeof(GroupListPositionsMapIngles5));
+			for (int y = 0; y < rows; y++)
+				for (int x = 0; x < columns; x++) Sprite9("Cell" + (y * columns + x), cells).transform.position = new Vector3(1.2f * x - 4, 3 - 1.2f * y, 0);
+		}
+		static void Prefabs_Ingles5_MapA(GameObject root) { Map5(root, "BackGround", 6, 7); }
+		static void Prefabs_Ingles5_MapB(GameObject root) { Map5(root, "Background", 7, 9); }
+		/// <summary>The moves panel: a button for each action, named as the action, and the moves count.</summary>
+		static void Prefabs_Ingles5_Panel(GameObject root)
+		{
+			var gui = Get<GUIIngles5>(Add(root, typeof(Canvas), typeof(GUIIngles5)));
+			gui.levelControllerIngles5 = Scenes.None9<LevelControllerIngles5>();
+			foreach (string action in System.Enum.GetNames(typeof(GUIIngles5.actionButton))) Obj(action, root, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+			gui.textMoves = Text("TextMoves", root);
+		}
+		static void Prefabs_Ingles5_Player(GameObject root)
+		{
+			var bit = Get<PlayerControllerIngles5>(Sprite9("GESpritePlayer", root, typeof(PlayerControllerIngles5)));
+			Sprite[] parts = Sprites9(4);
+			bit.spritepart1 = parts[0]; bit.spritepart2 = parts[1]; bit.spritepart3 = parts[2]; bit.spritepart4 = parts[3];
+		}
+		static void Prefabs_Ingles5_BitHelp(GameObject root) { Sprite9("GEHelp", root); Obj("GEShadow", root); }
+		static void Prefabs_Ingles5_Flecha(GameObject root) { Get<FlechaEdificioIngles5>(Add(root, typeof(FlechaEdificioIngles5))).textName = Get<TextMesh>(Obj("Text", root, typeof(TextMesh))); }
+		static void Prefabs_Ingles5_Plane(GameObject root) { SpriteOn9(root); }
+		static void Prefabs_Ingles5_EffectEnterBit(GameObject root) { Add(SpriteOn9(root), typeof(ParticleSystem), typeof(Reubicador)); }
 	}
 }

@@ -23,11 +23,11 @@ namespace Player
 		}
 
 		/// <summary>A script reference left empty in the inspector: it reads as null (as a missing reference does), so the engine puts no placeholder there.</summary>
-		internal static T None9<T>() where T : Component
+		internal static T None9<T>() where T : UnityEngine.Object
 		{
 			var g = new GameObject("none");
 			g.SetActive(false);
-			T c = typeof(T) == typeof(Transform) ? (T)(Component)g.transform : (T)g.AddComponent(typeof(T));
+			T c = typeof(T) == typeof(GameObject) ? (T)(UnityEngine.Object)g : typeof(T) == typeof(Transform) ? (T)(UnityEngine.Object)g.transform : (T)(UnityEngine.Object)g.AddComponent(typeof(T));
 			UnityEngine.Object.DestroyImmediate(g);
 			return c;
 		}
@@ -233,6 +233,34 @@ namespace Player
 			}, true);
 			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
 			Obj("GEInstantiatedPositionTank", (Transform)null).transform.position = new Vector3(0, -3.5f, 0);
+		}
+
+		/// <summary>Ingles5: the robot walks the town's streets to the asked building (levels 3 and 4: it first fetches the helper robot).</summary>
+		static void Ingles5()
+		{
+			Game9<LevelControllerIngles5>(lc =>
+			{
+				lc.geLevelIngles5MapA = Asset("Prefabs/Ingles5/MapA");
+				lc.geLevelIngles5MapB = Asset("Prefabs/Ingles5/MapB");
+				lc.GEPanel = Asset("Prefabs/Ingles5/Panel");
+				lc.GEPlayer = Asset("Prefabs/Ingles5/Player");
+				lc.GEBitHelp = Asset("Prefabs/Ingles5/BitHelp");
+				lc.FlechaEdificio = Asset("Prefabs/Ingles5/Flecha");
+				lc.plane12GE = lc.plane34GE = Asset("Prefabs/Ingles5/Plane");
+				lc.GEEffectEnterBit = Asset("Prefabs/Ingles5/EffectEnterBit");
+				lc.GEEffectHelp = Asset("Prefabs/Ingles9/Effect");
+				lc.spriteZoneOk = Sprite9("zoneOk");
+				lc.GEInstantiateBitHelp = None9<GameObject>();
+			});
+			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down) with the
+			// fewest moves to each building.
+			var distances = Get<DistancesControllerIngles5>(Obj("DistancesControllerIngles5", (Transform)null, typeof(DistancesControllerIngles5)));
+			var moves = new int[25];
+			for (int i = 0; i < moves.Length; i++) moves[i] = 8;
+			moves[0] = 1; moves[6] = 4; moves[2] = 7;
+			distances.respawnsMap12 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 1), initRotation = 2, distances = moves } };
+			distances.respawnsMap34 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 2), initRotation = 1, distances = moves } };
+			distances.respawnsRobot = new[] { new RespawnPoint { indexPosition = new Vector2(3, 4), initRotation = 0, distances = moves } };
 		}
 	}
 }

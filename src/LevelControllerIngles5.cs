@@ -343,7 +343,7 @@ public class LevelControllerIngles5 : LevelController
         NombresEdificiosMapa34.Add(24, "Prison");
         NombresEdificiosMapa34.Add(25, "Swimming Pool");
 
-        // Runs before any start point exists; the distances null check inside guards this, and the
+        // Runs before any start point exists; the start point check inside guards this, and the
         // panel buttons are still refreshed.
         CheckCountsMoves();
 	}
@@ -1393,9 +1393,9 @@ public class LevelControllerIngles5 : LevelController
 
 	void CheckCountsMoves()
 	{
-		// The start point may carry no distances table; then the counter colour is left unchanged
-		// and only the reset and undo buttons are updated.
-		if(actualRespawnPoint.distances != null)
+		// Before the first start point is drawn, or when it carries no distances table, the counter
+		// colour is left unchanged and only the reset and undo buttons are updated.
+		if(actualRespawnPoint != null && actualRespawnPoint.distances != null)
 		{
             // Moves beyond the shortest route for this question's building plus the difficulty
             // slack turn the counter red. Example: distance 6, slack 2, so 9 moves is red.
