@@ -197,7 +197,12 @@ namespace UnityEngine
 		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore) { var k = Tuple.Create(a, b); if (ignore) ignored.Add(k); else ignored.Remove(k); }
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 		static HashSet<Tuple<Collider2D, Collider2D>> ignored = new HashSet<Tuple<Collider2D, Collider2D>>();
-		internal static bool Touching(Collider2D a, Collider2D b) { return a.bounds.Intersects(b.bounds); }
+		/// <summary>2D: the bounds overlap in x and y, whatever the objects' depth.</summary>
+		internal static bool Touching(Collider2D a, Collider2D b)
+		{
+			Bounds p = a.bounds, q = b.bounds;
+			return p.min.x <= q.max.x && q.min.x <= p.max.x && p.min.y <= q.max.y && q.min.y <= p.max.y;
+		}
 
 		/// <summary>Moves the bodies, then sends Enter/Stay/Exit to both sides of each pair that begins, goes on or ends overlapping.</summary>
 		internal static void Step()

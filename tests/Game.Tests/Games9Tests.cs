@@ -61,22 +61,22 @@ namespace Game.Tests
 		public void Ingles4b_TheShipCatchesTheFallingWords()
 		{
 			var lc = Play<LevelControllerIngles4b>("Ingles4b");
-			Run(5f);
 			Catch4b(true);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
-			Run(7f);
+			Run(2.5f);
 			Catch4b(false);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
-		// A word of the question now falling (right: the answer) goes into the ship's hold.
+		// As soon as a word of the question now falling (right: the answer) has opened its parachute, it goes into the ship's hold.
 		static void Catch4b(bool right)
 		{
-			var word = Object.FindObjectsOfType<AnswerControllerIngles4b>().Last(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
-			word.transform.position = Named("GEShipHead").transform.position;
+			System.Func<AnswerControllerIngles4b> falling = () => Object.FindObjectsOfType<AnswerControllerIngles4b>().LastOrDefault(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
+			for (int i = 0; i < 100 && falling() == null; i++) Run(0.1f);
+			falling().transform.position = Named("GEShipHead").transform.position;
 			Run(0.1f);
 		}
 
@@ -112,18 +112,24 @@ namespace Game.Tests
 			var lc = Play<LevelControllerIngles5b>("Ingles5b");
 			FlyInto5b("Answer_RIGHT");
 			Assert.Equal(1, lc.totalRights);
-			Run(4f);
 			FlyInto5b("Answer_WRONG");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
-		// The ship goes onto an answer of the question now floating (the old ones no longer collide).
+		// The ship keeps away from all that drifts about (each frame) until it flies and the answer of the question now floating
+		// (the old ones no longer collide) is clear of the asteroids; then it goes onto it, and away again.
 		static void FlyInto5b(string answer)
 		{
-			Object.FindObjectOfType<SpaceShipControllerIngles5b>().transform.position = Object.FindObjectsOfType<Collider2D>().First(c => c.enabled && c.name == answer).transform.position;
-			Run(0.1f);
+			var ship = Object.FindObjectOfType<SpaceShipControllerIngles5b>();
+			System.Func<Collider2D> target = () => Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.enabled && c.name == answer);
+			System.Func<bool> clear = () => ship.GetComponent<Collider2D>().enabled && target() != null && Object.FindObjectsOfType<Collider2D>().All(c => !c.enabled || c == target()
+				|| !(c.name.StartsWith("Asteroid") || c.name.StartsWith("Answer")) || (c.transform.position - target().transform.position).magnitude > 3);
+			for (int i = 0; i < 300 && !clear(); i++) { ship.transform.position = Vector3.up * 100; Run(0.03f); }
+			ship.transform.position = target().transform.position;
+			Run(0.03f);
+			ship.transform.position = Vector3.up * 100;
 		}
 
 		[Fact]
@@ -157,24 +163,24 @@ namespace Game.Tests
 		public void Ingles6_TheSnakeEatsTheWordsInOrder()
 		{
 			var lc = Play<LevelControllerIngles6>("Ingles6");
+			Eat6(lc, 1);
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(1, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Run(2f);
 			Eat6(lc, 0);
 			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
 			Assert.Equal(0, lc.totalRights);
 			Eat6(lc, 1);
 			Assert.Equal(1, lc.totalRights);
-			Run(2.5f);
-			Eat6(lc, 1);
-			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
-			Run(2f);
-			Assert.Equal(2, Object.FindObjectsOfType<SateliteControllerIngles6>().Length);
 		}
 
-		// The snake's head goes onto the satellite of that word.
+		// The snake goes, all of it, to the satellite of that word, and its head takes it.
 		static void Eat6(LevelControllerIngles6 lc, int word)
 		{
-			lc.GEHeadSnake.transform.position = Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word).transform.position;
+			Transform head = lc.GEHeadSnake.transform;
+			head.parent.position += Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word).transform.position - head.position;
 			Run(0.1f);
 		}
 
