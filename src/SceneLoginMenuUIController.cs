@@ -35,6 +35,16 @@ public class SceneLoginMenuUIController : MonoBehaviour, WebServiceInterface {
 	}
 
 	/// <summary>
+	/// A family without an account signs up its user manager first (SceneLoginUserManager).
+	/// </summary>
+	public void OnClickSignUp () {
+		if (audioManager != null) {
+			audioManager.PlayFX ("Siguiente");
+		}
+		SceneManager.LoadScene ("SceneLoginUserManager");
+	}
+
+	/// <summary>
 	/// The "more games" sign opens the info panel with every game.
 	/// </summary>
 	public void ClickShowGames () {

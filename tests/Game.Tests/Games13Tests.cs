@@ -1,0 +1,288 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The maths games of courses 5 and 6 and the science games: each played at level 1, answered once right and once wrong.</summary>
+	public class Games13Tests : PlayTest
+	{
+		[Fact]
+		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
+		{
+			var level = (LevelControllerMatematicas5)Play("Matematicas5");
+			var ship = Named("GEShipCollider");
+			AnswerControllerMatematicas5 Answer(int index) { return Object.FindObjectsOfType<AnswerControllerMatematicas5>().First(a => a.answerindex == index); }
+			Answer(1).transform.position = ship.transform.position;
+			Run(0.1f);
+			Assert.Equal(1, level.totalRights);
+			Assert.Equal(1, level.exerciseNow);
+			Run(3.5f);
+			Answer(0).transform.position = ship.transform.position;
+			Run(0.1f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.True(level.score >= 2);
+			// A number that falls to the ground goes back up to wait for its next drop.
+			Run(3f);
+			var drop = Answer(0);
+			drop.GetComponent<Rigidbody2D>().isKinematic = false;
+			drop.transform.position = Named("GEBottomEarth").transform.position;
+			Run(0.1f);
+			Assert.True(drop.GetComponent<Rigidbody2D>().isKinematic);
+			Assert.False(drop.downEarth);
+			Assert.Equal(18.80517f, drop.transform.position.y, 3);
+		}
+
+		/// <summary>A finger on the object's screen point, in that phase, for a frame.</summary>
+		static void Touch13(GameObject g, TouchPhase phase)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(g.transform.position) });
+			Run(1 / 30f);
+		}
+
+		[Fact]
+		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
+		{
+			var level = (LevelControllerMatematicas5b)Play("Matematicas5b");
+			Run(2.5f);
+			void Shoot(bool right)
+			{
+				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right);
+				Touch13(Named("ShootButton"), TouchPhase.Began);
+				Touch13(Named("ShootButton"), TouchPhase.Ended);
+				// The hit is taken on a clear spot, away from the other enemies.
+				Vector3 clear = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 10));
+				enemy.transform.position = Named("GEShipBulletMatematicas5b(Clone)").transform.position = clear;
+				Run(1 / 30f);
+			}
+			Shoot(true);
+			Assert.Equal(1, level.totalRights);
+			Assert.Contains("<color=lime>", level.menuGames.menuGamesPanelGame.GetTextQuestion());
+			Assert.Empty(Object.FindObjectsOfType<EnemyControllerMatematicas5b>());
+			Run(5f);
+			Shoot(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.True(level.score >= 2);
+		}
+
+		[Fact]
+		public void Matematicas5bABarrierPieceFadesUnderFireAndBreaksAtTheThirdHit()
+		{
+			Play("Matematicas5b");
+			var piece = Object.FindObjectOfType<BlockControllerMatematicas5b>();
+			var bullet = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEShipBulletMatematicas5b");
+			void Hit() { Object.Instantiate(bullet, piece.transform.position, Quaternion.identity); Run(1 / 30f); }
+			Hit();
+			Assert.Equal(0.6f, piece.GetComponent<SpriteRenderer>().color.a, 3);
+			Hit();
+			Hit();
+			Assert.True(piece == null);
+		}
+
+		[Fact]
+		public void Matematicas5cTheChildTapsTheCreatureWithTheAskedMeasureThenAnother()
+		{
+			var level = (LevelControllerMatematicas5c)Play("Matematicas5c");
+			// The asked measure ends the question ("Toca el peso: 2 kg"); the tap counts while its holder is out.
+			void TapOut(bool right)
+			{
+				string asked = level.menuGames.menuGamesPanelGame.GetTextQuestion().Split(':').Last().Trim();
+				for (int i = 0; i < 90; i++, Run(1 / 30f))
+				{
+					var out_ = Object.FindObjectsOfType<TopitoControllerMatematicas5c>().FirstOrDefault(t => !t.isReady() && t.sprite.transform.localScale.x > 0.5f
+						&& (t.text.text.Replace("\n", "").Replace(" ", "") == asked.Replace(" ", "")) == right);
+					if (out_ != null) { Touch13(out_.gameObject, TouchPhase.Began); Touch13(out_.gameObject, TouchPhase.Ended); return; }
+				}
+				Assert.Fail("no creature came out with the answer");
+			}
+			TapOut(true);
+			Assert.Equal(1, level.totalRights);
+			Run(3.5f);
+			TapOut(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas6TheShipFliesIntoTheRightPowerThenAWrongOne()
+		{
+			var level = (LevelControllerMatematicas6)Play("Matematicas6");
+			var ship = level.geShipInstantiated;
+			// The jump button, held, pushes the ship up.
+			Touch13(Named("JumpButton(Clone)"), TouchPhase.Began);
+			Run(0.1f);
+			Assert.True(ship.GetComponent<Rigidbody2D>().velocity.y > 0);
+			Touch13(Named("JumpButton(Clone)"), TouchPhase.Ended);
+			void FlyInto(bool right)
+			{
+				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right);
+				ship.transform.position = bubble.transform.position;
+				Run(1 / 30f);
+			}
+			FlyInto(true);
+			Assert.Equal(1, level.totalRights);
+			Run(2.5f);
+			FlyInto(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas6bTheWheelSteersTheCarThroughTheRightGateThenAWrongOne()
+		{
+			var level = (LevelControllerMatematicas6b)Play("Matematicas6b");
+			var car = Object.FindObjectOfType<CarControllerMatematicas6b>().transform;
+			var wheel = Named("SteeringWheel(Clone)");
+			// The wheel, dragged towards the gate's lane and let go there; then the gate comes down onto the car and the next row sets off.
+			void DriveThrough(string gate)
+			{
+				float x = Named(gate).transform.position.x;
+				Vector2 at = Camera.main.WorldToScreenPoint(wheel.transform.position);
+				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
+				Run(1 / 30f);
+				for (int i = 0; i < 90 && Mathf.Abs(car.position.x - x) > 0.2f; i++)
+				{
+					Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = at + new Vector2(x > car.position.x ? 300 : -300, 0) });
+					Run(1 / 30f);
+				}
+				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
+				Run(1 / 30f);
+				Assert.InRange(car.position.x, x - 0.5f, x + 0.5f);
+				int exercise = level.exerciseNow;
+				for (int i = 0; i < 240 && level.exerciseNow == exercise; i++) Run(1 / 30f);
+				Run(2f);
+			}
+			DriveThrough("Goal_RIGHT");
+			Assert.Equal(1, level.totalRights);
+			DriveThrough("Goal_FAIL");
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas6cTheClawDropsTheFigureIntoTheLitContainerWithItsSidesThenAnother()
+		{
+			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
+			// The claw moves right while its button is held.
+			var figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+			float x = figure.transform.position.x;
+			Touch13(Named("rightButton"), TouchPhase.Began);
+			Run(0.3f);
+			Touch13(Named("rightButton"), TouchPhase.Ended);
+			Assert.True(figure.transform.position.x > x);
+			// Dropped, the figure falls into a container when that one is lit (its box takes it then).
+			void DropInto(bool right)
+			{
+				figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+				string correct = level.getPlayDescription().Split(new[] { "indicerespuestacorrecta = { " }, 0)[1].Split('-')[0];
+				ContainerControllerMatematicas6c lit = null;
+				for (int i = 0; i < 450 && lit == null; i++, Run(1 / 30f))
+					lit = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().FirstOrDefault(c => c.grStrContainer.GetComponent<BoxCollider2D>().enabled
+						&& c.name.EndsWith(correct) == right);
+				Assert.NotNull(lit);
+				Touch13(Named("downButton"), TouchPhase.Began);
+				Touch13(Named("downButton"), TouchPhase.Ended);
+				figure.transform.position = lit.grStrContainer.transform.position;
+				Run(1f);
+			}
+			DropInto(true);
+			Assert.Equal(1, level.totalRights);
+			// The containers of the answered question leave, and those of the next come.
+			Run(5f);
+			DropInto(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas6cAFigureDroppedBesideTheContainersIsAFail()
+		{
+			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
+			Touch13(Named("downButton"), TouchPhase.Began);
+			Touch13(Named("downButton"), TouchPhase.Ended);
+			Run(2.5f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(1, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Null(Object.FindObjectOfType<FigureControllerMatematicas6c>());
+		}
+
+		[Fact]
+		public void Science1aTheStethoscopeGoesOnTheAskedPartThenOnAnother()
+		{
+			var level = (LevelControllerScience1a)Play("Science1a");
+			var stethoscope = Object.FindObjectOfType<StethoscopeControllerScience1a>();
+			// The stethoscope, taken and let go over a shown part (the spring that pulls it along is not simulated here).
+			void Listen(bool right)
+			{
+				Run(2.5f);
+				var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
+					.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
+				var part = Object.FindObjectsOfType<AnswerLevelScience1a>().First(p => (p.idAnswer == (int)asked[level.move].respuestas[0]) == right);
+				Touch13(stethoscope.gameObject, TouchPhase.Began);
+				stethoscope.transform.position = part.transform.position;
+				Touch13(part.gameObject, TouchPhase.Ended);
+				Run(0.5f);
+			}
+			// Let go over no part, it goes back to its place and nothing is answered.
+			Run(2.5f);
+			Vector3 home = stethoscope.transform.position;
+			Touch13(stethoscope.gameObject, TouchPhase.Began);
+			stethoscope.transform.position = home + new Vector3(0, 5, 0);
+			Touch13(stethoscope.gameObject, TouchPhase.Ended);
+			Run(0.6f);
+			Assert.Equal(home, stethoscope.transform.position);
+			Assert.Equal(0, level.rightsExercise + level.failsExercise);
+			Listen(true);
+			Assert.Equal(1, level.totalRights);
+			Run(5f);
+			Listen(false);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, level.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		/// <summary>A quiz level with nothing to answer yet: it asks, the clock runs out, no star, the end screen.</summary>
+		static void TimeRunsOut13(string game, System.Action<LevelController> asks)
+		{
+			var level = Play(game);
+			asks(level);
+			Run(61f);
+			Assert.True(level.finished);
+			Assert.Equal(0, level.stars);
+			Run(2f);
+			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+		}
+
+		[Fact]
+		public void Science1cAsksAndEndsWhenTheTimeRunsOutAndItsAnswersPanelShowsTheListedOnes()
+		{
+			TimeRunsOut13("Science1c", l => Assert.EndsWith("I will learn programming", l.menuGames.menuGamesPanelGame.GetTextQuestion()));
+			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
+			var panel = new GameObject("Answers");
+			var answers = panel.AddComponent<AnswersScience1c>();
+			answers.preguntaActual = new GameObject("Question").AddComponent<UnityEngine.UI.Text>();
+			for (int id = 1; id <= 5; id++)
+			{
+				var answer = new GameObject("Answer" + id);
+				answer.transform.SetParent(panel.transform);
+				answer.AddComponent<idAnswersScience1c>().id = id;
+			}
+			Run(0.1f);
+			Assert.StartsWith("¿que mar", answers.preguntaActual.text);
+			Assert.Equal(new[] { true, true, true, true, false }, panel.GetComponentsInChildren<idAnswersScience1c>(true).Select(a => a.gameObject.activeSelf));
+		}
+
+		[Fact]
+		public void Science2aTakesALevel1QuestionOfItsDataAndEndsWhenTheTimeRunsOut()
+		{
+			TimeRunsOut13("Science2a", l => Assert.InRange(int.Parse(l.getPlayDescription().Split('-')[0].Substring(5)), 1, 10));
+		}
+	}
+}
