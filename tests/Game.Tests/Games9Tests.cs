@@ -107,6 +107,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Ingles5_TheRobotWalksToTheAskedBuilding()
+		{
+			var lc = Play<LevelControllerIngles5>("Ingles5");
+			// From its start cell the robot faces the hospital; the cinema and the library are a few moves away.
+			string question = lc.menuGames.menuGamesPanelGame.uiTextQuestion.text;
+			string[] route = question.Contains("hospital") ? new string[0]
+				: question.Contains("library") ? new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnRight" }
+				: new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonGoStraightOn", "ButtonTurnLeft" };
+			foreach (string button in route) { Tap(button); Run(1.5f); }
+			Tap("ButtonDone");
+			Assert.Equal(1, lc.totalRights);
+			Run(4f);
+			// Turned round at the start cell, it faces the theatre, which no question of level 1 asks for.
+			Tap("ButtonTurnLeft");
+			Tap("ButtonTurnLeft");
+			Tap("ButtonDone");
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(2, lc.exerciseNow);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
 		public void Ingles5b_TheShipFliesIntoTheRightAnswer()
 		{
 			var lc = Play<LevelControllerIngles5b>("Ingles5b");
@@ -227,28 +249,6 @@ namespace Game.Tests
 			Touch(Named("downButton"));
 			Object.FindObjectsOfType<BulletControllerIngles6c>().Last().transform.position = Object.FindObjectsOfType<BalloonControllerIngles6c>().First(b => b.answerIndex == word).transform.position;
 			Run(0.1f);
-		}
-
-		[Fact]
-		public void Ingles5_TheRobotWalksToTheAskedBuilding()
-		{
-			var lc = Play<LevelControllerIngles5>("Ingles5");
-			// From its start cell the robot faces the hospital; the cinema and the library are a few moves away.
-			string question = lc.menuGames.menuGamesPanelGame.uiTextQuestion.text;
-			string[] route = question.Contains("hospital") ? new string[0]
-				: question.Contains("library") ? new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnRight" }
-				: new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonGoStraightOn", "ButtonTurnLeft" };
-			foreach (string button in route) { Tap(button); Run(1.5f); }
-			Tap("ButtonDone");
-			Assert.Equal(1, lc.totalRights);
-			Run(4f);
-			// Turned round at the start cell, it faces the theatre, which no question of level 1 asks for.
-			Tap("ButtonTurnLeft");
-			Tap("ButtonTurnLeft");
-			Tap("ButtonDone");
-			Assert.Equal(1, lc.totalFails);
-			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 	}
 }
