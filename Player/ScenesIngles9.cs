@@ -23,11 +23,11 @@ namespace Player
 		}
 
 		/// <summary>A script reference left empty in the inspector: it reads as null (as a missing reference does), so the engine puts no placeholder there.</summary>
-		internal static T None9<T>() where T : Component
+		internal static T None9<T>() where T : UnityEngine.Object
 		{
 			var g = new GameObject("none");
 			g.SetActive(false);
-			T c = typeof(T) == typeof(Transform) ? (T)(Component)g.transform : (T)g.AddComponent(typeof(T));
+			T c = typeof(T) == typeof(GameObject) ? (T)(UnityEngine.Object)g : typeof(T) == typeof(Transform) ? (T)(UnityEngine.Object)g.transform : (T)(UnityEngine.Object)g.AddComponent(typeof(T));
 			UnityEngine.Object.DestroyImmediate(g);
 			return c;
 		}
@@ -92,6 +92,7 @@ namespace Player
 				lc.geShip = Resources.Load<GameObject>("Prefabs/Ingles4b/Ship");
 				lc.geAnswerLevel = Resources.Load<GameObject>("Prefabs/Ingles4b/Answer");
 				lc.GECloud = Resources.Load<GameObject>("Prefabs/Ingles4b/Cloud");
+				lc.GEEffectRightAnswer = Asset("Prefabs/Ingles9/Effect");
 			}, true);
 			Sprite9("fondo_level", null).transform.position = new Vector3(0, 0, 0);
 			Obj("GEGroupBottom", (Transform)null);
@@ -106,6 +107,160 @@ namespace Player
 			Obj("GEInstantiateBubblesWater", (Transform)null).transform.position = new Vector3(0, -3, 0);
 			Obj("GEInstantiateShip", (Transform)null).transform.position = new Vector3(0, -2.5f, 0);
 			Obj("GEBottomEarth", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -6, 0);
+		}
+
+		/// <summary>Ingles4c: a row of bolins; the child picks the bolin of the asked place, then the burrow of the right word.</summary>
+		static void Ingles4c()
+		{
+			var positions = Obj("GEBolinPositions", (Transform)null);
+			for (int i = 0; i < 22; i++) Obj("Position" + i, positions).transform.position = new Vector3(-11 + 1.1f * i, -3, 0);
+			Game9<LevelControllerIngles4c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles4c/Level");
+				lc.bolinTemplate = Asset("Prefabs/Ingles4c/Bolin");
+				lc.geInstantiatorBurrows = Asset("Prefabs/Ingles4c/Burrows");
+				lc.geInitBurrow = Asset("Prefabs/Ingles4c/InitBurrow");
+				lc.geBolinPositions = positions;
+			}, true);
+			var back = Sprite9("fondo_level", null, typeof(BackgroundEffectControllerIngles4c));
+			back.transform.localScale = new Vector3(40, 40, 1);
+			var effect = Get<BackgroundEffectControllerIngles4c>(back);
+			effect.background = Get<SpriteRenderer>(back);
+			effect.backgrounds = Sprites9(4);
+			effect.burrowSprites = Sprites9(4);
+		}
+
+		/// <summary>Ingles5b: the spaceship flies into the asteroid of the right answer and avoids the others.</summary>
+		static void Ingles5b()
+		{
+			Game9<LevelControllerIngles5b>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles5b/Level");
+				lc.geSpaceShipTemplate = Asset("Prefabs/Ingles5b/SpaceShip");
+				lc.geAsteroidManager = Asset("Prefabs/Ingles5b/AsteroidManager");
+				lc.geAnswerManager = Asset("Prefabs/Ingles5b/AnswerManager");
+				lc.backGroundPlanetTemplate = Asset("Prefabs/Ingles5b/Planet");
+				lc.backGroundTextures = Sprites9(4);
+				lc.backGroundPlanetTextures = Sprites9(2);
+			}, true);
+			Sprite9("fondo_level", null);
+		}
+
+		/// <summary>Ingles5c: bolins call from the windows of a burning building; the hose puts out the fire of the right word.</summary>
+		static void Ingles5c()
+		{
+			Game9<LevelControllerIngles5c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles5c/Wall");
+				lc.GELevelIntro = Asset("Prefabs/Ingles5c/WallIntro");
+				lc.GEHose = Asset("Prefabs/Ingles5c/Hose");
+				lc.GEBolin = Asset("Prefabs/Ingles5c/Bolin");
+				lc.GEFire = Asset("Prefabs/Ingles5c/Fire");
+			}, true);
+			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			Obj("Door", (Transform)null, typeof(Animator));
+			Obj("DoorBackground", (Transform)null);
+		}
+
+		/// <summary>Ingles6: the snake eats the satellites of the sentence's words in order and keeps off walls, blocks and its own tail.</summary>
+		static void Ingles6()
+		{
+			var places = new System.Collections.Generic.List<GameObject>();
+			var grid = Obj("GEItemsPositions", (Transform)null);
+			for (int x = -2; x <= 2; x++)
+				for (int y = -1; y <= 1; y++)
+				{
+					var place = Obj("Position", grid);
+					place.transform.position = new Vector3(2 * x, 2 * y, 0);
+					places.Add(place);
+				}
+			Game9<LevelControllerIngles6>(lc =>
+			{
+				lc.Snake = Asset("Prefabs/Ingles6/Snake");
+				lc.GESatelite = Asset("Prefabs/Ingles6/Satelite");
+				lc.PopupEstrella = Asset("Prefabs/Ingles6/PopupStar");
+				lc.SpritesSateliteBackground = Sprites9(2);
+				lc.itemsPositions = places;
+			});
+			Sprite9("fondo_level", null);
+			Sprite9("geBackGroundGame", null);
+			foreach (string wall in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj(wall, (Transform)null, typeof(BoxCollider2D));
+			var blocks = Obj("GEGroupBlocks", (Transform)null);
+			foreach (string block in new[] { "GEBlock", "GEBlock2", "GEBlock3", "GEBlock4" }) Sprite9(block, blocks, typeof(BoxCollider2D)).transform.position = new Vector3(0, 2.5f, 0);
+			foreach (string start in new[] { "GEInstantiateSnakePosition", "GEInstantiateSnakePosition2", "GEInstantiateSnakePosition3", "GEInstantiateSnakePosition4" })
+				Obj(start, (Transform)null).transform.position = new Vector3(-3.5f, -0.5f, 0);
+		}
+
+		/// <summary>Ingles6b: the spaceship lands softly on the platform of the right word.</summary>
+		static void Ingles6b()
+		{
+			Game9<LevelControllerIngles6b>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles6b/Level");
+				lc.spaceShipTemplate = Asset("Prefabs/Ingles6b/SpaceShip");
+				lc.geGUIController = Asset("Prefabs/Ingles6b/GUIController");
+				lc.landingPlatformTemplate = Asset("Prefabs/Ingles6b/LandingPlatform");
+				lc.floorsTemplate = new[] { Asset("Prefabs/Ingles6b/Floor") };
+				lc.borderTemplate = Asset("Prefabs/Ingles6b/Border");
+				// The ship falls by the level's difficulty (its gravity scale).
+				lc.minDifficulty = 0.3f;
+			}, true);
+			Sprite9("fondo_level", null);
+		}
+
+		/// <summary>Ingles6c: the tank shoots the balloons of the words in order, and breaks the falling meteorites.</summary>
+		static void Ingles6c()
+		{
+			var starts = Obj("GEInitPositions", (Transform)null);
+			var ends = Obj("GEFinalPositions", (Transform)null);
+			for (int i = 0; i < 3; i++)
+			{
+				Obj("Init" + i, starts).transform.position = new Vector3(-3 + 3 * i, 27, 0);
+				Obj("Final" + i, ends).transform.position = new Vector3(-3 + 3 * i, 17, 0);
+			}
+			Game9<LevelControllerIngles6c>(lc =>
+			{
+				lc.GELevel = Asset("Prefabs/Ingles6c/Level");
+				lc.geButtons = Asset("Prefabs/Ingles6c/Buttons");
+				lc.geTank = Asset("Prefabs/Ingles6c/Tank");
+				lc.geBalloonTemplate = Asset("Prefabs/Ingles6c/Balloon");
+				lc.meteoriteTemplate = Asset("Prefabs/Ingles6c/Meteorite");
+				lc.geInitPositions = starts;
+				lc.geFinalPositions = ends;
+				// The balloons fly in at the level's difficulty (their speed).
+				lc.minDifficulty = 1;
+				lc.maxDifficulty = 2;
+			}, true);
+			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			Obj("GEInstantiatedPositionTank", (Transform)null).transform.position = new Vector3(0, -3.5f, 0);
+		}
+
+		/// <summary>Ingles5: the robot walks the town's streets to the asked building (levels 3 and 4: it first fetches the helper robot).</summary>
+		static void Ingles5()
+		{
+			Game9<LevelControllerIngles5>(lc =>
+			{
+				lc.geLevelIngles5MapA = Asset("Prefabs/Ingles5/MapA");
+				lc.geLevelIngles5MapB = Asset("Prefabs/Ingles5/MapB");
+				lc.GEPanel = Asset("Prefabs/Ingles5/Panel");
+				lc.GEPlayer = Asset("Prefabs/Ingles5/Player");
+				lc.GEBitHelp = Asset("Prefabs/Ingles5/BitHelp");
+				lc.FlechaEdificio = Asset("Prefabs/Ingles5/Flecha");
+				lc.plane12GE = lc.plane34GE = Asset("Prefabs/Ingles5/Plane");
+				lc.GEEffectEnterBit = Asset("Prefabs/Ingles5/EffectEnterBit");
+				lc.GEEffectHelp = Asset("Prefabs/Ingles9/Effect");
+				lc.spriteZoneOk = Sprite9("zoneOk");
+				lc.GEInstantiateBitHelp = None9<GameObject>();
+			});
+			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down) with the
+			// fewest moves to each building.
+			var distances = Get<DistancesControllerIngles5>(Obj("DistancesControllerIngles5", (Transform)null, typeof(DistancesControllerIngles5)));
+			var moves = new int[25];
+			for (int i = 0; i < moves.Length; i++) moves[i] = 8;
+			moves[0] = 1; moves[6] = 4; moves[2] = 7;
+			distances.respawnsMap12 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 1), initRotation = 2, distances = moves } };
+			distances.respawnsMap34 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 2), initRotation = 1, distances = moves } };
+			distances.respawnsRobot = new[] { new RespawnPoint { indexPosition = new Vector2(3, 4), initRotation = 0, distances = moves } };
 		}
 	}
 }
