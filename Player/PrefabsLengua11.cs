@@ -13,5 +13,24 @@ namespace Player
 			Get<BoxCollider2D>(root).size = new Vector2(1, 1.5f);
 			Obj("answertext", root, typeof(TextMesh));
 		}
+
+		/// <summary>A body the taps and the frog's landing find: sprite, box of w x h, kinematic body.</summary>
+		static void Body(GameObject root, float w, float h, params object[] components)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D));
+			Add(root, components);
+			Get<BoxCollider2D>(root).size = new Vector2(w, h);
+			Get<Rigidbody2D>(root).isKinematic = true;
+		}
+
+		/// <summary>An answer on the far bank: its word on a piece of food.</summary>
+		static void Prefabs_Lengua5b_GEAnswerLengua5b(GameObject root)
+		{
+			Body(root, 1.5f, 0.7f, typeof(AnswerControllerLengua5b));
+			Get<AnswerControllerLengua5b>(root).foodSpr = new[] { Art("Food", 0.64f, 0.64f) };
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Lengua5b_GEPlatformLengua5b(GameObject root) { Body(root, 2f, 0.6f); }
+		static void Prefabs_Lengua5b_GEButtonLengua5b(GameObject root) { Body(root, 1.5f, 1.5f); }
 	}
 }

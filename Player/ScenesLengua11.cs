@@ -31,5 +31,21 @@ namespace Player
 			At("GERightInstantiate", 9, 0);
 			GameScene(Levels<LevelControllerLengua4c>(l => l.geBottle = Asset("Prefabs/Lengua4c/GEBottleLengua4c")));
 		}
+
+		/// <summary>Lengua5b: the frog hops up the lanes riding the logs to the answer it picks on the far bank; the hop buttons ride with it in the level.</summary>
+		static void Lengua5b()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			GameScene(Levels<LevelControllerLengua5b>(l =>
+			{
+				l.geAnswer = Asset("Prefabs/Lengua5b/GEAnswerLengua5b");
+				l.gePlatform = Asset("Prefabs/Lengua5b/GEPlatformLengua5b");
+				var frog = Obj("Frog", l.gameObject, typeof(SpriteRenderer), typeof(Animator), typeof(Reubicador), typeof(FrogControllerLengua5b));
+				frog.transform.localPosition = new Vector3(0, -3.5f, 0);
+				var buttons = Get<ButtonsControllerLengua5b>(Obj("Buttons", l.gameObject, typeof(ButtonsControllerLengua5b)));
+				buttons.frog = frog;
+				buttons.geButtonTemplate = Asset("Prefabs/Lengua5b/GEButtonLengua5b");
+			}));
+		}
 	}
 }

@@ -68,7 +68,7 @@ namespace UnityEngine
 		{
 			if (t == typeof(GameObject)) return Engine.Live().Where(g => g.activeInHierarchy).ToArray();
 			return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-				.Where(c => t.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)).ToArray();
+				.Where(c => t.IsInstanceOfType(c)).ToArray();
 		}
 	}
 

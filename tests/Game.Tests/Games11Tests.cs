@@ -34,5 +34,37 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 		}
+
+		[Fact]
+		public void Lengua5bTheFrogRidesTheLogsToTheAnswerItPicks()
+		{
+			var level = (LevelControllerLengua5b)Play("Lengua5b");
+			GameObject frog = Object.FindObjectOfType<FrogControllerLengua5b>().gameObject;
+			// Up the five lanes, each time with a log of the lane brought under the frog, then onto the answer given.
+			System.Action<int> cross = answer =>
+			{
+				for (int lane = 1; lane <= 6; lane++)
+				{
+					GameObject under = lane < 6 ? Named("Platform" + lane + "_0") : Named("Answer" + answer);
+					under.transform.position = new Vector3(frog.transform.position.x, under.transform.position.y, under.transform.position.z);
+					Host.Touch(Named("upButton"));
+					Run(0.4f);
+				}
+			};
+			cross(Correct(level));
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			Run(1.5f);
+			cross((Correct(level) + 1) % 3);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+			// A hop into the water, with no log under the frog, sinks it: another life.
+			Run(1.5f);
+			Named("Platform1_0").transform.position += Vector3.right * 5;
+			Named("Platform1_1").transform.position += Vector3.right * 5;
+			Host.Touch(Named("upButton"));
+			Run(0.4f);
+			Assert.Equal(1, Hearts.actualLives);
+		}
 	}
 }
