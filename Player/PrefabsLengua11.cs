@@ -32,5 +32,37 @@ namespace Player
 		}
 		static void Prefabs_Lengua5b_GEPlatformLengua5b(GameObject root) { Body(root, 2f, 0.6f); }
 		static void Prefabs_Lengua5b_GEButtonLengua5b(GameObject root) { Body(root, 1.5f, 1.5f); }
+
+		/// <summary>An answer box under its parachute; a shot that meets the parachute answers with it.</summary>
+		static void Prefabs_Lengua5c_GEAnswerLengua5c(GameObject root)
+		{
+			Body(root, 1.5f, 2f, typeof(AnswerControllerLengua5c));
+			var answer = Get<AnswerControllerLengua5c>(root);
+			answer.geParachute = Obj("Parachute", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(ParachuteControllerLengua5c));
+			Get<BoxCollider2D>(answer.geParachute).size = new Vector2(1.5f, 1.5f);
+			Get<BoxCollider2D>(answer.geParachute).isTrigger = true;
+			Get<ParachuteControllerLengua5c>(answer.geParachute).answerControllerLengua5c = answer;
+			answer.geBox = Obj("Box", root, typeof(SpriteRenderer));
+			answer.textMesh = Get<TextMesh>(Obj("answertext", root, typeof(TextMesh), typeof(Reubicador)));
+		}
+
+		/// <summary>The surfer and its shot, which flies right until it leaves the screen or meets a parachute.</summary>
+		static void Prefabs_Lengua5c_GESurfLengua5c(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(SurfControllerLengua5c));
+			var shot = Asset("Disparo", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShootControllerLengua5c));
+			Get<Rigidbody2D>(shot).isKinematic = true;
+			Get<BoxCollider2D>(shot).size = new Vector2(0.3f, 0.3f);
+			Get<BoxCollider2D>(shot).isTrigger = true;
+			Get<ShootControllerLengua5c>(shot).speed = 15;
+			Get<ShootControllerLengua5c>(shot).effectChoque = Effect();
+			Get<SurfControllerLengua5c>(root).geShoot = shot;
+		}
+
+		static void Prefabs_Lengua5c_GECloudsLengua5c(GameObject root)
+		{
+			var clouds = Get<MovingClouds>(Add(root, typeof(MovingClouds)));
+			clouds.cloud1 = clouds.cloud2 = Asset("Cloud", typeof(SpriteRenderer));
+		}
 	}
 }

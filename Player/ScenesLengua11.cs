@@ -47,5 +47,30 @@ namespace Player
 				buttons.geButtonTemplate = Asset("Prefabs/Lengua5b/GEButtonLengua5b");
 			}));
 		}
+
+		/// <summary>A trigger border of w x h at (x, y); the level moves it to the screen's edge.</summary>
+		static void Border(string name, float x, float y, float w, float h)
+		{
+			var c = Get<BoxCollider2D>(At(name, x, y, typeof(BoxCollider2D)));
+			c.size = new Vector2(w, h);
+			c.isTrigger = true;
+		}
+
+		/// <summary>Lengua5c: the surfer shoots the parachute carrying the answer as the boxes fly in from the right.</summary>
+		static void Lengua5c()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Scenery("GELevelBackGround", 0, 0, 18, 10);
+			Border("GEDownBorder", 0, -6, 60, 1);
+			Border("GELeftBorder", -12, 0, 1, 30);
+			GameScene(Levels<LevelControllerLengua5c>(l =>
+			{
+				l.sprtBackGroundGame = Prefabs.Art("GELevelBackGround", 18, 10);
+				l.geAnswer = Asset("Prefabs/Lengua5c/GEAnswerLengua5c");
+				l.geSurf = Asset("Prefabs/Lengua5c/GESurfLengua5c");
+				l.geClouds = Asset("Prefabs/Lengua5c/GECloudsLengua5c");
+				l.speedAnswers = new Vector2(2, 1);
+			}));
+		}
 	}
 }

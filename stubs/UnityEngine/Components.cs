@@ -282,7 +282,7 @@ namespace UnityEngine
 		public RenderTexture targetTexture;
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
+		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public static int allCamerasCount { get { return allCameras.Length; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } set { } }
 		public int pixelWidth { get { return Screen.width; } }

@@ -144,7 +144,7 @@ namespace UnityEngine
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		public static bool queriesHitTriggers = true;
 		static HashSet<Tuple<Collider2D, Collider2D>> contacts = new HashSet<Tuple<Collider2D, Collider2D>>();
-		static List<Collider2D> All() { return Object.FindObjectsOfType<Collider2D>().ToList(); }
+		static List<Collider2D> All() { return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList(); }
 		static bool InMask(Collider2D c, int mask) { return mask == -1 || (mask & (1 << c.gameObject.layer)) != 0; }
 
 		public static Collider2D OverlapPoint(Vector2 p) { return OverlapPoint(p, -1); }

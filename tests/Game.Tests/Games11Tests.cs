@@ -66,5 +66,41 @@ namespace Game.Tests
 			Run(0.4f);
 			Assert.Equal(1, Hearts.actualLives);
 		}
+
+		/// <summary>A finger at a world point for a frame, in the phase given (a press is Began then Ended).</summary>
+		static void Finger(Vector3 world, params TouchPhase[] phases)
+		{
+			foreach (TouchPhase phase in phases)
+			{
+				Input.SetTouches(new Touch { phase = phase, position = Camera.main.WorldToScreenPoint(world) });
+				Engine.Step();
+			}
+			Input.SetTouches();
+		}
+
+		[Fact]
+		public void Lengua5cTheSurferShootsTheParachuteOfTheAnswer()
+		{
+			var level = (LevelControllerLengua5c)Play("Lengua5c");
+			GameObject surfer = Named("GESurfLengua5c");
+			// A drag steers the surfer to the height of the box, when no other box flies nearer on that line; a press there shoots.
+			System.Action<System.Func<AnswerControllerLengua5c, bool>> shoot = wanted =>
+			{
+				System.Func<AnswerControllerLengua5c, bool> clear = box => Object.FindObjectsOfType<AnswerControllerLengua5c>().All(o => o == box || o.transform.position.x > box.transform.position.x + 1 || Mathf.Abs(o.transform.position.y - box.transform.position.y) > 1.6f);
+				AnswerControllerLengua5c target = null;
+				RunUntil(() => (target = Object.FindObjectsOfType<AnswerControllerLengua5c>().FirstOrDefault(a => wanted(a) && !string.IsNullOrEmpty(a.textMesh.text) && a.transform.position.x < 7 && clear(a))) != null, 30);
+				Finger(target.transform.position, TouchPhase.Moved);
+				Run(0.5f);
+				Finger(target.transform.position, TouchPhase.Began, TouchPhase.Ended);
+				Run(1.5f);
+			};
+			shoot(a => a.answerIndex == Correct(level));
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			Run(1f);
+			shoot(a => a.answerIndex != Correct(level));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+		}
 	}
 }
