@@ -64,5 +64,28 @@ namespace Player
 			var clouds = Get<MovingClouds>(Add(root, typeof(MovingClouds)));
 			clouds.cloud1 = clouds.cloud2 = Asset("Cloud", typeof(SpriteRenderer));
 		}
+
+		/// <summary>A word on the wind under two balloons, each a body of its own that a tap pops.</summary>
+		static void Prefabs_Lengua6b_GEAnswerLengua6b(GameObject root)
+		{
+			Add(root, typeof(TextMesh), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerLengua6b));
+			Get<BoxCollider2D>(root).size = new Vector2(1.5f, 0.5f);
+			for (int i = 0; i < 2; i++)
+			{
+				var balloon = Obj("GEParachute" + i, root);
+				Body(balloon, 0.6f, 0.8f);
+				balloon.transform.localPosition = new Vector3(i - 0.5f, 1, 0);
+			}
+		}
+
+		/// <summary>A cube of a word kind: its name on it, a trigger that takes the falling words.</summary>
+		static void Prefabs_Lengua6b_GECubeLengua6b(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(CubeControllerLengua6b));
+			Get<BoxCollider2D>(root).size = new Vector2(3, 1.5f);
+			Get<BoxCollider2D>(root).isTrigger = true;
+			Get<CubeControllerLengua6b>(root).spriteRendererCubeBottom = Get<SpriteRenderer>(Obj("Bottom", root, typeof(SpriteRenderer)));
+			Obj("answertext", root, typeof(TextMesh));
+		}
 	}
 }

@@ -72,5 +72,24 @@ namespace Player
 				l.speedAnswers = new Vector2(2, 1);
 			}));
 		}
+
+		/// <summary>Lengua6b: words hang from balloons on the wind; popping a word's balloons drops it into the cube of its kind.</summary>
+		static void Lengua6b()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Scenery("GEGameBackGround", 0, 0, 18, 10);
+			foreach (string name in new[] { "GEForest", "GEBuilds", "GEBackGroundDown" }) Scenery(name, 0, 0, 18, 10);
+			Border("GEBlockLeft", -12, 0, 1, 30);
+			Border("GEBlockRight", 12, 0, 1, 30);
+			At("GEPositionCube", 0, -3);
+			GameScene(Levels<LevelControllerLengua6b>(l =>
+			{
+				l.geAnswerLevel = Asset("Prefabs/Lengua6b/GEAnswerLengua6b");
+				l.geCubeAnswerCorrect = Asset("Prefabs/Lengua6b/GECubeLengua6b");
+				l.geClouds = Asset("Prefabs/Lengua5c/GECloudsLengua5c");
+				l.sprtGameBackGround = l.sprtForest = l.sprtBuilds = l.sprtBackGroundDown = Prefabs.Art("GEGameBackGround", 18, 10);
+				l.myListSpritesCubes = Enumerable.Range(0, 4).Select(i => Prefabs.Art("Cube" + i, 3, 1.5f)).ToArray();
+			}));
+		}
 	}
 }

@@ -102,5 +102,32 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 		}
+
+		[Fact]
+		public void Lengua6bAWordDroppedIntoTheCubeOfItsKindScores()
+		{
+			var level = (LevelControllerLengua6b)Play("Lengua6b");
+			Run(4f);
+			// Each word is blown over the cube given, then its balloons are popped.
+			System.Action<AnswerControllerLengua6b, CubeControllerLengua6b> drop = (word, cube) =>
+			{
+				word.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+				word.transform.position = cube.transform.position + Vector3.up * 3;
+				foreach (string balloon in new[] { "GEParachute0", "GEParachute1" }) Host.Touch(word.transform.Find(balloon).gameObject);
+				Run(3f);
+			};
+			var cubes = Object.FindObjectsOfType<CubeControllerLengua6b>();
+			foreach (var word in Object.FindObjectsOfType<AnswerControllerLengua6b>())
+				drop(word, cubes.First(c => c.cubeindex == word.answerindex));
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			Run(4f);
+			cubes = Object.FindObjectsOfType<CubeControllerLengua6b>();
+			var first = Object.FindObjectsOfType<AnswerControllerLengua6b>()[0];
+			drop(first, cubes.First(c => c.cubeindex != first.answerindex));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+			Assert.Empty(Object.FindObjectsOfType<AnswerControllerLengua6b>());
+		}
 	}
 }
