@@ -87,5 +87,35 @@ namespace Player
 			Get<CubeControllerLengua6b>(root).spriteRendererCubeBottom = Get<SpriteRenderer>(Obj("Bottom", root, typeof(SpriteRenderer)));
 			Obj("answertext", root, typeof(TextMesh));
 		}
+
+		static void Prefabs_Lengua6c_GELevelLengua6c(GameObject root) { }
+
+		/// <summary>The bow: side, water, canyon; each canyon's first child is its mouth.</summary>
+		static void Prefabs_Lengua6c_GEProaLengua6c(GameObject root)
+		{
+			for (int i = 0; i < 2; i++) Obj("Mouth", Obj("Canyon" + i, Obj("Water", Obj("Side" + i, root)), typeof(SpriteRenderer)));
+		}
+		static void Prefabs_Lengua6c_GEBallLengua6c(GameObject root) { Add(root, typeof(SpriteRenderer)); }
+
+		/// <summary>A word of the text: a tappable body (the level gives it its collider) and its hidden pirate hat.</summary>
+		static void Prefabs_Lengua6c_GEWordLengua6c(GameObject root)
+		{
+			Get<Rigidbody2D>(Add(root, typeof(TextMesh), typeof(Rigidbody2D), typeof(WordTypeLengua6c))).isKinematic = true;
+			Get<SpriteRenderer>(Obj("Hat", root, typeof(SpriteRenderer))).enabled = false;
+		}
+
+		/// <summary>A boat carrying an answer.</summary>
+		static void Prefabs_Lengua6c_GEBoatLengua6c(GameObject root)
+		{
+			Body(root, 3, 1.5f, typeof(AnswerControllerLengua6c));
+			Obj("answertext", root, typeof(TextMesh));
+		}
+
+		/// <summary>The score marker: words found and words left.</summary>
+		static void Prefabs_Lengua6c_GEMarcadorLengua6c(GameObject root)
+		{
+			Obj("Aciertos", root, typeof(TextMesh)).transform.localPosition = Vector3.left;
+			Obj("Total", root, typeof(TextMesh)).transform.localPosition = Vector3.right;
+		}
 	}
 }

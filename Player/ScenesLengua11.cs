@@ -91,5 +91,25 @@ namespace Player
 				l.myListSpritesCubes = Enumerable.Range(0, 4).Select(i => Prefabs.Art("Cube" + i, 3, 1.5f)).ToArray();
 			}));
 		}
+
+		/// <summary>Lengua6c: a pirate text; the bow's canyons shoot the boat with the answer (level 1) or the words asked for.</summary>
+		static void Lengua6c()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			Scenery("Juego53_marMask", 0, -3, 18, 4);
+			var markers = Enumerable.Range(0, 4).Select(i => At("BoatMarker" + i, -6 + 4 * i, -3)).ToList();
+			GameScene(Levels<Level1Lengua6c>(l =>
+			{
+				Add(l.gameObject, typeof(CheckWordsLengua6c));
+				l.GELevel = Asset("Prefabs/Lengua6c/GELevelLengua6c");
+				l.GEproa = Asset("Prefabs/Lengua6c/GEProaLengua6c");
+				l.GEBall = Asset("Prefabs/Lengua6c/GEBallLengua6c");
+				l.geWord = Asset("Prefabs/Lengua6c/GEWordLengua6c");
+				l.geBoat = Asset("Prefabs/Lengua6c/GEBoatLengua6c");
+				l.geMarcador = Asset("Prefabs/Lengua6c/GEMarcadorLengua6c");
+				l.boatMarkers = markers;
+				l.textMoveVelocity = 2;
+			}));
+		}
 	}
 }

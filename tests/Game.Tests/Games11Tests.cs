@@ -82,7 +82,6 @@ namespace Game.Tests
 		public void Lengua5cTheSurferShootsTheParachuteOfTheAnswer()
 		{
 			var level = (LevelControllerLengua5c)Play("Lengua5c");
-			GameObject surfer = Named("GESurfLengua5c");
 			// A drag steers the surfer to the height of the box, when no other box flies nearer on that line; a press there shoots.
 			System.Action<System.Func<AnswerControllerLengua5c, bool>> shoot = wanted =>
 			{
@@ -128,6 +127,27 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 			Assert.Empty(Object.FindObjectsOfType<AnswerControllerLengua6b>());
+		}
+
+		static object Private(object o, string field) { return o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
+
+		[Fact]
+		public void Lengua6cTheCanyonShootsTheBoatWithTheAnswer()
+		{
+			var level = (Level1Lengua6c)Play("Lengua6c");
+			// The question asked about the text: its boats and the right one's index.
+			System.Func<JugadaRespuestasLengua6c> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua6c>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
+			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3, 5);
+			Assert.Equal(2, question().id);
+			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex == question().indicerespuestacorrecta).gameObject);
+			Run(1f);
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3, 5);
+			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex != question().indicerespuestacorrecta).gameObject);
+			Run(1f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
 		}
 	}
 }
