@@ -117,5 +117,19 @@ namespace Player
 			Obj("Aciertos", root, typeof(TextMesh)).transform.localPosition = Vector3.left;
 			Obj("Total", root, typeof(TextMesh)).transform.localPosition = Vector3.right;
 		}
+
+		/// <summary>A word of the text (the level gives it its collider).</summary>
+		static void Prefabs_Lengua4a_GEWordLengua4a(GameObject root) { Get<Rigidbody2D>(Add(root, typeof(TextMesh), typeof(Rigidbody2D))).isKinematic = true; }
+
+		/// <summary>An answer box with its text in the mouth.</summary>
+		static void Prefabs_Lengua4a_GEAnswerBoxLengua4a(GameObject root)
+		{
+			Body(root, 3, 1.5f, typeof(MovingBoxLengua4a), typeof(AnswerControllerLengua4a));
+			Obj("answertext", Obj("Mouth", root), typeof(TextMesh));
+		}
+
+		/// <summary>The base under the text, where the kind of words sought is written.</summary>
+		static void Prefabs_Lengua4a_GEBaseLengua4a(GameObject root) { Obj("MarkerPalabra", Obj("Palabras", root), typeof(TextMesh)); }
+		static void Prefabs_Lengua4a_GESalpicaduraLengua4a(GameObject root) { Add(root, typeof(ParticleEmitter), typeof(ParticleRenderer)); }
 	}
 }

@@ -111,5 +111,25 @@ namespace Player
 				l.textMoveVelocity = 2;
 			}));
 		}
+
+		/// <summary>Lengua4a: a text under a tree; the hose's water hits the box with the answer (level 1) or the words asked for.</summary>
+		static void Lengua4a()
+		{
+			Obj("Night", Scenery("fondo_level", 0, 0, 18, 10), typeof(SpriteRenderer));
+			Scenery("fondo_Arbol", 0, 0, 18, 10);
+			At("Manguera", 0, -4.5f);
+			At("FireLengua4", 0, -4.5f, typeof(ParticleSystem));
+			GameScene(Levels<Level1Lengua4a>(l =>
+			{
+				Add(l.gameObject, typeof(CheckWordsLengua4a), typeof(NoAccentsLengua4a));
+				l.backgroundList = Enumerable.Range(1, 4).Select(i => Prefabs.Art("Background" + i, 18, 10)).ToArray();
+				l.treeList = Enumerable.Range(1, 4).Select(i => Prefabs.Art("Tree" + i, 18, 10)).ToArray();
+				l.geAnswerLevel1 = Asset("Prefabs/Lengua4a/GEWordLengua4a");
+				l.geAnswerBox = Asset("Prefabs/Lengua4a/GEAnswerBoxLengua4a");
+				l.geMarcador = Asset("Prefabs/Lengua6c/GEMarcadorLengua6c");
+				l.geBase = Asset("Prefabs/Lengua4a/GEBaseLengua4a");
+				l.geEfectoSalpicadura = Asset("Prefabs/Lengua4a/GESalpicaduraLengua4a");
+			}));
+		}
 	}
 }

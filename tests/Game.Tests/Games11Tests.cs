@@ -149,5 +149,23 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 		}
+
+		[Fact]
+		public void Lengua4aTheWaterHitsTheBoxWithTheAnswer()
+		{
+			var level = (Level1Lengua4a)Play("Lengua4a");
+			System.Func<JugadaRespuestasLengua4a> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua4a>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
+			System.Func<bool, GameObject> box = right => Object.FindObjectsOfType<AnswerControllerLengua4a>().First(b => (b.answerindex == question().indicerespuestacorrecta) == right).gameObject;
+			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 3, 5);
+			Host.Touch(box(true));
+			Run(0.5f);
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 3, 5);
+			Host.Touch(box(false));
+			Run(0.5f);
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+		}
 	}
 }
