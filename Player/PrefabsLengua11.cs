@@ -131,5 +131,31 @@ namespace Player
 		/// <summary>The base under the text, where the kind of words sought is written.</summary>
 		static void Prefabs_Lengua4a_GEBaseLengua4a(GameObject root) { Obj("MarkerPalabra", Obj("Palabras", root), typeof(TextMesh)); }
 		static void Prefabs_Lengua4a_GESalpicaduraLengua4a(GameObject root) { Add(root, typeof(ParticleEmitter), typeof(ParticleRenderer)); }
+
+		static void Prefabs_Lengua6_GEBackGroundLengua6(GameObject root) { Get<SpriteRenderer>(Obj("Background", root, typeof(SpriteRenderer))).sprite = Art("Background", 18, 10); }
+
+		/// <summary>The bulgo: its tongue (whose sprite catches, a trigger named Tongue…, with the eating animation), its dizzy and happy eyes.</summary>
+		static void Prefabs_Lengua6_GEBulgoLengua6(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BulgoControllerLengua6));
+			var tongue = Obj("TongueSprite", Obj("Tongue", root), typeof(SpriteRenderer));
+			Body(tongue, 1, 1);
+			Get<BoxCollider2D>(tongue).isTrigger = true;
+			Obj("Good", tongue, typeof(Animator));
+			foreach (string eyes in new[] { "GroguiEyes", "HappyEyes" }) Get<SpriteRenderer>(Obj("Ojo", Obj(eyes, root), typeof(SpriteRenderer))).enabled = false;
+		}
+
+		/// <summary>A part of a bug chain: its sprite (holding the label the chain keeps on one part) and its word.</summary>
+		static void Bug(GameObject root)
+		{
+			Add(root, typeof(AnswerControllerLengua6), typeof(BadHitControllerLengua6), typeof(Reubicador));
+			Obj("Label", Obj("Sprite", root, typeof(SpriteRenderer)));
+			Obj("answertext", root, typeof(TextMesh));
+		}
+		static void Prefabs_Lengua6_GEHeadTriLengua6(GameObject root) { Bug(root); }
+		static void Prefabs_Lengua6_GEBackTriLengua6(GameObject root) { Bug(root); }
+		static void Prefabs_Lengua6_GETailTriLengua6(GameObject root) { Bug(root); }
+		static void Prefabs_Lengua6_GEPicusLengua6(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(BadHitControllerLengua6)); }
+		static void Prefabs_Lengua6_GEStarLengua6(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(BadHitControllerLengua6)); }
 	}
 }

@@ -131,5 +131,27 @@ namespace Player
 				l.geEfectoSalpicadura = Asset("Prefabs/Lengua4a/GESalpicaduraLengua4a");
 			}));
 		}
+
+		/// <summary>Lengua6: the bulgo's swinging tongue catches the chain of bugs whose words are of the kind asked; picus and stars fly too.</summary>
+		static void Lengua6()
+		{
+			Scenery("fondo_level", 0, 0, 18, 10);
+			GameScene(Levels<Level1Lengua6>(l =>
+			{
+				l.backGroundPrefab = Asset("Prefabs/Lengua6/GEBackGroundLengua6");
+				l.geBulgo = Asset("Prefabs/Lengua6/GEBulgoLengua6");
+				l.geHeadTri = Asset("Prefabs/Lengua6/GEHeadTriLengua6");
+				l.geBackTri = Asset("Prefabs/Lengua6/GEBackTriLengua6");
+				l.geTailTri = Asset("Prefabs/Lengua6/GETailTriLengua6");
+				l.gePicus = Asset("Prefabs/Lengua6/GEPicusLengua6");
+				l.geStar = Asset("Prefabs/Lengua6/GEStarLengua6");
+				// Three chains on their three ways; a way has its start, four points and its end again.
+				l.NumberOfTribelulas = 3;
+				l.TribelulasPathPoints = 6;
+				// The bulgo waits from 8 s (easiest) to 4 s before moving; its tongue swings a quarter of that.
+				l.minDifficulty = 8;
+				l.maxDifficulty = 4;
+			}));
+		}
 	}
 }

@@ -167,5 +167,33 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 		}
+
+		[Fact]
+		public void Lengua6TheTongueCatchesTheChainOfTheKindAsked()
+		{
+			var level = (Level1Lengua6)Play("Lengua6");
+			// A tap launches the tongue; the bug given flies into it.
+			System.Action<System.Func<BadHitControllerLengua6, bool>> lick = wanted =>
+			{
+				RunUntil(() => level.bulgoTongue != null && level.bulgoTongue.activeSelf && !level.SoltandoLengua && Object.FindObjectsOfType<BadHitControllerLengua6>().Any(wanted), 10);
+				Vector2 at = Camera.main.WorldToScreenPoint(Vector3.zero);
+				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
+				Input.SetMouse(0, true, at);
+				Engine.Step();
+				Input.SetMouse(0, false, at);
+				Input.SetTouches();
+				Assert.True(level.SoltandoLengua);
+				Object.FindObjectsOfType<BadHitControllerLengua6>().First(wanted).transform.position = Named("TongueSprite").transform.position;
+				Engine.Step();
+				Run(0.5f);
+			};
+			lick(b => b.GetComponent<AnswerControllerLengua6>() != null && b.GetComponent<AnswerControllerLengua6>().answerindex == b.jugadaCorrecta);
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			Run(2.5f);
+			lick(b => b.name.StartsWith("Picus"));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+		}
 	}
 }
