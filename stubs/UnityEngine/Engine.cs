@@ -40,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
-			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload();
+			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload(); Caching.CleanCache(); Application.platform = RuntimePlatform.LinuxPlayer;
 			SceneManager.active = new SceneManagement.Scene();
 		}
 
@@ -126,6 +126,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Running()) if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
 			Each("FixedUpdate");
 			Physics2D.Step();
+			Physics.Step();
 			Each("Update");
 			foreach (var s in scheduled.Where(s => s.Key <= Time.time).ToList()) { scheduled.Remove(s); s.Value(); }
 			foreach (Invocation i in invokes.Where(i => i.time <= Time.time).ToList())
