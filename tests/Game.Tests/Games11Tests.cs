@@ -87,7 +87,7 @@ namespace Game.Tests
 			{
 				System.Func<AnswerControllerLengua5c, bool> clear = box => Object.FindObjectsOfType<AnswerControllerLengua5c>().All(o => o == box || o.transform.position.x > box.transform.position.x + 1 || Mathf.Abs(o.transform.position.y - box.transform.position.y) > 1.6f);
 				AnswerControllerLengua5c target = null;
-				RunUntil(() => (target = Object.FindObjectsOfType<AnswerControllerLengua5c>().FirstOrDefault(a => wanted(a) && !string.IsNullOrEmpty(a.textMesh.text) && a.transform.position.x < 7 && clear(a))) != null, 30);
+				RunUntil(() => (target = Object.FindObjectsOfType<AnswerControllerLengua5c>().FirstOrDefault(a => wanted(a) && !string.IsNullOrEmpty(a.textMesh.text) && a.transform.position.x < 7 && clear(a))) != null);
 				Finger(target.transform.position, TouchPhase.Moved);
 				Run(0.5f);
 				Finger(target.transform.position, TouchPhase.Began, TouchPhase.Ended);
@@ -137,13 +137,13 @@ namespace Game.Tests
 			var level = (Level1Lengua6c)Play("Lengua6c");
 			// The question asked about the text: its boats and the right one's index.
 			System.Func<JugadaRespuestasLengua6c> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua6c>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
-			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3, 5);
+			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3);
 			Assert.Equal(2, question().id);
 			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex == question().indicerespuestacorrecta).gameObject);
 			Run(1f);
 			Assert.Equal(1, level.totalRights);
 			Assert.True(level.score > 0);
-			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3, 5);
+			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3);
 			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex != question().indicerespuestacorrecta).gameObject);
 			Run(1f);
 			Assert.Equal(1, level.totalFails);
@@ -156,12 +156,12 @@ namespace Game.Tests
 			var level = (Level1Lengua4a)Play("Lengua4a");
 			System.Func<JugadaRespuestasLengua4a> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua4a>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
 			System.Func<bool, GameObject> box = right => Object.FindObjectsOfType<AnswerControllerLengua4a>().First(b => (b.answerindex == question().indicerespuestacorrecta) == right).gameObject;
-			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 3, 5);
+			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 2);
 			Host.Touch(box(true));
 			Run(0.5f);
 			Assert.Equal(1, level.totalRights);
 			Assert.True(level.score > 0);
-			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 3, 5);
+			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 2);
 			Host.Touch(box(false));
 			Run(0.5f);
 			Assert.Equal(1, level.totalFails);
@@ -175,7 +175,7 @@ namespace Game.Tests
 			// A tap launches the tongue; the bug given flies into it.
 			System.Action<System.Func<BadHitControllerLengua6, bool>> lick = wanted =>
 			{
-				RunUntil(() => level.bulgoTongue != null && level.bulgoTongue.activeSelf && !level.SoltandoLengua && Object.FindObjectsOfType<BadHitControllerLengua6>().Any(wanted), 10);
+				RunUntil(() => level.bulgoTongue != null && level.bulgoTongue.activeSelf && !level.SoltandoLengua && Object.FindObjectsOfType<BadHitControllerLengua6>().Any(wanted));
 				Vector2 at = Camera.main.WorldToScreenPoint(Vector3.zero);
 				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
 				Input.SetMouse(0, true, at);
