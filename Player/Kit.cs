@@ -40,6 +40,19 @@ namespace Player
 
 		public static T Get<T>(GameObject g) { return g.GetComponent<T>(); }
 
+		/// <summary>
+		/// A reference left empty on purpose, where the code tests a field for null (an empty field
+		/// would get a placeholder): an object already gone, which reads as null.
+		/// </summary>
+		public static T None<T>() where T : UnityEngine.Object
+		{
+			var g = new GameObject("none");
+			g.SetActive(false);
+			UnityEngine.Object o = typeof(T) == typeof(GameObject) ? g : (UnityEngine.Object)(g.transform as T) ?? g.AddComponent(typeof(T));
+			UnityEngine.Object.DestroyImmediate(g);
+			return (T)o;
+		}
+
 		/// <summary>The camera every scene has, tagged MainCamera.</summary>
 		public static Camera MainCamera()
 		{

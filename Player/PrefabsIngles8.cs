@@ -76,18 +76,11 @@ namespace Player
 			Get<BoxCollider2D>(body).enabled = false;
 			// Set when the level deals the animal and when it starts: left empty, so the body keeps no
 			// child but its own pictures (StopAllAnimations hides each).
-			Get<DraggableIngles3c>(body).lvl = Missing8<LevelControllerIngles3c>();
-			Get<DraggableIngles3c>(body).menuGames = Missing8<MenuGames>();
+			Get<DraggableIngles3c>(body).lvl = None<LevelControllerIngles3c>();
+			Get<DraggableIngles3c>(body).menuGames = None<MenuGames>();
 		}
 
 		// An inspector reference left empty that the code sets when it runs (no placeholder is made for it).
-		static T Missing8<T>() where T : Component
-		{
-			var g = new GameObject("missing");
-			T c = g.AddComponent<T>();
-			Object.DestroyImmediate(g);
-			return c;
-		}
 
 		// Ingles3b: a card (its back's height spaces the rows), the calendar, a post-it and a time label.
 		static void Prefabs_Ingles3b_Card(GameObject root)
@@ -114,14 +107,14 @@ namespace Player
 		static void Food8(GameObject root, bool small)
 		{
 			Get<AnswerControllerIngles3>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(Rigidbody2D), typeof(AnswerControllerIngles3), typeof(ItemControllerIngles3))).small = small;
-			Get<ItemControllerIngles3>(root).lvl1 = Missing8<Level1Ingles3>();
+			Get<ItemControllerIngles3>(root).lvl1 = None<Level1Ingles3>();
 			Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
 		}
 		static void Prefabs_Ingles3_Saucepan(GameObject root)
 		{
 			var front = Obj("FrontSaucepan", root, typeof(BoxCollider2D), typeof(SaucepanControllerIngles3));
 			Get<BoxCollider2D>(front).isTrigger = true;
-			Get<SaucepanControllerIngles3>(front).lvl1 = Missing8<Level1Ingles3>();
+			Get<SaucepanControllerIngles3>(front).lvl1 = None<Level1Ingles3>();
 		}
 		static void Prefabs_Ingles3_Smoke(GameObject root) { Add(root, typeof(ParticleSystem)); }
 
@@ -151,7 +144,7 @@ namespace Player
 			Get<Rigidbody2D>(root).isKinematic = true;
 			answer.Texto = Obj("answertext", root, typeof(TextMesh), typeof(MeshRenderer));
 			answer.Imagen = root;
-			Get<LettersIdleIngles1a>(root).levelController = Missing8<LevelAnswersControllerIngles1aLv1>();
+			Get<LettersIdleIngles1a>(root).levelController = None<LevelAnswersControllerIngles1aLv1>();
 		}
 		static void Prefabs_Ingles1a_CloudNumber(GameObject root)
 		{
@@ -166,14 +159,14 @@ namespace Player
 				Get<Rigidbody2D>(heart).isKinematic = true;
 				Get<AnswerControllerIngles1a>(heart).answerindex = i - 1;
 				Get<AnswerControllerIngles1a>(heart).Texto = Get<AnswerControllerIngles1a>(heart).Imagen = heart;
-				Get<PlayPronounSoundsIngles1a>(heart).levelAnswerControllerIngles1aLv1 = Missing8<LevelAnswersControllerIngles1aLv1>();
+				Get<PlayPronounSoundsIngles1a>(heart).levelAnswerControllerIngles1aLv1 = None<LevelAnswersControllerIngles1aLv1>();
 				heart.SetActive(false);
 			}
 		}
 		static void Prefabs_Ingles1a_Number(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(Animation)); }
 		static void Prefabs_Ingles1a_Pronoun(GameObject root)
 		{
-			Get<PlayPronounSoundsIngles1a>(Add(root, typeof(SpriteRenderer), typeof(Animation), typeof(PlayPronounSoundsIngles1a))).levelAnswerControllerIngles1aLv1 = Missing8<LevelAnswersControllerIngles1aLv1>();
+			Get<PlayPronounSoundsIngles1a>(Add(root, typeof(SpriteRenderer), typeof(Animation), typeof(PlayPronounSoundsIngles1a))).levelAnswerControllerIngles1aLv1 = None<LevelAnswersControllerIngles1aLv1>();
 		}
 	}
 }

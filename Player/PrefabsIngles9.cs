@@ -51,7 +51,7 @@ namespace Player
 		static void Prefabs_Ingles4_GEBulletIngles4(GameObject root)
 		{
 			Sprite9("Egg", root);
-			Get<BulletIngles4>(Add(root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BulletIngles4))).levelControllerIngles4 = Scenes.None9<LevelControllerIngles4>();
+			Get<BulletIngles4>(Add(root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BulletIngles4))).levelControllerIngles4 = None<LevelControllerIngles4>();
 		}
 		static void Prefabs_Ingles4_Arrow(GameObject root)
 		{
@@ -71,7 +71,7 @@ namespace Player
 			Add(root, typeof(MeshRenderer), typeof(TextMesh), typeof(Rigidbody2D), typeof(Reubicador), typeof(AnswerControllerIngles4b), typeof(BubblesIngles4b));
 			var a = Get<AnswerControllerIngles4b>(root);
 			Obj("Shadow", root, typeof(MeshRenderer));
-			a.lvl = Scenes.None9<LevelControllerIngles4b>();
+			a.lvl = None<LevelControllerIngles4b>();
 			a.parachutesParent = root.transform;
 			a.geParachute = Resources.Load<GameObject>("Prefabs/Ingles4b/Parachute");
 			a.geWings = Scenes.Asset("Prefabs/Ingles9/Effect");
@@ -155,7 +155,7 @@ namespace Player
 			var answer = Get<AnswerControllerIngles5c>(bolin);
 			answer.bolinSprites.Add(Sprites9(1)[0]);
 			answer.GETextoEfimero = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
-			answer.level = Scenes.None9<LevelControllerIngles5c>();
+			answer.level = None<LevelControllerIngles5c>();
 		}
 		/// <summary>A fire in a window: its flames grow from nothing.</summary>
 		static void Prefabs_Ingles5c_Fire(GameObject root)
@@ -185,7 +185,7 @@ namespace Player
 		static void Prefabs_Ingles6_Satelite(GameObject root)
 		{
 			Add(Floating9(SpriteOn9(root)), typeof(CircleCollider2D), typeof(SateliteControllerIngles6));
-			Get<SateliteControllerIngles6>(root).lvl = Scenes.None9<LevelControllerIngles6>();
+			Get<SateliteControllerIngles6>(root).lvl = None<LevelControllerIngles6>();
 			Obj("answertext", root, typeof(TextMesh));
 		}
 		static void Prefabs_Ingles6_PopupStar(GameObject root) { Get<PopupStarControllerIngles6>(Add(SpriteOn9(root), typeof(PopupStarControllerIngles6))).Text = Get<TextMesh>(Obj("Text", root, typeof(TextMesh))); }
@@ -212,7 +212,7 @@ namespace Player
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpaceShipControllerIngles6b));
 			Sprite9("Ship", root);
 			var ship = Get<SpaceShipControllerIngles6b>(root);
-			ship.lvlController = Scenes.None9<LevelControllerIngles6b>();
+			ship.lvlController = None<LevelControllerIngles6b>();
 			ship.motorPosition = Obj("Motor", root).transform;
 			ship.leftSystem = Get<ParticleSystem>(Obj("Left", root, typeof(ParticleSystem)));
 			ship.rightSystem = Get<ParticleSystem>(Obj("Right", root, typeof(ParticleSystem)));
@@ -279,7 +279,7 @@ namespace Player
 		static void Prefabs_Ingles5_Panel(GameObject root)
 		{
 			var gui = Get<GUIIngles5>(Add(root, typeof(Canvas), typeof(GUIIngles5)));
-			gui.levelControllerIngles5 = Scenes.None9<LevelControllerIngles5>();
+			gui.levelControllerIngles5 = None<LevelControllerIngles5>();
 			foreach (string action in System.Enum.GetNames(typeof(GUIIngles5.actionButton))) Obj(action, root, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
 			gui.textMoves = Text("TextMoves", root);
 		}

@@ -12,12 +12,6 @@ namespace Player
 		/// <summary>An unregistered asset (a prefab field's value) with the components given.</summary>
 		static GameObject Asset(string name, params object[] components) { return Obj(name, (Transform)null, components); }
 
-		/// <summary>A reference left at None where the code tests it for null (the engine fills empty ones with
-		/// placeholders): an object already gone, which compares equal to null as a missing reference does.</summary>
-		public static GameObject None() { var g = new GameObject("None"); Object.DestroyImmediate(g); return g; }
-
-		public static T None<T>() where T : Component { var g = new GameObject("None"); T c = g.AddComponent<T>(); Object.DestroyImmediate(g); return c; }
-
 		static GameObject Effect() { return (GameObject)Resources.Load("Prefabs/Games/Effect"); }
 
 		/// <summary>The line of ducks: head, body parts and tail, each a collider that meets the waterfall.</summary>
@@ -95,7 +89,7 @@ namespace Player
 			var inner = Obj("innerTireCollider", root, typeof(CircleCollider2D));
 			Get<CircleCollider2D>(inner).isTrigger = true;
 			Get<TireControllerLengua1b>(root).innerTrigger = inner;
-			Get<TireControllerLengua1b>(root).GEAttachedTrigger = None();
+			Get<TireControllerLengua1b>(root).GEAttachedTrigger = None<GameObject>();
 		}
 
 		/// <summary>The cars of 2, 3 and 4 wheel slots, one a correct answer each.</summary>
@@ -109,7 +103,7 @@ namespace Player
 				Get<BoxCollider2D>(slot).isTrigger = true;
 				Get<Rigidbody2D>(slot).isKinematic = true;
 				Get<TirePositionLengua1b>(slot).answerID = i;
-				Get<TirePositionLengua1b>(slot).GEAttachedTire = None();
+				Get<TirePositionLengua1b>(slot).GEAttachedTire = None<GameObject>();
 			}
 		}
 		static void Prefabs_Lengua1b_GECar2Lengua1b(GameObject root) { Car(root, 2); }

@@ -227,9 +227,8 @@ namespace Player
 			m.markerChip = Obj("MarkerChip", m.movingGancho);
 			m.electricEffect = Obj("Electric", root);
 			m.controlsCanvasPrefab = Scenes.Asset("Mates12/Mates4/Controls");
-			// The hook starts with no chip: a removed component reads as none, where a blank placeholder would not.
-			m.itemActual = m.electricEffect.AddComponent<ItemControllerMates4>();
-			Object.DestroyImmediate(m.itemActual);
+			// The hook starts with no chip.
+			m.itemActual = None<ItemControllerMates4>();
 		}
 		static void Mates12_Mates4_Controls(GameObject root)
 		{

@@ -22,15 +22,6 @@ namespace Player
 			GameScene(levels);
 		}
 
-		/// <summary>A script reference left empty in the inspector: it reads as null (as a missing reference does), so the engine puts no placeholder there.</summary>
-		internal static T None9<T>() where T : UnityEngine.Object
-		{
-			var g = new GameObject("none");
-			g.SetActive(false);
-			T c = typeof(T) == typeof(GameObject) ? (T)(UnityEngine.Object)g : typeof(T) == typeof(Transform) ? (T)(UnityEngine.Object)g.transform : (T)(UnityEngine.Object)g.AddComponent(typeof(T));
-			UnityEngine.Object.DestroyImmediate(g);
-			return c;
-		}
 
 		static Sprite Sprite9(string name) { var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32)); s.name = name; return s; }
 		static Sprite[] Sprites9(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = Sprite9("sprite" + i); return s; }
@@ -54,7 +45,7 @@ namespace Player
 			hen.transform.position = new Vector3(-5, -3, 0);
 			Get<Rigidbody2D>(hen).isKinematic = true;
 			var mover = Get<DragShotMoverIngles4>(hen);
-			mover.levelControllerIngles4 = None9<LevelControllerIngles4>();
+			mover.levelControllerIngles4 = None<LevelControllerIngles4>();
 			mover.GEBullet = Resources.Load<GameObject>("Prefabs/Ingles4/GEBulletIngles4");
 			mover.GEnewArrow = Resources.Load<GameObject>("Prefabs/Ingles4/Arrow");
 			mover.GEArrow = Obj("GEArrow", hen);
@@ -250,7 +241,7 @@ namespace Player
 				lc.GEEffectEnterBit = Asset("Prefabs/Ingles5/EffectEnterBit");
 				lc.GEEffectHelp = Asset("Prefabs/Ingles9/Effect");
 				lc.spriteZoneOk = Sprite9("zoneOk");
-				lc.GEInstantiateBitHelp = None9<GameObject>();
+				lc.GEInstantiateBitHelp = None<GameObject>();
 			});
 			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down) with the
 			// fewest moves to each building.

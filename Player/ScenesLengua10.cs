@@ -137,7 +137,7 @@ namespace Player
 				l.GEBucketsTemplates = Enumerable.Range(0, 3).Select(i => Asset("Prefabs/Lengua3b/GEBuckets" + i + "Lengua3b")).ToArray();
 				l.skyBackgrounds = l.waterBackgrounds = backgrounds;
 				l.splashEffect = Asset("Prefabs/Games/Effect");
-				l.GECurrentFish = l.GEInstantiatedBuckets = Prefabs.None();
+				l.GECurrentFish = l.GEInstantiatedBuckets = None<GameObject>();
 				l.topLimit = 1;
 				l.bottomLimit = -4;
 				l.leftLimit = -7;
@@ -172,8 +172,8 @@ namespace Player
 				l.geGame2 = Asset("Prefabs/Lengua2a/Game2Lengua2a");
 				l.PrefabEfectoCortar = Asset("Prefabs/Games/Effect");
 				l.PrefabVidas = Asset("Prefabs/Games/HeartController");
-				l.EfectoCortar = l.GEInstantiateHeartController = Prefabs.None();
-				l.customController = Prefabs.None<CustomController>();
+				l.EfectoCortar = l.GEInstantiateHeartController = None<GameObject>();
+				l.customController = None<CustomController>();
 				// Levels 3 and 4 are the hard ones: every stress type, and the fourth hippo.
 				l.leveleasy = l.level < 3;
 				l.levelhard = !l.leveleasy;

@@ -29,8 +29,8 @@ namespace Player
 			var info = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels)); // child 1
 			var games = login.panelInfoSceneLevels = Get<PanelInfoSceneLevels>(info);
 			games.canvasSceneLogin = login;
-			games.canvasSceneLevels = Empty<CanvasSceneLevels>();
-			games.cameraController = Empty<CameraControllerGamesSelectLevel>();
+			games.canvasSceneLevels = None<CanvasSceneLevels>();
+			games.cameraController = None<CameraControllerGamesSelectLevel>();
 			games.titleTop = Text("TextTitleTop", info);
 			games.noGamesText = Text("TextNoGames", info).gameObject;
 			games.listViewInfo = ListView("ListViewInfo", info, "Prefabs/Shell/ItemGame");
@@ -208,7 +208,7 @@ namespace Player
 			var gates = Get<CameraControllerGamesSelectLevel>(eye);
 			gates._positionMarkers = new[] { Marker("MarkerTop", canvas, -8), Marker("MarkerGame", canvas, 30), Marker("MarkerInfo", canvas, 50) };
 			gates.goDarkSpeed = 1;
-			gates._otherMarker = Empty<Transform>();
+			gates._otherMarker = None<Transform>();
 			var shop = Get<ButtonShopControllerSceneLevel>(Obj("ButtonShopController", canvas, typeof(ButtonShopControllerSceneLevel)));
 			shop.cameraControllerGamesSelectLevel = gates;
 			levels.buttonShopControllerSceneLevel = shop;
@@ -301,7 +301,7 @@ namespace Player
 			levels.gePanelInfo = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels));
 			var info = Get<PanelInfoSceneLevels>(levels.gePanelInfo);
 			info.canvasSceneLevels = levels;
-			info.canvasSceneLogin = Empty<SceneLoginMenuUIController>();
+			info.canvasSceneLogin = None<SceneLoginMenuUIController>();
 			info.cameraController = gates;
 			info.titleTop = levels.geTitleGame;
 			info.noGamesText = Text("TextNoGames", levels.gePanelInfo).gameObject;
@@ -384,14 +384,6 @@ namespace Player
 			list.itemPrefab = (GameObject)Resources.Load(item);
 			list.allScrollbar = Get<Scrollbar>(Obj("Scrollbar", parent, typeof(Scrollbar)));
 			return list;
-		}
-		/// <summary>An inspector reference left empty on purpose, for code that tests it against null (a removed component reads as null).</summary>
-		static T Empty<T>() where T : Component
-		{
-			var g = Obj("(none)", (Transform)null, typeof(T));
-			T c = Get<T>(g);
-			Object.DestroyImmediate(g);
-			return c;
 		}
 	}
 
