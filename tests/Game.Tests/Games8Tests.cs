@@ -7,15 +7,6 @@ namespace Game.Tests
 	/// <summary>The English games of courses 1 to 3: each played at level 1, answered right and wrong.</summary>
 	public class Games8Tests : PlayTest
 	{
-		// A finger put down on the object and lifted (KeyListener reads touches).
-		static void Touch(GameObject g)
-		{
-			Vector3 at = Camera.main.WorldToScreenPoint(g.transform.position);
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = at });
-			Engine.Step();
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = at });
-			Engine.Step();
-		}
 		// A drag whose pull the stand-in's physics does not make: the finger goes down on the object,
 		// the object is carried to the point, the finger comes up there.
 		static void Drag(GameObject g, Vector3 to)

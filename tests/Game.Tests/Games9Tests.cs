@@ -9,16 +9,6 @@ namespace Game.Tests
 	{
 		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
 
-		// A finger on the object for a frame (the games that listen through KeyListener take touches).
-		static void Touch(GameObject g)
-		{
-			Vector2 at = Camera.main.WorldToScreenPoint(g.transform.position);
-			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
-			Run(0.03f);
-			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
-			Run(0.03f);
-		}
-
 		[Fact]
 		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
 		{

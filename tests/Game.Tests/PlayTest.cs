@@ -19,6 +19,8 @@ namespace Game.Tests
 		protected static void Load(string scene) { Host.Load(scene); }
 		protected static void Run(float seconds) { Engine.Run(seconds); }
 		protected static void Tap(string name) { Host.Tap(Host.Named(name)); }
+		/// <summary>A finger put down on the object and lifted (KeyListener reads touches).</summary>
+		protected static void Touch(GameObject g) { Host.Touch(g); }
 		protected static void Type(string name, string text) { Host.Command("type " + name + " " + text); }
 		protected static GameObject Named(string name) { return Host.Named(name); }
 
