@@ -157,5 +157,31 @@ namespace Player
 		static void Prefabs_Lengua6_GETailTriLengua6(GameObject root) { Bug(root); }
 		static void Prefabs_Lengua6_GEPicusLengua6(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(BadHitControllerLengua6)); }
 		static void Prefabs_Lengua6_GEStarLengua6(GameObject root) { Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(BadHitControllerLengua6)); }
+
+		/// <summary>The words of a sentence as caterpillars: a cube (its letter on it, its shadow added by the script) per character.</summary>
+		static void Prefabs_Lengua5_GELetrisLengua5(GameObject root)
+		{
+			var letris = Get<fallingandcuttingLetrisLengua5>(Add(root, typeof(fallingandcuttingLetrisLengua5)));
+			letris.GroupWordsLengua5 = Asset("GroupWords");
+			letris.geAnswerLevel1 = Asset("Cube", typeof(SpriteRenderer), typeof(Reubicador));
+			Obj("answertext", letris.geAnswerLevel1, typeof(TextMesh));
+			// Head, body and tail.
+			letris.letrisSprite = new[] { Art("Head", 1, 1), Art("Body", 1, 1), Art("Tail", 1, 1) };
+			letris.sombrasSprite = new[] { Art("HeadShadow", 1, 1), Art("BodyShadow", 1, 1), Art("TailShadow", 1, 1) };
+			letris.GEAlphaHeadLetris = Asset("AlphaHead", typeof(SpriteRenderer));
+			letris.GEEffectDetroy = Effect();
+		}
+
+		/// <summary>A bee: a body the tap and the jumping heads find.</summary>
+		static void Prefabs_Lengua5_GEBeeLengua5(GameObject root)
+		{
+			Body(root, 0.5f, 0.5f, typeof(BeeControllerLengua5));
+			Get<BeeControllerLengua5>(root).GEEffectDestroy = Effect();
+		}
+
+		/// <summary>A dot of the drawn way.</summary>
+		static void Prefabs_Lengua5_GEPositionFollowLengua5(GameObject root) { Get<CircleCollider2D>(Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D))).radius = 0.1f; }
+
+		static void Prefabs_Lengua5_GEFlechaLengua5(GameObject root) { Obj("Arrow", root, typeof(SpriteRenderer)); }
 	}
 }

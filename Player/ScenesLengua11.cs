@@ -153,5 +153,60 @@ namespace Player
 				l.maxDifficulty = 4;
 			}));
 		}
+
+		/// <summary>Lengua5: caterpillars of words walk the road; the child picks the one of the kind asked and draws its way to the door of its class. Bees fly by, the lizard eats the tapped ones.</summary>
+		static void Lengua5()
+		{
+			// The level raises the camera to this height.
+			const float y = 15.09f;
+			Scenery("fondo_level", 0, y, 18, 10);
+			foreach (string name in new[] { "geBackgroundGame", "geBackgroundGame2", "geBackgroundGame3" }) Scenery(name, 0, y, 18, 10);
+			var lizard = At("GELizard", -7, y - 3.5f, typeof(SpriteRenderer));
+			Obj("GELanguage", lizard, typeof(SpriteRenderer), typeof(Animator));
+			foreach (string eye in new[] { "EyeLeft", "EyeRight" }) Get<SpriteRenderer>(Obj(eye, lizard, typeof(SpriteRenderer))).enabled = false;
+			// The road under the doors, from the right edge (where the caterpillars start) off the left one.
+			At("GEInstantiateLetrisPosition", 9, y - 1.5f);
+			Obj("GERoad0", At("GEGroupRoad", 0, 0)).transform.position = new Vector3(-12, y - 1.5f, 0);
+			At("GEGroupPositions", 0, 0);
+			At("GERightBlockUp", 8, y + 4.5f);
+			At("GERightBlockDown", 8, y - 4.5f);
+			Border("GEControlEnter", 0, 0, 0.2f, 10);
+			Add(GameObject.Find("GEControlEnter"), typeof(ControlLetrisLengua5));
+			At("GEControlExit", 0, 0);
+			// Three doors over the road, one a class of word (doorAnswer 0, 1, 2); the burrow in the lower half of each.
+			for (int i = 0; i < 3; i++)
+			{
+				var door = Get<DoorControllerLengua5>(At("GEDoorController", -5 + 4 * i, y + 2, typeof(BoxCollider2D), typeof(DoorControllerLengua5)));
+				Get<BoxCollider2D>(door.gameObject).size = new Vector2(2.5f, 3);
+				Get<BoxCollider2D>(door.gameObject).isTrigger = true;
+				door.doorAnswer = i;
+				door.GEDoor = Obj("GEDoor", door.gameObject, typeof(SpriteRenderer), typeof(Animation));
+				door.GEPoster = Obj("GEPoster", door.gameObject, typeof(SpriteRenderer));
+				door.Brillo = Obj("Brillo", door.gameObject, typeof(SpriteRenderer));
+				door.GEBurrowPosition = Obj("GEBurrowPosition", door.gameObject, typeof(BoxCollider2D));
+				door.GEBurrowPosition.transform.localPosition = new Vector3(0, -0.5f, 0);
+				Get<BoxCollider2D>(door.GEBurrowPosition).size = new Vector2(0.6f, 0.6f);
+				Get<BoxCollider2D>(door.GEBurrowPosition).isTrigger = true;
+			}
+			GameScene(Levels<LevelControllerLengua5>(l =>
+			{
+				l.lineFollowColliderLengua5 = Get<LineFollowColliderLengua5>(Add(l.gameObject, typeof(LineFollowColliderLengua5)));
+				l.lineFollowColliderLengua5.DotPrefab = Asset("Prefabs/Lengua5/GEPositionFollowLengua5");
+				l.geProgressBarTimerGame = Asset("Prefabs/Games/ProgressBarTimerGame");
+				l.Letris = Asset("Prefabs/Lengua5/GELetrisLengua5");
+				l.GEBee = Asset("Prefabs/Lengua5/GEBeeLengua5");
+				l.FlechaSustantivosPrefab = Asset("Prefabs/Lengua5/GEFlechaLengua5");
+				l.Prefab_TextoEfimero = Asset("Prefabs/Ingles9/TextoEfimero");
+				l.EfectoGolpePuerta = Asset("Prefabs/Games/Effect");
+				l.sprtBackgroundGame = Prefabs.Art("BackgroundGame", 18, 10);
+				l.letrisInstantiate = l.PuertaElegida = None<GameObject>();
+				// One bee at a time (the difficulty adds its whole part); the caterpillars walk 1.5 to 3 units a second.
+				l.maxBee = 0;
+				l.minDifficulty = 1.5f;
+				l.maxDifficulty = 3;
+			}));
+			// The game screen's camera marker at the level's height.
+			GameObject.Find("Marker4").transform.position = new Vector3(0, y, -10);
+		}
 	}
 }

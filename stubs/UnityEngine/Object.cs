@@ -67,8 +67,12 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type t)
 		{
 			if (t == typeof(GameObject)) return Engine.Live().Where(g => g.activeInHierarchy).ToArray();
-			return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-				.Where(c => t.IsInstanceOfType(c)).ToArray();
+			Object[] found = Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c)).ToArray();
+			if (!typeof(Object).IsAssignableFrom(t)) return found;
+			// An array of the type asked, as the engine's (callers cast it: FindObjectsOfType(typeof(X)) as X[]).
+			var typed = (Object[])Array.CreateInstance(t, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
 		}
 	}
 

@@ -102,7 +102,12 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 		public void LookAt(Transform t) { LookAt(t.position); }
-		public void LookAt(Vector3 p) { Vector3 d = p - position; if (d.sqrMagnitude > 0) right = d; }
+		/// <summary>Turns the forward axis (z) toward p, the up axis kept toward the world's up: Translate(Vector3.forward) then moves toward p.</summary>
+		public void LookAt(Vector3 p)
+		{
+			Vector3 d = p - position;
+			if (d.sqrMagnitude > 0) rotation = Quaternion.Euler(-Mathf.Atan2(d.y, new Vector2(d.x, d.z).magnitude) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+		}
 	}
 
 	public class RectTransform : Transform

@@ -195,5 +195,51 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Hearts.actualLives);
 		}
+
+		[Fact]
+		public void Lengua5TheCaterpillarOfTheKindAskedGoesToTheDoorOfItsClass()
+		{
+			var level = (LevelControllerLengua5)Play("Lengua5");
+			// A caterpillar in, whose word is (or is not) of the kind asked.
+			System.Func<bool, HeadFollowLineControllerLengua5> caterpillar = right =>
+			{
+				HeadFollowLineControllerLengua5 head = null;
+				RunUntil(() => (head = Object.FindObjectsOfType<HeadFollowLineControllerLengua5>().FirstOrDefault(h => h.canTouch && (h.answerindex == JugadaOf(level).tipo) == right && h.transform.position.x < 7)) != null);
+				return head;
+			};
+			// A finger presses the right caterpillar's head and draws its way under the doors and up into the door given.
+			System.Action<System.Func<DoorControllerLengua5, bool>> answer = wantedDoor =>
+			{
+				var head = caterpillar(true);
+				Vector3 door = Object.FindObjectsOfType<DoorControllerLengua5>().First(wantedDoor).transform.position, from = head.transform.position, under = new Vector3(door.x, from.y, 0);
+				Vector2 at = Camera.main.WorldToScreenPoint(from);
+				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
+				Input.SetMouse(0, true, at);
+				Engine.Step();
+				Input.SetTouches();
+				Engine.Step();
+				foreach (var leg in new[] { new[] { from, under }, new[] { under, door + Vector3.up } })
+					for (int k = 1; k <= 10; k++)
+					{
+						Input.SetMouse(0, true, at = Camera.main.WorldToScreenPoint(Vector3.Lerp(leg[0], leg[1], k / 10f)));
+						Engine.Step();
+					}
+				Input.SetMouse(0, false, at);
+				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
+				Engine.Step();
+				Input.SetTouches();
+				Run(3f);
+			};
+			answer(d => d.doorAnswer == Correct(level));
+			Assert.Equal(1, level.totalRights);
+			Assert.True(level.score > 0);
+			answer(d => d.doorAnswer != Correct(level));
+			Assert.Equal(1, level.totalFails);
+			Assert.Equal(2, Hearts.actualLives);
+			// A caterpillar of another kind picked costs a life too, the exercise going on.
+			Host.Touch(caterpillar(false).gameObject);
+			Assert.Equal(1, Hearts.actualLives);
+			Assert.Equal(1, level.totalFails);
+		}
 	}
 }
