@@ -84,7 +84,6 @@ namespace Player
 				case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
 				case "key": Key(Input.ParseKey(p[1])); break;
 				case "screen": Console.Write(Screen()); break;
-				case "objects": foreach (var g in UnityEngine.Object.FindObjectsOfType<GameObject>()) Console.WriteLine(g.name + " " + string.Join(",", g.GetComponents<Component>().Select(c => c.GetType().Name))); break;
 				default: if (!p[0].StartsWith("#")) Console.WriteLine("unknown command: " + line); break;
 			}
 			return !Engine.quit;
