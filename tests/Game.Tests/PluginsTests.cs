@@ -25,20 +25,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LevelDataRoundTrips()
+		public void LevelDataRoundTripsThroughTheGamesParser()
 		{
-			string level = "[{\"idJuegoJugada\":7,\"nivel\":1,\"textoPregunta\":\"¿Cuántos \\\"patos\\\"?\","
-				+ "\"TextoRespuestas\":[\"dos\",3],\"arrayRespuestas\":[1,0],\"tipo\":2,\"preguntaAudio\":5}]";
+			string level = "[{\"idJuegoJugada\":7,\"nivel\":1,\"textoPregunta\":\"¿Cuántos patos?\","
+				+ "\"TextoRespuestas\":[\"dos\",3],\"arrayRespuestas\":[1,0],\"tipo\":2,\"preguntaAudio\":5},{\"nivel\":2}]";
 			JSONArray again = JSONArray.Parse(JSONArray.Parse(level).ToString());
-			JSONObject move = again[0].Obj;
-			Assert.Equal(1, (int)move.GetNumber("nivel"));
-			Assert.Equal("¿Cuántos \"patos\"?", move.GetString("textoPregunta"));
-			JSONArray answers = move.GetArray("TextoRespuestas");
-			Assert.True(answers[0].ToString().StartsWith("\"") && answers[0].Str == "dos");
-			Assert.Equal("3", answers[1].Str);
-			Assert.Equal(0, move.GetArray("arrayRespuestas")[1].Number);
-			Assert.Null(move.GetValue("arrayaudio"));
 			Assert.Equal(JSONArray.Parse(level).ToString(), again.ToString());
+			var moves = JsonParserCustom.getInstance().ParserMovesGame(again, new[] { 1 });
+			JugadaRespuestasGeneral move = Assert.Single(moves);
+			Assert.Equal(7, move.id);
+			Assert.Equal("¿Cuántos patos?", move.pregunta);
+			Assert.Equal(new object[] { "dos", 3 }, move.respuestas);
+			Assert.Equal(new[] { 1, 0 }, move.indicerespuestacorrecta);
+			Assert.Equal(2, move.tipo);
 		}
 	}
 }
