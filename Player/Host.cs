@@ -71,43 +71,71 @@ namespace Player
 			Engine.Step();
 		}
 
-		/// <summary>Runs one input line; false at Application.Quit.</summary>
+		/// <summary>Runs one input line; false at Application.Quit. A name that matches no active object is said, and the session goes on.</summary>
 		public static bool Command(string line)
 		{
 			string[] p = line.Trim().Split(new[] { ' ' }, 3);
-			switch (p[0])
+			string rest = line.Trim().Substring(p[0].Length).Trim();
+			try
 			{
-				case "": case "#": break;
-				case "wait": Engine.Run(float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture)); break;
-				case "tap": Tap(Named(line.Trim().Substring(4))); break;
-				case "touch": Touch(Named(line.Trim().Substring(6))); break;
-				case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
-				case "key": Key(Input.ParseKey(p[1])); break;
-				case "screen": Console.Write(Screen()); break;
-				default: if (!p[0].StartsWith("#")) Console.WriteLine("unknown command: " + line); break;
+				switch (p[0])
+				{
+					case "": case "#": break;
+					case "wait": Engine.Run(Seconds(p[1])); break;
+					case "tap": { Vector3 at; GameObject g = Aim(rest, out at); Tap(g, at); break; }
+					case "touch": { Vector3 at; Aim(rest, out at); Finger(null, at, at, 0, false); break; }
+					case "drag": { string[] q = p[2].Split(' '); Drag(p[1], q[0], q.Length > 1 ? Seconds(q[1]) : 0.5f); break; }
+					case "hold": Hold(rest.Substring(0, rest.LastIndexOf(' ')), Seconds(rest.Substring(rest.LastIndexOf(' ') + 1))); break;
+					case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
+					case "key": Key(Input.ParseKey(p[1])); break;
+					case "screen": Console.Write(Screen()); break;
+					default: if (!p[0].StartsWith("#")) Console.WriteLine("unknown command: " + line); break;
+				}
 			}
+			catch (ArgumentException e) { Console.WriteLine(e.Message); }
 			return !Engine.quit;
 		}
+		static float Seconds(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
-		/// <summary>The active object of that name (a path also works).</summary>
+		/// <summary>The active object of that name (a path also works); NAME#i is the i-th active object of that name, in the order screen lists them.</summary>
 		public static GameObject Named(string name)
 		{
-			GameObject g = GameObject.Find(name);
+			int hash = name.LastIndexOf('#'), i;
+			GameObject g = hash > 0 && int.TryParse(name.Substring(hash + 1), out i)
+				? UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.name == name.Substring(0, hash)).Skip(i).FirstOrDefault()
+				: GameObject.Find(name);
 			if (g == null) throw new ArgumentException("no active object named " + name);
 			return g;
 		}
+		/// <summary>What a command aims at: a world point x,y (with the object whose collider is there, if any), or a named object and its position.</summary>
+		static GameObject Aim(string name, out Vector3 at)
+		{
+			string[] xy = name.Split(',');
+			float x, y;
+			var f = System.Globalization.CultureInfo.InvariantCulture;
+			if (xy.Length == 2 && float.TryParse(xy[0], System.Globalization.NumberStyles.Float, f, out x) && float.TryParse(xy[1], System.Globalization.NumberStyles.Float, f, out y))
+			{
+				at = new Vector3(x, y, 0);
+				Collider2D c = Physics2D.OverlapPoint(at);
+				return c == null ? null : c.gameObject;
+			}
+			GameObject g = Named(name);
+			at = g.transform.position;
+			return g;
+		}
+		static Vector3 OnScreen(Vector3 world) { return Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(world); }
 
 		/// <summary>A tap: the object's Button or Toggle, else the mouse pressed on it for a frame (OnMouseDown, then OnMouseUpAsButton and OnMouseUp).</summary>
-		public static void Tap(GameObject g)
+		public static void Tap(GameObject g) { Tap(g, g.transform.position); }
+		static void Tap(GameObject g, Vector3 world)
 		{
-			Button b = g.GetComponent<Button>();
-			Toggle t = g.GetComponent<Toggle>();
+			Button b = g == null ? null : g.GetComponent<Button>();
+			Toggle t = g == null ? null : g.GetComponent<Toggle>();
 			if (b != null) b.OnPointerClick(null);
 			else if (t != null) t.OnPointerClick(null);
 			else
 			{
-				Camera cam = Camera.main;
-				Vector3 at = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
+				Vector3 at = OnScreen(world);
 				Input.SetMouse(0, true, at);
 				Send(g, "OnMouseDown");
 				Engine.Step();
@@ -118,17 +146,50 @@ namespace Player
 			Engine.Step();
 		}
 		/// <summary>A finger on the object's screen point for a frame (touch began, then ended), as KeyListener reads it.</summary>
-		public static void Touch(GameObject g)
+		public static void Touch(GameObject g) { Finger(null, g.transform.position, g.transform.position, 0, false); }
+
+		/// <summary>
+		/// A finger and the mouse pressed on from (OnMouseDown to g), moved in steps to to over the seconds given
+		/// (touch Moved, OnMouseDrag), or held still there (Stationary) when it does not move, then released (OnMouseUp).
+		/// </summary>
+		static void Finger(GameObject g, Vector3 from, Vector3 to, float seconds, bool moves)
 		{
-			Vector2 at = Camera.main.WorldToScreenPoint(g.transform.position);
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = at });
+			Vector2 last = OnScreen(from);
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = last });
+			Send(g, "OnMouseDown");
 			Engine.Step();
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = at });
+			int n = (int)Math.Round(seconds / Engine.FrameTime);
+			for (int i = 1; i <= n; i++)
+			{
+				Vector2 at = OnScreen(Vector3.Lerp(from, to, (float)i / n));
+				Input.SetTouches(new UnityEngine.Touch { phase = moves ? TouchPhase.Moved : TouchPhase.Stationary, position = at, deltaPosition = at - last, deltaTime = Engine.FrameTime });
+				last = at;
+				Send(g, "OnMouseDrag");
+				Engine.Step();
+			}
+			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = last });
+			if (!moves) Send(g, "OnMouseUpAsButton");
+			Send(g, "OnMouseUp");
 			Engine.Step();
+		}
+		/// <summary>drag FROM TO [SECONDS]: pressed on FROM, moved to TO, released.</summary>
+		static void Drag(string from, string to, float seconds)
+		{
+			Vector3 a, b;
+			GameObject g = Aim(from, out a);
+			Aim(to, out b);
+			Finger(g, a, b, seconds, true);
+		}
+		/// <summary>hold NAME SECONDS: pressed on the object and held still, then released.</summary>
+		static void Hold(string name, float seconds)
+		{
+			Vector3 a;
+			GameObject g = Aim(name, out a);
+			Finger(g, a, a, seconds, false);
 		}
 		static void Send(GameObject g, string message)
 		{
-			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) if (m.enabled) Engine.Call(m, message);
+			if (g != null) foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) if (m.enabled) Engine.Call(m, message);
 		}
 
 		public static void Key(KeyCode k)

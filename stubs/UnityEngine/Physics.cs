@@ -110,7 +110,23 @@ namespace UnityEngine
 	}
 	public class Joint2D : Behaviour { public Rigidbody2D connectedBody; public bool enableCollision; public float breakForce = float.PositiveInfinity; }
 	public class AnchoredJoint2D : Joint2D { public Vector2 anchor, connectedAnchor; public bool autoConfigureConnectedAnchor = true; }
-	public class SpringJoint2D : AnchoredJoint2D { public float distance = 1, frequency = 1, dampingRatio; public bool autoConfigureDistance = true; }
+	/// <summary>Pulls its body's anchor toward the connected anchor (a world point when no body is connected), to its distance, as a damped spring of its frequency.</summary>
+	public class SpringJoint2D : AnchoredJoint2D
+	{
+		public float distance = 1, frequency = 1, dampingRatio;
+		public bool autoConfigureDistance = true;
+		internal void Pull(float dt)
+		{
+			Rigidbody2D body = GetComponent<Rigidbody2D>();
+			if (!enabled || !gameObject.activeInHierarchy || body == null || body.isKinematic || !body.simulated) return;
+			Vector2 to = connectedBody != null ? (Vector2)connectedBody.transform.TransformPoint(connectedAnchor) : connectedAnchor;
+			Vector2 d = (Vector2)transform.TransformPoint(anchor) - to;
+			float len = d.magnitude, w = 2 * Mathf.PI * (frequency > 0 ? frequency : 1 / dt);
+			Vector2 stretch = len > 1e-5f ? d - d / len * distance : Vector2.zero;
+			// implicit: steady at any frame length
+			body.velocity = (body.velocity - stretch * w * w * dt) / (1 + 2 * dampingRatio * w * dt + w * w * dt * dt);
+		}
+	}
 	public class DistanceJoint2D : AnchoredJoint2D { public float distance = 1; public bool maxDistanceOnly, autoConfigureDistance = true; }
 	public class HingeJoint2D : AnchoredJoint2D { public bool useMotor; }
 	public class Rigidbody : Component { public Vector3 velocity; public bool isKinematic, useGravity = true; public void AddForce(Vector3 f) { velocity += f; } }
@@ -245,7 +261,14 @@ namespace UnityEngine
 		/// <summary>Moves the bodies, then sends Enter/Stay/Exit to both sides of each pair that begins, goes on or ends overlapping.</summary>
 		internal static void Step()
 		{
-			foreach (Rigidbody2D r in Object.FindObjectsOfType<Rigidbody2D>()) r.Integrate(Time.fixedDeltaTime);
+			SpringJoint2D[] springs = Object.FindObjectsOfType<SpringJoint2D>();
+			Rigidbody2D[] bodies = Object.FindObjectsOfType<Rigidbody2D>();
+			// in a few sub-steps, as the engine's fixed step is shorter than a frame
+			for (int i = 0; i < 4; i++)
+			{
+				foreach (SpringJoint2D j in springs) j.Pull(Time.fixedDeltaTime / 4);
+				foreach (Rigidbody2D r in bodies) r.Integrate(Time.fixedDeltaTime / 4);
+			}
 			List<Collider2D> all = All();
 			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < all.Count; i++)
@@ -257,9 +280,30 @@ namespace UnityEngine
 					if (ignored.Contains(Tuple.Create(a, b)) || ignored.Contains(Tuple.Create(b, a))) continue;
 					if (Touching(a, b)) now.Add(Tuple.Create(a, b));
 				}
+			foreach (var p in now) if (!p.Item1.isTrigger && !p.Item2.isTrigger) Separate(p.Item1, p.Item2);
 			foreach (var p in now) Send(p, contacts.Contains(p) ? "Stay" : "Enter");
 			foreach (var p in contacts.Where(p => !now.Contains(p)).ToList()) if (p.Item1 != null && p.Item2 != null) Send(p, "Exit");
 			contacts = now;
+		}
+		static bool Moves(Rigidbody2D r) { return r != null && !r.isKinematic && r.simulated; }
+		/// <summary>Solid contact: the moving bodies are pushed out along the shorter overlap and lose their velocity into each other.</summary>
+		static void Separate(Collider2D a, Collider2D b)
+		{
+			Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+			if (!Moves(ra) && !Moves(rb)) return;
+			Bounds p = a.bounds, q = b.bounds;
+			float dx = Math.Min(p.max.x, q.max.x) - Math.Max(p.min.x, q.min.x), dy = Math.Min(p.max.y, q.max.y) - Math.Max(p.min.y, q.min.y);
+			if (dx <= 0 || dy <= 0) return;
+			Vector2 n = dx < dy ? new Vector2(p.center.x < q.center.x ? -dx : dx, 0) : new Vector2(0, p.center.y < q.center.y ? -dy : dy);
+			float share = Moves(ra) && Moves(rb) ? 0.5f : 1;
+			foreach (var side in new[] { Tuple.Create(ra, n), Tuple.Create(rb, -n) })
+			{
+				if (!Moves(side.Item1)) continue;
+				Vector2 push = side.Item2 * share, dir = push.normalized;
+				side.Item1.transform.position += (Vector3)push;
+				float into = Vector2.Dot(side.Item1.velocity, dir);
+				if (into < 0) side.Item1.velocity -= dir * into;
+			}
 		}
 		static void Send(Tuple<Collider2D, Collider2D> p, string phase)
 		{

@@ -248,7 +248,12 @@ namespace UnityEngine
 			if (!pressed && mouse[button]) mouseUp[button] = true;
 			mouse[button] = pressed;
 		}
-		public static void SetTouches(params Touch[] t) { touchList = t.ToList(); }
+		/// <summary>The fingers on the screen; the first also drives mouse button 0, as the engine simulates the mouse from touches.</summary>
+		public static void SetTouches(params Touch[] t)
+		{
+			touchList = t.ToList();
+			if (t.Length > 0) SetMouse(0, t[0].phase != TouchPhase.Ended && t[0].phase != TouchPhase.Canceled, t[0].position);
+		}
 		internal static void EndFrame()
 		{
 			down.Clear(); up.Clear(); inputString = "";
