@@ -23,6 +23,8 @@ namespace Game.Tests
 		protected static void Touch(GameObject g) { Host.Touch(g); }
 		protected static void Type(string name, string text) { Host.Command("type " + name + " " + text); }
 		protected static GameObject Named(string name) { return Host.Named(name); }
+		/// <summary>The Player's commands, a line each, as a child gives them (tap, touch, drag, hold, key, wait...).</summary>
+		protected static void Do(params string[] commands) { foreach (string c in commands) Host.Command(c); }
 
 		/// <summary>Runs frames until done, for at most 10 s of real time (what the game does on threads takes real time).</summary>
 		protected static void RunUntil(Func<bool> done)
