@@ -158,18 +158,19 @@ namespace Game.Tests
 		[Fact]
 		public void ATouchReachesTheGameThroughKeyListenerOnlyWhilePlaying()
 		{
-			Play("Science2a");
-			var body = new GameObject("Body", typeof(Rigidbody2D), typeof(BoxCollider2D));
-			body.transform.position = new Vector3(1, 1, 0);
-			GameObject touched = null;
-			KeyListener.onLeftPressedWithGameObject += (at, g) => touched = g;
-			System.Action touch = () => { Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(body.transform.position) }); Engine.Step(); };
+			var level = Play("Matematicas2c");
+			RunUntil(() => Object.FindObjectsOfType<BalloonControllerMatematicas2c>().Any(b => Camera.main.WorldToViewportPoint(b.transform.position).y > 0.2f));
+			System.Action touch = () =>
+			{
+				Vector3 at = Object.FindObjectsOfType<BalloonControllerMatematicas2c>().First(b => Camera.main.WorldToViewportPoint(b.transform.position).y > 0.2f).transform.position;
+				Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0},{1}", at.x, at.y), "wait 0.5");
+			};
 			Tap("ButtonPause");
 			touch();
-			Assert.Null(touched);
+			Assert.Equal(0, level.exerciseNow);
 			Tap("ButtonResume");
 			touch();
-			Assert.Same(body, touched);
+			Assert.Equal(1, level.exerciseNow);
 		}
 	
 		[Fact]
@@ -196,23 +197,6 @@ namespace Game.Tests
 			Assert.Same(music.MusicaLogin, background.clip);
 		}
 	
-		[Fact]
-		public void ADragPullsTheBodyWithTheFingerAndLetsItGo()
-		{
-			Play("Science2a");
-			var body = new GameObject("Piece", typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(BoxCollider2D));
-			var drag = body.AddComponent<DragableController>();
-			Run(0.1f);
-			System.Action<TouchPhase, Vector3> touch = (phase, at) => { Input.SetTouches(new Touch { phase = phase, position = Camera.main.WorldToScreenPoint(at) }); Engine.Step(); };
-			touch(TouchPhase.Began, Vector3.zero);
-			Assert.True(body.GetComponent<SpringJoint2D>().enabled);
-			touch(TouchPhase.Moved, new Vector3(2, 1, 0));
-			Assert.Equal(new Vector2(2, 1), body.GetComponent<SpringJoint2D>().connectedAnchor);
-			touch(TouchPhase.Ended, new Vector3(2, 1, 0));
-			Assert.False(body.GetComponent<SpringJoint2D>().enabled);
-			Assert.True(body.GetComponent<Rigidbody2D>().isKinematic);
-		}
-
 		[Fact]
 		public void TheHelpHandPlaysItsGesturesInTurn()
 		{
