@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The catalogue of the games and the game, subject and course chosen in the menus. The catalogue
-/// is Resources/Games.txt, a line a game: id;Configtitle;Configscenegame;subject;course, with the
-/// subject as numbered in Asignaturas and the course as in Cursos.
+/// is Resources/Games.txt, a line a game: id;Configtitle;Configscenegame;subject;course;NameFreemium;
+/// NameFreemiumEn;IconFreemium, with the subject as numbered in Asignaturas and the course as in Cursos.
 /// </summary>
 public class GamesManager
 {
@@ -79,7 +79,7 @@ public class GamesManager
 		foreach (string line in catalogue.text.Split('\n'))
 		{
 			string[] fields = line.Trim().Split(';');
-			if (fields.Length < 5)
+			if (fields.Length < 8)
 				continue;
 			ObjectJuego game = new ObjectJuego();
 			game.Configgameid = int.Parse(fields[0]);
@@ -87,6 +87,10 @@ public class GamesManager
 			game.Configscenegame = fields[2];
 			game.Configsubject = int.Parse(fields[3]);
 			game.Configcourse = int.Parse(fields[4]);
+			game.Configcoursetitle = GetCourseSystem(game.Configcourse);
+			game.NameFreemium = fields[5];
+			game.NameFreemiumEn = fields[6];
+			game.IconFreemium = fields[7];
 			myListSystemGames.Add(game);
 		}
 	}
