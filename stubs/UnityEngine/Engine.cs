@@ -40,7 +40,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
-			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload(); Caching.CleanCache(); Application.platform = RuntimePlatform.LinuxPlayer;
+			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload(); Caching.CleanCache(); Application.platform = RuntimePlatform.WindowsEditor;
 			SceneManager.active = new SceneManagement.Scene();
 		}
 
