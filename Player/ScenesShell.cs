@@ -34,6 +34,7 @@ namespace Player
 			games.titleTop = Text("TextTitleTop", info);
 			games.noGamesText = Text("TextNoGames", info).gameObject;
 			games.listViewInfo = ListView("ListViewInfo", info, "Prefabs/Shell/ItemGame");
+			SubjectButtons(games);
 			Btn("ButtonCloseInfo", info, games.OnClickClose);
 			info.SetActive(false);
 
@@ -212,6 +213,7 @@ namespace Player
 			var shop = Get<ButtonShopControllerSceneLevel>(Obj("ButtonShopController", canvas, typeof(ButtonShopControllerSceneLevel)));
 			shop.cameraControllerGamesSelectLevel = gates;
 			levels.buttonShopControllerSceneLevel = shop;
+			shop.geButtonBuy = Btn("ButtonBuy", canvas, shop.ShowAlertShop).gameObject;
 			var buttons = new ButtomControllerGamesSelectLevel[5];
 			for (int l = 1; l <= 5; l++)
 			{
@@ -306,6 +308,7 @@ namespace Player
 			info.titleTop = levels.geTitleGame;
 			info.noGamesText = Text("TextNoGames", levels.gePanelInfo).gameObject;
 			info.listViewInfo = ListView("ListViewInfo", levels.gePanelInfo, "Prefabs/Shell/ItemGame");
+			SubjectButtons(info);
 			Btn("ButtonCloseInfo", levels.gePanelInfo, info.OnClickClose);
 			levels.gePanelInfo.SetActive(false);
 			levels.geButtonInfo = Btn("ButtonInfo", canvas, levels.OnClickInfo).gameObject;
@@ -369,6 +372,16 @@ namespace Player
 			var g = Obj(name, parent, typeof(TextMesh));
 			if (key != null) Get<TextLanguage>(Add(g, typeof(TextLanguage))).keyText = key;
 			return Get<TextMesh>(g);
+		}
+		/// <summary>The games info's subject buttons (ButtonInfoIngles, ...): a tap lists that subject's games, a second tap all.</summary>
+		static void SubjectButtons(PanelInfoSceneLevels info)
+		{
+			info.buttonsList = new Image[4];
+			for (int s = 1; s <= 4; s++)
+			{
+				int subject = s;
+				info.buttonsList[s - 1] = Get<Image>(Btn("ButtonInfo" + (GamesManager.Asignaturas)s, info.gameObject, () => info.OnClickSubject(subject)).gameObject);
+			}
 		}
 		/// <summary>A camera position at that height.</summary>
 		static GameObject Marker(string name, GameObject parent, float y)

@@ -83,7 +83,11 @@ namespace Game.Tests
 			Boot();
 			Player.Host.Touch(Named("CartelMasJuegosLogin"));
 			Assert.Equal(Lt("infoAll"), Shown("TextTitleTop"));
+			Assert.Equal("Los nombres", Shown("ListViewInfo item at (0)"));
 			Assert.Null(GameObject.Find("PanelLogin"));
+			Tap("ButtonInfoMatematicas");
+			Assert.Equal("Matemáticas", Shown("TextTitleTop"));
+			Assert.Equal("Primeras sumas", Shown("ListViewInfo item at (0)"));
 			Tap("ButtonCloseInfo");
 			Assert.NotNull(GameObject.Find("PanelLogin"));
 		}
@@ -205,6 +209,14 @@ namespace Game.Tests
 			RunTo("SceneLevels");
 			Assert.Equal("Ingles2b", GamesManager.getInstance().myGameSelect.Configtitle);
 			Assert.Contains(Requests, r => r.Path == "/api/JugadasJson" && r.Query["slug"] == "Ingles2b");
+			int bundles = Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/"));
+			Tap("ButtonBack");
+			RunTo("SceneMain");
+			Tap("ButtonCourse2"); // downloaded: it opens at once
+			Assert.Null(GameObject.Find("ButtonAlertOption1"));
+			Run(3.5f);
+			Assert.NotNull(GameObject.Find("ButtonSubjectIngles"));
+			Assert.Equal(bundles, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/")));
 		}
 
 		[Fact]
@@ -218,6 +230,7 @@ namespace Game.Tests
 			Assert.Equal("spriteLaurelSilver", Named("ButtonLevel2/GELaurel").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Null(Named("ButtonLevel3/GELaurel").GetComponent<SpriteRenderer>().sprite);
 			Assert.Equal("1 / 4", Shown("MedalGold"));
+			Assert.Equal("Los números", Shown("TextTitleGame"));
 			Tap("ButtonDifficulty3");
 			Assert.Equal(2, GamesManager.getInstance().myGameSelect.ConfiggameDifficulty);
 			Tap("ButtonLevel4");
