@@ -47,6 +47,16 @@ public class AlertNotifications : MonoBehaviour, MenuAlertsUIInterface, WebServi
     {
         objectMessage = objectMessageAux;
         innerText.text = objectMessage.Title;        
+        // An invitation (type 1) or a challenge (type 2) asks for its answer; any other message is marked as read.
+        if (objectMessage.TypeMessage == 1 || objectMessage.TypeMessage == 2)
+        {
+            string question = LTController.getInstance().getText(objectMessage.TypeMessage == 1 ? "alertInviteFriendNotification" : "alertChallengeNotification").Replace("$_User", objectMessage.SenderUserName);
+            MenuAlertsUI.getInstance().ShowAlert2Buttons(question, LTController.getInstance().getText("buttonYes"), LTController.getInstance().getText("buttonNo"), this, objectMessage.TypeMessage == 1 ? alertOperationInviteFriendNotification : alertOperationRequestChallengerFriendNotification);
+        }
+        else
+        {
+            WebServiceController.getInstance().PostMessageAsReaded(objectMessage.IdMessage, this);
+        }
 
         LeanTween.cancel(this.gameObject);
         LeanTween.move(this.gameObject.GetComponent<RectTransform>(), new Vector3(0, 0, 0), 0.6f).setEase(LeanTweenType.easeOutCubic);        

@@ -171,6 +171,12 @@ public class CanvasSceneLevels : MonoBehaviour, MenuAlertsUIInterface, JugadasLe
 
         SetGameLogo();
 
+        // The child's messages are listed; Request shows each unread one.
+        if (SystemConfig.getInstance().modeCompile == SystemConfig.ModeCompile.GameCenter)
+        {
+            WebServiceController.getInstance().GetListMessages(PlayerController.getInstance().dataSystem._enanoActual.Id, this);
+        }
+
         Transform contentTitle = geTitleGame.transform.parent;
         Vector2 offsetMaxTitle = contentTitle.GetComponent<RectTransform>().offsetMax;
 
@@ -791,6 +797,18 @@ public class CanvasSceneLevels : MonoBehaviour, MenuAlertsUIInterface, JugadasLe
 
 		switch (operation)
 		{
+		case WebServiceController.SIOperation_GetListMessages:
+			if (HTTP_StatusCode == 200)
+			{
+				foreach (ObjectMessage message in (List<ObjectMessage>)myobject)
+				{
+					if (!message.Readed)
+					{
+						MenuAlertsUI.getInstance().ShowAlertNotification(message, null, -1);
+					}
+				}
+			}
+			break;
 		// 17 is the reply to PostStartBattle. A 200 starts the level, and a 402 means the battle
 		// already exists.
 		case 17:

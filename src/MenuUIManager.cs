@@ -32,6 +32,13 @@ public class MenuUIManager : MonoBehaviour, LTInterface, WebServiceInterface {
 		}
 	}
 
+	// The child's messages are listed; Request shows each unread one.
+	void Start () {
+		if (SystemConfig.getInstance ().modeCompile == SystemConfig.ModeCompile.GameCenter) {
+			WebServiceController.getInstance ().GetListMessages (PlayerController.getInstance ().dataSystem._enanoActual.Id, this);
+		}
+	}
+
 	/// <summary>
 	/// Shows only the panel asked for (none for NuevaMedalla). With saveLast the panel being left
 	/// is kept for VolverDesdeMedalla.
@@ -111,5 +118,12 @@ public class MenuUIManager : MonoBehaviour, LTInterface, WebServiceInterface {
 	}
 
 	public void Request (object myobject, int operation, int HTTP_StatusCode) {
+		if (operation == WebServiceController.SIOperation_GetListMessages && HTTP_StatusCode == 200) {
+			foreach (ObjectMessage message in (System.Collections.Generic.List<ObjectMessage>)myobject) {
+				if (!message.Readed) {
+					MenuAlertsUI.getInstance ().ShowAlertNotification (message, null, -1);
+				}
+			}
+		}
 	}
 }

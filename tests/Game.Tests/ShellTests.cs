@@ -13,13 +13,13 @@ namespace Game.Tests
 		static string Alert { get { return Named("TextAlertDescription").GetComponent<Text>().text; } }
 		static string Lt(string key) { return LTController.getInstance().getText(key); }
 		static string Shown(string name) { return Named(name).GetComponentInChildren<Text>().text; }
-		static void RunTo(string scene) { RunUntil(() => Scene == scene); Run(0.5f); }
+		internal static void RunTo(string scene) { RunUntil(() => Scene == scene); Run(0.5f); }
 		static int first;
 		/// <summary>What the server stand-in (shared by the tests) received since this test booted the app.</summary>
 		static System.Collections.Generic.List<global::Server.Request> Requests { get { lock (Server) return Server.Requests.Skip(first).ToList(); } }
 
 		/// <summary>The app boots, its cover leads to the login and, with a user and password, on.</summary>
-		static void Boot(string user = null, string password = null, string next = null)
+		internal static void Boot(string user = null, string password = null, string next = null)
 		{
 			lock (Server) first = Server.Requests.Count;
 			Load("SceneLoad");
@@ -34,7 +34,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the main menu to a game's levels screen: the course downloaded (a subscriber is asked at once for its own) and opened, the subject, the game.</summary>
-		static void ToLevels(string subject, int game, int course = 2)
+		internal static void ToLevels(string subject, int game, int course = 2)
 		{
 			if (GameObject.Find("ButtonAlertOption1") == null) Tap("ButtonCourse" + course);
 			Tap("ButtonAlertOption1");

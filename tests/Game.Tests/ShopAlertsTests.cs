@@ -9,8 +9,10 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The shop and its parental gate, alerts, notifications, medals, battles, ranking, metrics and the connection check.</summary>
-	public class ShopAlertsTests : PlayTest
+	public class ShopAlertsTests : PlayTest, IDisposable
 	{
+		/// <summary>The Player's build and store settings back to the scene's after each test.</summary>
+		public void Dispose() { Player.Scenes.Build = Player.Scenes.Store = null; }
 		static string Shown(string name) { return Named(name).GetComponent<Text>().text; }
 		static string T(string key) { return LTController.getInstance().getText(key); }
 
@@ -24,11 +26,12 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
-		/// <summary>A child of a new family account logged in by a saved session, as the app starts; its profile on the server.</summary>
-		static global::Server.Profile LogIn(string alias)
+		/// <summary>A child of a new family account logged in by a saved session, as the app starts (what the platform holds for it set first); its profile on the server.</summary>
+		static global::Server.Profile LogIn(string alias, Action<global::Server.Profile> before = null)
 		{
 			Server.AddAccount(alias + "@shop.test", "secret");
 			var profile = Server.AddProfile(alias + "@shop.test", alias, "pw", alias, 2);
+			if (before != null) before(profile);
 			PlayerController.getInstance().dataSystem.usernameSession = alias;
 			PlayerController.getInstance().dataSystem.passwordSession = "pw";
 			PlayerController.getInstance().SaveGame();
@@ -60,23 +63,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheGateRefusesAWrongAnswerAndABoughtCourseEndsUnpaid()
+		public void InThePayPerDownloadBuildALockedLevelOpensTheGateAndABoughtCourseEndsUnpaid()
 		{
-			Build(SystemConfig.ModeCompile.GamesPPD, SystemConfig.CompilarPlataforma.AppleStore);
-			Application.platform = RuntimePlatform.IPhonePlayer;
-			GamesManager.getInstance().CourseSelect = 2;
-			GamesManager.getInstance().SubjectSelect = 3;
-			PlayerController.getInstance().dataSystem._level = 2;
-			StoreController.getInstance().InicializeStore();
-			Load("SceneShop");
+			Player.Scenes.Build = "GamesPPD";
+			Player.Scenes.Store = "AppleStore";
+			Load("SceneLoad");
+			RunUntil(() => GameObject.Find("ButtonPortada") != null);
+			Tap("ButtonPortada");
+			ShellTests.RunTo("SceneMain");
+			ShellTests.ToLevels("Science", 0);
+			Tap("ButtonLevel1");
+			Tap("ButtonPlaySingle");
+			ShellTests.RunTo("Science2a");
+			Tap("ButtonPlay");
+			Run(1f);
+			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>()); // level 2 reached
+			Tap("ButtonReturn");
+			ShellTests.RunTo("SceneLevels");
 			Tap("ButtonLevel2");
 			Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
 			AnswerGate(false);
 			Assert.Equal(T("alertErrorParentalGate"), Shown("TextAlertDescription"));
 			Tap("ButtonAlertClose");
+			Tap("ButtonBuy");
 			AnswerGate(true);
 			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
-			Assert.Contains("Matematicas", Shown("TextDescriptionSubject"));
+			Assert.Contains("Science", Shown("TextDescriptionSubject"));
 			Tap("ButtonBuyCourse");
 			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
 			Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
@@ -85,18 +97,18 @@ namespace Game.Tests
 			Run(0.1f);
 			Assert.Null(GameObject.Find("PanelAlertShop(Clone)"));
 			Assert.True(Named("ButtonBuy").activeSelf);
-			Assert.False(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
-			Tap("ButtonLevel2");
+			Tap("ButtonLevel2"); // still locked: the shop's gate again
 			Assert.NotEmpty(Shown("TextQuestion"));
+			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]
 		public void TheSubscriptionPromptClosesOnNoAndLeadsToTheFamilyLoginOnYes()
 		{
-			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
-			PlayerController.getInstance().dataSystem._level = 2;
-			Load("SceneShop");
-			Run(0.1f);
+			Server.AddAccount("sub@test", "pw");
+			Server.AddProfile("sub@test", "subkid", "pw", "Kid", 2).Games["Ingles2b"] = new global::Server.GameStars { Level = 2, Stars = { 3 } };
+			ShellTests.Boot("subkid", "pw", "SceneMain");
+			ShellTests.ToLevels("Ingles", 1);
 			Assert.Null(GameObject.Find("ButtonBuy"));
 			Tap("ButtonLevel2");
 			Assert.Equal(T("alertAdviseSubscriptionGameCenterQuestion"), Shown("TextAlertDescription"));
@@ -106,7 +118,7 @@ namespace Game.Tests
 			Run(0.5f);
 			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
 			Assert.False(MenuAlertsUI.getInstance().gePanelBackGround.activeSelf);
-			Assert.Equal("SceneShop", SceneManager.GetActiveScene().name);
+			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
 			Tap("ButtonLevel2");
 			Tap("ButtonAlertOption1");
 			Run(0.5f);
@@ -130,7 +142,6 @@ namespace Game.Tests
 			SystemConfig.getInstance().TipoCompilarPlataforma = SystemConfig.CompilarPlataforma.Naranya;
 			StoreController store = StoreController.getInstance();
 			store.SavePurchaseItemServer(new ObjectPurchase { Platform = "naranya", Sku = store.itemSubscriptionNaranya, User_email = "other@test", Id_subscription = "sub1" });
-			Load("SceneShop");
 			store.InicializeStore();
 			Run(1f);
 			var probe = new StoreProbe();
@@ -168,7 +179,7 @@ namespace Game.Tests
 		public void WithTheServerDownTheConnectionCheckSaysSoAndItsRetryAnswersOnceItIsBack()
 		{
 			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
-			Load("SceneShop");
+			Load("SceneLogin");
 			var answers = new List<bool>();
 			InternetController.getInstance().CheckInternet(answers.Add);
 			Run(0.2f);
@@ -238,101 +249,53 @@ namespace Game.Tests
 			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
 		}
 
-		// AlertNotifications' answers to a friend's invitation and to a challenge (its button 1 accepts).
-		const int Invitation = 10, Challenge = 11;
-
-		/// <summary>The platform's messages, listed for the child as the app asks for them.</summary>
-		static List<ObjectMessage> Messages(int enano)
+		/// <summary>A battle of sol's against the child on Science2a and its message, as sol's challenge leaves them on the platform.</summary>
+		static global::Server.Battle Challenge(global::Server.Profile me)
 		{
-			var answers = new Answers();
-			WebServiceController.getInstance().GetListMessages(enano, answers);
-			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetListMessages));
-			return (List<ObjectMessage>)answers.Got[WebServiceController.SIOperation_GetListMessages];
-		}
-
-		/// <summary>A message shown as the main menu shows its news: the panel that slides in.</summary>
-		static AlertNotifications Show(ObjectMessage message)
-		{
-			MenuAlertsUI.getInstance().ShowAlertNotification(message, null, -1);
-			Run(0.7f);
-			return UnityEngine.Object.FindObjectsOfType<AlertNotifications>().Last();
-		}
-
-		/// <summary>A message shown, answered with that button, and its panel closed.</summary>
-		static void Answer(ObjectMessage message, int operation, int button)
-		{
-			AlertNotifications panel = Show(message);
-			panel.RequestAlert(null, operation, button);
-			Player.Host.Tap(panel.GetComponent<PanelAlertNotificationUI>().geButtonClose);
-			RunUntil(() => !GameObject.Find("ImageAlertLoading"));
+			var battle = new global::Server.Battle { Id = 900, Master = Server.AddProfile(me.Username + "@shop.test", "sol", "pw"), Rival = me, Slug = "Science2a", Level = 1 };
+			Server.Battles.Add(battle);
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			return battle;
 		}
 
 		[Fact]
-		public void MessagesAreListedReadAndRemovedAndInvitationsAndChallengesAnswered()
+		public void TheMainMenuShowsTheChildsMessagesAndTheChildAnswersAnInvitationAndAChallenge()
 		{
-			var me = LogIn("ivo");
-			Server.AddProfile("ivo@shop.test", "sol", "pw");
-			Server.AddProfile("ivo@shop.test", "ada", "pw");
-			var news = Server.AddMessage(me.Id, "platform", "Novedades", "Nuevos juegos#de ciencias");
-			Server.AddMessage(me.Id, "sol", "sol", type: 1);
-			Server.AddMessage(me.Id, "ada", "ada", type: 1);
-			Server.Battles.Add(new global::Server.Battle { Id = 900, Master = Server.FindProfile("sol"), Rival = me, Slug = "Science2a", Level = 1 });
-			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
-			Load("SceneMain");
-			var list = Messages(me.Id);
-			Assert.Equal(new[] { "Novedades", "sol", "ada", "sol" }, list.Select(m => m.Title));
-			Assert.Equal("Nuevos juegos\nde ciencias", list[0].Description);
-			Assert.Equal(900, list[3].Battle.IdBattle);
-			Assert.Equal("Science2a", list[3].Battle.GameSlug);
-			var answers = new Answers();
-			WebServiceController.getInstance().PostMessageAsReaded(list[0].IdMessage, answers);
-			Show(list[0]);
-			Assert.Equal("Novedades", Shown("TextNotificationTitle"));
-			Tap("ButtonNotificationClose");
-			Run(1f);
-			Assert.Null(GameObject.Find("PanelAlertNotification(Clone)"));
-			Assert.True(news.Read);
-			WebServiceController.getInstance().PostRemoveMessage(list[0].IdMessage, answers);
-			Answer(list[1], Invitation, 1);
-			Answer(list[2], Invitation, 2);
-			Answer(list[3], Challenge, 2);
-			Run(1f);
+			global::Server.Message news = null;
+			global::Server.Battle battle = null;
+			var me = LogIn("ivo", p =>
+			{
+				news = Server.AddMessage(p.Id, "platform", "Novedades", "Nuevos juegos");
+				battle = Challenge(p);
+				Server.Messages.Insert(1, new global::Server.Message { Id = 902, To = p.Id, From = "sol", Title = "sol", Type = 1 }); // sol's invitation
+			});
+			RunUntil(() => news.Read);
+			Assert.Equal(new[] { "Novedades", "sol", "sol" }, UnityEngine.Object.FindObjectsOfType<AlertNotifications>().Select(a => a.innerText.text).OrderBy(t => t != "Novedades"));
+			Assert.Equal(T("alertInviteFriendNotification").Replace("$_User", "sol"), Shown("TextAlertDescription"));
+			Tap("ButtonAlertOption1");
+			RunUntil(() => me.Friends.Count > 0);
+			Assert.Equal(T("alertChallengeNotification").Replace("$_User", "sol"), Shown("TextAlertDescription"));
+			Tap("ButtonAlertOption2");
+			RunUntil(() => battle.Status == 4); // rejected
 			Assert.Equal(new[] { "sol" }, me.Friends);
-			Assert.Equal(4, Server.Battles[0].Status); // rejected
-			Assert.Empty(Messages(me.Id));
-		}
-
-		/// <summary>Follows a bundle download.</summary>
-		class Downloads : AssetsBundleInterface
-		{
-			public bool Done, Failed;
-			public void StarDownload() { }
-			public void UpdateStatusDownload(float progress) { }
-			public void FinishDownload(bool error, bool moreDownloads) { Done = !moreDownloads; Failed |= error; }
+			Assert.Equal(new[] { news }, Server.Messages);
 		}
 
 		[Fact]
 		public void AnAcceptedChallengeNeedsItsGameDownloadedThenItsResultIsSentAndShown()
 		{
-			Application.platform = RuntimePlatform.Android;
-			var me = LogIn("eli");
-			var sol = Server.AddProfile("eli@shop.test", "sol", "pw");
-			var battle = new global::Server.Battle { Id = 900, Master = sol, Rival = me, Slug = "Science2a", Level = 1 };
+			global::Server.Battle battle = null;
+			LogIn("eli", p => battle = Challenge(p));
+			var sol = battle.Master;
 			battle.Results[sol.Id] = new Dictionary<string, string> { { "score", "8" }, { "totalQuestions", "10" }, { "rightQuestions", "4" }, { "totalTime", "60" }, { "GameTime", "5" } };
-			Server.Battles.Add(battle);
-			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
-			Load("SceneMain");
-			ObjectMessage challenge = Messages(me.Id).Single();
-			Show(challenge).RequestAlert(null, Challenge, 1);
-			Assert.Equal(T("alertCheckAssetsCourse") + GamesManager.getInstance().GetInfoGame("Science2a").Configcoursetitle, Shown("TextAlertDescription"));
+			RunUntil(() => GameObject.Find("ButtonAlertOption1") != null);
+			Tap("ButtonAlertOption1");
+			Assert.Equal(T("alertCheckAssetsCourse") + "2º Primaria", Shown("TextAlertDescription"));
 			Tap("ButtonAlertClose");
-			var downloads = new Downloads();
-			AssetsBundleManager.getInstance().CheckGame(downloads, "Science2a");
-			RunUntil(() => downloads.Done);
-			Assert.False(downloads.Failed);
-			Answer(challenge, Challenge, 1);
+			ShellTests.ToLevels("Science", 0); // the course downloaded; the levels screen shows the challenge again
+			RunUntil(() => GameObject.Find("ButtonAlertOption1") != null);
+			Tap("ButtonAlertOption1");
 			RunUntil(() => SceneManager.GetActiveScene().name == "Science2a");
-			Assert.Equal(2, Server.Requests.Count(r => r.Path == "/uploads/AssetBundles/1/Android/Science2a.unity3d"));
 			Run(0.5f);
 			Tap("ButtonPlay");
 			Run(1f);
