@@ -152,10 +152,12 @@ namespace Player
 
 	public static class Program
 	{
-		/// <summary>Starts the game at its first scene and plays the input lines; PLAYER_DATA names the saved-data folder.</summary>
+		/// <summary>Starts the game at its first scene and plays the input lines; PLAYER_DATA names the saved-data folder, PLAYER_BUILD and PLAYER_STORE the build and store.</summary>
 		public static int Main(string[] args)
 		{
 			string data = Environment.GetEnvironmentVariable("PLAYER_DATA") ?? Path.Combine(Path.GetTempPath(), "game-player");
+			Scenes.Build = Environment.GetEnvironmentVariable("PLAYER_BUILD");
+			Scenes.Store = Environment.GetEnvironmentVariable("PLAYER_STORE");
 			Host.Setup(data);
 			Host.Load(Host.FirstScene);
 			string line;

@@ -12,6 +12,9 @@ namespace Player
 	/// </summary>
 	public static partial class Scenes
 	{
+		/// <summary>SceneLoad's build (modeCompileAux) and store (CompilarPlataforma) by name, as the Player's settings give them; null keeps the scene's.</summary>
+		public static string Build, Store;
+
 		public static readonly string[] Order = { "SceneLoad", "SceneLogin", "SceneManagerProfile", "SceneMain", "SceneLevels" };
 
 		public static Action Get(string name)
@@ -40,10 +43,14 @@ namespace Player
 			load.modeDeveloper = true;
 			load.languageAppForced = SystemLanguage.Unknown;
 			load.versionAppAssetsBundle = "1";
+			if (Build != null) load.modeCompileAux = (SystemConfig.ModeCompile)Enum.Parse(typeof(SystemConfig.ModeCompile), Build);
+			if (Store != null) load.CompilarPlataforma = (SystemConfig.CompilarPlataforma)Enum.Parse(typeof(SystemConfig.CompilarPlataforma), Store);
+			if (load.CompilarPlataforma == SystemConfig.CompilarPlataforma.AppleStore) Application.platform = RuntimePlatform.IPhonePlayer; // an App Store build runs on an iPhone
 			load.canvasPortada = cover;
 			load.soundManager = Get<AudioManager>(sound);
 			Get<UnityEngine.UI.Button>(Obj("ButtonPortada", cover, typeof(UnityEngine.UI.Button))).onClick.AddListener(() => load.ShowPortada(false));
 			cover.SetActive(false);
+			Obj("MembershipBridge", (Transform)null, typeof(MembershipBridge)); // an operator's subscription bridge
 		}
 	}
 }

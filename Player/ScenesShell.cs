@@ -283,6 +283,7 @@ namespace Player
 			for (int p = 0; p < 2; p++) Text("TextTitleLevel", Obj("Title", Obj("PopupModeGame" + p, levels.gePanelModeGame)));
 			Btn("ButtonPlaySingle", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickPlayGameModeGame);
 			Btn("ButtonPlayChallenge", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickShowPanelFriendsChallenge);
+			Btn("ButtonPlaySingle", levels.gePanelModeGame.transform.GetChild(1).gameObject, levels.OnClickPlayGameModeGame); // the Freemium and pay-per-download builds' popup
 			Btn("ButtonCloseModeGame", levels.gePanelModeGame, levels.OnClickClosePanelModeGame);
 			levels.gePanelModeGame.SetActive(false);
 			levels.geLabelActualLevel = Obj("LabelActualLevel", Obj("PanelLevel", canvas));
@@ -298,6 +299,8 @@ namespace Player
 			levels.gePanelFirendsModeChallenge.SetActive(false);
 
 			levels.gePanelLanguage = Obj("PanelLanguage", canvas);
+			levels.contentLanguageButtons = Obj("ContentLanguages", levels.gePanelLanguage).transform; // the Freemium build's language buttons
+			levels.prefabLanguageButton = (GameObject)Resources.Load("Prefabs/Shell/ItemLanguage");
 			levels.gePanelLanguage.SetActive(false);
 			levels.geButtonLanguage = Btn("ButtonLanguage", canvas, levels.ShowPanelLanguage).gameObject;
 			levels.gePanelInfo = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels));
@@ -410,6 +413,14 @@ namespace Player
 			Text("TextName", root);
 			Text("TextSubject", root);
 			Obj("ImageIcon", root, typeof(Image));
+		}
+		/// <summary>A language button of the levels screen: its highlight and its name (children 0 and 1).</summary>
+		static void Prefabs_Shell_ItemLanguage(GameObject root)
+		{
+			var selector = Get<LanguageButtonSelector>(Add(root, typeof(Image), typeof(Button), typeof(LanguageButtonSelector)));
+			Obj("ImageLanguage", root, typeof(Image));
+			Obj("TextLanguage", root, typeof(Text), typeof(Outline));
+			Get<Button>(root).onClick.AddListener(selector.ClickedButton);
 		}
 		/// <summary>A row of the friends to challenge: its highlight, name, school and avatar (children 0 to 3).</summary>
 		static void Prefabs_Shell_ItemFriend(GameObject root)
