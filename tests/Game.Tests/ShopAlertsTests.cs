@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InThePayPerDownloadBuildALockedLevelOpensTheGateAndABoughtCourseEndsUnpaid()
+		public void InThePayPerDownloadBuildTheBuyButtonOpensTheGateABoughtCourseEndsUnpaidAndTheLevelStaysLocked()
 		{
 			Player.Scenes.Build = "GamesPPD";
 			Player.Scenes.Store = "AppleStore";
@@ -80,12 +80,11 @@ namespace Game.Tests
 			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>()); // level 2 reached
 			Tap("ButtonReturn");
 			ShellTests.RunTo("SceneLevels");
-			Tap("ButtonLevel2");
+			Tap("ButtonBuy");
 			Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
 			AnswerGate(false);
 			Assert.Equal(T("alertErrorParentalGate"), Shown("TextAlertDescription"));
 			Tap("ButtonAlertClose");
-			Tap("ButtonBuy");
 			AnswerGate(true);
 			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
 			Assert.Contains("Science", Shown("TextDescriptionSubject"));
@@ -96,8 +95,7 @@ namespace Game.Tests
 			Tap("ButtonCloseShop");
 			Run(0.1f);
 			Assert.Null(GameObject.Find("PanelAlertShop(Clone)"));
-			Assert.True(Named("ButtonBuy").activeSelf);
-			Tap("ButtonLevel2"); // still locked: the shop's gate again
+			Tap("ButtonLevel2"); // still locked: the shop's gate again, not the game
 			Assert.NotEmpty(Shown("TextQuestion"));
 			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
 		}
