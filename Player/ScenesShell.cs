@@ -34,6 +34,7 @@ namespace Player
 			games.titleTop = Text("TextTitleTop", info);
 			games.noGamesText = Text("TextNoGames", info).gameObject;
 			games.listViewInfo = ListView("ListViewInfo", info, "Prefabs/Shell/ItemGame");
+			SubjectButtons(games);
 			Btn("ButtonCloseInfo", info, games.OnClickClose);
 			info.SetActive(false);
 
@@ -212,6 +213,7 @@ namespace Player
 			var shop = Get<ButtonShopControllerSceneLevel>(Obj("ButtonShopController", canvas, typeof(ButtonShopControllerSceneLevel)));
 			shop.cameraControllerGamesSelectLevel = gates;
 			levels.buttonShopControllerSceneLevel = shop;
+			shop.geButtonBuy = Btn("ButtonBuy", canvas, shop.ShowAlertShop).gameObject;
 			var buttons = new ButtomControllerGamesSelectLevel[5];
 			for (int l = 1; l <= 5; l++)
 			{
@@ -281,6 +283,7 @@ namespace Player
 			for (int p = 0; p < 2; p++) Text("TextTitleLevel", Obj("Title", Obj("PopupModeGame" + p, levels.gePanelModeGame)));
 			Btn("ButtonPlaySingle", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickPlayGameModeGame);
 			Btn("ButtonPlayChallenge", levels.gePanelModeGame.transform.GetChild(0).gameObject, levels.OnClickShowPanelFriendsChallenge);
+			Btn("ButtonPlaySingle", levels.gePanelModeGame.transform.GetChild(1).gameObject, levels.OnClickPlayGameModeGame); // the Freemium and pay-per-download builds' popup
 			Btn("ButtonCloseModeGame", levels.gePanelModeGame, levels.OnClickClosePanelModeGame);
 			levels.gePanelModeGame.SetActive(false);
 			levels.geLabelActualLevel = Obj("LabelActualLevel", Obj("PanelLevel", canvas));
@@ -296,6 +299,8 @@ namespace Player
 			levels.gePanelFirendsModeChallenge.SetActive(false);
 
 			levels.gePanelLanguage = Obj("PanelLanguage", canvas);
+			levels.contentLanguageButtons = Obj("ContentLanguages", levels.gePanelLanguage).transform; // the Freemium build's language buttons
+			levels.prefabLanguageButton = (GameObject)Resources.Load("Prefabs/Shell/ItemLanguage");
 			levels.gePanelLanguage.SetActive(false);
 			levels.geButtonLanguage = Btn("ButtonLanguage", canvas, levels.ShowPanelLanguage).gameObject;
 			levels.gePanelInfo = Obj("PanelInfoGames", canvas, typeof(PanelInfoSceneLevels));
@@ -306,6 +311,7 @@ namespace Player
 			info.titleTop = levels.geTitleGame;
 			info.noGamesText = Text("TextNoGames", levels.gePanelInfo).gameObject;
 			info.listViewInfo = ListView("ListViewInfo", levels.gePanelInfo, "Prefabs/Shell/ItemGame");
+			SubjectButtons(info);
 			Btn("ButtonCloseInfo", levels.gePanelInfo, info.OnClickClose);
 			levels.gePanelInfo.SetActive(false);
 			levels.geButtonInfo = Btn("ButtonInfo", canvas, levels.OnClickInfo).gameObject;
@@ -370,6 +376,16 @@ namespace Player
 			if (key != null) Get<TextLanguage>(Add(g, typeof(TextLanguage))).keyText = key;
 			return Get<TextMesh>(g);
 		}
+		/// <summary>The games info's subject buttons (ButtonInfoIngles, ...): a tap lists that subject's games, a second tap all.</summary>
+		static void SubjectButtons(PanelInfoSceneLevels info)
+		{
+			info.buttonsList = new Image[4];
+			for (int s = 1; s <= 4; s++)
+			{
+				int subject = s;
+				info.buttonsList[s - 1] = Get<Image>(Btn("ButtonInfo" + (GamesManager.Asignaturas)s, info.gameObject, () => info.OnClickSubject(subject)).gameObject);
+			}
+		}
 		/// <summary>A camera position at that height.</summary>
 		static GameObject Marker(string name, GameObject parent, float y)
 		{
@@ -397,6 +413,14 @@ namespace Player
 			Text("TextName", root);
 			Text("TextSubject", root);
 			Obj("ImageIcon", root, typeof(Image));
+		}
+		/// <summary>A language button of the levels screen: its highlight and its name (children 0 and 1).</summary>
+		static void Prefabs_Shell_ItemLanguage(GameObject root)
+		{
+			var selector = Get<LanguageButtonSelector>(Add(root, typeof(Image), typeof(Button), typeof(LanguageButtonSelector)));
+			Obj("ImageLanguage", root, typeof(Image));
+			Obj("TextLanguage", root, typeof(Text), typeof(Outline));
+			Get<Button>(root).onClick.AddListener(selector.ClickedButton);
 		}
 		/// <summary>A row of the friends to challenge: its highlight, name, school and avatar (children 0 to 3).</summary>
 		static void Prefabs_Shell_ItemFriend(GameObject root)

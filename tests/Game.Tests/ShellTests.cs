@@ -13,13 +13,13 @@ namespace Game.Tests
 		static string Alert { get { return Named("TextAlertDescription").GetComponent<Text>().text; } }
 		static string Lt(string key) { return LTController.getInstance().getText(key); }
 		static string Shown(string name) { return Named(name).GetComponentInChildren<Text>().text; }
-		static void RunTo(string scene) { RunUntil(() => Scene == scene); Run(0.5f); }
+		internal static void RunTo(string scene) { RunUntil(() => Scene == scene); Run(0.5f); }
 		static int first;
 		/// <summary>What the server stand-in (shared by the tests) received since this test booted the app.</summary>
 		static System.Collections.Generic.List<global::Server.Request> Requests { get { lock (Server) return Server.Requests.Skip(first).ToList(); } }
 
 		/// <summary>The app boots, its cover leads to the login and, with a user and password, on.</summary>
-		static void Boot(string user = null, string password = null, string next = null)
+		internal static void Boot(string user = null, string password = null, string next = null)
 		{
 			lock (Server) first = Server.Requests.Count;
 			Load("SceneLoad");
@@ -34,7 +34,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the main menu to a game's levels screen: the course downloaded (a subscriber is asked at once for its own) and opened, the subject, the game.</summary>
-		static void ToLevels(string subject, int game, int course = 2)
+		internal static void ToLevels(string subject, int game, int course = 2)
 		{
 			if (GameObject.Find("ButtonAlertOption1") == null) Tap("ButtonCourse" + course);
 			Tap("ButtonAlertOption1");
@@ -83,7 +83,11 @@ namespace Game.Tests
 			Boot();
 			Player.Host.Touch(Named("CartelMasJuegosLogin"));
 			Assert.Equal(Lt("infoAll"), Shown("TextTitleTop"));
+			Assert.Equal("Los nombres", Shown("ListViewInfo item at (0)"));
 			Assert.Null(GameObject.Find("PanelLogin"));
+			Tap("ButtonInfoMatematicas");
+			Assert.Equal("Matemáticas", Shown("TextTitleTop"));
+			Assert.Equal("Primeras sumas", Shown("ListViewInfo item at (0)"));
 			Tap("ButtonCloseInfo");
 			Assert.NotNull(GameObject.Find("PanelLogin"));
 		}
@@ -205,6 +209,14 @@ namespace Game.Tests
 			RunTo("SceneLevels");
 			Assert.Equal("Ingles2b", GamesManager.getInstance().myGameSelect.Configtitle);
 			Assert.Contains(Requests, r => r.Path == "/api/JugadasJson" && r.Query["slug"] == "Ingles2b");
+			int bundles = Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/"));
+			Tap("ButtonBack");
+			RunTo("SceneMain");
+			Tap("ButtonCourse2"); // downloaded: it opens at once
+			Assert.Null(GameObject.Find("ButtonAlertOption1"));
+			Run(3.5f);
+			Assert.NotNull(GameObject.Find("ButtonSubjectIngles"));
+			Assert.Equal(bundles, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/")));
 		}
 
 		[Fact]
@@ -218,6 +230,7 @@ namespace Game.Tests
 			Assert.Equal("spriteLaurelSilver", Named("ButtonLevel2/GELaurel").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.Null(Named("ButtonLevel3/GELaurel").GetComponent<SpriteRenderer>().sprite);
 			Assert.Equal("1 / 4", Shown("MedalGold"));
+			Assert.Equal("Los números", Shown("TextTitleGame"));
 			Tap("ButtonDifficulty3");
 			Assert.Equal(2, GamesManager.getInstance().myGameSelect.ConfiggameDifficulty);
 			Tap("ButtonLevel4");
