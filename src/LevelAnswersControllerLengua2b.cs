@@ -154,12 +154,13 @@ public class LevelAnswersControllerLengua2b : LevelController
 		JugadaRespuestasGeneral jugada = actualJugadaRespuestas[move];
 		menuGames.menuGamesPanelGame.SetTextQuestion(jugada.pregunta);
 
-		// The answers are spread evenly between the posts.
+		// The answers are spread evenly between the posts, in a random order.
 		Vector3 left = GameObject.Find("Left").transform.position;
 		Vector3 right = GameObject.Find("Right").transform.position;
+		int[] place = UtilsCustom.getInstance().GetUniqueRandomInt(jugada.respuestas.Count, 0, jugada.respuestas.Count);
 		for (int i = 0; i < jugada.respuestas.Count; i++)
 		{
-			Vector3 position = Vector3.Lerp(left, right, (i + 1f) / (jugada.respuestas.Count + 1f));
+			Vector3 position = Vector3.Lerp(left, right, (place[i] + 1f) / (jugada.respuestas.Count + 1f));
 			GameObject geAnswerAux = Instantiate(geAnswer, position, Quaternion.identity) as GameObject;
 			geAnswerAux.name = "Answer" + i;
 			geAnswerAux.GetComponentInChildren<TextMesh>().text = jugada.respuestas[i].ToString();

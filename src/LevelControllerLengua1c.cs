@@ -105,11 +105,12 @@ public class LevelControllerLengua1c : LevelController
 		JugadaRespuestasGeneral jugada = actualJugadaRespuestas[move];
 		menuGames.menuGamesPanelGame.SetTextQuestion(jugada.pregunta);
 
-		// The portals are spread over the river, above the ducks' way.
+		// The portals are spread over the river, above the ducks' way, the answers in a random order.
+		int[] place = UtilsCustom.getInstance().GetUniqueRandomInt(jugada.respuestas.Count, 0, jugada.respuestas.Count);
 		for (int i = 0; i < jugada.respuestas.Count; i++)
 		{
 			// Made through the Instantiator, which HidePortals and the ducks destroy them with.
-			GameObject portal = Instantiator.getInstance().InstantiateObjectAtPosition(gePortal, UtilsCustom.getInstance().ScreenPositionVP((i + 1f) / (jugada.respuestas.Count + 1f), 0.8f, "fondo_level"));
+			GameObject portal = Instantiator.getInstance().InstantiateObjectAtPosition(gePortal, UtilsCustom.getInstance().ScreenPositionVP((place[i] + 1f) / (jugada.respuestas.Count + 1f), 0.8f, "fondo_level"));
 			portal.name = "Portal" + i;
 			portal.GetComponent<AnswerControllerLengua1c>().answerID = i;
 			portal.GetComponentInChildren<TextMesh>().text = jugada.respuestas[i].ToString();
