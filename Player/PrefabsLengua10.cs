@@ -92,6 +92,9 @@ namespace Player
 			Get<TireControllerLengua1b>(root).GEAttachedTrigger = None<GameObject>();
 		}
 
+		/// <summary>A wall beside the screen, that keeps the tyres on it.</summary>
+		static void Prefabs_Lengua1b_SideCollider(GameObject root) { Get<BoxCollider2D>(Add(root, typeof(BoxCollider2D))).size = new Vector2(1, 30); }
+
 		/// <summary>The cars of 2, 3 and 4 wheel slots, one a correct answer each.</summary>
 		static void Car(GameObject root, int slots)
 		{
@@ -199,7 +202,7 @@ namespace Player
 			h.helpParticle = Obj("HelpParticle", hook);
 		}
 
-		/// <summary>The buckets of sentence types 1-3, 4 and 5: answers 0 and 1, each a bucket named after its answer.</summary>
+		/// <summary>The buckets of sentence types 1-3, 4 and 5: answers 0 and 1, each a bucket named after its answer, its text a language key.</summary>
 		static void Buckets(GameObject root, string first, string second)
 		{
 			var buckets = Get<BucketsControllerLengua3b>(Add(root, typeof(BucketsControllerLengua3b)));
@@ -215,9 +218,9 @@ namespace Player
 			Obj("Water", bucket);
 			Obj("answertext", bucket, typeof(TextMesh));
 		}
-		static void Prefabs_Lengua3b_GEBuckets0Lengua3b(GameObject root) { Buckets(root, "b g ll", "v j y"); }
-		static void Prefabs_Lengua3b_GEBuckets1Lengua3b(GameObject root) { Buckets(root, "c", "z"); }
-		static void Prefabs_Lengua3b_GEBuckets2Lengua3b(GameObject root) { Buckets(root, "1", "2"); }
+		static void Prefabs_Lengua3b_GEBuckets0Lengua3b(GameObject root) { Buckets(root, "Lengua3b_bucketText_bgll", "Lengua3b_bucketText_vjy"); }
+		static void Prefabs_Lengua3b_GEBuckets1Lengua3b(GameObject root) { Buckets(root, "Lengua3b_bucketText_c", "Lengua3b_bucketText_z"); }
+		static void Prefabs_Lengua3b_GEBuckets2Lengua3b(GameObject root) { Buckets(root, "Lengua3b_bucketText_1", "Lengua3b_bucketText_2"); }
 
 		/// <summary>Game 1 of Lengua2a: the word hangs as fruit cubes joined by branches.</summary>
 		static void Prefabs_Lengua2a_Game1Lengua2a(GameObject root)

@@ -63,10 +63,13 @@ namespace Player
 		static void Lengua1b()
 		{
 			Scenery("fondo_level", 0, 0, 18, 10);
+			// The ground the tyres fall on; the level puts a side wall out of each edge of the screen.
+			Get<BoxCollider2D>(Scenery("Suelo", 0, -5.5f, 18, 1, typeof(BoxCollider2D))).size = new Vector2(30, 1);
 			// A tyre left on its slot must be hammered within 8 s (easiest) to 4 s.
 			GameScene(Levels<LevelControllerLengua1b>(l =>
 			{
 				l.GETireTemplate = Asset("Prefabs/Lengua1b/GETireLengua1b");
+				l.sideCollider = Asset("Prefabs/Lengua1b/SideCollider");
 				l.GECarTemplates = new[] { Asset("Prefabs/Lengua1b/GECar2Lengua1b"), Asset("Prefabs/Lengua1b/GECar3Lengua1b"), Asset("Prefabs/Lengua1b/GECar4Lengua1b") };
 				l.minDifficulty = 8;
 				l.maxDifficulty = 4;
@@ -97,7 +100,13 @@ namespace Player
 		static void Lengua3()
 		{
 			Scenery("fondo_level2", 0, 0, 18, 10);
-			Obj("top", (Transform)null).transform.position = new Vector3(0, 5, 0);
+			// The screen's edges keep the pushed asteroids on it; the top one (its lower side at its place) the level lowers under the score panel.
+			var top = Get<BoxCollider2D>(Obj("top", (Transform)null, typeof(BoxCollider2D)));
+			top.transform.position = new Vector3(0, 5, 0);
+			top.size = new Vector2(30, 1);
+			top.offset = new Vector2(0, 0.5f);
+			foreach (int side in new[] { -1, 1 }) Get<BoxCollider2D>(Scenery("Border", side * 9.4f, 0, 1, 30, typeof(BoxCollider2D))).size = new Vector2(1, 30);
+			Get<BoxCollider2D>(Scenery("Border", 0, -5.5f, 30, 1, typeof(BoxCollider2D))).size = new Vector2(30, 1);
 			Transform[] markers = Enumerable.Range(0, 5).Select(i => Obj("MarkerAsteroid" + i, (Transform)null).transform).ToArray();
 			for (int i = 0; i < markers.Length; i++) markers[i].position = new Vector3(-6 + 3 * i, 2 - (i % 2), 0);
 			// Asteroids: fewer than the questions of a level (level 4 doubles them); a push every 3 s (easiest) to 1 s.

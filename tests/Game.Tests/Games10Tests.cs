@@ -17,29 +17,19 @@ namespace Game.Tests
 			return list[l.move];
 		}
 
-		/// <summary>A finger (and the mouse with it) at a world point for a frame, in the phase given.</summary>
-		static void Finger(Vector3 world, TouchPhase phase)
-		{
-			Vector3 screen = Camera.main.WorldToScreenPoint(world);
-			Input.SetMouse(0, phase != TouchPhase.Ended, screen);
-			Input.SetTouches(new Touch { position = screen, phase = phase });
-			Engine.Step();
-		}
-		/// <summary>A tap with the finger on an object.</summary>
-		static void Touch(string name) { Touch(Named(name)); }
-		static void Touch(GameObject g) { Vector3 at = g.transform.position; Finger(at, TouchPhase.Began); Finger(at, TouchPhase.Ended); }
+		/// <summary>A world point as the Player's commands take it: x,y.</summary>
+		static string At(Vector3 p) { return p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+		static string At(GameObject g) { return At(g.transform.position); }
 
 		[Fact]
 		public void Lengua1cTheDucksSwimIntoTheTappedPortal()
 		{
 			var level = (LevelControllerLengua1c)Play("Lengua1c");
-			Touch("Portal" + Correct(level));
-			Run(1.5f);
+			Do("touch Portal" + Correct(level), "wait 1.5");
 			Assert.Equal(1, level.totalRights);
 			Assert.True(level.score > 0);
 			Run(1.5f);
-			Touch("Portal" + (Correct(level) + 1) % 3);
-			Run(1.5f);
+			Do("touch Portal" + (Correct(level) + 1) % 3, "wait 1.5");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 			// Ducks left to swim fall down the waterfall: a fail.
@@ -69,15 +59,20 @@ namespace Game.Tests
 		{
 			var level = (LevelsControllerLengua1)Play("Lengua1");
 			GameObject player = Named("player2dLengua1(Clone)");
+			// A tap on the ground under a bubble high up, with no lower one over the way there: the player walks under it and it falls on him.
 			System.Action<System.Func<string, bool>> catchBubble = wanted =>
 			{
 				BurbujaControllerLengua1 bubble = null;
-				for (int i = 0; i < 100 && bubble == null; i++) { Run(0.2f); var all = Object.FindObjectsOfType<BurbujaControllerLengua1>(); bubble = all.FirstOrDefault(b => wanted(b.value) && all.All(o => o == b || (o.transform.position - b.transform.position).magnitude > 1.5f)); }
-				player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-				player.transform.position = bubble.transform.position;
-				Engine.Step();
-				// Out of the way of the other bubbles till the next catch.
-				player.transform.position = new Vector3(30, 0, 0);
+				for (int i = 0; i < 100 && bubble == null; i++)
+				{
+					Run(0.2f);
+					var all = Object.FindObjectsOfType<BurbujaControllerLengua1>();
+					float x = player.transform.position.x;
+					bubble = all.FirstOrDefault(b => wanted(b.value) && b.transform.position.y > 2 && all.All(o => o == b || o.transform.position.y > b.transform.position.y
+						|| o.transform.position.x < Mathf.Min(x, b.transform.position.x) - 1.2f || o.transform.position.x > Mathf.Max(x, b.transform.position.x) + 1.2f));
+				}
+				Do("touch " + At(new Vector3(bubble.transform.position.x, -4.5f)));
+				for (int i = 0; i < 100 && bubble != null; i++) Run(0.1f);
 			};
 			string word = JugadaOf(level).pregunta;
 			for (int i = 0; i < word.Length; i++)
@@ -90,26 +85,6 @@ namespace Game.Tests
 			Assert.True(player.GetComponent<PlayerControlLengua1>().falling);
 		}
 
-		/// <summary>Drags a body on its spring by the finger, from where it is (falling or not) to a point.</summary>
-		static void Drag(GameObject body, Vector3 to)
-		{
-			Rigidbody2D rb = body.GetComponent<Rigidbody2D>();
-			Vector3 from = body.transform.position + (Vector3)((rb.velocity + Physics2D.gravity * rb.gravityScale * Time.fixedDeltaTime) * Time.fixedDeltaTime);
-			// The finger goes on the body's side away from the nearest other body, so that one is not the touched.
-			Rigidbody2D other = Object.FindObjectsOfType<Rigidbody2D>().Where(o => o != rb).OrderBy(o => (o.transform.position - body.transform.position).magnitude).FirstOrDefault();
-			if (other != null) from += (body.transform.position - other.transform.position).normalized * 0.4f * body.transform.lossyScale.x;
-			Finger(from, TouchPhase.Began);
-			SpringJoint2D spring = body.GetComponent<SpringJoint2D>();
-			for (int i = 1; i <= 10; i++)
-			{
-				Vector3 at = Vector3.Lerp(from, to, i / 10f);
-				// The spring holds the body at the finger (the engine does not simulate joints).
-				if (spring.enabled) { body.transform.position = at; rb.velocity = Vector2.zero; }
-				Finger(at, TouchPhase.Moved);
-			}
-			Finger(to, TouchPhase.Ended);
-		}
-
 		[Fact]
 		public void Lengua1bTyresDraggedOntoTheCarAreHammeredHome()
 		{
@@ -119,16 +94,16 @@ namespace Game.Tests
 			foreach (var slot in Object.FindObjectsOfType<TirePositionLengua1b>())
 			{
 				var tire = Object.FindObjectsOfType<TireControllerLengua1b>().First(t => t.GEAttachedTrigger == null && t.answerIDs.Contains(jugada.indicerespuestacorrecta[slot.answerID]));
-				Drag(tire.gameObject, slot.transform.position);
+				Do("drag " + At(tire.gameObject) + " " + slot.name + " 1");
 				Assert.Equal(slot.gameObject, tire.GEAttachedTrigger);
-				for (int i = 0; i < tire.nClicks; i++) { Touch(tire.gameObject); Run(0.2f); }
+				for (int i = 0; i < tire.nClicks; i++) Do("touch " + slot.name, "wait 0.2");
 			}
 			Assert.Equal(1, level.totalRights);
 			// 2 a slot, and the flat 2 of an answer slower than the reference time.
 			Assert.Equal(2 + 2 * jugada.indicerespuestacorrecta.Count, level.score);
 			Run(10.5f);
 			var wrong = Object.FindObjectsOfType<TireControllerLengua1b>().First(t => t.answerIDs.All(id => id == -1));
-			Drag(wrong.gameObject, Object.FindObjectOfType<TirePositionLengua1b>().transform.position);
+			Do("drag " + At(wrong.gameObject) + " Tire0 1");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
@@ -141,15 +116,12 @@ namespace Game.Tests
 			{
 				Transform answer = Named("Answer" + i).transform, keeper = Named("GEGoalKeeperLengua2b(Clone)").transform;
 				for (int k = 0; k < 100 && Mathf.Abs(keeper.position.x - answer.position.x) < 5; k++) Run(0.1f);
-				Vector3 ball = Object.FindObjectOfType<BallControllerLengua2b>().transform.position, aim = ball + (answer.position - ball).normalized * 1.5f;
-				Finger(ball, TouchPhase.Began);
-				Finger(aim, TouchPhase.Moved);
-				Finger(aim, TouchPhase.Ended);
-				Run(1f);
+				Vector3 ball = Object.FindObjectOfType<BallControllerLengua2b>().transform.position;
+				Do("drag GEBallLengua2b(Clone) " + At(ball + (answer.position - ball).normalized * 1.5f) + " 0.1", "wait 1");
 			};
 			shoot(Correct(level));
 			Assert.Equal(1, level.totalRights);
-			Run(1f);
+			Run(2f);
 			shoot((Correct(level) + 1) % 3);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
@@ -159,13 +131,12 @@ namespace Game.Tests
 		public void Lengua3TheAsteroidDraggedIntoTheForceFieldIsChecked()
 		{
 			var level = (Level1Lengua3)Play("Lengua3");
-			Vector3 field = Named("CampoDeFuerza").transform.position;
 			int id = level.actualJugadaRespuestas[level.i].id;
-			Drag(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber != id).gameObject, field);
+			Do("drag " + At(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber != id).gameObject) + " CampoDeFuerza 1");
 			Assert.Equal(1, level.failsExercise);
 			Assert.Equal(2, Lives());
 			Run(0.5f);
-			Drag(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber == id).gameObject, field);
+			Do("drag " + At(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber == id).gameObject) + " CampoDeFuerza 1");
 			Assert.Equal(1, level.totalRights);
 			Assert.Equal(1, level.totalFails);
 			Assert.NotEqual(id, level.actualJugadaRespuestas[level.i].id);
@@ -180,22 +151,19 @@ namespace Game.Tests
 				FishControllerLengua3b fish = null;
 				for (int i = 0; i < 100 && fish == null; i++) { Run(0.2f); var all = Object.FindObjectsOfType<FishControllerLengua3b>(); fish = all.FirstOrDefault(f => wanted(f) && Mathf.Abs(f.transform.position.x) < 5 && all.All(o => o == f || Mathf.Abs(o.transform.position.x - f.transform.position.x) > 0.6f || Mathf.Abs(o.transform.position.y - f.transform.position.y) > 0.5f)); }
 				Touch(fish.gameObject);
-				Run(0.5f);
-				Finger(new Vector3(0, 3, 0), TouchPhase.Began);
-				Finger(new Vector3(0, 3, 0), TouchPhase.Ended);
-				Run(3f);
+				Do("wait 0.5", "touch 0,3", "wait 3");
 				return level.GECurrentFish.GetComponent<FishControllerLengua3b>();
 			};
 			var first = land(f => f.answerID >= 0);
-			Touch("Bucket_" + first.answerID);
+			Do("touch Bucket_" + first.answerID);
 			Assert.Equal(5, level.score);
 			Run(5f);
 			land(f => f.answerID >= 0 && f.answerID != first.answerID);
-			Touch("Bucket_" + (1 - first.answerID));
+			Do("touch Bucket_" + (1 - first.answerID));
 			Assert.Equal(1, level.totalRights);
 			Run(9f);
 			var third = land(f => f.answerID >= 0);
-			Touch("Bucket_" + (1 - third.answerID));
+			Do("touch Bucket_" + (1 - third.answerID));
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
@@ -206,13 +174,13 @@ namespace Game.Tests
 			var level = (LevelControllerLengua2a)Play("Lengua2a");
 			Run(2.5f);
 			var game = Object.FindObjectOfType<Game1Lengua2a>();
-			foreach (int i in game.ansidx) Touch("rope[" + i + "]");
+			foreach (int i in game.ansidx) Do("touch rope[" + i + "]");
 			Touch(game.cubes[game.acentuar[0]]);
 			Run(0.5f);
 			Assert.Equal(1, level.totalRights);
 			Run(4f);
 			game = Object.FindObjectOfType<Game1Lengua2a>();
-			Touch("rope[" + Enumerable.Range(0, game.tamristra - 1).First(i => !game.ansidx.Contains(i)) + "]");
+			Do("touch rope[" + Enumerable.Range(0, game.tamristra - 1).First(i => !game.ansidx.Contains(i)) + "]");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
 		}
@@ -222,24 +190,11 @@ namespace Game.Tests
 		{
 			var level = (LevelControllerLengua2a)Play("Lengua2a", 2);
 			Assert.True(level.typeGame2);
+			// A flick from the bag toward the hippo: the fruit flies on with the finger's last speed.
 			System.Action<string> throwAt = hippo =>
 			{
-				GameObject fruit = Named("fruit");
-				Vector3 from = fruit.transform.position, to = Named(hippo).transform.position;
-				Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(from));
-				fruit.SendMessage("OnMouseDown");
-				for (int i = 1; i <= 6; i++)
-				{
-					Vector3 at = Vector3.Lerp(from, to, i * 0.1f);
-					Input.SetMouse(0, i < 6, Camera.main.WorldToScreenPoint(at));
-					fruit.SendMessage("OnMouseDrag");
-					// The spring holds the fruit at the finger (the engine does not simulate joints); the release
-					// comes in the frame after its pull, before the fruit's Update.
-					fruit.GetComponent<Rigidbody2D>().MovePosition(at);
-					if (i == 6) fruit.SendMessage("OnMouseUp");
-					Engine.Step();
-				}
-				Run(1.5f);
+				Vector3 from = Named("fruit").transform.position;
+				Do("drag fruit " + At(from + (Named(hippo).transform.position - from).normalized * 1.5f) + " 0.2", "wait 1.5");
 			};
 			throwAt("h" + Object.FindObjectOfType<Throw>().typeQuestion);
 			Assert.Equal(1, level.totalRights);
