@@ -163,6 +163,8 @@ namespace Player
 			Obj("answertext", root, typeof(TextMesh));
 			Obj("Resplandor", root, typeof(SpriteRenderer));
 			Get<Rigidbody2D>(root).mass = 10;
+			// Space slows them: the first batch's short fall (src/Level1Lengua3.cs:283) ends in a float above the force field.
+			Get<Rigidbody2D>(root).drag = 2;
 			Get<AsteroidLengua3>(root).forceMin = 0.5f;
 			Get<AsteroidLengua3>(root).forceMax = 1;
 		}

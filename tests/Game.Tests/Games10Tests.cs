@@ -140,6 +140,9 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalRights);
 			Assert.Equal(1, level.totalFails);
 			Assert.NotEqual(id, level.actualJugadaRespuestas[level.i].id);
+			// The wrong one, pushed away, stays within the screen's edges.
+			Run(3f);
+			Assert.True(Object.FindObjectsOfType<AsteroidLengua3>().All(a => Mathf.Abs(a.transform.position.x) < 9 && Mathf.Abs(a.transform.position.y) < 5));
 		}
 
 		[Fact]
@@ -155,6 +158,7 @@ namespace Game.Tests
 				return level.GECurrentFish.GetComponent<FishControllerLengua3b>();
 			};
 			var first = land(f => f.answerID >= 0);
+			Assert.Equal("b g ll", Named("Bucket_0").GetComponentInChildren<TextMesh>().text);
 			Do("touch Bucket_" + first.answerID);
 			Assert.Equal(5, level.score);
 			Run(5f);
