@@ -189,7 +189,7 @@ namespace Player
 		}
 		static void Send(GameObject g, string message)
 		{
-			if (g != null) foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) if (m.enabled) Engine.Call(m, message);
+			if (g != null) Engine.SendMouse(() => { foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>()) if (m.enabled) Engine.Call(m, message); });
 		}
 
 		public static void Key(KeyCode k)

@@ -27,10 +27,6 @@ public class Throw : ThrowLengua3
 			levelout = false;
 			dist.FailFruit();
 		}
-	}
-
-	// Taken before each physics step, so a release reads the motion of the last one wherever it falls in the frame.
-	void FixedUpdate () {
 		if (grabbing)
 			prevpos = transform.position;
 	}

@@ -21,6 +21,9 @@ namespace UnityEngine
 		static List<Component> pendingAwake = new List<Component>();
 		static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		internal static string pendingScene;
+		static List<Action> mouseMessages = new List<Action>();
+		/// <summary>Sends a mouse message at its place in the next frame.</summary>
+		public static void SendMouse(Action send) { mouseMessages.Add(send); }
 		internal static List<AsyncOperation> asyncLoads = new List<AsyncOperation>();
 		public static bool quit;
 
@@ -39,7 +42,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			objects.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
+			objects.Clear(); mouseMessages.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear(); scheduled.Clear(); prefabs.Clear();
 			pendingScene = null; asyncLoads.Clear(); quit = false; Time.Reset(); Input.Reset(); Random.InitState(1); PlayerPrefs.Reload(); Caching.CleanCache(); Application.platform = RuntimePlatform.WindowsEditor;
 			SceneManager.active = new SceneManagement.Scene();
 		}
@@ -127,6 +130,9 @@ namespace UnityEngine
 			Each("FixedUpdate");
 			Physics2D.Step();
 			Physics.Step();
+			// the mouse messages (OnMouseDown, OnMouseDrag, OnMouseUp) come after physics and before Update
+			var mouse = mouseMessages; mouseMessages = new List<Action>();
+			foreach (Action a in mouse) a();
 			Each("Update");
 			foreach (var s in scheduled.Where(s => s.Key <= Time.time).ToList()) { scheduled.Remove(s); s.Value(); }
 			foreach (Invocation i in invokes.Where(i => i.time <= Time.time).ToList())
