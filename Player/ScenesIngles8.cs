@@ -53,6 +53,10 @@ namespace Player
 				lc.sprBolinesGeneric = new[] { new Sprite { name = "bolin" } };
 				lc.rowsCapacity = new[] { 3, 3, 3 };
 				lc.worldPositions = seats;
+				// from level 2 an answering pupil changes seats every 0.75 to 1 times this many seconds (the game's
+				// difficulty between the two), never before its last 3-second swap is over
+				lc.minDifficulty = 6;
+				lc.maxDifficulty = 4;
 			});
 		}
 
