@@ -108,7 +108,8 @@ namespace Player
 		{
 			Get<AnswerControllerIngles3>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(Rigidbody2D), typeof(AnswerControllerIngles3), typeof(ItemControllerIngles3))).small = small;
 			Get<ItemControllerIngles3>(root).lvl1 = None<Level1Ingles3>();
-			Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
+			// the word is sliced (a touch on its collider) and falls into the saucepan: the food flies through the rest
+			Get<BoxCollider2D>(Obj("Text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador))).isTrigger = true;
 		}
 		static void Prefabs_Ingles3_Saucepan(GameObject root)
 		{

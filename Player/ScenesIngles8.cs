@@ -128,7 +128,8 @@ namespace Player
 			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip { name = "0" } };
 			Obj("GEBackGroundLevel", (Transform)null, typeof(SpriteRenderer));
 			var board = Obj("BlackBoard", (Transform)null);
-			Obj("Text", board, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D));
+			// the collider only sizes the text: the food flies through it
+			Get<BoxCollider2D>(Obj("Text", board, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D))).isTrigger = true;
 			Obj("PrincipalText", board, typeof(TextMesh), typeof(MeshRenderer));
 			Obj("LeftMarker", (Transform)null).transform.position = new Vector3(-6, -5, 0);
 			Obj("RightMarker", (Transform)null).transform.position = new Vector3(6, -5, 0);
