@@ -7,43 +7,28 @@ namespace Game.Tests
 	/// <summary>The English games of courses 1 to 3: each played at level 1, answered right and wrong.</summary>
 	public class Games8Tests : PlayTest
 	{
-		// A drag whose pull the stand-in's physics does not make: the finger goes down on the object,
-		// the object is carried to the point, the finger comes up there.
-		static void Drag(GameObject g, Vector3 to)
+		// How the Player names g: NAME#i, the i-th active object of its name.
+		static string Nth(GameObject g)
 		{
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(g.transform.position) });
-			Engine.Step();
-			g.transform.position = to;
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
-			Engine.Step();
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
-			Engine.Step();
+			return g.name + "#" + Object.FindObjectsOfType<GameObject>().Where(o => o.name == g.name).ToList().IndexOf(g);
 		}
-		// Frames run until nothing but g is under its point (what moves might cover it); the point.
-		static Vector2 Alone(GameObject g, System.Func<bool> ready = null)
+		// Frames run until ready and nothing but g is under its point (what moves might cover it).
+		static void Alone(GameObject g, System.Func<bool> ready = null)
 		{
 			for (int i = 0; i < 300; i++)
 			{
-				Engine.Step();
+				Run(Engine.FrameTime);
 				Rigidbody2D body = g.GetComponent<Rigidbody2D>();
-				Vector2 next = (Vector2)g.transform.position + body.velocity * Engine.FrameTime;
-				if ((ready == null || ready()) && Physics2D.OverlapPointAll(next).All(c => c.attachedRigidbody == body)) return next;
+				if ((ready == null || ready()) && Physics2D.OverlapPointAll(g.transform.position).All(c => c.attachedRigidbody == body)) return;
 			}
-			return g.transform.position;
 		}
-		// A finger swiped over a flying object (KeyListener's move event), where it is in the next frame
-		// and no other object is.
-		static void Swipe(GameObject g)
+		// A slice: a short swipe along a flying word (where it goes in 0.1 s), once it is high on the screen and alone.
+		static void Slice(int index)
 		{
-			Vector2 next = Alone(g, () => g.GetComponent<ItemControllerIngles3>().startAnimation);
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(next) });
-			Engine.Step();
-			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(next) });
-			Engine.Step();
-		}
-		static GameObject Word(int index)
-		{
-			return Object.FindObjectsOfType<AnswerControllerIngles3>().First(a => a.name.StartsWith("food") && a.answerindex == index).gameObject;
+			GameObject food = Object.FindObjectsOfType<AnswerControllerIngles3>().First(a => a.name.StartsWith("food") && a.answerindex == index).gameObject;
+			Alone(food, () => food.GetComponent<ItemControllerIngles3>().startAnimation && food.transform.position.y > -2);
+			Vector2 to = (Vector2)food.transform.position + food.GetComponent<Rigidbody2D>().velocity * 0.1f;
+			Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1},{2} 0.1", food.name, to.x, to.y));
 		}
 		static int Lives(LevelController lc) { return lc.GetComponentInChildren<HeartsController>().actualLives; }
 
@@ -51,16 +36,14 @@ namespace Game.Tests
 		public void Ingles2aTheRightCloudScoresAndAWrongOneCostsALife()
 		{
 			var lc = Play("Ingles2a");
-			Run(1f);
-			Touch(Named("NubeCentro"));
-			Run(6f);
+			Do("wait 1", "touch NubeCentro", "wait 6");
 			var open = Object.FindObjectsOfType<AnswerControllerIngles2a>().Where(c => c.GetComponent<Collider2D>().enabled).ToList();
 			Assert.Equal(3, open.Count);
-			Touch(open.First(c => c.answerindex == 0).gameObject);
+			Do("touch " + open.First(c => c.answerindex == 0).name);
 			Assert.Equal(1, lc.totalRights);
 			Assert.True(lc.score >= 2);
-			Run(4f);
-			Touch(Object.FindObjectsOfType<AnswerControllerIngles2a>().First(c => c.GetComponent<Collider2D>().enabled && c.answerindex != 0).gameObject);
+			Do("wait 4");
+			Do("touch " + Object.FindObjectsOfType<AnswerControllerIngles2a>().First(c => c.GetComponent<Collider2D>().enabled && c.answerindex != 0).name);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
 			Assert.Equal(2, lc.exerciseNow);
@@ -70,79 +53,96 @@ namespace Game.Tests
 		public void Ingles2bThePupilOfTheNumberScoresAndAnotherCostsALife()
 		{
 			var lc = Play("Ingles2b");
-			Run(2f);
+			Do("wait 2");
 			var pupils = Object.FindObjectsOfType<BolinControllerIngles2b>();
 			Assert.Equal(9, pupils.Length);
-			Touch(pupils.Single(p => p.GetIsCorrect()).gameObject);
+			Do("touch " + Nth(pupils.Single(p => p.GetIsCorrect()).gameObject));
 			Assert.Equal(1, lc.totalRights);
-			Run(4.5f);
-			Touch(pupils.First(p => !p.GetIsCorrect()).gameObject);
+			Do("wait 4.5");
+			Do("touch " + Nth(pupils.Last(p => !p.GetIsCorrect()).gameObject));
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
+		}
+
+		[Fact]
+		public void Ingles2bLevel2PlaysWhileThePupilsChangeSeats()
+		{
+			var lc = Play("Ingles2b", 2);
+			Do("wait 8");
+			var right = Object.FindObjectsOfType<BolinControllerIngles2b>().Single(p => p.GetIsAnswering() && p.GetIsCorrect());
+			Alone(right.gameObject, () => right.GetComponent<Collider2D>().enabled);
+			Do("touch " + Nth(right.gameObject));
+			Assert.Equal(1, lc.totalRights);
 		}
 
 		[Fact]
 		public void Ingles2cDrillingTheRightRockScoresAndAWrongOneCostsALife()
 		{
 			var lc = Play("Ingles2c");
-			var tbm = Object.FindObjectOfType<TBMControllerIngles2c>().gameObject;
-			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
-			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
-			var rocks = Object.FindObjectsOfType<RockControllerIngles2c>();
-			Assert.Equal(3, rocks.Length);
-			Drag(tbm, rocks.Single(r => r.GetComponentInChildren<TextMesh>().text == (string)move.respuestas[0]).transform.position);
+			Do("wait 0.5");
+			Do("drag TBM(Clone) " + Nth(Rock2c(lc, true)) + " 2");
 			Assert.Equal(1, lc.totalRights);
-			Run(4f);
-			rocks = Object.FindObjectsOfType<RockControllerIngles2c>().Where(r => r.GetComponent<Collider2D>().enabled).ToArray();
-			Assert.Equal(3, rocks.Length);
-			question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
-			move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
-			Drag(tbm, rocks.First(r => r.GetComponentInChildren<TextMesh>().text != (string)move.respuestas[0]).transform.position);
+			Do("wait 4");
+			Do("drag TBM(Clone) " + Nth(Rock2c(lc, false)) + " 2");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
+		}
+		// A rock of the question asked holding the right answer, or a wrong one.
+		static GameObject Rock2c(LevelController lc, bool right)
+		{
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
+			var rocks = Object.FindObjectsOfType<RockControllerIngles2c>().Where(r => r.GetComponent<Collider2D>().enabled).ToArray();
+			Assert.Equal(3, rocks.Length);
+			return rocks.First(r => (r.GetComponentInChildren<TextMesh>().text == (string)move.respuestas[move.indicerespuestacorrecta[0]]) == right).gameObject;
 		}
 
 		[Fact]
 		public void Ingles3cTheNamedAnimalInTheVanScoresAndAnotherCostsALife()
 		{
 			var lc = Play("Ingles3c");
-			Run(1.5f);
-			var van = Object.FindObjectOfType<VanTriggerIngles3c>().transform.position;
-			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
-			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => j.pregunta == question);
-			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
-			Assert.Equal(3, animals.Length);
-			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Do("wait 1.5");
+			Do("drag " + Animal3c(lc, 0, true) + " VanTrigger 1");
 			Assert.Equal(1, lc.totalRights);
-			Run(6f);
-			question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
-			move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => j.pregunta == question);
-			animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
-			Drag(animals.First(a => a.answerIndex != move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
+			Do("wait 6");
+			Do("drag " + Animal3c(lc, 0, false) + " VanTrigger 1");
 			Assert.Equal(1, lc.failsExercise);
 			Assert.Equal(2, Lives(lc));
+		}
+		// The body of the n-th right animal of the question asked, or of a wrong one, as the Player names it.
+		static string Animal3c(LevelController lc, int n, bool right)
+		{
+			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
+			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { lc.level }).Single(j => j.pregunta == question);
+			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>().Where(a => a.transform.parent.name.StartsWith("Mark"));
+			return Nth(animals.First(a => right ? a.answerIndex == move.indicerespuestacorrecta[n] : !move.indicerespuestacorrecta.Contains(a.answerIndex)).GetComponentInChildren<DraggableIngles3c>().gameObject);
+		}
+
+		[Fact]
+		public void Ingles3cAtLevel3TheVanLeavesOnlyWithBothAnimals()
+		{
+			var lc = Play("Ingles3c", 3);
+			Do("wait 1.5");
+			Do("drag " + Animal3c(lc, 0, true) + " VanTrigger 1");
+			Assert.Equal(0, lc.totalRights);
+			Do("drag " + Animal3c(lc, 1, true) + " VanTrigger 1");
+			Assert.Equal(1, lc.totalRights);
 		}
 
 		[Fact]
 		public void Ingles3bAPairScoresAndAWrongPairTurnsBack()
 		{
 			var lc = Play("Ingles3b");
-			Run(3f);
+			Do("wait 3");
 			var cards = Object.FindObjectsOfType<AnswerControllerIngles3b>();
 			Assert.Equal(16, cards.Length);
 			var word = cards.Where(c => c.cardIngles3b.TypeCard == 0).ToList();
 			var day = cards.Where(c => c.cardIngles3b.TypeCard == 1).ToList();
-			Touch(word[0].gameObject);
-			Run(1.2f);
-			Touch(day.Single(c => c.cardIngles3b.GroupCard == word[0].cardIngles3b.GroupCard).gameObject);
-			Run(2.5f);
+			Do("touch " + Nth(word[1].gameObject), "wait 1.2", "touch " + Nth(day.Single(c => c.cardIngles3b.GroupCard == word[1].cardIngles3b.GroupCard).gameObject), "wait 2.5");
 			Assert.Equal(1, lc.totalRights);
-			Touch(word[1].gameObject);
-			Run(1.2f);
-			var other = day.First(c => c.cardIngles3b.GroupCard != word[1].cardIngles3b.GroupCard && c.upCard == false);
-			Touch(other.gameObject);
-			Run(1.2f);
-			Assert.False(word[1].upCard || other.upCard);
+			var other = day.Last(c => c.cardIngles3b.GroupCard != word[2].cardIngles3b.GroupCard && c.upCard == false);
+			Do("touch " + Nth(word[2].gameObject), "wait 1.2", "touch " + Nth(other.gameObject), "wait 1.2");
+			Assert.False(word[2].upCard || other.upCard);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(3, Lives(lc)); // the hearts of this game do not break
 		}
@@ -154,10 +154,10 @@ namespace Game.Tests
 			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
 			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 1 }).Single(j => question.EndsWith(j.pregunta));
 			for (int i = 0; i < move.respuestas.Count; i++)
-				Swipe(Word(i));
+				Slice(i);
 			Assert.Equal(1, lc.totalRights);
-			Run(2f);
-			Swipe(Word(1));
+			Do("wait 2");
+			Slice(1);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
 		}
@@ -166,20 +166,13 @@ namespace Game.Tests
 		public void Ingles1aThePeopleAskedForBoardInOrderAndAnotherCostsALife()
 		{
 			var lc = Play("Ingles1a");
-			Run(5f);
-			var move = Move1a(lc);
-			foreach (int right in move.indicerespuestacorrecta)
-			{
-				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == right && a.isFreeMoving).gameObject;
-				Alone(person);
-				Touch(person);
-			}
+			Do("wait 5");
+			foreach (int right in Move1a(lc).indicerespuestacorrecta)
+				Board(a => a == right);
 			Assert.Equal(1, lc.totalRights);
-			Run(8f);
-			move = Move1a(lc);
-			var wrong = Object.FindObjectsOfType<AnswerControllerIngles1a>().First(a => !move.indicerespuestacorrecta.Contains(a.answerindex) && a.isFreeMoving).gameObject;
-			Alone(wrong);
-			Touch(wrong);
+			Do("wait 12");
+			var move = Move1a(lc);
+			Board(a => !move.indicerespuestacorrecta.Contains(a));
 			Assert.Equal(1, lc.failsExercise);
 			Assert.Equal(2, Lives(lc));
 		}
@@ -189,39 +182,25 @@ namespace Game.Tests
 			int id = int.Parse(lc.getPlayDescription().Split('-')[0].Replace("Id = ", ""));
 			return JugadasLevelsGeneral.getInstance().LevelMoves(new[] { lc.level }).Single(j => j.id == id);
 		}
-
-		[Fact]
-		public void Ingles3cAtLevel3TheVanLeavesOnlyWithBothAnimals()
+		// A touch on a person of this question (the last come) holding that answer, once no one else walks over them.
+		static void Board(System.Func<int, bool> answer)
 		{
-			var lc = Play("Ingles3c", 3);
-			Run(1.5f);
-			var van = Object.FindObjectOfType<VanTriggerIngles3c>().transform.position;
-			string question = lc.menuGames.menuGamesPanelGame.GetTextQuestion();
-			var move = JugadasLevelsGeneral.getInstance().LevelMoves(new[] { 3 }).Single(j => j.pregunta == question);
-			var animals = Object.FindObjectsOfType<AnswerControllerIngles3c>();
-			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[0]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
-			Assert.Equal(0, lc.totalRights);
-			Drag(animals.Single(a => a.answerIndex == move.indicerespuestacorrecta[1]).GetComponentInChildren<DraggableIngles3c>().gameObject, van);
-			Assert.Equal(1, lc.totalRights);
+			var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Last(a => answer(a.answerindex) && a.isFreeMoving).gameObject;
+			Alone(person);
+			Do("touch " + Nth(person));
 		}
 
 		[Fact]
 		public void Ingles1aAtLevel1ThePeopleMustBoardInTheOrderAsked()
 		{
 			var lc = Play("Ingles1a");
-			Run(5f);
-			var move = Move1a(lc);
-			while (move.indicerespuestacorrecta.Count < 2)
+			Do("wait 5");
+			while (Move1a(lc).indicerespuestacorrecta.Count < 2)
 			{
-				var person = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[0] && a.isFreeMoving).gameObject;
-				Alone(person);
-				Touch(person);
-				Run(8f);
-				move = Move1a(lc);
+				Board(a => a == Move1a(lc).indicerespuestacorrecta[0]);
+				Do("wait 8");
 			}
-			var second = Object.FindObjectsOfType<AnswerControllerIngles1a>().Single(a => a.answerindex == move.indicerespuestacorrecta[1] && a.isFreeMoving).gameObject;
-			Alone(second);
-			Touch(second);
+			Board(a => a == Move1a(lc).indicerespuestacorrecta[1]);
 			Assert.Equal(1, lc.failsExercise);
 		}
 
