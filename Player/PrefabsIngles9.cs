@@ -52,6 +52,8 @@ namespace Player
 		{
 			Sprite9("Egg", root);
 			Get<BulletIngles4>(Add(root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BulletIngles4))).levelControllerIngles4 = None<LevelControllerIngles4>();
+			// A light egg that flies straight where the hen shoots it.
+			Get<Rigidbody2D>(root).mass = 0.05f; Get<Rigidbody2D>(root).gravityScale = 0;
 		}
 		static void Prefabs_Ingles4_Arrow(GameObject root)
 		{

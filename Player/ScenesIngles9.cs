@@ -42,9 +42,11 @@ namespace Player
 			Obj("GEInstantiateOvnis2", (Transform)null).transform.position = new Vector3(6, 4, 0);
 			Obj("GEBorderTop", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, 9, 0);
 			var hen = Sprite9("GEHen", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DragShotMoverIngles4));
-			hen.transform.position = new Vector3(-5, -3, 0);
+			hen.transform.position = new Vector3(-7.5f, -3, 0);
 			Get<Rigidbody2D>(hen).isKinematic = true;
 			var mover = Get<DragShotMoverIngles4>(hen);
+			// Pulled back like a sling (the finger below the hen), it shoots the egg the other way; the aiming arrow grows while it aims.
+			mover.minZAnglePC = -90; mover.maxZAnglePC = 90; mover.pauseOnDrag = false;
 			mover.levelControllerIngles4 = None<LevelControllerIngles4>();
 			mover.GEBullet = Resources.Load<GameObject>("Prefabs/Ingles4/GEBulletIngles4");
 			mover.GEnewArrow = Resources.Load<GameObject>("Prefabs/Ingles4/Arrow");
@@ -60,7 +62,7 @@ namespace Player
 				Get<Rigidbody2D>(egg).isKinematic = true;
 				Obj("Text", egg, typeof(TextMesh));
 			}
-			Obj("ChangeEggDetector", (Transform)null, typeof(BoxCollider2D), typeof(ChangeEggControllerIngles4));
+			Obj("ChangeEggDetector", (Transform)null, typeof(BoxCollider2D), typeof(ChangeEggControllerIngles4)).GetComponent<BoxCollider2D>().isTrigger = true;
 			Obj("NubeAnswers", (Transform)null);
 			Game9<LevelControllerIngles4>(lc =>
 			{

@@ -135,10 +135,10 @@ public class DragShotMoverIngles4 : MonoBehaviour {
             // by the touch or stick delta.
             float n = transform.eulerAngles.z - mousedif.y;
 
-            Vector3 mousePosition = Input.mousePosition;
+            Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             if (Input.touchCount > 0)
             {
-                mousePosition = Input.GetTouch(0).position;
+                mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             }
 
 
