@@ -197,6 +197,10 @@ namespace Player
 		static void Prefabs_Ingles6b_Floor(GameObject root)
 		{
 			for (int i = 0; i < 4; i++) Obj("LandingPoint" + i, root).transform.localPosition = new Vector3(-6 + 4 * i, -3, 0);
+			// The ground the platforms stand on: the ship crashes on it off the platforms.
+			var ground = Obj("Ground", root, typeof(BoxCollider2D));
+			ground.transform.localPosition = new Vector3(0, -3.5f, 0);
+			Get<BoxCollider2D>(ground).size = new Vector2(40, 0.5f);
 		}
 		static void Prefabs_Ingles6b_LandingPlatform(GameObject root)
 		{
@@ -212,6 +216,8 @@ namespace Player
 		static void Prefabs_Ingles6b_SpaceShip(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpaceShipControllerIngles6b));
+			// Heavy enough that its motors (forces of thousands) push it gently.
+			Get<Rigidbody2D>(root).mass = 5;
 			Sprite9("Ship", root);
 			var ship = Get<SpaceShipControllerIngles6b>(root);
 			ship.lvlController = None<LevelControllerIngles6b>();

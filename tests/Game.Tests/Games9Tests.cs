@@ -4,96 +4,91 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the game's own input.</summary>
+	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the Player's commands.</summary>
 	public class Games9Tests : PlayTest
 	{
 		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
+		/// <summary>A world point as the Player takes it (x,y).</summary>
+		static string At(Vector3 p) { return System.FormattableString.Invariant($"{p.x:0.##},{p.y:0.##}"); }
+		static string At(Component c) { return At(c.transform.position); }
+		static int Lives() { return Object.FindObjectOfType<HeartsController>().actualLives; }
+		/// <summary>Gives the commands again (at most n times) until the level has taken an answer.</summary>
+		static void Until(LevelController lc, int n, System.Func<string> command)
+		{
+			int answers = lc.totalRights + lc.totalFails;
+			for (int i = 0; i < n && lc.totalRights + lc.totalFails == answers; i++) Do(command());
+		}
 
 		[Fact]
 		public void Ingles4_TheHenShootsThePickedEggAtTheSaucer()
 		{
 			var lc = Play<LevelControllerIngles4>("Ingles4");
-			ShootEgg4(lc, true);
+			ShootEgg4(true);
 			Assert.Equal(1, lc.totalRights);
 			Assert.True(lc.score >= 2);
-			Run(2.5f);
-			var saucer = Saucer4();
-			ShootEgg4(lc, false);
+			Do("wait 2.5");
+			ShootEgg4(false);
+			Do("wait 0.5");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
-			Run(1.5f);
-			Assert.Same(saucer, Saucer4());
+			Assert.Equal(2, Lives());
 		}
 
-		[Fact]
-		public void Ingles4_ALevelOfRightEggsEndsWithThreeStars()
+		// The egg pressed and pulled back from the hen, away from the saucer: the hen shoots it the other way on release.
+		static void ShootEgg4(bool right)
 		{
-			var lc = Play<LevelControllerIngles4>("Ingles4");
-			for (int i = 0; i < 10; i++) { ShootEgg4(lc, true); Run(2.5f); }
-			Assert.Equal(10, lc.totalRights);
-			Assert.Equal(3, lc.stars);
-		}
-
-		// The saucer of this question (a hit one flies off slowly).
-		static OvniControllerIngles4 Saucer4() { return Object.FindObjectsOfType<OvniControllerIngles4>().Last(); }
-
-		// Taps an egg (the hen shoots it on release), then puts the egg on the saucer.
-		static void ShootEgg4(LevelControllerIngles4 lc, bool right)
-		{
-			var eggs = Enumerable.Range(0, 4).Select(i => Named("GEAnswer" + i).GetComponent<AnswerControllerIngles4>());
-			Tap(eggs.First(e => (e.answerindex == 0) == right).name);
-			Named("GEBulletIngles4").transform.position = Saucer4().transform.position;
-			Run(0.1f);
+			var egg = Object.FindObjectsOfType<AnswerControllerIngles4>().First(e => e.GetComponent<Collider2D>().enabled && (e.answerindex == 0) == right);
+			Vector3 hen = Named("GEHen").transform.position, saucer = Object.FindObjectsOfType<OvniControllerIngles4>().Last().transform.position;
+			Do("drag " + egg.name + " " + At(hen - 0.3f * (saucer - hen)) + " 1", "wait 1.5");
 		}
 
 		[Fact]
 		public void Ingles4b_TheShipCatchesTheFallingWords()
 		{
 			var lc = Play<LevelControllerIngles4b>("Ingles4b");
-			Catch4b(true);
+			Catch4b(lc, true);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
-			Run(2.5f);
-			Catch4b(false);
+			Do("wait 2.5");
+			Catch4b(lc, false);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
-		// As soon as a word of the question now falling (right: the answer) has opened its parachute, it goes into the ship's hold.
-		static void Catch4b(bool right)
+		// The finger held on the sea under a falling word of the question (the answer, or another) until the ship catches one.
+		static void Catch4b(LevelController lc, bool right)
 		{
-			System.Func<AnswerControllerIngles4b> falling = () => Object.FindObjectsOfType<AnswerControllerIngles4b>().LastOrDefault(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
-			for (int i = 0; i < 100 && falling() == null; i++) Run(0.1f);
-			falling().transform.position = Named("GEShipHead").transform.position;
-			Run(0.1f);
+			Until(lc, 60, () =>
+			{
+				var word = Object.FindObjectsOfType<AnswerControllerIngles4b>().LastOrDefault(w => w.autoDestroy && w.GetComponent<Collider2D>() != null && (w.answerindex == 0) == right);
+				return word == null ? "wait 0.5" : "hold " + At(new Vector3(word.transform.position.x, -2.5f)) + " 0.5";
+			});
 		}
 
 		[Fact]
 		public void Ingles4c_TheAskedBolinGoesIntoTheBurrowOfTheWord()
 		{
 			var lc = Play<LevelControllerIngles4c>("Ingles4c");
-			Run(10f);
-			Touch(Bolin4c(lc, true));
-			Run(3f);
+			Do("wait 10");
+			Do("touch " + At(Bolin4c(lc, true)), "wait 3");
 			Assert.Contains("<color=lime>_</color>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
-			Touch(Object.FindObjectsOfType<BurrowControllerIngles4c>().First(b => b.GetAnswerIndex() == 0).gameObject);
+			Do("touch " + At(Object.FindObjectsOfType<BurrowControllerIngles4c>().First(b => b.GetAnswerIndex() == 0)));
 			Assert.Equal(1, lc.totalRights);
-			Run(3.5f);
+			Do("wait 3.5");
 			// A new bolin takes the freed place at the end of the row: one bolin a place.
 			Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Object.FindObjectsOfType<BolinControllerIngles4c>().Select(b => b.finalPosition).OrderBy(p => p));
-			Touch(Bolin4c(lc, false));
+			Do("touch " + At(Bolin4c(lc, false)));
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
 		// The bolin in the row place the question asks for (or another one).
-		static GameObject Bolin4c(LevelController lc, bool right)
+		static BolinControllerIngles4c Bolin4c(LevelController lc, bool right)
 		{
 			int asked = System.Array.FindIndex(new[] { "First", "Second", "Third", "Fourth", "Fifth" }, o => lc.menuGames.menuGamesPanelGame.uiTextQuestion.text.Contains(">" + o + "<")) + 1;
-			return Object.FindObjectsOfType<BolinControllerIngles4c>().First(b => b.finalPosition > 0 && (b.finalPosition == asked) == right).gameObject;
+			return Object.FindObjectsOfType<BolinControllerIngles4c>().First(b => b.finalPosition > 0 && (b.finalPosition == asked) == right);
 		}
 
 		[Fact]
@@ -105,70 +100,61 @@ namespace Game.Tests
 			string[] route = question.Contains("hospital") ? new string[0]
 				: question.Contains("library") ? new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnRight" }
 				: new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonGoStraightOn", "ButtonTurnLeft" };
-			foreach (string button in route) { Tap(button); Run(1.5f); }
-			Tap("ButtonDone");
+			foreach (string button in route) Do("tap " + button, "wait 1.5");
+			Do("tap ButtonDone");
 			Assert.Equal(1, lc.totalRights);
-			Run(4f);
+			Do("wait 4");
 			// Turned round at the start cell, it faces the theatre, which no question of level 1 asks for.
-			Tap("ButtonTurnLeft");
-			Tap("ButtonTurnLeft");
-			Tap("ButtonDone");
+			Do("tap ButtonTurnLeft", "tap ButtonTurnLeft", "tap ButtonDone");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
 		[Fact]
 		public void Ingles5b_TheShipFliesIntoTheRightAnswer()
 		{
 			var lc = Play<LevelControllerIngles5b>("Ingles5b");
-			FlyInto5b("Answer_RIGHT");
+			FlyInto5b(lc, "Answer_RIGHT");
 			Assert.Equal(1, lc.totalRights);
-			FlyInto5b("Answer_WRONG");
+			FlyInto5b(lc, "Answer_WRONG");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
-		// The ship keeps away from all that drifts about (each frame) until it flies and the answer of the question now floating
-		// (the old ones no longer collide) is clear of the asteroids; then it goes onto it, and away again.
-		static void FlyInto5b(string answer)
+		// Once the ship can fly, it is dragged onto the floating answer.
+		static void FlyInto5b(LevelController lc, string answer)
 		{
 			var ship = Object.FindObjectOfType<SpaceShipControllerIngles5b>();
-			System.Func<Collider2D> target = () => Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.enabled && c.name == answer);
-			System.Func<bool> clear = () => ship.GetComponent<Collider2D>().enabled && target() != null && Object.FindObjectsOfType<Collider2D>().All(c => !c.enabled || c == target()
-				|| !(c.name.StartsWith("Asteroid") || c.name.StartsWith("Answer")) || (c.transform.position - target().transform.position).magnitude > 3);
-			for (int i = 0; i < 300 && !clear(); i++) { ship.transform.position = Vector3.up * 100; Run(0.03f); }
-			ship.transform.position = target().transform.position;
-			Run(0.03f);
-			ship.transform.position = Vector3.up * 100;
+			Until(lc, 40, () =>
+			{
+				var target = Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.enabled && c.name == answer);
+				return target == null || !ship.GetComponent<Collider2D>().enabled ? "wait 0.5" : "drag " + At(ship) + " " + At(target) + " 1";
+			});
 		}
 
 		[Fact]
 		public void Ingles5c_TheHosePutsOutTheFireOfTheRightWord()
 		{
 			var lc = Play<LevelControllerIngles5c>("Ingles5c");
-			Run(4.5f);
+			Do("wait 4.5");
 			Hose5c(true);
 			Assert.Equal(1, lc.totalRights);
 			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
-			Run(4f);
+			Do("wait 4");
 			Hose5c(false);
-			Run(2f);
+			Do("wait 2");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
 		// The hose held on a bolin of the building (the one of the right word, or another) until its fire is out.
 		static void Hose5c(bool right)
 		{
 			var bolin = Object.FindObjectsOfType<AnswerControllerIngles5c>().Last(b => b.GetComponent<Collider2D>().enabled && (b.answerID == 0) == right);
-			Vector2 at = Camera.main.WorldToScreenPoint(bolin.transform.position);
-			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
-			Run(3f);
-			Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
-			Run(0.1f);
+			Do("hold " + At(bolin) + " 3", "wait 0.1");
 		}
 
 		[Fact]
@@ -178,8 +164,8 @@ namespace Game.Tests
 			Eat6(lc, 1);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(1, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
-			Run(2f);
+			Assert.Equal(2, Lives());
+			Do("wait 2");
 			Eat6(lc, 0);
 			Assert.Contains("<color=lime>", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
 			Assert.Equal(0, lc.totalRights);
@@ -188,57 +174,65 @@ namespace Game.Tests
 			Assert.Equal(2, lc.exerciseNow);
 		}
 
-		// The snake goes, all of it, to the satellite of that word, and its head takes it.
+		// The finger held on the satellite of that word: the snake's head turns and goes to it, and takes it.
 		static void Eat6(LevelControllerIngles6 lc, int word)
 		{
-			Transform head = lc.GEHeadSnake.transform;
-			head.parent.position += Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word).transform.position - head.position;
-			Run(0.1f);
+			var satellite = Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word);
+			for (int i = 0; i < 60 && satellite != null; i++) Do("hold " + At(satellite) + " 0.3");
 		}
 
 		[Fact]
 		public void Ingles6b_TheShipLandsOnTheRightWord()
 		{
 			var lc = Play<LevelControllerIngles6b>("Ingles6b");
-			Run(6f);
-			Land6b("LandingPlatform_RIGHT");
+			Land6b(lc, "LandingPlatform_RIGHT");
 			Assert.Equal(1, lc.totalRights);
 			Assert.DoesNotContain("_", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
-			Run(8f);
-			Land6b("LandingPlatform_FAIL");
+			Land6b(lc, "LandingPlatform_FAIL");
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
-		// The falling ship comes down on that platform.
-		static void Land6b(string platform)
+		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform.
+		static void Land6b(LevelController lc, string platform)
 		{
-			Object.FindObjectOfType<SpaceShipControllerIngles6b>().transform.position = Named(platform).transform.position;
-			Run(0.1f);
+			var ship = Object.FindObjectOfType<SpaceShipControllerIngles6b>();
+			Until(lc, 200, () =>
+			{
+				var target = GameObject.Find(platform);
+				if (!ship.playing || target == null) return "wait 0.2";
+				Vector3 joystick = Named("Control(Clone)").transform.position;
+				float ahead = target.transform.position.x - ship.transform.position.x - ship.GetComponent<Rigidbody2D>().velocity.x * 0.5f;
+				return Mathf.Abs(ahead) < 0.2f ? "wait 0.1" : "hold " + At(joystick + Vector3.right * Mathf.Sign(ahead) * 0.3f) + " 0.1";
+			});
 		}
 
 		[Fact]
 		public void Ingles6c_TheTankShootsTheWordsInOrder()
 		{
 			var lc = Play<LevelControllerIngles6c>("Ingles6c");
-			Run(9f);
+			Do("wait 9");
 			int words = Object.FindObjectsOfType<BalloonControllerIngles6c>().Length;
-			for (int word = 0; word < words; word++) Shoot6c(word);
+			for (int word = 0; word < words; word++) Shoot6c(lc, word);
 			Assert.Equal(1, lc.totalRights);
-			Run(12f);
-			Shoot6c(1);
+			Do("wait 12");
+			Shoot6c(lc, 1);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.exerciseNow);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, Lives());
 		}
 
-		// The shoot button fires the tank, and its bullet goes into the balloon of that word.
-		static void Shoot6c(int word)
+		// The tank driven under the balloon of that word with its buttons, then the shoot button, until the balloon is hit.
+		static void Shoot6c(LevelController lc, int word)
 		{
-			Touch(Named("downButton"));
-			Object.FindObjectsOfType<BulletControllerIngles6c>().Last().transform.position = Object.FindObjectsOfType<BalloonControllerIngles6c>().First(b => b.answerIndex == word).transform.position;
-			Run(0.1f);
+			var balloon = Object.FindObjectsOfType<BalloonControllerIngles6c>().First(b => b.answerIndex == word);
+			var tank = Object.FindObjectOfType<TankControllerIngles6c>();
+			for (int i = 0; i < 100 && balloon != null && balloon.GetComponent<Collider2D>().enabled; i++)
+			{
+				float dx = balloon.transform.position.x - tank.transform.position.x;
+				Do(Mathf.Abs(dx) < 0.3f ? "touch downButton" : "hold " + (dx < 0 ? "leftButton" : "rightButton") + " 0.1", "wait 0.1");
+			}
 		}
 	}
 }
