@@ -177,7 +177,14 @@ namespace Player
 			});
 			Sprite9("fondo_level", null);
 			Sprite9("geBackGroundGame", null);
-			foreach (string wall in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj(wall, (Transform)null, typeof(BoxCollider2D));
+			// The walls along the screen's edges.
+			string[] walls = { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" };
+			for (int i = 0; i < 4; i++)
+			{
+				var wall = Obj(walls[i], (Transform)null, typeof(BoxCollider2D));
+				wall.transform.position = i < 2 ? new Vector3(i == 0 ? -9.4f : 9.4f, 0, 0) : new Vector3(0, i == 2 ? 5.5f : -5.5f, 0);
+				Get<BoxCollider2D>(wall).size = i < 2 ? new Vector2(1, 12) : new Vector2(20, 1);
+			}
 			var blocks = Obj("GEGroupBlocks", (Transform)null);
 			foreach (string block in new[] { "GEBlock", "GEBlock2", "GEBlock3", "GEBlock4" }) Sprite9(block, blocks, typeof(BoxCollider2D)).transform.position = new Vector3(0, 2.5f, 0);
 			foreach (string start in new[] { "GEInstantiateSnakePosition", "GEInstantiateSnakePosition2", "GEInstantiateSnakePosition3", "GEInstantiateSnakePosition4" })
@@ -245,15 +252,47 @@ namespace Player
 				lc.spriteZoneOk = Sprite9("zoneOk");
 				lc.GEInstantiateBitHelp = None<GameObject>();
 			});
-			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down) with the
-			// fewest moves to each building.
+			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down), each with the
+			// fewest moves to each building, found on the maps.
 			var distances = Get<DistancesControllerIngles5>(Obj("DistancesControllerIngles5", (Transform)null, typeof(DistancesControllerIngles5)));
-			var moves = new int[25];
-			for (int i = 0; i < moves.Length; i++) moves[i] = 8;
-			moves[0] = 1; moves[6] = 4; moves[2] = 7;
-			distances.respawnsMap12 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 1), initRotation = 2, distances = moves } };
-			distances.respawnsMap34 = new[] { new RespawnPoint { indexPosition = new Vector2(2, 2), initRotation = 1, distances = moves } };
-			distances.respawnsRobot = new[] { new RespawnPoint { indexPosition = new Vector2(3, 4), initRotation = 0, distances = moves } };
+			MapsIngles5.getInstance().LoadMap1();
+			var map12 = MapsIngles5.getInstance().Map;
+			MapsIngles5.getInstance().LoadMap2();
+			var map34 = MapsIngles5.getInstance().Map;
+			distances.respawnsMap12 = new[] { Respawn5(map12, 2, 1, 2) };
+			distances.respawnsMap34 = new[] { Respawn5(map34, 2, 2, 1) };
+			distances.respawnsRobot = new[] { Respawn5(map34, 4, 4, 0) };
+		}
+
+		/// <summary>A start cell with the fewest moves (turns, and walks of a cell, to the corner or to the end, as the
+		/// panel's buttons move the robot on the street cells) until it faces each building.</summary>
+		static RespawnPoint Respawn5(System.Collections.Generic.List<InfoMapsCoordinatesXIngles5> map, int x, int y, int facing)
+		{
+			int[] dx = { 1, 0, -1, 0 }, dy = { 0, -1, 0, 1 };
+			Func<int, int, int> cell = (cx, cy) => cy < 0 || cy >= map.Count || cx < 0 || cx >= map[cy].CoordinatesX.Count ? -2 : map[cy].CoordinatesX[cx].Answerindex;
+			var moves = new int[26];
+			for (int i = 0; i < moves.Length; i++) moves[i] = 99;
+			var seen = new System.Collections.Generic.Dictionary<(int, int, int), int> { [(x - 1, y - 1, facing)] = 0 };
+			var queue = new System.Collections.Generic.Queue<(int, int, int)>(seen.Keys);
+			while (queue.Count > 0)
+			{
+				var (px, py, d) = queue.Dequeue();
+				int n = seen[(px, py, d)], front = cell(px + dx[d], py + dy[d]);
+				if (front > 0 && n < moves[front - 1]) moves[front - 1] = n;
+				var next = new System.Collections.Generic.List<(int, int, int)> { (px, py, (d + 1) % 4), (px, py, (d + 3) % 4) };
+				for (int walk = 0; walk < 3; walk++)
+				{
+					int cx = px, cy = py;
+					while (cell(cx + dx[d], cy + dy[d]) == -1)
+					{
+						cx += dx[d]; cy += dy[d];
+						if (walk == 0 || walk == 1 && map[cy].CoordinatesX[cx].Cross) break;
+					}
+					next.Add((cx, cy, d));
+				}
+				foreach (var s in next) if (!seen.ContainsKey(s)) { seen[s] = n + 1; queue.Enqueue(s); }
+			}
+			return new RespawnPoint { indexPosition = new Vector2(x, y), initRotation = facing, distances = moves };
 		}
 	}
 }

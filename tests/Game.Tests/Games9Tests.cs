@@ -95,14 +95,15 @@ namespace Game.Tests
 		public void Ingles5_TheRobotWalksToTheAskedBuilding()
 		{
 			var lc = Play<LevelControllerIngles5>("Ingles5");
-			// From its start cell the robot faces the hospital; the cinema and the library are a few moves away.
+			// From its start cell the robot faces the hospital; the library and the cinema are the fewest moves away.
 			string question = lc.menuGames.menuGamesPanelGame.uiTextQuestion.text;
 			string[] route = question.Contains("hospital") ? new string[0]
 				: question.Contains("library") ? new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnRight" }
-				: new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonGoStraightOn", "ButtonTurnLeft" };
+				: new[] { "ButtonTurnLeft", "ButtonGoStraightOn", "ButtonTurnLeft", "ButtonGoToTheCorner", "ButtonTurnLeft" };
 			foreach (string button in route) Do("tap " + button, "wait 1.5");
 			Do("tap ButtonDone");
 			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(2, lc.scalefactorBonus);
 			Do("wait 4");
 			// Turned round at the start cell, it faces the theatre, which no question of level 1 asks for.
 			Do("tap ButtonTurnLeft", "tap ButtonTurnLeft", "tap ButtonDone");
@@ -174,10 +175,14 @@ namespace Game.Tests
 			Assert.Equal(2, lc.exerciseNow);
 		}
 
-		// The finger held on the satellite of that word: the snake's head turns and goes to it, and takes it.
+		// The finger held on the satellite of that word: the snake's head turns and goes to it, and takes it (a satellite
+		// behind the head is reached by a wide turn, first aside, so that the head does not bite the tail).
 		static void Eat6(LevelControllerIngles6 lc, int word)
 		{
 			var satellite = Object.FindObjectsOfType<SateliteControllerIngles6>().First(x => x.answerindex == word);
+			Transform head = lc.GEHeadSnake.transform;
+			Vector3 to = satellite.transform.position - head.position;
+			if (Vector3.Dot(head.right, to) < 0) Do("hold " + At(head.position + Vector3.up * Mathf.Sign(to.y) * 3) + " 2");
 			for (int i = 0; i < 60 && satellite != null; i++) Do("hold " + At(satellite) + " 0.3");
 		}
 
