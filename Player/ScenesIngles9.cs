@@ -74,6 +74,9 @@ namespace Player
 				lc.spriteBackGround = Sprites9(4);
 				lc.spriteBackGroundFloor = Sprites9(4);
 				lc.geHen = hen;
+				// The aiming arrow grows and shrinks in the level's difficulty (seconds), faster when harder.
+				lc.minDifficulty = 1.5f;
+				lc.maxDifficulty = 0.75f;
 			});
 		}
 
