@@ -109,7 +109,7 @@ namespace Player
 		static void Ingles4c()
 		{
 			var positions = Obj("GEBolinPositions", (Transform)null);
-			for (int i = 0; i < 22; i++) Obj("Position" + i, positions).transform.position = new Vector3(-11 + 1.1f * i, -3, 0);
+			for (int i = 0; i < 22; i++) Obj("Position" + i, positions).transform.position = new Vector3(-9 + 1.1f * i, -3, 0);
 			Game9<LevelControllerIngles4c>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles4c/Level");
