@@ -233,7 +233,7 @@ namespace Game.Tests
 		{
 			var balloon = Object.FindObjectsOfType<BalloonControllerIngles6c>().First(b => b.answerIndex == word);
 			var tank = Object.FindObjectOfType<TankControllerIngles6c>();
-			for (int i = 0; i < 100 && balloon != null && balloon.GetComponent<Collider2D>().enabled; i++)
+			for (int i = 0; i < 100 && balloon != null && balloon.GetComponent<Collider2D>() != null && balloon.GetComponent<Collider2D>().enabled; i++)
 			{
 				float dx = balloon.transform.position.x - tank.transform.position.x;
 				Do(Mathf.Abs(dx) < 0.3f ? "touch downButton" : "hold " + (dx < 0 ? "leftButton" : "rightButton") + " 0.1", "wait 0.1");
