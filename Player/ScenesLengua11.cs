@@ -89,6 +89,10 @@ namespace Player
 				l.geClouds = Asset("Prefabs/Lengua5c/GECloudsLengua5c");
 				l.sprtGameBackGround = l.sprtForest = l.sprtBuilds = l.sprtBackGroundDown = Prefabs.Art("GEGameBackGround", 18, 10);
 				l.myListSpritesCubes = Enumerable.Range(0, 4).Select(i => Prefabs.Art("Cube" + i, 3, 1.5f)).ToArray();
+				// The wind pushes the words with twice the difficulty, from 1 (easiest) to 2, up to 3 units a second, so the ten pairs of words of a level fit in its minute.
+				l.minDifficulty = 1;
+				l.maxDifficulty = 2;
+				l.maxForceWind = 3;
 			}));
 		}
 
