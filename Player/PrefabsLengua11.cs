@@ -134,12 +134,14 @@ namespace Player
 
 		static void Prefabs_Lengua6_GEBackGroundLengua6(GameObject root) { Get<SpriteRenderer>(Obj("Background", root, typeof(SpriteRenderer))).sprite = Art("Background", 18, 10); }
 
-		/// <summary>The bulgo: its tongue (whose sprite catches, a trigger named Tongue…, with the eating animation), its dizzy and happy eyes.</summary>
+		/// <summary>The bulgo: its tongue (whose sprite catches at the tip, a trigger named Tongue…, with the eating animation), its dizzy and happy eyes.</summary>
 		static void Prefabs_Lengua6_GEBulgoLengua6(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BulgoControllerLengua6));
 			var tongue = Obj("TongueSprite", Obj("Tongue", root), typeof(SpriteRenderer));
-			Body(tongue, 1, 1);
+			// The tongue points away from the bulgo's right, into the screen; it catches at its tip.
+			tongue.transform.localPosition = new Vector3(-14, 0, 0);
+			Body(tongue, 1.5f, 1.5f);
 			Get<BoxCollider2D>(tongue).isTrigger = true;
 			Obj("Good", tongue, typeof(Animator));
 			foreach (string eyes in new[] { "GroguiEyes", "HappyEyes" }) Get<SpriteRenderer>(Obj("Ojo", Obj(eyes, root), typeof(SpriteRenderer))).enabled = false;
