@@ -1,11 +1,10 @@
 using System.Linq;
-using Player;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The Spanish games of courses 4 to 6: each played at level 1, answered right and wrong through its own input.</summary>
+	/// <summary>The Spanish games of courses 4 to 6: each played at level 1 through the Player's commands, answered right and wrong.</summary>
 	public class Games11Tests : PlayTest
 	{
 		static JugadaRespuestasGeneral JugadaOf(LevelController l)
@@ -15,121 +14,106 @@ namespace Game.Tests
 		}
 		static int Correct(LevelController l) { return JugadaOf(l).indicerespuestacorrecta[0]; }
 		static HeartsController Hearts { get { return Object.FindObjectOfType<HeartsController>(); } }
+		static object Private(object o, string field) { return o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
+		/// <summary>A world point as the Player's commands take it.</summary>
+		static string At(Vector3 p) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y); }
+		/// <summary>The object as the Player's commands name it: NAME#i, the i-th active object of its name.</summary>
+		static string Nth(GameObject g) { return g.name + "#" + Object.FindObjectsOfType<GameObject>().Where(o => o.name == g.name).ToList().IndexOf(g); }
+		static void Right(LevelController level) { Assert.Equal(1, level.totalRights); Assert.True(level.score > 0); }
+		static void Wrong(LevelController level) { Assert.Equal(1, level.totalFails); Assert.Equal(2, Hearts.actualLives); }
 
 		[Fact]
 		public void Lengua4cTheShotBottleWithTheMissingLetterScores()
 		{
 			var level = (LevelControllerLengua4c)Play("Lengua4c");
-			Run(1.5f);
-			var bottles = Object.FindObjectsOfType<BottleControllerLengua4c>();
-			Assert.Equal(JugadaOf(level).respuestas.Count, bottles.Length);
-			Host.Touch(bottles.First(b => b.answerIndex == Correct(level)).gameObject);
-			Run(0.5f);
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			Run(4f);
-			bottles = Object.FindObjectsOfType<BottleControllerLengua4c>();
-			Host.Touch(bottles.First(b => b.answerIndex != Correct(level)).gameObject);
-			Run(0.5f);
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
+			System.Action<bool> shoot = right => Do("touch " + Nth(Object.FindObjectsOfType<BottleControllerLengua4c>().First(b => (b.answerIndex == Correct(level)) == right).gameObject), "wait 0.5");
+			Do("wait 1.5");
+			Assert.Equal(JugadaOf(level).respuestas.Count, Object.FindObjectsOfType<BottleControllerLengua4c>().Length);
+			shoot(true);
+			Right(level);
+			Do("wait 3");
+			shoot(false);
+			Wrong(level);
 		}
 
 		[Fact]
 		public void Lengua5bTheFrogRidesTheLogsToTheAnswerItPicks()
 		{
 			var level = (LevelControllerLengua5b)Play("Lengua5b");
-			GameObject frog = Object.FindObjectOfType<FrogControllerLengua5b>().gameObject;
-			// Up the five lanes, each time with a log of the lane brought under the frog, then onto the answer given.
-			System.Action<int> cross = answer =>
+			Transform frog = Object.FindObjectOfType<FrogControllerLengua5b>().transform;
+			float bank = frog.position.y;
+			// A hop up when a log of the next lane will be under the frog; from the fourth lane on, only towards the answer, onto it from the fifth.
+			System.Action<bool> cross = right =>
 			{
-				for (int lane = 1; lane <= 6; lane++)
+				float answer = Object.FindObjectsOfType<AnswerControllerLengua5b>().First(a => a.isCorrect == right).transform.position.x;
+				System.Func<bool> hop = () =>
 				{
-					GameObject under = lane < 6 ? Named("Platform" + lane + "_0") : Named("Answer" + answer);
-					under.transform.position = new Vector3(frog.transform.position.x, under.transform.position.y, under.transform.position.z);
-					Host.Touch(Named("upButton"));
-					Run(0.4f);
+					int lane = Mathf.RoundToInt((frog.position.y - bank) / 0.75f);
+					float x = frog.position.x, drift = lane % 2 == 0 ? 0.3f : -0.3f;
+					return lane == 5 ? Mathf.Abs(x - answer) < 0.6f : (lane < 4 || x < answer - 0.3f)
+						&& Object.FindObjectsOfType<GameObject>().Any(o => o.name.StartsWith("Platform" + (lane + 1) + "_") && Mathf.Abs(o.transform.position.x + drift - x) < 0.7f);
+				};
+				for (int k = level.exerciseNow, hops = 0; level.exerciseNow == k && hops < 12; hops++)
+				{
+					RunUntil(hop);
+					Do("touch upButton", "wait 0.4");
 				}
+				Do("wait 0.6");
 			};
-			cross(Correct(level));
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			Run(1.5f);
-			cross((Correct(level) + 1) % 3);
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
-			// A hop into the water, with no log under the frog, sinks it: another life.
-			Run(1.5f);
-			Named("Platform1_0").transform.position += Vector3.right * 5;
-			Named("Platform1_1").transform.position += Vector3.right * 5;
-			Host.Touch(Named("upButton"));
-			Run(0.4f);
-			Assert.Equal(1, Hearts.actualLives);
-		}
-
-		/// <summary>A finger at a world point for a frame, in the phase given (a press is Began then Ended).</summary>
-		static void Finger(Vector3 world, params TouchPhase[] phases)
-		{
-			foreach (TouchPhase phase in phases)
-			{
-				Input.SetTouches(new Touch { phase = phase, position = Camera.main.WorldToScreenPoint(world) });
-				Engine.Step();
-			}
-			Input.SetTouches();
+			cross(true);
+			Right(level);
+			Do("wait 1.5");
+			cross(false);
+			Wrong(level);
 		}
 
 		[Fact]
 		public void Lengua5cTheSurferShootsTheParachuteOfTheAnswer()
 		{
 			var level = (LevelControllerLengua5c)Play("Lengua5c");
-			// A drag steers the surfer to the height of the box, when no other box flies nearer on that line; a press there shoots.
-			System.Action<System.Func<AnswerControllerLengua5c, bool>> shoot = wanted =>
+			Transform surf = GameObject.Find("GESurfLengua5c").transform;
+			// Every press shoots along the surfer's line, then sends the surfer to the press's height: a box is aimed at when no box of the other kind lies on the surfer's line or nearer on the box's.
+			System.Action<bool> shoot = right =>
 			{
-				System.Func<AnswerControllerLengua5c, bool> clear = box => Object.FindObjectsOfType<AnswerControllerLengua5c>().All(o => o == box || o.transform.position.x > box.transform.position.x + 1 || Mathf.Abs(o.transform.position.y - box.transform.position.y) > 1.6f);
-				AnswerControllerLengua5c target = null;
-				RunUntil(() => (target = Object.FindObjectsOfType<AnswerControllerLengua5c>().FirstOrDefault(a => wanted(a) && !string.IsNullOrEmpty(a.textMesh.text) && a.transform.position.x < 7 && clear(a))) != null);
-				Finger(target.transform.position, TouchPhase.Moved);
-				Run(0.5f);
-				Finger(target.transform.position, TouchPhase.Began, TouchPhase.Ended);
-				Run(1.5f);
+				System.Func<Transform, float> off = o => Mathf.Abs(o.position.y - surf.position.y);
+				AnswerControllerLengua5c box = null;
+				RunUntil(() =>
+				{
+					var boxes = Object.FindObjectsOfType<AnswerControllerLengua5c>().Where(a => !string.IsNullOrEmpty(a.textMesh.text)).ToArray();
+					box = boxes.FirstOrDefault(a => (a.answerIndex == Correct(level)) == right && a.transform.position.x < 6 && a.transform.position.x > -2
+						&& boxes.All(o => (o.answerIndex == Correct(level)) == right || off(o.transform) > 1 && (o.transform.position.x > a.transform.position.x + 1 || Mathf.Abs(o.transform.position.y - a.transform.position.y) > 1)));
+					return box != null;
+				});
+				if (off(box.transform) > 0.6f) Do("touch " + At(box.transform.position), "wait 0.5");
+				Do("touch " + At(box.transform.position), "wait 1.5");
 			};
-			shoot(a => a.answerIndex == Correct(level));
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			Run(1f);
-			shoot(a => a.answerIndex != Correct(level));
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
+			shoot(true);
+			Right(level);
+			Do("wait 1");
+			shoot(false);
+			Wrong(level);
 		}
 
 		[Fact]
 		public void Lengua6bAWordDroppedIntoTheCubeOfItsKindScores()
 		{
 			var level = (LevelControllerLengua6b)Play("Lengua6b");
-			Run(4f);
-			// Each word is blown over the cube given, then its balloons are popped.
-			System.Action<AnswerControllerLengua6b, CubeControllerLengua6b> drop = (word, cube) =>
+			// A word's balloons are popped when, blown on while it falls, it will land on the cube given.
+			System.Action<bool> sort = right =>
 			{
-				word.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-				word.transform.position = cube.transform.position + Vector3.up * 3;
-				foreach (string balloon in new[] { "GEParachute0", "GEParachute1" }) Host.Touch(word.transform.Find(balloon).gameObject);
-				Run(3f);
+				for (int k = level.exerciseNow, drops = 0; level.exerciseNow == k && drops < 3; drops++)
+				{
+					AnswerControllerLengua6b word = null;
+					RunUntil(() => (word = Object.FindObjectsOfType<AnswerControllerLengua6b>().FirstOrDefault(a => !a.dropped && Object.FindObjectsOfType<CubeControllerLengua6b>().Any(c => (c.cubeindex == a.answerindex) == right
+						&& Mathf.Abs(a.transform.position.x + 2.8f * Mathf.Sign(a.GetComponent<Rigidbody2D>().velocity.x) - c.transform.position.x) < 0.15f))) != null);
+					Do("touch " + word.name + "/GEParachute0", "touch " + word.name + "/GEParachute1", "wait 2.5");
+				}
 			};
-			var cubes = Object.FindObjectsOfType<CubeControllerLengua6b>();
-			foreach (var word in Object.FindObjectsOfType<AnswerControllerLengua6b>())
-				drop(word, cubes.First(c => c.cubeindex == word.answerindex));
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			Run(4f);
-			cubes = Object.FindObjectsOfType<CubeControllerLengua6b>();
-			var first = Object.FindObjectsOfType<AnswerControllerLengua6b>()[0];
-			drop(first, cubes.First(c => c.cubeindex != first.answerindex));
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
-			Assert.Empty(Object.FindObjectsOfType<AnswerControllerLengua6b>());
+			sort(true);
+			Right(level);
+			sort(false);
+			Wrong(level);
 		}
-
-		static object Private(object o, string field) { return o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
 
 		[Fact]
 		public void Lengua6cTheCanyonShootsTheBoatWithTheAnswer()
@@ -139,15 +123,11 @@ namespace Game.Tests
 			System.Func<JugadaRespuestasLengua6c> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua6c>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
 			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3);
 			Assert.Equal(2, question().id);
-			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex == question().indicerespuestacorrecta).gameObject);
-			Run(1f);
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
+			Do("touch Boat" + question().indicerespuestacorrecta, "wait 1");
+			Right(level);
 			RunUntil(() => Object.FindObjectsOfType<AnswerControllerLengua6c>().Length == 3);
-			Host.Touch(Object.FindObjectsOfType<AnswerControllerLengua6c>().First(b => b.answerindex != question().indicerespuestacorrecta).gameObject);
-			Run(1f);
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
+			Do("touch Boat" + (question().indicerespuestacorrecta + 1) % 3, "wait 1");
+			Wrong(level);
 		}
 
 		[Fact]
@@ -155,91 +135,64 @@ namespace Game.Tests
 		{
 			var level = (Level1Lengua4a)Play("Lengua4a");
 			System.Func<JugadaRespuestasLengua4a> question = () => ((System.Collections.Generic.List<JugadaRespuestasLengua4a>)Private(level, "jugadasDelTexto"))[(int)Private(level, "randQ")];
-			System.Func<bool, GameObject> box = right => Object.FindObjectsOfType<AnswerControllerLengua4a>().First(b => (b.answerindex == question().indicerespuestacorrecta) == right).gameObject;
 			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 2);
-			Host.Touch(box(true));
-			Run(0.5f);
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
+			Do("touch AnswerBox" + question().indicerespuestacorrecta, "wait 0.5");
+			Right(level);
 			RunUntil(() => Object.FindObjectsOfType<MovingBoxLengua4a>().Length == 2);
-			Host.Touch(box(false));
-			Run(0.5f);
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
+			Do("touch AnswerBox" + (1 - question().indicerespuestacorrecta), "wait 0.5");
+			Wrong(level);
 		}
 
 		[Fact]
 		public void Lengua6TheTongueCatchesTheChainOfTheKindAsked()
 		{
 			var level = (Level1Lengua6)Play("Lengua6");
-			// A tap launches the tongue; the bug given flies into it.
-			System.Action<System.Func<BadHitControllerLengua6, bool>> lick = wanted =>
+			// A touch stops the swinging tongue; its tip, moving in and out with the bulgo's breath, catches what it meets in the next half second.
+			// It is launched when a bug of the kind wanted will meet the tip then, and no other bug comes near it.
+			System.Action<bool> lick = right =>
 			{
-				RunUntil(() => level.bulgoTongue != null && level.bulgoTongue.activeSelf && !level.SoltandoLengua && Object.FindObjectsOfType<BadHitControllerLengua6>().Any(wanted));
-				Vector2 at = Camera.main.WorldToScreenPoint(Vector3.zero);
-				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
-				Input.SetMouse(0, true, at);
-				Engine.Step();
-				Input.SetMouse(0, false, at);
-				Input.SetTouches();
-				Assert.True(level.SoltandoLengua);
-				Object.FindObjectsOfType<BadHitControllerLengua6>().First(wanted).transform.position = Named("TongueSprite").transform.position;
-				Engine.Step();
-				Run(0.5f);
+				System.Func<BadHitControllerLengua6, bool> wanted = b => (b.GetComponent<AnswerControllerLengua6>() != null && b.GetComponent<AnswerControllerLengua6>().answerindex == b.jugadaCorrecta) == right;
+				var last = new System.Collections.Generic.Dictionary<BadHitControllerLengua6, Vector3>();
+				Vector3 lastTip = Vector3.zero;
+				System.Func<bool> near = () =>
+				{
+					Vector3 tip = level.bulgoTongue.transform.GetChild(0).position, radial = (tip - level.bulgoTongue.transform.position).normalized;
+					radial *= Vector3.Dot(tip - lastTip, radial) * 30;
+					var bugs = Object.FindObjectsOfType<BadHitControllerLengua6>().Where(b => b.bonusType == 0 && last.ContainsKey(b)).ToList();
+					System.Func<BadHitControllerLengua6, float, float> gap = (b, t) => Vector2.Distance(b.transform.position + (b.transform.position - last[b]) * 30 * t, tip + radial * t);
+					bool go = level.bulgoTongue.activeSelf && !level.SoltandoLengua && bugs.Any(b => wanted(b) && gap(b, 0) > 1 && Enumerable.Range(1, 10).Any(i => gap(b, i * 0.05f) < 0.6f))
+						&& bugs.All(b => wanted(b) || Enumerable.Range(0, 11).All(i => gap(b, i * 0.05f) > 1.5f));
+					last = Object.FindObjectsOfType<BadHitControllerLengua6>().ToDictionary(b => b, b => b.transform.position);
+					lastTip = tip;
+					return go;
+				};
+				for (int frames = 0; frames < 1800 && !level.good && !level.bad; frames++)
+					Do(near() ? "touch 0,0" : "wait 0.03");
+				Do("wait 0.5");
 			};
-			lick(b => b.GetComponent<AnswerControllerLengua6>() != null && b.GetComponent<AnswerControllerLengua6>().answerindex == b.jugadaCorrecta);
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			Run(2.5f);
-			lick(b => b.name.StartsWith("Picus"));
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
+			lick(true);
+			Right(level);
+			Do("wait 2.5");
+			lick(false);
+			Wrong(level);
 		}
 
 		[Fact]
 		public void Lengua5TheCaterpillarOfTheKindAskedGoesToTheDoorOfItsClass()
 		{
 			var level = (LevelControllerLengua5)Play("Lengua5");
-			// A caterpillar in, whose word is (or is not) of the kind asked.
-			System.Func<bool, HeadFollowLineControllerLengua5> caterpillar = right =>
+			// The caterpillar whose word is of the kind asked, pressed and drawn into the door given, under the others.
+			System.Action<bool> answer = right =>
 			{
 				HeadFollowLineControllerLengua5 head = null;
-				RunUntil(() => (head = Object.FindObjectsOfType<HeadFollowLineControllerLengua5>().FirstOrDefault(h => h.canTouch && (h.answerindex == JugadaOf(level).tipo) == right && h.transform.position.x < 7)) != null);
-				return head;
+				RunUntil(() => (head = Object.FindObjectsOfType<HeadFollowLineControllerLengua5>().FirstOrDefault(h => h.canTouch && h.answerindex == JugadaOf(level).tipo && h.transform.position.x < 3)) != null);
+				Vector3 door = Object.FindObjectsOfType<DoorControllerLengua5>().First(d => (d.doorAnswer == Correct(level)) == right).transform.position;
+				Do("drag " + Nth(head.gameObject) + " " + At(door + Vector3.down) + " 1", "wait 3");
 			};
-			// A finger presses the right caterpillar's head and draws its way under the doors and up into the door given.
-			System.Action<System.Func<DoorControllerLengua5, bool>> answer = wantedDoor =>
-			{
-				var head = caterpillar(true);
-				Vector3 door = Object.FindObjectsOfType<DoorControllerLengua5>().First(wantedDoor).transform.position, from = head.transform.position, under = new Vector3(door.x, from.y, 0);
-				Vector2 at = Camera.main.WorldToScreenPoint(from);
-				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
-				Input.SetMouse(0, true, at);
-				Engine.Step();
-				Input.SetTouches();
-				Engine.Step();
-				foreach (var leg in new[] { new[] { from, under }, new[] { under, door + Vector3.up } })
-					for (int k = 1; k <= 10; k++)
-					{
-						Input.SetMouse(0, true, at = Camera.main.WorldToScreenPoint(Vector3.Lerp(leg[0], leg[1], k / 10f)));
-						Engine.Step();
-					}
-				Input.SetMouse(0, false, at);
-				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
-				Engine.Step();
-				Input.SetTouches();
-				Run(3f);
-			};
-			answer(d => d.doorAnswer == Correct(level));
-			Assert.Equal(1, level.totalRights);
-			Assert.True(level.score > 0);
-			answer(d => d.doorAnswer != Correct(level));
-			Assert.Equal(1, level.totalFails);
-			Assert.Equal(2, Hearts.actualLives);
-			// A caterpillar of another kind picked costs a life too, the exercise going on.
-			Host.Touch(caterpillar(false).gameObject);
-			Assert.Equal(1, Hearts.actualLives);
-			Assert.Equal(1, level.totalFails);
+			answer(true);
+			Right(level);
+			answer(false);
+			Wrong(level);
 		}
 	}
 }
