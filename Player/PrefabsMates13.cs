@@ -254,6 +254,7 @@ namespace Player
 				{
 					var part = Obj("part" + ids[i], root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerLevelScience1a));
 					part.transform.localPosition = new Vector3(i * 1.2f - 3, 0, 0);
+					Get<BoxCollider2D>(part).isTrigger = true; // found only by the stethoscope's OverlapPoint
 					Get<AnswerLevelScience1a>(part).idAnswer = ids[i];
 					part.SetActive(false);
 					parts.Add(part);

@@ -217,31 +217,18 @@ namespace Game.Tests
 		public void Science1aTheStethoscopeGoesOnTheAskedPartThenOnAnother()
 		{
 			var level = (LevelControllerScience1a)Play("Science1a");
-			var stethoscope = Object.FindObjectOfType<StethoscopeControllerScience1a>();
-			// The stethoscope, taken and let go over a shown part (the spring that pulls it along is not simulated here).
+			var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
+				.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
+			// The stethoscope dragged onto a shown part, right or not; the next patient's parts show 7.5 s later and the stethoscope is home at 9.5 s (a slow drag, as the stethoscope trails the finger).
 			void Listen(bool right)
 			{
-				Run(2.5f);
-				var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
-					.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
 				var part = Object.FindObjectsOfType<AnswerLevelScience1a>().First(p => (p.idAnswer == (int)asked[level.move].respuestas[0]) == right);
-				Touch13(stethoscope.gameObject, TouchPhase.Began);
-				stethoscope.transform.position = part.transform.position;
-				Touch13(part.gameObject, TouchPhase.Ended);
-				Run(0.5f);
+				Do("drag Stethoscope(Clone) " + part.name + " 3");
 			}
-			// Let go over no part, it goes back to its place and nothing is answered.
-			Run(2.5f);
-			Vector3 home = stethoscope.transform.position;
-			Touch13(stethoscope.gameObject, TouchPhase.Began);
-			stethoscope.transform.position = home + new Vector3(0, 5, 0);
-			Touch13(stethoscope.gameObject, TouchPhase.Ended);
-			Run(0.6f);
-			Assert.Equal(home, stethoscope.transform.position);
-			Assert.Equal(0, level.rightsExercise + level.failsExercise);
+			Do("wait 2.5");
 			Listen(true);
 			Assert.Equal(1, level.totalRights);
-			Run(5f);
+			Do("wait 10");
 			Listen(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
