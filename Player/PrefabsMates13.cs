@@ -41,6 +41,7 @@ namespace Player
 			{
 				var button = Obj("GEShipControl" + side + "Matematicas5b", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipMoveControllerMatematicas5b));
 				Body13(button, true);
+				button.transform.localPosition = new Vector3(side == "Left" ? 0 : 1.5f, 0, 0);
 				Get<ShipMoveControllerMatematicas5b>(button).conrolLeft = side == "Left";
 			}
 		}

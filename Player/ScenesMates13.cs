@@ -43,8 +43,9 @@ namespace Player
 		{
 			Obj("cielo_matematicas5b", (Transform)null, typeof(SpriteRenderer));
 			Obj("questiontext", Obj("TextoBonus", (Transform)null), typeof(TextMesh));
+			// The side borders stand upright at the screen's edges and stop the ship there.
 			foreach (string name in new[] { "GEBorderLeft", "GEBorderRight", "GEBottom", "GETop" })
-				Get<BoxCollider2D>(Obj(name, (Transform)null, typeof(BoxCollider2D))).size = new Vector2(40, 0.2f);
+				Get<BoxCollider2D>(Obj(name, (Transform)null, typeof(BoxCollider2D))).size = name.StartsWith("GEBorder") ? new Vector2(0.2f, 40) : new Vector2(40, 0.2f);
 			foreach (var l in Levels13<LevelControllerMatematicas5b>())
 			{
 				l.geShip = Asset13("Matematicas5b/Ship");

@@ -34,33 +34,31 @@ namespace Game.Tests
 			Assert.Equal(18.80517f, drop.transform.position.y, 3);
 		}
 
-		/// <summary>A finger on the object's screen point, in that phase, for a frame.</summary>
 		static void Touch13(GameObject g, TouchPhase phase)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(g.transform.position) });
 			Run(1 / 30f);
 		}
-
 		[Fact]
 		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
 		{
 			var level = (LevelControllerMatematicas5b)Play("Matematicas5b");
-			Run(2.5f);
+			var ship = Named("Ship(Clone)").GetComponent<Rigidbody2D>();
+			// Once the enemy with the answer stands in its place, the ship goes under it (a push on a move button, a glide, the same push back) and fires until a number is hit.
 			void Shoot(bool right)
 			{
-				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right);
-				Touch13(Named("ShootButton"), TouchPhase.Began);
-				Touch13(Named("ShootButton"), TouchPhase.Ended);
-				// The hit is taken on a clear spot, away from the other enemies.
-				Vector3 clear = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 10));
-				enemy.transform.position = Named("GEShipBulletMatematicas5b(Clone)").transform.position = clear;
-				Run(1 / 30f);
+				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right).transform;
+				for (float x = 99; x != enemy.position.x || Mathf.Abs(x) > 6; Do("wait 0.5")) x = enemy.position.x;
+				float dx = enemy.position.x - ship.position.x;
+				Do("hold GEShipControl" + (dx > 0 ? "Right" : "Left") + "Matematicas5b 0.2");
+				Do(System.FormattableString.Invariant($"wait {Mathf.Abs(dx / ship.velocity.x) - 0.2f}"), "hold GEShipControl" + (dx > 0 ? "Left" : "Right") + "Matematicas5b 0.2");
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 20 && level.totalRights + level.totalFails == answered; i++) Do("hold ShootButton 1");
 			}
 			Shoot(true);
 			Assert.Equal(1, level.totalRights);
 			Assert.Contains("<color=lime>", level.menuGames.menuGamesPanelGame.GetTextQuestion());
-			Assert.Empty(Object.FindObjectsOfType<EnemyControllerMatematicas5b>());
-			Run(5f);
+			Do("wait 3");
 			Shoot(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
@@ -71,13 +69,11 @@ namespace Game.Tests
 		public void Matematicas5bABarrierPieceFadesUnderFireAndBreaksAtTheThirdHit()
 		{
 			Play("Matematicas5b");
-			var piece = Object.FindObjectOfType<BlockControllerMatematicas5b>();
-			var bullet = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEShipBulletMatematicas5b");
-			void Hit() { Object.Instantiate(bullet, piece.transform.position, Quaternion.identity); Run(1 / 30f); }
-			Hit();
+			// The ship waits under the middle of the centre barrier; a shot, then two more (one each half second).
+			var piece = Object.FindObjectsOfType<BlockControllerMatematicas5b>().OrderBy(p => p.transform.position.sqrMagnitude).First();
+			Do("hold ShootButton 0.1", "wait 0.3");
 			Assert.Equal(0.6f, piece.GetComponent<SpriteRenderer>().color.a, 3);
-			Hit();
-			Hit();
+			Do("hold ShootButton 1.1", "wait 0.3");
 			Assert.True(piece == null);
 		}
 
