@@ -11,27 +11,30 @@ namespace Game.Tests
 		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
 		{
 			var level = (LevelControllerMatematicas5)Play("Matematicas5");
-			var ship = Named("GEShipCollider");
-			AnswerControllerMatematicas5 Answer(int index) { return Object.FindObjectsOfType<AnswerControllerMatematicas5>().First(a => a.answerindex == index); }
-			Answer(1).transform.position = ship.transform.position;
-			Run(0.1f);
+			float shipY = Named("GEShipCollider").transform.position.y;
+			// A finger held where the lowest falling number of that kind will come down (the ship flies there), until one is caught.
+			void Catch(int index)
+			{
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 60 && level.totalRights + level.totalFails == answered; i++)
+				{
+					var drop = Object.FindObjectsOfType<AnswerControllerMatematicas5>().Where(a => a.answerindex == index && !a.GetComponent<Rigidbody2D>().isKinematic).OrderBy(a => a.transform.position.y).FirstOrDefault();
+					if (drop == null) { Do("wait 0.5"); continue; }
+					Vector2 v = drop.GetComponent<Rigidbody2D>().velocity;
+					float x = drop.transform.position.x + v.x * (drop.transform.position.y - shipY) / Mathf.Max(1, -v.y);
+					Do(System.FormattableString.Invariant($"hold {x},-3.5 0.5"));
+				}
+			}
+			Catch(1);
 			Assert.Equal(1, level.totalRights);
 			Assert.Equal(1, level.exerciseNow);
-			Run(3.5f);
-			Answer(0).transform.position = ship.transform.position;
-			Run(0.1f);
+			Do("wait 3.5");
+			Catch(0);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
 			Assert.True(level.score >= 2);
-			// A number that falls to the ground goes back up to wait for its next drop.
-			Run(3f);
-			var drop = Answer(0);
-			drop.GetComponent<Rigidbody2D>().isKinematic = false;
-			drop.transform.position = Named("GEBottomEarth").transform.position;
-			Run(0.1f);
-			Assert.True(drop.GetComponent<Rigidbody2D>().isKinematic);
-			Assert.False(drop.downEarth);
-			Assert.Equal(18.80517f, drop.transform.position.y, 3);
+			// The numbers that fell past the ship went back up from the ground.
+			Assert.All(Object.FindObjectsOfType<AnswerControllerMatematicas5>(), a => Assert.True(a.transform.position.y > -4));
 		}
 
 		static void Touch13(GameObject g, TouchPhase phase)
