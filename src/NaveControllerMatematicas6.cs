@@ -25,7 +25,9 @@ public class NaveControllerMatematicas6 : MonoBehaviour {
 	void Update () {
 		if (transform.position.y < bottomLimit || transform.position.y > topLimit) {
 			transform.position = new Vector3(transform.position.x, Mathf.Clamp(transform.position.y, bottomLimit, topLimit), transform.position.z);
-			GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+			// Only the velocity past the limit goes, so a jump pushed in the same frame is kept.
+			Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
+			GetComponent<Rigidbody2D>().velocity = new Vector2(velocity.x, transform.position.y > bottomLimit ? Mathf.Min(velocity.y, 0) : Mathf.Max(velocity.y, 0));
 		}
 	}
 

@@ -92,7 +92,7 @@ namespace Game.Tests
 				{
 					var out_ = Object.FindObjectsOfType<TopitoControllerMatematicas5c>().FirstOrDefault(t => !t.isReady() && t.sprite.transform.localScale.x > 0.5f
 						&& (t.text.text.Replace("\n", "").Replace(" ", "") == asked.Replace(" ", "")) == right);
-					if (out_ != null) { Touch13(out_.gameObject, TouchPhase.Began); Touch13(out_.gameObject, TouchPhase.Ended); return; }
+					if (out_ != null) { Do(System.FormattableString.Invariant($"touch {out_.transform.position.x},{out_.transform.position.y}")); return; }
 				}
 				Assert.Fail("no creature came out with the answer");
 			}
@@ -109,21 +109,23 @@ namespace Game.Tests
 		public void Matematicas6TheShipFliesIntoTheRightPowerThenAWrongOne()
 		{
 			var level = (LevelControllerMatematicas6)Play("Matematicas6");
-			var ship = level.geShipInstantiated;
-			// The jump button, held, pushes the ship up.
-			Touch13(Named("JumpButton(Clone)"), TouchPhase.Began);
-			Run(0.1f);
-			Assert.True(ship.GetComponent<Rigidbody2D>().velocity.y > 0);
-			Touch13(Named("JumpButton(Clone)"), TouchPhase.Ended);
+			var ship = level.geShipInstantiated.transform;
+			// The jump button held in short pushes keeps the ship at the bubble's height (gravity takes it down between them) until the wave reaches it.
 			void FlyInto(bool right)
 			{
-				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right);
-				ship.transform.position = bubble.transform.position;
-				Run(1 / 30f);
+				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right).transform;
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 300 && level.totalRights + level.totalFails == answered; i++)
+					Do(ship.position.y < bubble.position.y - 0.3f ? "hold JumpButton(Clone) 0.1" : "wait 0.1");
 			}
+			// From the bottom, where gravity has taken it, the ship still jumps.
+			Do("wait 5");
+			float bottom = ship.position.y;
+			Do("hold JumpButton(Clone) 0.1");
+			Assert.True(ship.position.y > bottom);
 			FlyInto(true);
 			Assert.Equal(1, level.totalRights);
-			Run(2.5f);
+			Do("wait 2.5");
 			FlyInto(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
