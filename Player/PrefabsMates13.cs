@@ -121,6 +121,8 @@ namespace Player
 		{
 			Add(root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(NaveControllerMatematicas6));
 			Get<Rigidbody2D>(root).gravityScale = 0.3f;
+			// As wide as its collider: a shot starts past its nose.
+			Get<SpriteRenderer>(root).sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
 		}
 		static void Prefabs_Matematicas6_JumpButton(GameObject root)
 		{
@@ -139,6 +141,7 @@ namespace Player
 		{
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(bulletControllerMatematicas6));
 			Body13(root, false);
+			Get<BoxCollider2D>(root).size = new Vector2(0.3f, 0.3f);
 			Get<bulletControllerMatematicas6>(root).force = new Vector2(300, 0);
 			Get<bulletControllerMatematicas6>(root).damage = 1;
 		}
