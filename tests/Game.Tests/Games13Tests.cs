@@ -138,24 +138,16 @@ namespace Game.Tests
 			var level = (LevelControllerMatematicas6b)Play("Matematicas6b");
 			var car = Object.FindObjectOfType<CarControllerMatematicas6b>().transform;
 			var wheel = Named("SteeringWheel(Clone)");
-			// The wheel, dragged towards the gate's lane and let go there; then the gate comes down onto the car and the next row sets off.
+			// The wheel dragged sideways in short turns towards the gate's lane; then the gate comes down onto the car and the next row sets off.
 			void DriveThrough(string gate)
 			{
 				float x = Named(gate).transform.position.x;
-				Vector2 at = Camera.main.WorldToScreenPoint(wheel.transform.position);
-				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
-				Run(1 / 30f);
-				for (int i = 0; i < 90 && Mathf.Abs(car.position.x - x) > 0.2f; i++)
-				{
-					Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = at + new Vector2(x > car.position.x ? 300 : -300, 0) });
-					Run(1 / 30f);
-				}
-				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
-				Run(1 / 30f);
+				for (int i = 0; i < 60 && Mathf.Abs(car.position.x - x) > 0.3f; i++)
+					Do(System.FormattableString.Invariant($"drag SteeringWheel(Clone) {wheel.transform.position.x + (x > car.position.x ? 2 : -2)},{wheel.transform.position.y} 0.2"));
 				Assert.InRange(car.position.x, x - 0.5f, x + 0.5f);
 				int exercise = level.exerciseNow;
-				for (int i = 0; i < 240 && level.exerciseNow == exercise; i++) Run(1 / 30f);
-				Run(2f);
+				for (int i = 0; i < 80 && level.exerciseNow == exercise; i++) Do("wait 0.1");
+				Do("wait 2");
 			}
 			DriveThrough("Goal_RIGHT");
 			Assert.Equal(1, level.totalRights);
