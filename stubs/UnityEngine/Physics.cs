@@ -1,5 +1,5 @@
 // Engine stand-in (UnityEngine): 2D physics as plain hit tests of the colliders' bounds, bodies
-// that move by their velocity, and the trigger and collision messages; 3D triggers by the same bounds tests.
+// that move by their velocity, springs and distance joints, and the trigger and collision messages; 3D triggers by the same bounds tests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,7 +127,23 @@ namespace UnityEngine
 			body.velocity = (body.velocity - stretch * w * w * dt) / (1 + 2 * dampingRatio * w * dt + w * w * dt * dt);
 		}
 	}
-	public class DistanceJoint2D : AnchoredJoint2D { public float distance = 1; public bool maxDistanceOnly, autoConfigureDistance = true; }
+	/// <summary>Holds its body's anchor at its distance (at most that, with maxDistanceOnly) from the connected anchor; the body loses its velocity along the joint.</summary>
+	public class DistanceJoint2D : AnchoredJoint2D
+	{
+		public float distance = 1;
+		public bool maxDistanceOnly, autoConfigureDistance = true;
+		internal void Hold()
+		{
+			Rigidbody2D body = GetComponent<Rigidbody2D>();
+			if (!enabled || !gameObject.activeInHierarchy || body == null || body.isKinematic || !body.simulated) return;
+			Vector2 to = connectedBody != null ? (Vector2)connectedBody.transform.TransformPoint(connectedAnchor) : connectedAnchor;
+			Vector2 d = (Vector2)transform.TransformPoint(anchor) - to;
+			float len = d.magnitude;
+			if (len < 1e-5f || maxDistanceOnly && len <= distance) return;
+			transform.position += (Vector3)(d / len * (distance - len));
+			body.velocity -= d / len * Vector2.Dot(body.velocity, d / len);
+		}
+	}
 	public class HingeJoint2D : AnchoredJoint2D { public bool useMotor; }
 	public class Rigidbody : Component { public Vector3 velocity; public bool isKinematic, useGravity = true; public void AddForce(Vector3 f) { velocity += f; } }
 
@@ -252,10 +268,10 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 		static HashSet<Tuple<Collider2D, Collider2D>> ignored = new HashSet<Tuple<Collider2D, Collider2D>>();
 		/// <summary>2D: the bounds overlap in x and y, whatever the objects' depth.</summary>
-		internal static bool Touching(Collider2D a, Collider2D b)
+		internal static bool Touching(Collider2D a, Collider2D b, float margin = 0)
 		{
 			Bounds p = a.bounds, q = b.bounds;
-			return p.min.x <= q.max.x && q.min.x <= p.max.x && p.min.y <= q.max.y && q.min.y <= p.max.y;
+			return p.min.x <= q.max.x + margin && q.min.x <= p.max.x + margin && p.min.y <= q.max.y + margin && q.min.y <= p.max.y + margin;
 		}
 
 		/// <summary>Moves the bodies, then sends Enter/Stay/Exit to both sides of each pair that begins, goes on or ends overlapping.</summary>
@@ -263,11 +279,13 @@ namespace UnityEngine
 		{
 			SpringJoint2D[] springs = Object.FindObjectsOfType<SpringJoint2D>();
 			Rigidbody2D[] bodies = Object.FindObjectsOfType<Rigidbody2D>();
+			DistanceJoint2D[] holds = Object.FindObjectsOfType<DistanceJoint2D>();
 			// in a few sub-steps, as the engine's fixed step is shorter than a frame
 			for (int i = 0; i < 4; i++)
 			{
 				foreach (SpringJoint2D j in springs) j.Pull(Time.fixedDeltaTime / 4);
 				foreach (Rigidbody2D r in bodies) r.Integrate(Time.fixedDeltaTime / 4);
+				foreach (DistanceJoint2D j in holds) j.Hold();
 			}
 			List<Collider2D> all = All();
 			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
@@ -278,7 +296,8 @@ namespace UnityEngine
 					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
 					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
 					if (ignored.Contains(Tuple.Create(a, b)) || ignored.Contains(Tuple.Create(b, a))) continue;
-					if (Touching(a, b)) now.Add(Tuple.Create(a, b));
+					// a contact lasts while the gap stays within the engine's contact offset (0.01), so a body resting on another does not touch it anew each frame
+					if (Touching(a, b, contacts.Contains(Tuple.Create(a, b)) ? 0.01f : 0)) now.Add(Tuple.Create(a, b));
 				}
 			foreach (var p in now) if (!p.Item1.isTrigger && !p.Item2.isTrigger) Separate(p.Item1, p.Item2);
 			foreach (var p in now) Send(p, contacts.Contains(p) ? "Stay" : "Enter");
