@@ -204,9 +204,9 @@ namespace Player
 			Obj("text", root, typeof(TextMesh));
 		}
 
-		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point (the joints that
-		// hold it are not simulated here, so it does not fall by itself) and its shadow; a container
-		// with its lit bulb, its label and the box the figure falls into; a button.
+		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point by its distance
+		// joint (let go, it falls) and its shadow; a container with its lit bulb, its label and the box
+		// the figure falls into; a button.
 		static void Prefabs_Matematicas6c_Geometric0(GameObject root) { Geometric13(root); }
 		static void Prefabs_Matematicas6c_Geometric1(GameObject root) { Geometric13(root); }
 		static void Prefabs_Matematicas6c_Geometric2(GameObject root) { Geometric13(root); }
@@ -217,9 +217,9 @@ namespace Player
 			Body13(point, true);
 			claw.point = point.transform;
 			claw.geFigure = Obj("figure", point, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DistanceJoint2D), typeof(HingeJoint2D), typeof(Reubicador), typeof(FigureControllerMatematicas6c));
-			Body13(claw.geFigure, false);
 			claw.geFigure.transform.localPosition = new Vector3(0, -1, 0);
 			Get<FigureControllerMatematicas6c>(claw.geFigure).distJoin = Get<DistanceJoint2D>(claw.geFigure);
+			Get<DistanceJoint2D>(claw.geFigure).connectedBody = Get<Rigidbody2D>(point);
 			claw.geShadow = Obj("shadow", root, typeof(SpriteRenderer));
 		}
 		static void Prefabs_Matematicas6c_Container(GameObject root)
@@ -229,6 +229,7 @@ namespace Player
 			container.bulb = Obj("bulb", root, typeof(SpriteRenderer));
 			container.geText = Obj("text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
 			Get<BoxCollider2D>(container.geText).size = new Vector2(2, 1);
+			Get<BoxCollider2D>(container.geText).isTrigger = true; // only the size its text is wrapped to
 			container.geStrFigure = Obj("figure", root, typeof(SpriteRenderer), typeof(Reubicador));
 		}
 		static void Prefabs_Matematicas6c_Button(GameObject root)

@@ -95,8 +95,8 @@ public class LevelControllerMatematicas6c : LevelController
 	}
 
 	/// <summary>
-	/// The claw comes down with the figure at the top centre, and answer i goes round the lanes of
-	/// the scene object "GEPositions" + (i + 1).
+	/// The claw comes down with the figure at the top centre, and the answers, shuffled, go round the
+	/// lanes of the scene objects "GEPositions1", "GEPositions2"...
 	/// </summary>
 	private void SetAnswers(JugadaRespuestasGeneral jugada)
 	{
@@ -106,12 +106,13 @@ public class LevelControllerMatematicas6c : LevelController
 		geometric.SetReubicadorSortingOrder(scaleColliderActive);
 		geometric.AddShadowGeometricFigure(0);
 
-		for (int i = 0; i < jugada.respuestas.Count; i++) {
+		int[] order = UtilsCustom.getInstance().GetUniqueRandomInt(jugada.respuestas.Count, 0, jugada.respuestas.Count);
+		for (int i = 0; i < order.Length; i++) {
 			Answer answer = new Answer();
-			answer.setAnswer(jugada.respuestas[i].ToString());
-			answer.setAnswerIndex(i);
+			answer.setAnswer(jugada.respuestas[order[i]].ToString());
+			answer.setAnswerIndex(order[i]);
 			GameObject container = Instantiator.getInstance().InstantiateObject(geContainer);
-			container.GetComponent<ContainerControllerMatematicas6c>().SetAtributes(GameObject.Find("GEPositions" + (i + 1)), i, answer, scaleColliderActive);
+			container.GetComponent<ContainerControllerMatematicas6c>().SetAtributes(GameObject.Find("GEPositions" + (i + 1)), order[i], answer, scaleColliderActive);
 			containers.Add(container);
 		}
 	}

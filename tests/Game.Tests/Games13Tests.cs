@@ -37,11 +37,6 @@ namespace Game.Tests
 			Assert.All(Object.FindObjectsOfType<AnswerControllerMatematicas5>(), a => Assert.True(a.transform.position.y > -4));
 		}
 
-		static void Touch13(GameObject g, TouchPhase phase)
-		{
-			Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(g.transform.position) });
-			Run(1 / 30f);
-		}
 		[Fact]
 		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
 		{
@@ -164,29 +159,25 @@ namespace Game.Tests
 			// The claw moves right while its button is held.
 			var figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
 			float x = figure.transform.position.x;
-			Touch13(Named("rightButton"), TouchPhase.Began);
-			Run(0.3f);
-			Touch13(Named("rightButton"), TouchPhase.Ended);
+			Do("hold rightButton 0.3");
 			Assert.True(figure.transform.position.x > x);
-			// Dropped, the figure falls into a container when that one is lit (its box takes it then).
+			// Over the container's column, the figure is let go as that container lights up, and falls into it.
 			void DropInto(bool right)
 			{
-				figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+				Do("wait 4");
 				string correct = level.getPlayDescription().Split(new[] { "indicerespuestacorrecta = { " }, 0)[1].Split('-')[0];
-				ContainerControllerMatematicas6c lit = null;
-				for (int i = 0; i < 450 && lit == null; i++, Run(1 / 30f))
-					lit = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().FirstOrDefault(c => c.grStrContainer.GetComponent<BoxCollider2D>().enabled
-						&& c.name.EndsWith(correct) == right);
-				Assert.NotNull(lit);
-				Touch13(Named("downButton"), TouchPhase.Began);
-				Touch13(Named("downButton"), TouchPhase.Ended);
-				figure.transform.position = lit.grStrContainer.transform.position;
-				Run(1f);
+				var container = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().First(c => c.name.EndsWith(correct) == right);
+				float dx = container.transform.position.x - Object.FindObjectOfType<FigureControllerMatematicas6c>().transform.position.x;
+				Do(System.FormattableString.Invariant($"hold {(dx > 0 ? "right" : "left")}Button {Mathf.Abs(dx) / 2}"));
+				var lit = container.grStrContainer.GetComponent<BoxCollider2D>();
+				for (int i = 0; i < 100 && lit.enabled; i++) Do("wait 0.1");
+				for (int i = 0; i < 100 && !lit.enabled; i++) Do("wait 0.1");
+				Do("touch downButton", "wait 2");
 			}
 			DropInto(true);
 			Assert.Equal(1, level.totalRights);
 			// The containers of the answered question leave, and those of the next come.
-			Run(5f);
+			Do("wait 2");
 			DropInto(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
@@ -197,9 +188,7 @@ namespace Game.Tests
 		public void Matematicas6cAFigureDroppedBesideTheContainersIsAFail()
 		{
 			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
-			Touch13(Named("downButton"), TouchPhase.Began);
-			Touch13(Named("downButton"), TouchPhase.Ended);
-			Run(2.5f);
+			Do("touch downButton", "wait 2.5");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(1, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
