@@ -41,6 +41,7 @@ namespace Player
 			{
 				var button = Obj("GEShipControl" + side + "Matematicas5b", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipMoveControllerMatematicas5b));
 				Body13(button, true);
+				button.transform.localPosition = new Vector3(side == "Left" ? 0 : 1.5f, 0, 0);
 				Get<ShipMoveControllerMatematicas5b>(button).conrolLeft = side == "Left";
 			}
 		}
@@ -120,6 +121,8 @@ namespace Player
 		{
 			Add(root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(NaveControllerMatematicas6));
 			Get<Rigidbody2D>(root).gravityScale = 0.3f;
+			// As wide as its collider: a shot starts past its nose.
+			Get<SpriteRenderer>(root).sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
 		}
 		static void Prefabs_Matematicas6_JumpButton(GameObject root)
 		{
@@ -138,6 +141,7 @@ namespace Player
 		{
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(bulletControllerMatematicas6));
 			Body13(root, false);
+			Get<BoxCollider2D>(root).size = new Vector2(0.3f, 0.3f);
 			Get<bulletControllerMatematicas6>(root).force = new Vector2(300, 0);
 			Get<bulletControllerMatematicas6>(root).damage = 1;
 		}
@@ -200,9 +204,9 @@ namespace Player
 			Obj("text", root, typeof(TextMesh));
 		}
 
-		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point (the joints that
-		// hold it are not simulated here, so it does not fall by itself) and its shadow; a container
-		// with its lit bulb, its label and the box the figure falls into; a button.
+		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point by its distance
+		// joint (let go, it falls) and its shadow; a container with its lit bulb, its label and the box
+		// the figure falls into; a button.
 		static void Prefabs_Matematicas6c_Geometric0(GameObject root) { Geometric13(root); }
 		static void Prefabs_Matematicas6c_Geometric1(GameObject root) { Geometric13(root); }
 		static void Prefabs_Matematicas6c_Geometric2(GameObject root) { Geometric13(root); }
@@ -213,9 +217,9 @@ namespace Player
 			Body13(point, true);
 			claw.point = point.transform;
 			claw.geFigure = Obj("figure", point, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DistanceJoint2D), typeof(HingeJoint2D), typeof(Reubicador), typeof(FigureControllerMatematicas6c));
-			Body13(claw.geFigure, false);
 			claw.geFigure.transform.localPosition = new Vector3(0, -1, 0);
 			Get<FigureControllerMatematicas6c>(claw.geFigure).distJoin = Get<DistanceJoint2D>(claw.geFigure);
+			Get<DistanceJoint2D>(claw.geFigure).connectedBody = Get<Rigidbody2D>(point);
 			claw.geShadow = Obj("shadow", root, typeof(SpriteRenderer));
 		}
 		static void Prefabs_Matematicas6c_Container(GameObject root)
@@ -225,6 +229,7 @@ namespace Player
 			container.bulb = Obj("bulb", root, typeof(SpriteRenderer));
 			container.geText = Obj("text", root, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Reubicador));
 			Get<BoxCollider2D>(container.geText).size = new Vector2(2, 1);
+			Get<BoxCollider2D>(container.geText).isTrigger = true; // only the size its text is wrapped to
 			container.geStrFigure = Obj("figure", root, typeof(SpriteRenderer), typeof(Reubicador));
 		}
 		static void Prefabs_Matematicas6c_Button(GameObject root)
@@ -254,6 +259,7 @@ namespace Player
 				{
 					var part = Obj("part" + ids[i], root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AnswerLevelScience1a));
 					part.transform.localPosition = new Vector3(i * 1.2f - 3, 0, 0);
+					Get<BoxCollider2D>(part).isTrigger = true; // found only by the stethoscope's OverlapPoint
 					Get<AnswerLevelScience1a>(part).idAnswer = ids[i];
 					part.SetActive(false);
 					parts.Add(part);

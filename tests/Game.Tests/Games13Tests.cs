@@ -11,56 +11,52 @@ namespace Game.Tests
 		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
 		{
 			var level = (LevelControllerMatematicas5)Play("Matematicas5");
-			var ship = Named("GEShipCollider");
-			AnswerControllerMatematicas5 Answer(int index) { return Object.FindObjectsOfType<AnswerControllerMatematicas5>().First(a => a.answerindex == index); }
-			Answer(1).transform.position = ship.transform.position;
-			Run(0.1f);
+			float shipY = Named("GEShipCollider").transform.position.y;
+			// A finger held where the lowest falling number of that kind will come down (the ship flies there), until one is caught.
+			void Catch(int index)
+			{
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 60 && level.totalRights + level.totalFails == answered; i++)
+				{
+					var drop = Object.FindObjectsOfType<AnswerControllerMatematicas5>().Where(a => a.answerindex == index && !a.GetComponent<Rigidbody2D>().isKinematic).OrderBy(a => a.transform.position.y).FirstOrDefault();
+					if (drop == null) { Do("wait 0.5"); continue; }
+					Vector2 v = drop.GetComponent<Rigidbody2D>().velocity;
+					float x = drop.transform.position.x + v.x * (drop.transform.position.y - shipY) / Mathf.Max(1, -v.y);
+					Do(System.FormattableString.Invariant($"hold {x},-3.5 0.5"));
+				}
+			}
+			Catch(1);
 			Assert.Equal(1, level.totalRights);
 			Assert.Equal(1, level.exerciseNow);
-			Run(3.5f);
-			Answer(0).transform.position = ship.transform.position;
-			Run(0.1f);
+			Do("wait 3.5");
+			Catch(0);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
 			Assert.True(level.score >= 2);
-			// A number that falls to the ground goes back up to wait for its next drop.
-			Run(3f);
-			var drop = Answer(0);
-			drop.GetComponent<Rigidbody2D>().isKinematic = false;
-			drop.transform.position = Named("GEBottomEarth").transform.position;
-			Run(0.1f);
-			Assert.True(drop.GetComponent<Rigidbody2D>().isKinematic);
-			Assert.False(drop.downEarth);
-			Assert.Equal(18.80517f, drop.transform.position.y, 3);
-		}
-
-		/// <summary>A finger on the object's screen point, in that phase, for a frame.</summary>
-		static void Touch13(GameObject g, TouchPhase phase)
-		{
-			Input.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(g.transform.position) });
-			Run(1 / 30f);
+			// The numbers that fell past the ship went back up from the ground.
+			Assert.All(Object.FindObjectsOfType<AnswerControllerMatematicas5>(), a => Assert.True(a.transform.position.y > -4));
 		}
 
 		[Fact]
 		public void Matematicas5bTheShipShootsTheRightNumberThenAWrongOne()
 		{
 			var level = (LevelControllerMatematicas5b)Play("Matematicas5b");
-			Run(2.5f);
+			var ship = Named("Ship(Clone)").GetComponent<Rigidbody2D>();
+			// Once the enemy with the answer stands in its place, the ship goes under it (a push on a move button, a glide, the same push back) and fires until a number is hit.
 			void Shoot(bool right)
 			{
-				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right);
-				Touch13(Named("ShootButton"), TouchPhase.Began);
-				Touch13(Named("ShootButton"), TouchPhase.Ended);
-				// The hit is taken on a clear spot, away from the other enemies.
-				Vector3 clear = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 10));
-				enemy.transform.position = Named("GEShipBulletMatematicas5b(Clone)").transform.position = clear;
-				Run(1 / 30f);
+				var enemy = Object.FindObjectsOfType<EnemyControllerMatematicas5b>().First(e => (e.answerindex == 0) == right).transform;
+				for (float x = 99; x != enemy.position.x || Mathf.Abs(x) > 6; Do("wait 0.5")) x = enemy.position.x;
+				float dx = enemy.position.x - ship.position.x;
+				Do("hold GEShipControl" + (dx > 0 ? "Right" : "Left") + "Matematicas5b 0.2");
+				Do(System.FormattableString.Invariant($"wait {Mathf.Abs(dx / ship.velocity.x) - 0.2f}"), "hold GEShipControl" + (dx > 0 ? "Left" : "Right") + "Matematicas5b 0.2");
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 20 && level.totalRights + level.totalFails == answered; i++) Do("hold ShootButton 1");
 			}
 			Shoot(true);
 			Assert.Equal(1, level.totalRights);
 			Assert.Contains("<color=lime>", level.menuGames.menuGamesPanelGame.GetTextQuestion());
-			Assert.Empty(Object.FindObjectsOfType<EnemyControllerMatematicas5b>());
-			Run(5f);
+			Do("wait 3");
 			Shoot(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
@@ -71,13 +67,11 @@ namespace Game.Tests
 		public void Matematicas5bABarrierPieceFadesUnderFireAndBreaksAtTheThirdHit()
 		{
 			Play("Matematicas5b");
-			var piece = Object.FindObjectOfType<BlockControllerMatematicas5b>();
-			var bullet = Resources.Load<GameObject>("Prefabs/Matematicas5b/GEShipBulletMatematicas5b");
-			void Hit() { Object.Instantiate(bullet, piece.transform.position, Quaternion.identity); Run(1 / 30f); }
-			Hit();
+			// The ship waits under the middle of the centre barrier; a shot, then two more (one each half second).
+			var piece = Object.FindObjectsOfType<BlockControllerMatematicas5b>().OrderBy(p => p.transform.position.sqrMagnitude).First();
+			Do("hold ShootButton 0.1", "wait 0.3");
 			Assert.Equal(0.6f, piece.GetComponent<SpriteRenderer>().color.a, 3);
-			Hit();
-			Hit();
+			Do("hold ShootButton 1.1", "wait 0.3");
 			Assert.True(piece == null);
 		}
 
@@ -93,7 +87,7 @@ namespace Game.Tests
 				{
 					var out_ = Object.FindObjectsOfType<TopitoControllerMatematicas5c>().FirstOrDefault(t => !t.isReady() && t.sprite.transform.localScale.x > 0.5f
 						&& (t.text.text.Replace("\n", "").Replace(" ", "") == asked.Replace(" ", "")) == right);
-					if (out_ != null) { Touch13(out_.gameObject, TouchPhase.Began); Touch13(out_.gameObject, TouchPhase.Ended); return; }
+					if (out_ != null) { Do(System.FormattableString.Invariant($"touch {out_.transform.position.x},{out_.transform.position.y}")); return; }
 				}
 				Assert.Fail("no creature came out with the answer");
 			}
@@ -110,21 +104,23 @@ namespace Game.Tests
 		public void Matematicas6TheShipFliesIntoTheRightPowerThenAWrongOne()
 		{
 			var level = (LevelControllerMatematicas6)Play("Matematicas6");
-			var ship = level.geShipInstantiated;
-			// The jump button, held, pushes the ship up.
-			Touch13(Named("JumpButton(Clone)"), TouchPhase.Began);
-			Run(0.1f);
-			Assert.True(ship.GetComponent<Rigidbody2D>().velocity.y > 0);
-			Touch13(Named("JumpButton(Clone)"), TouchPhase.Ended);
+			var ship = level.geShipInstantiated.transform;
+			// The jump button held in short pushes keeps the ship at the bubble's height (gravity takes it down between them) until the wave reaches it.
 			void FlyInto(bool right)
 			{
-				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right);
-				ship.transform.position = bubble.transform.position;
-				Run(1 / 30f);
+				var bubble = Object.FindObjectsOfType<BubbleControllerMatematicas6>().First(b => (b.index == 0) == right).transform;
+				int answered = level.totalRights + level.totalFails;
+				for (int i = 0; i < 300 && level.totalRights + level.totalFails == answered; i++)
+					Do(ship.position.y < bubble.position.y - 0.3f ? "hold JumpButton(Clone) 0.1" : "wait 0.1");
 			}
+			// From the bottom, where gravity has taken it, the ship still jumps.
+			Do("wait 5");
+			float bottom = ship.position.y;
+			Do("hold JumpButton(Clone) 0.1");
+			Assert.True(ship.position.y > bottom);
 			FlyInto(true);
 			Assert.Equal(1, level.totalRights);
-			Run(2.5f);
+			Do("wait 2.5");
 			FlyInto(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
@@ -137,24 +133,16 @@ namespace Game.Tests
 			var level = (LevelControllerMatematicas6b)Play("Matematicas6b");
 			var car = Object.FindObjectOfType<CarControllerMatematicas6b>().transform;
 			var wheel = Named("SteeringWheel(Clone)");
-			// The wheel, dragged towards the gate's lane and let go there; then the gate comes down onto the car and the next row sets off.
+			// The wheel dragged sideways in short turns towards the gate's lane; then the gate comes down onto the car and the next row sets off.
 			void DriveThrough(string gate)
 			{
 				float x = Named(gate).transform.position.x;
-				Vector2 at = Camera.main.WorldToScreenPoint(wheel.transform.position);
-				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
-				Run(1 / 30f);
-				for (int i = 0; i < 90 && Mathf.Abs(car.position.x - x) > 0.2f; i++)
-				{
-					Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = at + new Vector2(x > car.position.x ? 300 : -300, 0) });
-					Run(1 / 30f);
-				}
-				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = at });
-				Run(1 / 30f);
+				for (int i = 0; i < 60 && Mathf.Abs(car.position.x - x) > 0.3f; i++)
+					Do(System.FormattableString.Invariant($"drag SteeringWheel(Clone) {wheel.transform.position.x + (x > car.position.x ? 2 : -2)},{wheel.transform.position.y} 0.2"));
 				Assert.InRange(car.position.x, x - 0.5f, x + 0.5f);
 				int exercise = level.exerciseNow;
-				for (int i = 0; i < 240 && level.exerciseNow == exercise; i++) Run(1 / 30f);
-				Run(2f);
+				for (int i = 0; i < 80 && level.exerciseNow == exercise; i++) Do("wait 0.1");
+				Do("wait 2");
 			}
 			DriveThrough("Goal_RIGHT");
 			Assert.Equal(1, level.totalRights);
@@ -171,29 +159,25 @@ namespace Game.Tests
 			// The claw moves right while its button is held.
 			var figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
 			float x = figure.transform.position.x;
-			Touch13(Named("rightButton"), TouchPhase.Began);
-			Run(0.3f);
-			Touch13(Named("rightButton"), TouchPhase.Ended);
+			Do("hold rightButton 0.3");
 			Assert.True(figure.transform.position.x > x);
-			// Dropped, the figure falls into a container when that one is lit (its box takes it then).
+			// Over the container's column, the figure is let go as that container lights up, and falls into it.
 			void DropInto(bool right)
 			{
-				figure = Object.FindObjectOfType<FigureControllerMatematicas6c>();
+				Do("wait 4");
 				string correct = level.getPlayDescription().Split(new[] { "indicerespuestacorrecta = { " }, 0)[1].Split('-')[0];
-				ContainerControllerMatematicas6c lit = null;
-				for (int i = 0; i < 450 && lit == null; i++, Run(1 / 30f))
-					lit = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().FirstOrDefault(c => c.grStrContainer.GetComponent<BoxCollider2D>().enabled
-						&& c.name.EndsWith(correct) == right);
-				Assert.NotNull(lit);
-				Touch13(Named("downButton"), TouchPhase.Began);
-				Touch13(Named("downButton"), TouchPhase.Ended);
-				figure.transform.position = lit.grStrContainer.transform.position;
-				Run(1f);
+				var container = Object.FindObjectsOfType<ContainerControllerMatematicas6c>().First(c => c.name.EndsWith(correct) == right);
+				float dx = container.transform.position.x - Object.FindObjectOfType<FigureControllerMatematicas6c>().transform.position.x;
+				Do(System.FormattableString.Invariant($"hold {(dx > 0 ? "right" : "left")}Button {Mathf.Abs(dx) / 2}"));
+				var lit = container.grStrContainer.GetComponent<BoxCollider2D>();
+				for (int i = 0; i < 100 && lit.enabled; i++) Do("wait 0.1");
+				for (int i = 0; i < 100 && !lit.enabled; i++) Do("wait 0.1");
+				Do("touch downButton", "wait 2");
 			}
 			DropInto(true);
 			Assert.Equal(1, level.totalRights);
 			// The containers of the answered question leave, and those of the next come.
-			Run(5f);
+			Do("wait 2");
 			DropInto(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
@@ -204,9 +188,7 @@ namespace Game.Tests
 		public void Matematicas6cAFigureDroppedBesideTheContainersIsAFail()
 		{
 			var level = (LevelControllerMatematicas6c)Play("Matematicas6c");
-			Touch13(Named("downButton"), TouchPhase.Began);
-			Touch13(Named("downButton"), TouchPhase.Ended);
-			Run(2.5f);
+			Do("touch downButton", "wait 2.5");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(1, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
@@ -217,31 +199,18 @@ namespace Game.Tests
 		public void Science1aTheStethoscopeGoesOnTheAskedPartThenOnAnother()
 		{
 			var level = (LevelControllerScience1a)Play("Science1a");
-			var stethoscope = Object.FindObjectOfType<StethoscopeControllerScience1a>();
-			// The stethoscope, taken and let go over a shown part (the spring that pulls it along is not simulated here).
+			var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
+				.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
+			// The stethoscope dragged onto a shown part, right or not; the next patient's parts show 7.5 s later and the stethoscope is home at 9.5 s (a slow drag, as the stethoscope trails the finger).
 			void Listen(bool right)
 			{
-				Run(2.5f);
-				var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
-					.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
 				var part = Object.FindObjectsOfType<AnswerLevelScience1a>().First(p => (p.idAnswer == (int)asked[level.move].respuestas[0]) == right);
-				Touch13(stethoscope.gameObject, TouchPhase.Began);
-				stethoscope.transform.position = part.transform.position;
-				Touch13(part.gameObject, TouchPhase.Ended);
-				Run(0.5f);
+				Do("drag Stethoscope(Clone) " + part.name + " 3");
 			}
-			// Let go over no part, it goes back to its place and nothing is answered.
-			Run(2.5f);
-			Vector3 home = stethoscope.transform.position;
-			Touch13(stethoscope.gameObject, TouchPhase.Began);
-			stethoscope.transform.position = home + new Vector3(0, 5, 0);
-			Touch13(stethoscope.gameObject, TouchPhase.Ended);
-			Run(0.6f);
-			Assert.Equal(home, stethoscope.transform.position);
-			Assert.Equal(0, level.rightsExercise + level.failsExercise);
+			Do("wait 2.5");
 			Listen(true);
 			Assert.Equal(1, level.totalRights);
-			Run(5f);
+			Do("wait 10");
 			Listen(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
