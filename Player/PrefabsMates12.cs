@@ -204,6 +204,8 @@ namespace Player
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(ItemControllerMates4), typeof(AnswerControllerMates4));
 			Get<Rigidbody2D>(root).isKinematic = true;
+			// Its spring pulls it onto the finger (the engine sets a new joint's distance to the anchors' own, none).
+			Get<SpringJoint2D>(root).distance = 0;
 			Obj("Text", root, typeof(SpriteRenderer), typeof(TextMesh));
 		}
 		static void Mates12_Mates4_Board(GameObject root)

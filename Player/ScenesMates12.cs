@@ -130,7 +130,10 @@ namespace Player
 				l.maxDifficulty = 3;
 			});
 			foreach (string n in new[] { "GEGroupDown", "GEBackGroundGame", "GEStartBaskets" }) Obj(n, (Transform)null, typeof(SpriteRenderer));
-			Get<BoxCollider2D>(Obj("fondo-parte-inferior", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(100, 1);
+			// The floor (the level puts it at the viewport's 4%) has its top under the ball resting at 6%, where it catches a throw.
+			var floor = Get<BoxCollider2D>(Obj("fondo-parte-inferior", (Transform)null, typeof(BoxCollider2D)));
+			floor.size = new Vector2(100, 1);
+			floor.offset = new Vector2(0, -0.35f);
 		}
 
 		/// <summary>Ducklings carrying answers swim by in three rows; the child shoots the right one with the slingshot.</summary>
@@ -201,10 +204,15 @@ namespace Player
 			{
 				var cube = Obj("GECube" + c, (Transform)null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CubeControllerMatematicas4c));
 				Get<Rigidbody2D>(cube).isKinematic = true;
+				// Only touched: a falling picture passes it.
+				Get<BoxCollider2D>(cube).isTrigger = true;
 				Get<CubeControllerMatematicas4c>(cube).cube = c - 1;
 				cube.transform.position = new Vector3(2 * (c - 2), -4, 0);
 			}
-			Obj("GEBlockDown", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, -8, 0);
+			// Under the whole wall and wider, so every knocked-off picture falls on it and goes.
+			var down = Obj("GEBlockDown", (Transform)null, typeof(BoxCollider2D));
+			down.transform.position = new Vector3(0, -8, 0);
+			Get<BoxCollider2D>(down).size = new Vector2(40, 1);
 		}
 
 		/// <summary>A robot opens its head: the child picks the chip with the answer from the blackboard and lets the

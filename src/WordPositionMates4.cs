@@ -12,11 +12,12 @@ public class WordPositionMates4 : MonoBehaviour {
 	public float FinalDistancePosDependOfSize = 1.2f;
 
 	/// <summary>
-	/// Answer chips on the blackboard, in rows of itemsPerRow centred on center. Each chip takes
-	/// the size its text needs and pops in to finalScale.
+	/// Answer chips on the blackboard, in shuffled order, in rows of itemsPerRow centred on center.
+	/// Each chip takes the size its text needs and pops in to finalScale.
 	/// </summary>
 	public void OrderItems(int total, GameObject[] items, int itemsPerRow, int maxLength, GameObject smallChip, GameObject bigChip, GameObject bigBigChip, GameObject bigMediumChip, Vector2 center, GameObject blackboard, List<Answer> answers, Vector3 finalScale, Level1Mates4 lvl)
 	{
+		answers = UtilsCustom.getInstance().RandomOrderAnswerList(answers);
 		int rows = (total + itemsPerRow - 1) / itemsPerRow;
 		for (int i = 0; i < total && i < answers.Count; i++) {
 			int row = i / itemsPerRow;
