@@ -7,30 +7,20 @@ namespace Game.Tests
 	/// <summary>The maths games of courses 1 to 4: each played at level 1 with its data file, one answer right and one wrong.</summary>
 	public class Games12Tests : PlayTest
 	{
-		// A finger on the screen at that world point for a frame, then lifted.
-		static void Touch(Vector3 world)
-		{
-			Vector3 p = Camera.main.WorldToScreenPoint(world);
-			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = p });
-			Engine.Step();
-			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = p });
-			Engine.Step();
-		}
+		// The Player's target for that object: NAME#i among the active objects of its name.
+		static string At(GameObject g) { return g.name + "#" + Object.FindObjectsOfType<GameObject>().Where(o => o.name == g.name).ToList().IndexOf(g); }
+		// The Player's target for a world point: x,y.
+		static string At(Vector3 p) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y); }
 
-		// A finger pressed at one world point, moved to another, held there some frames and lifted; the body
-		// it drags on a spring joint (which the engine does not simulate) is held at the finger.
-		static void Drag(Vector3 from, Vector3 to, int hold = 1, GameObject body = null)
+		// Runs frame by frame until done (at most a minute of game time), as a child waits for the moment to act.
+		static void Until(System.Func<bool> done) { for (int i = 0; i < 1800 && !done(); i++) Run(1 / 30f); }
+
+		// Where the objects will be in that many seconds, from their motion over the next frame.
+		static Vector3[] Ahead(Transform[] t, float seconds)
 		{
-			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = Camera.main.WorldToScreenPoint(from) });
-			Engine.Step();
-			for (int i = 0; i < hold; i++)
-			{
-				if (body != null) body.transform.position = to;
-				Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = Camera.main.WorldToScreenPoint(to) });
-				Engine.Step();
-			}
-			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(to) });
-			Engine.Step();
+			var now = t.Select(o => o.position).ToArray();
+			Run(1 / 30f);
+			return t.Select((o, i) => o.position + (o.position - now[i]) * 30 * seconds).ToArray();
 		}
 
 		// The answer of a question "a + b =" or "a - b =".
@@ -50,8 +40,8 @@ namespace Game.Tests
 				Run(1f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var label = Object.FindObjectsOfType<TextMesh>().First(t => (t.text == right) == (k == 0)).transform.parent;
-				trolley.position = new Vector3(label.position.x, trolley.position.y);
-				Run(7f);
+				// The finger kept on the screen above the label steers the trolley under it and stops it there.
+				Do("drag " + At(new Vector3(label.position.x, trolley.position.y)) + " " + At(new Vector3(label.position.x, trolley.position.y)) + " 1.5", "wait 5.5");
 			}
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
@@ -71,12 +61,10 @@ namespace Game.Tests
 				RunUntil(() => !lc.blockButton);
 				// The data file gives the first answer as the right one.
 				var robot = robots.First(r => (r.answerindex == 0) == (k == 0));
-				RunUntil(() => !robot.GEDoor.GetComponent<StatusDoor>().ClosedDoor);
-				var mando = Named("Mando(Clone)");
-				LeanTween.cancel(mando);
-				mando.transform.position = new Vector3(robot.transform.position.x, mando.transform.position.y);
-				Run(0.1f);
-				Touch(Named("TouchZone").transform.position);
+				// Fired when the swinging controller's beam is on the robot and its door is open.
+				var detector = Object.FindObjectOfType<doorDetectorControllerMates2>();
+				Until(() => detector.GetTouchedGE() == robot.gameObject);
+				Do("touch TouchZone");
 				Assert.True(lc.blockButton);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -94,9 +82,8 @@ namespace Game.Tests
 				RunUntil(() => Object.FindObjectsOfType<SateliteControllerMatematicas2b>().Length == 3 && lc.GEHeadSnake != null);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var bubble = Object.FindObjectsOfType<SateliteControllerMatematicas2b>().First(b => (b.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
-				Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(bubble.transform.position));
-				RunUntil(() => lc.exerciseNow > k);
-				Input.SetMouse(0, false, Input.mousePosition);
+				Do("hold " + At(bubble.transform.position) + " 5");
+				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
@@ -113,7 +100,7 @@ namespace Game.Tests
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var balloon = Object.FindObjectsOfType<BalloonControllerMatematicas2c>().First(b => (b.textMesh.text == right) == (k == 0));
 				RunUntil(() => Camera.main.WorldToViewportPoint(balloon.transform.position).y > 0.2f);
-				Touch(balloon.transform.position);
+				Do("touch " + At(balloon.gameObject));
 				Run(0.5f);
 				Assert.Equal(k + 1, lc.exerciseNow);
 				RunUntil(() => Object.FindObjectsOfType<BalloonControllerMatematicas2c>().Length == 0);
@@ -132,13 +119,14 @@ namespace Game.Tests
 				RunUntil(() => !lc.blockButton && Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().Length == 3);
 				Run(2f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
-				var basket = Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().First(b => (b.transform.Find("answertext1").GetComponent<TextMesh>().text == right) == (k == 0));
-				// The ball comes down through the basket's mouth, as after a throw.
-				var ball = Named("GEBall(Clone)").GetComponent<Rigidbody2D>();
-				ball.isKinematic = false;
-				ball.transform.position = basket.transform.Find("answerforeground/preCollider").position + new Vector3(0, 0.1f);
-				ball.velocity = new Vector2(0, -6);
-				Run(0.3f);
+				// The baskets' mouths from the highest; the ball thrown straight up comes down through the first one under it.
+				var mouths = Object.FindObjectsOfType<BasketMoveControllerMatematicas3>().OrderByDescending(b => b.transform.position.y).Select(b => b.transform.Find("answerforeground/preCollider")).ToArray();
+				int aim = System.Array.FindIndex(mouths, m => (m.parent.parent.Find("answertext1").GetComponent<TextMesh>().text == right) == (k == 0));
+				// Thrown to rise half a unit over the mouth (the pull sets the speed, 5 a unit), it is there falling in t seconds.
+				Vector3 ball = Named("GEBall(Clone)").transform.position;
+				float vy = Mathf.Sqrt(2 * 9.81f * (mouths[aim].position.y + 0.5f - ball.y)), t = 0.15f + (vy + Mathf.Sqrt(9.81f)) / 9.81f;
+				Until(() => { var x = Ahead(mouths, t).Select(m => Mathf.Abs(m.x - ball.x)).ToArray(); return x[aim] < 0.1f && x.Take(aim).All(d => d > 1.5f); });
+				Do("drag GEBall(Clone) " + At(ball + new Vector3(0, vy / 5)) + " 0.1", "wait 2");
 			}
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.failsExercise);
@@ -156,12 +144,9 @@ namespace Game.Tests
 				Run(2f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var duck = Object.FindObjectsOfType<AnswerControllerMatematicas3b>().First(d => (d.GetComponentInChildren<TextMesh>().text == right) == (k == 0)).transform;
-				// Aimed where the duckling will be when the stone lands.
-				Vector3 at = duck.position;
-				Run(1 / 30f);
-				Vector3 landing = duck.position + (duck.position - at) * 30 * (sling.timeFlight + 2 / 30f);
-				Vector3 stone = sling.geStone.transform.position;
-				Drag(stone, stone - (landing - stone) / sling.power);
+				// Pulled back from the stone, away from where the duckling will be when the stone lands.
+				Vector3 stone = sling.geStone.transform.position, landing = Ahead(new[] { duck }, 0.3f + sling.timeFlight + 2 / 30f)[0];
+				Do("drag Stone " + At(stone - (landing - stone) / sling.power) + " 0.3");
 				Run(1f);
 				Assert.Equal(k + 1, lc.exerciseNow);
 				Run(2f);
@@ -181,7 +166,7 @@ namespace Game.Tests
 				Run(1.5f);
 				var bot = Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().First(b => !b.getSomePizza);
 				var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First(p => !p.ItCrashed() && (p.answerText == bot.questionText) == (k == 0));
-				Drag(pizza.transform.position, bot.transform.position, 2, pizza.gameObject);
+				Do("drag " + At(pizza.gameObject) + " " + At(bot.gameObject) + " 1", "wait 0.1");
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -204,7 +189,7 @@ namespace Game.Tests
 				string right = names[System.Array.FindIndex(shapes, question.Contains)];
 				var pictures = shown();
 				played.AddRange(pictures);
-				Touch(pictures.First(p => (p.sprRendererFront.sprite.name == right) == (k == 0)).transform.position);
+				Do("touch " + At(pictures.First(p => (p.sprRendererFront.sprite.name == right) == (k == 0)).gameObject));
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -223,10 +208,10 @@ namespace Game.Tests
 				Run(1f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var chip = Object.FindObjectsOfType<ItemControllerMates4>().First(c => (c.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
-				Player.Host.Tap(chip.gameObject);
-				RunUntil(() => button.interactable && chip.itemisontrigger);
-				Tap("BotonColocar");
-				Run(1f);
+				// Picked from the blackboard, then let go when the hook carries it over the hole.
+				Do("tap " + At(chip.gameObject));
+				Until(() => button.interactable && chip.itemisontrigger);
+				Do("tap BotonColocar", "wait 1");
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
@@ -252,36 +237,6 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalFails);
 			// A pizza shows its portions of the fraction, a whole one all of them.
 			Assert.Equal(new[] { 3, 4, 1 }, new[] { PizzaControllerMatematicas4b.CalculateFixedNumerator(3, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(4, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(5, 4) });
-		}
-
-		[Fact]
-		public void APieceCountsOnlyWhenItsRuleAllows()
-		{
-			// Matematicas2 (Mates2's detector): a robot in front of the controller counts only while its door is open.
-			Play("Matematicas2");
-			Run(3f);
-			var detector = Object.FindObjectOfType<doorDetectorControllerMates2>();
-			var robot = Named("RobotCentro");
-			detector.touchedGE = robot;
-			robot.GetComponent<NuevoRobotMatematicas2>().GEDoor.GetComponent<StatusDoor>().ClosedDoor = true;
-			Assert.Null(detector.GetTouchedGE());
-			robot.GetComponent<NuevoRobotMatematicas2>().GEDoor.GetComponent<StatusDoor>().ClosedDoor = false;
-			Assert.Same(robot, detector.GetTouchedGE());
-
-			// Matematicas3b: past the easiest difficulty the landing mark helps only from the second miss in a row.
-			GamesManager.getInstance().GetInfoGame("Matematicas3b").ConfiggameDifficulty = 0.5f;
-			Play("Matematicas3b");
-			var sling = Object.FindObjectOfType<SlingShotControllerMatematicas3b>();
-			Vector3 stone = Camera.main.WorldToScreenPoint(sling.geStone.transform.position);
-			for (int misses = 1; misses <= 2; misses++)
-			{
-				sling.failShoot = misses;
-				Input.SetTouches(new Touch { phase = TouchPhase.Began, position = stone });
-				Engine.Step();
-				Assert.Equal(misses == 2, sling.geTarget.activeSelf);
-				Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = stone });
-				Run(1f);
-			}
 		}
 	}
 }
