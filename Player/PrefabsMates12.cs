@@ -129,6 +129,8 @@ namespace Player
 			table.transform.position = new Vector3(-3, -1, 0);
 			Get<BoxCollider2D>(table).size = new Vector2(5, 2);
 			Get<BoxCollider2D>(table).isTrigger = true;
+			// Kinematic from the start (its Start makes it so), or the first frame's fall would carry it off slowly.
+			Get<Rigidbody2D>(table).isKinematic = true;
 			var t = Get<TableControllerMatematicas4b>(table);
 			t.positions = Enumerable.Range(0, 4).Select(i => { var p = Obj("Position" + i, table); p.transform.position = new Vector3(-4.5f + i, -1, 0); return p; }).ToArray();
 			t.exitPosition = Obj("Exit", table);
