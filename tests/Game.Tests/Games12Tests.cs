@@ -41,7 +41,8 @@ namespace Game.Tests
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var label = Object.FindObjectsOfType<TextMesh>().First(t => (t.text == right) == (k == 0)).transform.parent;
 				// The finger kept on the screen above the label steers the trolley under it and stops it there.
-				Do("drag " + At(new Vector3(label.position.x, trolley.position.y)) + " " + At(new Vector3(label.position.x, trolley.position.y)) + " 1.5", "wait 5.5");
+				string above = At(new Vector3(label.position.x, trolley.position.y));
+				Do("drag " + above + " " + above + " 1.5", "wait 5.5");
 			}
 			Assert.Equal(1, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
@@ -125,7 +126,7 @@ namespace Game.Tests
 				// Thrown to rise half a unit over the mouth (the pull sets the speed, 5 a unit), it is there falling in t seconds.
 				Vector3 ball = Named("GEBall(Clone)").transform.position;
 				float vy = Mathf.Sqrt(2 * 9.81f * (mouths[aim].position.y + 0.5f - ball.y)), t = 0.15f + (vy + Mathf.Sqrt(9.81f)) / 9.81f;
-				Until(() => { var x = Ahead(mouths, t).Select(m => Mathf.Abs(m.x - ball.x)).ToArray(); return x[aim] < 0.1f && x.Take(aim).All(d => d > 1.5f); });
+				Until(() => { var x = Ahead(mouths, t).Select(m => Mathf.Abs(m.x - ball.x)).ToArray(); return x[aim] < 0.2f && x.Take(aim).All(d => d > 1.5f); });
 				Do("drag GEBall(Clone) " + At(ball + new Vector3(0, vy / 5)) + " 0.1", "wait 2");
 			}
 			Assert.Equal(1, lc.totalRights);
