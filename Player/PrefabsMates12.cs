@@ -129,6 +129,8 @@ namespace Player
 			table.transform.position = new Vector3(-3, -1, 0);
 			Get<BoxCollider2D>(table).size = new Vector2(5, 2);
 			Get<BoxCollider2D>(table).isTrigger = true;
+			// Kinematic from the start (its Start makes it so), or the first frame's fall would carry it off slowly.
+			Get<Rigidbody2D>(table).isKinematic = true;
 			var t = Get<TableControllerMatematicas4b>(table);
 			t.positions = Enumerable.Range(0, 4).Select(i => { var p = Obj("Position" + i, table); p.transform.position = new Vector3(-4.5f + i, -1, 0); return p; }).ToArray();
 			t.exitPosition = Obj("Exit", table);
@@ -204,6 +206,8 @@ namespace Player
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(ItemControllerMates4), typeof(AnswerControllerMates4));
 			Get<Rigidbody2D>(root).isKinematic = true;
+			// Its spring pulls it onto the finger (the engine sets a new joint's distance to the anchors' own, none).
+			Get<SpringJoint2D>(root).distance = 0;
 			Obj("Text", root, typeof(SpriteRenderer), typeof(TextMesh));
 		}
 		static void Mates12_Mates4_Board(GameObject root)
