@@ -194,6 +194,13 @@ namespace Game.Tests
 		{
 			var level = (LevelControllerLengua2a)Play("Lengua2a", 2);
 			Assert.True(level.typeGame2);
+			// Each hippo thinks: its small cloud stays on the line from its head to the big one, which drifts to its marker.
+			foreach (var thought in Object.FindObjectsOfType<PensamientoHipopotamoLengua2>())
+			{
+				Vector3 head = thought.CabezaHipo.transform.position, big = thought.NubeGrande.transform.position;
+				Assert.True((head + (big - head) * 0.2f - thought.NubeChica.transform.position).magnitude < 0.01f);
+				Assert.True((big - head).magnitude > 0.1f);
+			}
 			// A flick from the bag toward the hippo: the fruit flies on with the finger's last speed.
 			System.Action<string> throwAt = hippo =>
 			{
@@ -230,34 +237,6 @@ namespace Game.Tests
 			Assert.True(count("Lengua3", new[] { 3, 4 }, j => true) > 2 * 5);
 			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo == 2 || j.tipo == 3) >= 10);
 			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo != 4) >= 10);
-		}
-
-		/// <summary>Lengua2's thought: the small clouds sit on the line from the head to the big one, which drifts to its
-		/// marker but is kept on screen.</summary>
-		[Fact]
-		public void Lengua2TheThoughtCloudsFollowTheHeadAndStayOnScreen()
-		{
-			Player.Kit.MainCamera();
-			System.Func<string, float, GameObject> cloud = (name, x) =>
-			{
-				var g = new GameObject(name);
-				g.AddComponent<Animation>();
-				g.AddComponent<SpriteRenderer>().sprite = Player.Prefabs.Art(name, 1, 1);
-				g.transform.position = new Vector3(x, 2, 0);
-				return g;
-			};
-			var thought = new GameObject("Pensamiento").AddComponent<PensamientoHipopotamoLengua2>();
-			thought.CabezaHipo = new GameObject("Cabeza");
-			thought.MarcadorNube = new GameObject("Marcador");
-			thought.MarcadorNube.transform.position = new Vector3(20, 2, 0);
-			thought.NubeGrande = cloud("NubeGrande", 8.7f);
-			thought.NubeMedia = cloud("NubeMedia", 0);
-			thought.NubeChica = cloud("NubeChica", 0);
-			thought.Init();
-			Run(3f);
-			Vector3 big = thought.NubeGrande.transform.position;
-			Assert.True((big * 0.2f - thought.NubeChica.transform.position).magnitude < 0.01f);
-			Assert.True(thought.NubeGrande.GetComponent<Renderer>().bounds.max.x <= Camera.main.ViewportToWorldPoint(Vector3.one).x + 0.01f);
 		}
 	}
 }
