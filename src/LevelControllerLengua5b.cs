@@ -127,14 +127,10 @@ public class LevelControllerLengua5b : LevelController
 		JugadaRespuestasGeneral jugada = actualJugadaRespuestas[move];
 		menuGames.menuGamesPanelGame.SetTextQuestion(jugada.pregunta);
 		// Each answer takes a random free place on the bank, so the right one is not always first.
-		List<int> places = new List<int>();
-		for (int i = 0; i < jugada.respuestas.Count; i++)
-			places.Add(i);
+		int[] place = UtilsCustom.getInstance().GetUniqueRandomInt(jugada.respuestas.Count, 0, jugada.respuestas.Count);
 		for (int i = 0; i < jugada.respuestas.Count; i++)
 		{
-			int place = places[Random.Range(0, places.Count)];
-			places.Remove(place);
-			float x = Camera.main.ViewportToWorldPoint(new Vector3((place + 1f) / (jugada.respuestas.Count + 1f), 0f, distance)).x;
+			float x = Camera.main.ViewportToWorldPoint(new Vector3((place[i] + 1f) / (jugada.respuestas.Count + 1f), 0f, distance)).x;
 			GameObject answer = Instantiate(geAnswer, new Vector3(x, bankY + lanes * laneHeight, frog.transform.position.z), Quaternion.identity) as GameObject;
 			answer.name = "Answer" + i;
 			answer.GetComponent<AnswerControllerLengua5b>().text = jugada.respuestas[i].ToString();
