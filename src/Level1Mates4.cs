@@ -18,7 +18,7 @@ public class Level1Mates4 : LevelController
     GameObject wp;
     public GameObject Board;
     GameObject[] ChipsCables;
-    Vector3 FinalScalePos;
+    Vector3 FinalScalePos = new Vector3(0.15f, 0.15f, 0.15f); // the chips' size before OpenHead sets it for the first question
     #region BOARD GAME OBJECTS
     [Header("BOARD")]
     public GameObject geRobotBoard;
