@@ -42,14 +42,15 @@ namespace Game.Tests
 			return profile;
 		}
 
-		/// <summary>Answers the ten questions of a level of the answers' template, the first wrongly, and lets it end.</summary>
+		/// <summary>Plays a level of Ingles2b as a child: a wrong pupil touched first, then the pupil of each number asked, until the level ends.</summary>
 		static void AnswerAll(LevelController level)
 		{
-			for (int i = 0; i < 10; i++)
+			Do("wait 2");
+			for (int i = 0; i < 12 && !level.finished; i++)
 			{
-				Run(0.5f);
-				if (i == 0) level.FailExercise(level.gameObject); else level.RightPosition(level.gameObject);
-				Run(3f);
+				var pupils = UnityEngine.Object.FindObjectsOfType<BolinControllerIngles2b>();
+				GameObject pupil = (i == 0 ? pupils.First(p => !p.GetIsCorrect()) : pupils.Single(p => p.GetIsCorrect())).gameObject;
+				Do("touch " + pupil.name + "#" + UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.name == pupil.name).ToList().IndexOf(pupil), "wait 4.5");
 			}
 			Run(3f);
 		}
@@ -71,10 +72,10 @@ namespace Game.Tests
 			RunUntil(() => GameObject.Find("ButtonPortada") != null);
 			Tap("ButtonPortada");
 			ShellTests.RunTo("SceneMain");
-			ShellTests.ToLevels("Science", 0);
+			ShellTests.ToLevels("Ingles", 1);
 			Tap("ButtonLevel1");
 			Tap("ButtonPlaySingle");
-			ShellTests.RunTo("Science2a");
+			ShellTests.RunTo("Ingles2b");
 			Tap("ButtonPlay");
 			Run(1f);
 			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>()); // level 2 reached
@@ -87,7 +88,7 @@ namespace Game.Tests
 			Tap("ButtonAlertClose");
 			AnswerGate(true);
 			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
-			Assert.Contains("Science", Shown("TextDescriptionSubject"));
+			Assert.Contains("Ingles", Shown("TextDescriptionSubject"));
 			Tap("ButtonBuyCourse");
 			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
 			Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
@@ -208,8 +209,8 @@ namespace Game.Tests
 			int events = Server.Events.Count;
 			var me = LogIn("mia");
 			Assert.Contains(Server.Events.Skip(events), e => e["event"] == "openAppNew" && e["platform"] == SystemConfig.getInstance().GetPlatform());
-			AnswerAll(Play("Science2a"));
-			var play = System.Text.Json.JsonDocument.Parse(Server.Metrics.Last(m => m.Contains("Science2a"))).RootElement[0];
+			AnswerAll(Play("Ingles2b"));
+			var play = System.Text.Json.JsonDocument.Parse(Server.Metrics.Last(m => m.Contains("Ingles2b"))).RootElement[0];
 			Assert.Equal(me.Id, play.GetProperty("enano").GetInt32());
 			Assert.Equal("9", play.GetProperty("aciertos").GetString());
 			Assert.Equal("3", play.GetProperty("estrellas").GetString());
@@ -224,8 +225,8 @@ namespace Game.Tests
 		public void AMedalWonInAGameShowsWithItsFireworksUntilAccepted()
 		{
 			var me = LogIn("leo");
-			me.Medals.Add(new global::Server.Medal { Name = "Científico", GameSlug = "Science2a", Achieved = false });
-			AnswerAll(Play("Science2a"));
+			me.Medals.Add(new global::Server.Medal { Name = "Científico", GameSlug = "Ingles2b", Achieved = false });
+			AnswerAll(Play("Ingles2b"));
 			RunUntil(() => GameObject.Find("GEAlertMedal") != null);
 			Assert.False(Named("GEAlertMedal").GetComponent<FireworksController>().enabled);
 			Run(2.5f);
@@ -247,12 +248,12 @@ namespace Game.Tests
 			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
 		}
 
-		/// <summary>A battle of sol's against the child on Science2a and its message, as sol's challenge leaves them on the platform.</summary>
+		/// <summary>A battle of sol's against the child on Ingles2b and its message, as sol's challenge leaves them on the platform.</summary>
 		static global::Server.Battle Challenge(global::Server.Profile me)
 		{
-			var battle = new global::Server.Battle { Id = 900, Master = Server.AddProfile(me.Username + "@shop.test", "sol", "pw"), Rival = me, Slug = "Science2a", Level = 1 };
+			var battle = new global::Server.Battle { Id = 900, Master = Server.AddProfile(me.Username + "@shop.test", "sol", "pw"), Rival = me, Slug = "Ingles2b", Level = 1 };
 			Server.Battles.Add(battle);
-			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Science2a", Level = 1 });
+			Server.Messages.Add(new global::Server.Message { Id = 901, To = me.Id, From = "sol", Title = "sol", Type = 2, BattleId = 900, Game = "Ingles2b", Level = 1 });
 			return battle;
 		}
 
@@ -290,10 +291,10 @@ namespace Game.Tests
 			Tap("ButtonAlertOption1");
 			Assert.Equal(T("alertCheckAssetsCourse") + "2º Primaria", Shown("TextAlertDescription"));
 			Tap("ButtonAlertClose");
-			ShellTests.ToLevels("Science", 0); // the course downloaded; the levels screen shows the challenge again
+			ShellTests.ToLevels("Ingles", 1); // the course downloaded; the levels screen shows the challenge again
 			RunUntil(() => GameObject.Find("ButtonAlertOption1") != null);
 			Tap("ButtonAlertOption1");
-			RunUntil(() => SceneManager.GetActiveScene().name == "Science2a");
+			RunUntil(() => SceneManager.GetActiveScene().name == "Ingles2b");
 			Run(0.5f);
 			Tap("ButtonPlay");
 			Run(1f);
@@ -317,7 +318,7 @@ namespace Game.Tests
 			Server.AddProfile("ari@shop.test", "di", "pw", "Di", 3).Score = 50;
 			var cy = Server.AddProfile("ari@shop.test", "cy", "pw", "Cy", 2);
 			cy.Score = 5;
-			cy.Medals.Add(new global::Server.Medal { Name = "Oro", GameSlug = "Science2a" });
+			cy.Medals.Add(new global::Server.Medal { Name = "Oro", GameSlug = "Ingles2b" });
 			GamesManager.getInstance().CourseSelect = 2;
 			var answers = new Answers();
 			WebServiceController.getInstance().GetRanking(answers);
@@ -326,7 +327,7 @@ namespace Game.Tests
 			var ranking = Ranking.getInstance().getListRanking();
 			Assert.Equal(new[] { "Bo", "ari", "Cy" }, ranking.Select(e => e.FirstName));
 			Assert.Equal(new[] { 30, 12, 5 }, ranking.Select(e => e.ScoreTotal));
-			Assert.Equal("Science2a", ranking[2].ListLogros.Single().Slug);
+			Assert.Equal("Ingles2b", ranking[2].ListLogros.Single().Slug);
 		}
 	}
 }
