@@ -1,5 +1,6 @@
 // Engine stand-in (UnityEngine): 2D physics as plain hit tests of the colliders' bounds, bodies
-// that move by their velocity, springs and distance joints, and the trigger and collision messages; 3D triggers by the same bounds tests.
+// that move by their velocity, springs and distance joints, solid contacts between moving bodies and colliders,
+// and the trigger and collision messages; 3D triggers by the same bounds tests.
 using System;
 using System.Collections.Generic;
 using System.Linq;
