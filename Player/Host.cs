@@ -84,7 +84,7 @@ namespace Player
 					case "wait": Engine.Run(Seconds(p[1])); break;
 					case "tap": { Vector3 at; GameObject g = Aim(rest, out at); Tap(g, at); break; }
 					case "touch": { Vector3 at; Aim(rest, out at); Finger(null, at, at, 0, false); break; }
-					case "drag": { string[] q = p[2].Split(' '); Drag(p[1], q[0], q.Length > 1 ? Seconds(q[1]) : 0.5f); break; }
+					case "drag": { string[] q = p[2].Split(' '); Drag(p[1], q[0], q.Length > 1 ? Seconds(q[1]) : 0.5f, q.Length > 2 ? Seconds(q[2]) : 0); break; }
 					case "hold": Hold(rest.Substring(0, rest.LastIndexOf(' ')), Seconds(rest.Substring(rest.LastIndexOf(' ') + 1))); break;
 					case "type": Named(p[1]).GetComponent<InputField>().Type(p.Length > 2 ? p[2] : ""); Engine.Step(); break;
 					case "key": Key(Input.ParseKey(p[1])); break;
@@ -150,19 +150,19 @@ namespace Player
 
 		/// <summary>
 		/// A finger and the mouse pressed on from (OnMouseDown to g), moved in steps to to over the seconds given
-		/// (touch Moved, OnMouseDrag), or held still there (Stationary) when it does not move, then released (OnMouseUp).
+		/// (touch Moved, OnMouseDrag), or held still there (Stationary) when it does not move, held still on to for rest seconds, then released (OnMouseUp).
 		/// </summary>
-		static void Finger(GameObject g, Vector3 from, Vector3 to, float seconds, bool moves)
+		static void Finger(GameObject g, Vector3 from, Vector3 to, float seconds, bool moves, float rest = 0)
 		{
 			Vector2 last = OnScreen(from);
 			Input.SetTouches(new UnityEngine.Touch { phase = TouchPhase.Began, position = last });
 			Send(g, "OnMouseDown");
 			Engine.Step();
-			int n = (int)Math.Round(seconds / Engine.FrameTime);
-			for (int i = 1; i <= n; i++)
+			int n = (int)Math.Round(seconds / Engine.FrameTime), r = (int)Math.Round(rest / Engine.FrameTime);
+			for (int i = 1; i <= n + r; i++)
 			{
-				Vector2 at = OnScreen(Vector3.Lerp(from, to, (float)i / n));
-				Input.SetTouches(new UnityEngine.Touch { phase = moves ? TouchPhase.Moved : TouchPhase.Stationary, position = at, deltaPosition = at - last, deltaTime = Engine.FrameTime });
+				Vector2 at = OnScreen(Vector3.Lerp(from, to, Math.Min(1f, (float)i / n)));
+				Input.SetTouches(new UnityEngine.Touch { phase = moves && i <= n ? TouchPhase.Moved : TouchPhase.Stationary, position = at, deltaPosition = at - last, deltaTime = Engine.FrameTime });
 				last = at;
 				Send(g, "OnMouseDrag");
 				Engine.Step();
@@ -172,13 +172,13 @@ namespace Player
 			Send(g, "OnMouseUp");
 			Engine.Step();
 		}
-		/// <summary>drag FROM TO [SECONDS]: pressed on FROM, moved to TO, released.</summary>
-		static void Drag(string from, string to, float seconds)
+		/// <summary>drag FROM TO [SECONDS] [REST]: pressed on FROM, moved to TO, held still there for REST, released.</summary>
+		static void Drag(string from, string to, float seconds, float rest)
 		{
 			Vector3 a, b;
 			GameObject g = Aim(from, out a);
 			Aim(to, out b);
-			Finger(g, a, b, seconds, true);
+			Finger(g, a, b, seconds, true, rest);
 		}
 		/// <summary>hold NAME SECONDS: pressed on the object and held still, then released.</summary>
 		static void Hold(string name, float seconds)

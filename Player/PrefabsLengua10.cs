@@ -23,7 +23,7 @@ namespace Player
 			duck.geTail = Asset("LastDuck", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
 			foreach (GameObject part in new[] { duck.geHead, duck.geBody, duck.geTail })
 			{
-				Get<Rigidbody2D>(part).isKinematic = true;
+				Get<Rigidbody2D>(part).gravityScale = 0;
 				Get<DuckDeadControllerLengua1c>(part).DuckFallEffect = Effect();
 			}
 		}

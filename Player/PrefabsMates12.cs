@@ -78,7 +78,6 @@ namespace Player
 		static void Mates12_Matematicas3_GEBall(GameObject root)
 		{
 			var ball = Get<BallControllerMatematicas3>(Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(TrailRenderer), typeof(BallControllerMatematicas3), typeof(TouchBallControllerMatematicas3)));
-			Get<Rigidbody2D>(root).isKinematic = true;
 			root.transform.localScale = new Vector3(0.12f, 0.12f, 0.12f);
 			ball.Estela = Get<TrailRenderer>(root);
 			Get<TouchBallControllerMatematicas3>(root).ballControllerMatematicas3 = ball;

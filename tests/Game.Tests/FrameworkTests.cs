@@ -173,6 +173,18 @@ namespace Game.Tests
 			Assert.Equal(1, level.exerciseNow);
 		}
 	
+		/// <summary>A finger that rests on its target before it lifts leaves the dragged body there: a pizza let go in the air falls no higher than where it was let go.</summary>
+		[Fact]
+		public void ADragThatRestsOnItsTargetLetsTheBodyGoThere()
+		{
+			Play("Matematicas4b");
+			RunUntil(() => Object.FindObjectsOfType<PizzaControllerMatematicas4b>().Length > 0);
+			Run(1.5f);
+			var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First();
+			Do("drag " + pizza.name + "#" + Object.FindObjectsOfType<GameObject>().Where(o => o.name == pizza.name).ToList().IndexOf(pizza.gameObject) + " 0,2 0.3 0.5", "wait 1");
+			Assert.True(pizza == null || pizza.transform.position.y <= 2.1f);
+		}
+
 		[Fact]
 		public void ALoadHeldBackWaitsUntilTheSceneIsActivated()
 		{
