@@ -280,5 +280,13 @@ namespace Player
 		{
 			for (int i = 0; i < 3; i++) Obj("xray" + i, root, typeof(SpriteRenderer));
 		}
+
+		// Science1c and Science2a: an answer to touch (a body for the touch to find), its text on it.
+		static void Prefabs_Science_Answer(GameObject root)
+		{
+			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TextMesh));
+			Body13(root, true);
+			Get<BoxCollider2D>(root).size = new Vector2(3, 1);
+		}
 	}
 }

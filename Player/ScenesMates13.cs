@@ -61,12 +61,9 @@ namespace Player
 			}
 		}
 
-		/// <summary>
-		/// Science1c and Science2a: the level template of the science quizzes on its background; this
-		/// commit gives them no answers to touch yet (their SetObjects and OnTouch are empty).
-		/// </summary>
-		static void Science1c() { Quiz13<LevelControllerScience1c>(l => l.sprtBackGroundGame = Background13()); }
-		static void Science2a() { Quiz13<LevelControllerScience2a>(l => l.sprtBackGroundGame = Background13()); }
+		/// <summary>Science1c and Science2a: the level template of the science quizzes on its background, with an answer to touch.</summary>
+		static void Science1c() { Quiz13<LevelControllerScience1c>(l => { l.sprtBackGroundGame = Background13(); l.geAnswer = Asset13("Science/Answer"); }); }
+		static void Science2a() { Quiz13<LevelControllerScience2a>(l => { l.sprtBackGroundGame = Background13(); l.geAnswer = Asset13("Science/Answer"); }); }
 		static void Quiz13<T>(Action<T> set) where T : LevelController
 		{
 			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));

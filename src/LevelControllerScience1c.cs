@@ -37,6 +37,8 @@ public class LevelControllerScience1c : LevelController
     [Header("SPECIFIC GAME")]
     public Sprite sprtBackGroundGame;
     public GameObject geAnswer;
+    List<GameObject> listGEAnswers = new List<GameObject>();
+    bool answered = true;
     Sprite backgroundold;
 
     private GameObject geBackGroundPause;
@@ -51,6 +53,7 @@ public class LevelControllerScience1c : LevelController
     public override void Start()
     {
         base.Start();
+        KeyListener.onLeftPressedWithGameObject += OnTouch;
 
         jugadasLevel = JugadasLevelScience1c.getInstance();
 
@@ -313,6 +316,7 @@ public class LevelControllerScience1c : LevelController
     /// </summary>
     public override void ExitGame()
     {
+        KeyListener.onLeftPressedWithGameObject -= OnTouch;
         AudioManager.Destroy();
         geBackGroundPause.GetComponent<SpriteRenderer>().enabled = true;
 
@@ -350,18 +354,47 @@ public class LevelControllerScience1c : LevelController
         return UtilsCustom.getInstance().ChangeTextPartialColor(innerQuestions[key], "#09FF00", 0, -1) + "\n";
     }
 
+    /// <summary>
+    /// The last play's answers go, and the new ones stand in a row in their shuffled order, each
+    /// named by its index in the play.
+    /// </summary>
     private void SetObjects(List<Answer> answers)
     {
-       
+        foreach (GameObject geAnswerOld in listGEAnswers)
+        {
+            Instantiator.getInstance().DestroyGameObject(geAnswerOld);
+        }
+        listGEAnswers.Clear();
+        answered = false;
 
+        for (int i = 0; i < answers.Count; i++)
+        {
+            GameObject geAnswerAux = Instantiator.getInstance().InstantiateObjectAtPosition(geAnswer, UtilsCustom.getInstance().ScreenPositionVP((i + 1f) / (answers.Count + 1f), 0.35f, "fondo_level"));
+            geAnswerAux.name = "GEAnswer" + answers[i].getAnswerIndex();
+            geAnswerAux.GetComponent<TextMesh>().text = answers[i].getAnswer();
+            listGEAnswers.Add(geAnswerAux);
+        }
     }
 
 
+    /// <summary>
+    /// Only the first answer touched counts, and only the first right index is the right answer.
+    /// </summary>
     void OnTouch(Vector3 pos, GameObject geTouched)
     {
-        if (!geTouched)
+        if (!geTouched || answered || !listGEAnswers.Contains(geTouched))
         {
             return;
+        }
+
+        answered = true;
+        if (geTouched.name == "GEAnswer" + actualJugadaRespuestas[move].indicerespuestacorrecta[0])
+        {
+            RightPosition(geTouched);
+        }
+        else
+        {
+            FailExercise(geTouched);
         }
     }
 

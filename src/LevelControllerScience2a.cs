@@ -44,6 +44,8 @@ public class LevelControllerScience2a : LevelController
 	[Header("SPECIFIC GAME")]
 	public Sprite sprtBackGroundGame;
 	public GameObject geAnswer;
+	private List<GameObject> listGEAnswers = new List<GameObject>();
+	private bool answered = true;
 	private Sprite backgroundold;
 	private GameObject geBackGroundPause;
 
@@ -51,6 +53,7 @@ public class LevelControllerScience2a : LevelController
 	{
 		// Let the parent class do its thing first.
 		base.Start();
+		KeyListener.onLeftPressedWithGameObject += OnTouch;
 
 		if (level == 1)
 		{
@@ -144,7 +147,7 @@ public class LevelControllerScience2a : LevelController
 	
 	private void SetQuestion(string pregunta)
 	{
-		
+		menuGames.menuGamesPanelGame.SetTextQuestion(pregunta);
 	}
 	
 	/// <summary>
@@ -278,6 +281,7 @@ public class LevelControllerScience2a : LevelController
 	// the instantiated timer and heart controllers before leaving the level.
 	public override void ExitGame()
 	{
+		KeyListener.onLeftPressedWithGameObject -= OnTouch;
 		AudioManager.Destroy ();
 		geBackGroundPause.GetComponent<SpriteRenderer>().enabled = true;
 
@@ -309,15 +313,36 @@ public class LevelControllerScience2a : LevelController
 		return UtilsCustom.getInstance().ChangeTextPartialColor(innerQuestions[key], "#09FF00", 0, -1) + "\n";
 	}
 
+	/// <summary>
+	/// The answers of the last move are removed; the new ones are laid in a row in their shuffled
+	/// order, each named by its index in the move.
+	/// </summary>
 	void SetObjects(List<Answer> answers)
 	{
-		
+		foreach (GameObject geAnswerOld in listGEAnswers)
+			Instantiator.getInstance().DestroyGameObject(geAnswerOld);
+		listGEAnswers.Clear();
+		answered = false;
+
+		for (int i=0; i<answers.Count; i++)
+		{
+			GameObject geAnswerAux = Instantiator.getInstance().InstantiateObjectAtPosition(geAnswer, UtilsCustom.getInstance().ScreenPositionVP((i + 1f) / (answers.Count + 1f), 0.35f, "fondo_level"));
+			geAnswerAux.name = "GEAnswer" + answers[i].getAnswerIndex();
+			geAnswerAux.GetComponent<TextMesh>().text = answers[i].getAnswer();
+			listGEAnswers.Add(geAnswerAux);
+		}
 	}
 
+	// The first answer touched is the one that counts; the first right index is the right answer.
 	void OnTouch(Vector3 pos, GameObject geTouched)
 	{
-		if (geTouched==null)
+		if (geTouched==null || answered || !listGEAnswers.Contains(geTouched))
 			return;
+		answered = true;
+		if (geTouched.name == "GEAnswer" + actualJugadaRespuestas[move].indicerespuestacorrecta[0])
+			RightPosition(geTouched);
+		else
+			FailExercise(geTouched);
 	}
 
 }

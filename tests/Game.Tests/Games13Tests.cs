@@ -217,22 +217,22 @@ namespace Game.Tests
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
-		/// <summary>A quiz level with nothing to answer yet: it asks, the clock runs out, no star, the end screen.</summary>
-		static void TimeRunsOut13(string game, System.Action<LevelController> asks)
+		/// <summary>A science quiz answered by a touch on an answer (GEAnswer + its index in the play; 0 is the right one).</summary>
+		static void Answer13(LevelController level, bool right, int rights, int fails)
 		{
-			var level = Play(game);
-			asks(level);
-			Run(61f);
-			Assert.True(level.finished);
-			Assert.Equal(0, level.stars);
-			Run(2f);
-			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+			Do(right ? "touch GEAnswer0" : "touch GEAnswer1", "touch GEAnswer0", "wait 3.5");
+			Assert.Equal(rights, level.totalRights);
+			Assert.Equal(fails, level.totalFails);
+			Assert.Equal(rights + fails, level.exerciseNow);
 		}
 
 		[Fact]
-		public void Science1cAsksAndEndsWhenTheTimeRunsOutAndItsAnswersPanelShowsTheListedOnes()
+		public void Science1cTakesATouchOnTheRightWordThenOnTheOtherAtTheNextLevelAndItsAnswersPanelShowsTheListedOnes()
 		{
-			TimeRunsOut13("Science1c", l => Assert.EndsWith("I will learn programming", l.menuGames.menuGamesPanelGame.GetTextQuestion()));
+			// Each level of Science1c has one play; its first right index (0, "will") is the right answer.
+			Answer13(Play("Science1c"), true, 1, 0);
+			Answer13(Play("Science1c", 2), false, 0, 1);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
 			var panel = new GameObject("Answers");
 			var answers = panel.AddComponent<AnswersScience1c>();
@@ -249,9 +249,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Science2aTakesALevel1QuestionOfItsDataAndEndsWhenTheTimeRunsOut()
+		public void Science2aShowsItsQuestionAndTakesARightAndAWrongTouchToTheEndOfTheLevel()
 		{
-			TimeRunsOut13("Science2a", l => Assert.InRange(int.Parse(l.getPlayDescription().Split('-')[0].Substring(5)), 1, 10));
+			var level = Play("Science2a");
+			Assert.StartsWith("¿", level.menuGames.menuGamesPanelGame.GetTextQuestion());
+			Answer13(level, true, 1, 0);
+			Answer13(level, false, 1, 1);
+			for (int i = 2; i < 10; i++) Answer13(level, true, i, 1);
+			Do("wait 3");
+			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+			Assert.Equal(3, level.stars);
 		}
 	}
 }
