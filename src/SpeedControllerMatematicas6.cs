@@ -15,8 +15,8 @@ public class SpeedControllerMatematicas6 : MonoBehaviour {
 	{
 		//Cancelar las acciones de LeanTween Previa ya que se ha añadido un paquete y estar asi seguros de que todo va bien
 		LeanTween.cancel(gameObject);
-		//Velocidad de movimiento de los enemigos hacia la izquierda para resolver el ejercicio
-		LeanTween.moveX(gameObject,-10f,level.getActualDifficulty());
+		//Velocidad de movimiento de los enemigos hacia la izquierda para resolver el ejercicio; fuera de la pantalla se destruye (una oleada sin responder vuelve)
+		LeanTween.moveX(gameObject,-10f,level.getActualDifficulty()).setOnComplete(() => Instantiator.getInstance().DestroyGameObject(gameObject));
 	}
 
 	void OnDestroy()

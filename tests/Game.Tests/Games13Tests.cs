@@ -128,6 +128,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Matematicas6AWaveLetPassComesAgain()
+		{
+			var level = (LevelControllerMatematicas6)Play("Matematicas6");
+			var wave = Object.FindObjectOfType<BubbleControllerMatematicas6>().transform.parent.gameObject;
+			// The ship falls below the wave, which crosses the screen in 12 s at the most.
+			Do("wait 13");
+			Assert.True(wave == null);
+			Assert.Equal(0, level.exerciseNow);
+			Assert.Contains(Object.FindObjectsOfType<BubbleControllerMatematicas6>(), b => Camera.main.WorldToViewportPoint(b.transform.position).x is float x && x > 0 && x < 1.1f);
+		}
+
+		[Fact]
 		public void Matematicas6bTheWheelSteersTheCarThroughTheRightGateThenAWrongOne()
 		{
 			var level = (LevelControllerMatematicas6b)Play("Matematicas6b");
