@@ -79,6 +79,7 @@ namespace Game.Tests
 		public void Matematicas5cTheChildTapsTheCreatureWithTheAskedMeasureThenAnother()
 		{
 			var level = (LevelControllerMatematicas5c)Play("Matematicas5c");
+			Assert.StartsWith("Toca", level.menuGames.menuGamesPanelGame.GetTextQuestion()); // the question alone, with no example line above it
 			// The asked measure ends the question ("Toca el peso: 2 kg"); the tap counts while its holder is out.
 			void TapOut(bool right)
 			{
