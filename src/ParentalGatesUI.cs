@@ -197,7 +197,7 @@ public class ParentalGatesUI : MonoBehaviour {
 	/// Não Quero fazer é uma maldade
 	/// </summary>
 	public void OnClickButtonExit(){
-		// Exit reports -1 for both the result and the operation, not the stored operation.
+		// Exit reports -1 as the result, with the stored operation.
 		if (geSoundManagerBackGround != null){
 			geSoundManagerBackGround.GetComponent<AudioManager>().PlayFX("Siguiente");
 		}
@@ -205,6 +205,6 @@ public class ParentalGatesUI : MonoBehaviour {
 		UnlockScreen();
 
 		// Devuelve si no paso el parental gates
-		parentalGatesUIInterface.RequestParentalGates(-1,-1);
+		parentalGatesUIInterface.RequestParentalGates(-1,operation);
 	}
 }
