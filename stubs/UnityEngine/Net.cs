@@ -1,5 +1,6 @@
 // Engine stand-in (UnityEngine): WWW and WWWForm over HttpClient (which honours http_proxy),
-// asset bundles and their cache as plain holders.
+// asset bundles and their cache as plain holders (a bundle loaded by LoadFromCacheOrDownload is cached
+// at the version given, whatever the number; a plain WWW caches nothing).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +30,7 @@ namespace UnityEngine
 		string err;
 		public string url { get; private set; }
 		public Dictionary<string, string> responseHeaders { get; private set; }
-		internal int version = -1;
+		internal int? version;
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
@@ -79,7 +80,7 @@ namespace UnityEngine
 			{
 				if (!isDone || err != null) return null;
 				AssetBundle b = new AssetBundle(url, bytes);
-				if (version >= 0) Caching.Add(url, version);
+				if (version != null) Caching.Add(url, version.Value);
 				return b;
 			}
 		}
