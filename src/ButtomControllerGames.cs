@@ -15,7 +15,7 @@ public class ButtomControllerGames : MonoBehaviour, JugadasLevelsGeneralInterfac
 	// The panel is opened after the subject's games are listed, so each button takes its game then.
 	void OnEnable () {
 		bool hasGame = indexGame < GamesManager.getInstance ().myListGamesSubject.Count;
-		textName.text = hasGame ? GamesManager.getInstance ().myListGamesSubject [indexGame].Configtitle : string.Empty;
+		textName.text = !hasGame ? string.Empty : SystemConfig.getInstance ().actualLanguage.iso.Equals ("en_EN") ? GamesManager.getInstance ().myListGamesSubject [indexGame].NameFreemiumEn : GamesManager.getInstance ().myListGamesSubject [indexGame].NameFreemium;
 		GetComponent<Collider2D> ().enabled = hasGame;
 	}
 
