@@ -122,12 +122,12 @@ public class GamesManager
 
 	public string GetSubjectSystem(int subject)
 	{
-		return ((Asignaturas)subject).ToString();
+		return LTController.getInstance().getText("infoSubject" + subject);
 	}
 
-	// As the server names a course, e.g. "4º Primaria".
+	// As the language chosen names a course, e.g. "4º Primaria".
 	public string GetCourseSystem(int course)
 	{
-		return course + "º Primaria";
+		return LTController.getInstance().getText(course + "primaria");
 	}
 }
