@@ -166,7 +166,8 @@ namespace Player
 				course.menuUIManager = menu;
 				course.uiFrontInvisibleWall = wall;
 				course.assetsBundleController = courses;
-				course.downloadingText = Mesh("TextDownloading" + c, planet);
+				course.downloadingBehaviour = Obj("Downloading" + c, planet);
+				course.downloadingText = Mesh("TextDownloading" + c, course.downloadingBehaviour);
 				course.loadingText = Mesh("TextLoading" + c, planet);
 				Mesh("TextCourse" + c, planet, c + "primaria");
 			}
