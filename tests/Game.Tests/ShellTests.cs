@@ -7,8 +7,10 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The app's own screens: login, sign-up, profiles, language, main menu, game download and the levels screen.</summary>
-	public class ShellTests : PlayTest
+	public class ShellTests : PlayTest, System.IDisposable
 	{
+		/// <summary>The Player's build back to the scene's after each test.</summary>
+		public void Dispose() { Player.Scenes.Build = null; }
 		static string Scene { get { return SceneManager.GetActiveScene().name; } }
 		static string Alert { get { return Named("TextAlertDescription").GetComponent<Text>().text; } }
 		static string Lt(string key) { return LTController.getInstance().getText(key); }
@@ -195,16 +197,19 @@ namespace Game.Tests
 			Server.AddAccount("menu@test", "pw");
 			Server.AddProfile("menu@test", "menukid", "pw", "Kid", 2);
 			Boot("menukid", "pw", "SceneMain");
+			Tap("ButtonLanguage_en_EN");
+			RunUntil(() => GameObject.Find("TextCourse1") != null && Named("TextCourse1").GetComponent<TextMesh>().text == "1st Grade");
 			Tap("ButtonCourse2");
 			Assert.Equal(Lt("alertDownloadCourse"), Alert);
 			Tap("ButtonAlertOption1");
 			RunUntil(() => Named("ButtonCourse2").GetComponent<ButtomControllerCourse>().isLocal);
 			Assert.Equal(9, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/1/Android/")));
+			Assert.Null(GameObject.Find("TextDownloading2")); // "Downloading..." gone with the download
 			Tap("ButtonCourse2");
 			Run(3.5f);
 			Assert.Null(GameObject.Find("PanelPlanets"));
 			Tap("ButtonSubjectIngles");
-			Assert.Equal("Ingles2b", Named("TextGame1").GetComponent<TextMesh>().text);
+			Assert.Equal("The numbers", Named("TextGame1").GetComponent<TextMesh>().text);
 			Tap("ButtonGame1");
 			RunTo("SceneLevels");
 			Assert.Equal("Ingles2b", GamesManager.getInstance().myGameSelect.Configtitle);
@@ -217,6 +222,24 @@ namespace Game.Tests
 			Run(3.5f);
 			Assert.NotNull(GameObject.Find("ButtonSubjectIngles"));
 			Assert.Equal(bundles, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/")));
+		}
+
+		[Fact]
+		public void TheGamesInfoNamesSubjectAndCourseInTheLanguageChosen()
+		{
+			Player.Scenes.Build = "Freemium";
+			Load("SceneLoad");
+			RunUntil(() => GameObject.Find("ButtonPortada") != null);
+			Tap("ButtonPortada");
+			RunTo("SceneLevels");
+			foreach (var (item, names) in new[] { (1, "English 1st Grade"), (2, "Inglês 1º ano"), (0, "Inglés 1º Primaria") })
+			{
+				Tap("ButtonLanguage");
+				Tap("ItemLanguage(Clone)#" + item);
+				Run(3f);
+				Tap("ButtonInfo");
+				Assert.Equal(names, Named("ListViewInfo item at (0)").transform.GetChild(2).GetComponent<Text>().text);
+			}
 		}
 
 		[Fact]

@@ -64,7 +64,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InThePayPerDownloadBuildTheBuyButtonOpensTheGateABoughtCourseEndsUnpaidAndTheLevelStaysLocked()
+		public void InThePayPerDownloadBuildTheBuyButtonOpensTheGateABoughtCourseEndsUnpaidTheLevelStaysLockedAndTheGatesExitLeavesTheLevelsWorking()
 		{
 			Player.Scenes.Build = "GamesPPD";
 			Player.Scenes.Store = "AppleStore";
@@ -88,7 +88,7 @@ namespace Game.Tests
 			Tap("ButtonAlertClose");
 			AnswerGate(true);
 			Assert.Equal(T("description_buy_course_ppd") + "2º Primaria", Shown("TextDescriptionCourse"));
-			Assert.Contains("Ingles", Shown("TextDescriptionSubject"));
+			Assert.Contains("Inglés", Shown("TextDescriptionSubject"));
 			Tap("ButtonBuyCourse");
 			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
 			Assert.False(StoreController.getInstance().CheckIsPurchasePPD(true));
@@ -99,6 +99,13 @@ namespace Game.Tests
 			Tap("ButtonLevel2"); // still locked: the shop's gate again, not the game
 			Assert.NotEmpty(Shown("TextQuestion"));
 			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
+			Tap("ButtonExit"); // the gate left, the levels answer again
+			Tap("ButtonLevel1");
+			Assert.NotNull(GameObject.Find("PanelModeGame"));
+			Tap("ButtonBack");
+			ShellTests.RunTo("SceneMain");
+			Tap("ButtonCourse2"); // downloaded once: it opens at once
+			Assert.Null(GameObject.Find("ButtonAlertOption1"));
 		}
 
 		[Fact]
