@@ -87,7 +87,7 @@ public class GamesManager
 			game.Configscenegame = fields[2];
 			game.Configsubject = int.Parse(fields[3]);
 			game.Configcourse = int.Parse(fields[4]);
-			game.Configcoursetitle = GetCourseSystem(game.Configcourse);
+			game.Configcoursetitle = game.Configcourse + "º Primaria";
 			game.NameFreemium = fields[5];
 			game.NameFreemiumEn = fields[6];
 			game.IconFreemium = fields[7];
