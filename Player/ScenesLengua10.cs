@@ -121,6 +121,7 @@ namespace Player
 				l.minDifficulty = 3;
 				l.maxDifficulty = 1;
 				l.EfectoImpacto = l.RightAnimation = l.FailAnimation = Asset("Prefabs/Games/Effect");
+				l.AudioManager = None<AudioManager>();
 			}));
 		}
 
@@ -183,6 +184,7 @@ namespace Player
 				l.PrefabVidas = Asset("Prefabs/Games/HeartController");
 				l.EfectoCortar = l.GEInstantiateHeartController = None<GameObject>();
 				l.customController = None<CustomController>();
+				l.AudioManager = None<AudioManager>();
 				// Levels 3 and 4 are the hard ones: every stress type, and the fourth hippo.
 				l.leveleasy = l.level < 3;
 				l.levelhard = !l.leveleasy;

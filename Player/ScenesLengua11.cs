@@ -149,6 +149,7 @@ namespace Player
 				l.geTailTri = Asset("Prefabs/Lengua6/GETailTriLengua6");
 				l.gePicus = Asset("Prefabs/Lengua6/GEPicusLengua6");
 				l.geStar = Asset("Prefabs/Lengua6/GEStarLengua6");
+				l.AnimacionLengua = None<Animator>();
 				// Three chains on their three ways; a way has its start, four points and its end again.
 				l.NumberOfTribelulas = 3;
 				l.TribelulasPathPoints = 6;
