@@ -152,7 +152,8 @@ namespace Player
 			Get<BoxCollider2D>(field).size = new Vector2(6, 1);
 			Get<BoxCollider2D>(field).isTrigger = true;
 			var types = Obj("MarkerTipoPalabra", root);
-			foreach (string type in new[] { "Polisemicas", "Familia", "Antonimos", "Sinonimos" }) Obj(type, types, typeof(MeshRenderer), typeof(TextMesh));
+			foreach (string[] type in new[] { new[] { "Polisemicas", "Polisémicas" }, new[] { "Familia", "Familia de palabras" }, new[] { "Antonimos", "Antónimos" }, new[] { "Sinonimos", "Sinónimos" } })
+				Get<TextMesh>(Obj(type[0], types, typeof(MeshRenderer), typeof(TextMesh))).text = type[1];
 			Obj("answertext", Obj("MarkerPalabra", root), typeof(TextMesh));
 		}
 
