@@ -411,9 +411,7 @@ public class Level1Lengua6c : LevelController
     }
     void LoadQuestions()
     {
-        // The upper bound of Random.Range(int,int) is exclusive, so the last text in the list is
-        // never chosen unless it is the only one; with one text, move is always 0.
-        move = UnityEngine.Random.Range(0, (actualJugadaRespuestas.Count - 1));
+        move = UnityEngine.Random.Range(0, actualJugadaRespuestas.Count);
         // Level 1 uses only id 2 (boat) questions; other levels use ids 1 and 3; the level 5 bonus
         // uses all of them.
         if (level == 1)
