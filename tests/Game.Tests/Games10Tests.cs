@@ -11,6 +11,8 @@ namespace Game.Tests
 		/// <summary>The lives left (Lengua3 makes two heart controllers and takes lives from the second).</summary>
 		static int Lives() { return Object.FindObjectsOfType<HeartsController>().Min(h => h.actualLives); }
 		static int Correct(LevelController l) { return JugadaOf(l).indicerespuestacorrecta[0]; }
+		/// <summary>The level's ExitGame ran to its end: its timer bar is gone.</summary>
+		static void Exited(LevelController l) { Assert.DoesNotContain(Object.FindObjectsOfType<ProgressBarTimerGameController>(), b => b.Level == l.gameObject); }
 		static JugadaRespuestasGeneral JugadaOf(LevelController l)
 		{
 			var list = (System.Collections.Generic.List<JugadaRespuestasGeneral>)l.GetType().GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(l);
@@ -132,6 +134,9 @@ namespace Game.Tests
 		{
 			var level = (Level1Lengua3)Play("Lengua3");
 			int id = level.actualJugadaRespuestas[level.i].id;
+			// The one label shown reads the kind of words asked.
+			var label = Named("MarkerTipoPalabra").GetComponentsInChildren<MeshRenderer>().Single(r => r.enabled).GetComponent<TextMesh>();
+			Assert.Equal(new[] { "Sinónimos", "Antónimos", "Polisémicas", "Familia de palabras" }[level.actualJugadaRespuestas[level.i].tipo - 1], label.text);
 			Do("drag " + At(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber != id).gameObject) + " CampoDeFuerza 1");
 			Assert.Equal(1, level.failsExercise);
 			Assert.Equal(2, Lives());
@@ -143,6 +148,10 @@ namespace Game.Tests
 			// The wrong one, pushed away, stays within the screen's edges.
 			Run(3f);
 			Assert.True(Object.FindObjectsOfType<AsteroidLengua3>().All(a => Mathf.Abs(a.transform.position.x) < 9 && Mathf.Abs(a.transform.position.y) < 5));
+			// Two more wrong ones take the last lives and end the level.
+			for (int k = 0; k < 2; k++) Do("drag " + At(Object.FindObjectsOfType<AsteroidLengua3>().First(a => a.AsteroidNumber != level.actualJugadaRespuestas[level.i].id).gameObject) + " CampoDeFuerza 1", "wait 0.5");
+			Do("wait 4");
+			Exited(level);
 		}
 
 		[Fact]
@@ -187,6 +196,10 @@ namespace Game.Tests
 			Do("touch rope[" + Enumerable.Range(0, game.tamristra - 1).First(i => !game.ansidx.Contains(i)) + "]");
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, Lives());
+			// Two more wrong cuts take the last lives and end the level.
+			for (int k = 0; k < 2; k++) { Run(6f); game = Object.FindObjectOfType<Game1Lengua2a>(); Do("touch rope[" + Enumerable.Range(0, game.tamristra - 1).First(i => !game.ansidx.Contains(i)) + "]"); }
+			Do("wait 8");
+			Exited(level);
 		}
 
 		[Fact]
@@ -237,6 +250,8 @@ namespace Game.Tests
 			Assert.True(count("Lengua3", new[] { 3, 4 }, j => true) > 2 * 5);
 			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo == 2 || j.tipo == 3) >= 10);
 			Assert.True(count("Lengua2a", new[] { 1 }, j => j.tipo != 4) >= 10);
+			// Lengua2a's cuts never split ll, rr or ch (si|lla).
+			Assert.Equal(0, count("Lengua2a", new[] { 1 }, j => j.respuestas.Skip(1).Any(o => new[] { "ll", "rr", "ch" }.Contains(j.pregunta.Substring(int.Parse(o.ToString()) - 1, 2)))));
 		}
 	}
 }

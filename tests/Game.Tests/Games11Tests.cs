@@ -172,6 +172,7 @@ namespace Game.Tests
 			};
 			lick(true);
 			Right(level);
+			Assert.Equal("Good", level.AnimacionLengua.name);
 			Do("wait 2.5");
 			lick(false);
 			Wrong(level);
