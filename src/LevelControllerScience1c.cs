@@ -47,6 +47,7 @@ public class LevelControllerScience1c : LevelController
     private JugadasLevelScience1c jugadasLevel;
     [Header("GENERAL")]
     List<JugadaRespuestasGeneral> actualJugadaRespuestas = new List<JugadaRespuestasGeneral>();
+    List<JugadaRespuestasGeneral> levelPlays;
 
 
 
@@ -94,7 +95,8 @@ public class LevelControllerScience1c : LevelController
             actualJugadaRespuestas.AddRange(jugadasLevel.LevelMoves4);
         }
 
-        
+        levelPlays = new List<JugadaRespuestasGeneral>(actualJugadaRespuestas);
+
         //HeartsController
         if (!level5Bonus)
         {
@@ -209,9 +211,10 @@ public class LevelControllerScience1c : LevelController
 
     private void NextMoving()
     {
-        // The play just answered is removed before the next pick, so no play repeats. Once the
-        // list is empty, indexing it throws.
+        // The play just answered is removed before the next pick, so no play repeats until the
+        // list is empty and the level's plays are asked again.
         actualJugadaRespuestas.RemoveAt(move);
+        if (actualJugadaRespuestas.Count == 0) actualJugadaRespuestas.AddRange(levelPlays);
 
         move = UnityEngine.Random.Range(0, actualJugadaRespuestas.Count);
         SetAnswers(actualJugadaRespuestas[move]);

@@ -243,7 +243,10 @@ namespace Game.Tests
 		public void Science1cTakesATouchOnTheRightWordThenOnTheOtherAtTheNextLevelAndItsAnswersPanelShowsTheListedOnes()
 		{
 			// Each level of Science1c has one play; its first right index (0, "will") is the right answer.
-			Answer13(Play("Science1c"), true, 1, 0);
+			var first = Play("Science1c");
+			Answer13(first, true, 1, 0);
+			// Once answered, its one play is asked again.
+			Answer13(first, true, 2, 0);
 			Answer13(Play("Science1c", 2), false, 0, 1);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
