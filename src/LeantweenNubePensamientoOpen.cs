@@ -7,13 +7,17 @@ using System.Collections;
 /// </summary>
 public partial class LeantweenNubePensamiento
 {
+    // Each piece's own size, taken at its first opening (a close leaves it at 0).
+    System.Collections.Generic.Dictionary<Transform, Vector3> sizes = new System.Collections.Generic.Dictionary<Transform, Vector3>();
+
     IEnumerator OpenCloudWithDelay(float sec)
     {
         yield return new WaitForSeconds(sec);
 
         foreach (Transform child in transform)
         {
-            Vector3 size = child.localScale;
+            if (!sizes.ContainsKey(child)) sizes[child] = child.localScale;
+            Vector3 size = sizes[child];
             float delay = StringCompare.IsEqual(child.name, "Chica") ? 0f : StringCompare.IsEqual(child.name, "Media") ? LittleCloudOpenTime : LittleCloudOpenTime * 2f;
             child.localScale = Vector3.zero;
             LeanTween.scale(child.gameObject, size, LittleCloudOpenTime).setEase(LeanTweenType.easeOutBack).setDelay(delay);

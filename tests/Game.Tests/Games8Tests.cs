@@ -43,6 +43,8 @@ namespace Game.Tests
 			Assert.Equal(1, lc.totalRights);
 			Assert.True(lc.score >= 2);
 			Do("wait 4");
+			// The second question's words show at full size too (a close had left the pieces at 0).
+			Assert.Contains(Object.FindObjectsOfType<AnswerControllerIngles2a>(), c => c.GetComponent<Collider2D>().enabled && c.transform.Find("Grande").localScale == Vector3.one);
 			Do("touch " + Object.FindObjectsOfType<AnswerControllerIngles2a>().First(c => c.GetComponent<Collider2D>().enabled && c.answerindex != 0).name);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, Lives(lc));
