@@ -167,7 +167,8 @@ namespace Player
 				for (int y = -1; y <= 1; y++)
 				{
 					var place = Obj("Position", grid);
-					place.transform.position = new Vector3(2 * x, 2 * y, 0);
+					// Rows between the walls that the level puts at the view's edges (the top one at its 0.8, about y 1.2 to 2.2).
+					place.transform.position = new Vector3(2 * x, y - 0.5f, 0);
 					places.Add(place);
 				}
 			Game9<LevelControllerIngles6>(lc =>

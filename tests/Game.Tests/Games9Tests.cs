@@ -175,6 +175,24 @@ namespace Game.Tests
 			Assert.Equal(2, lc.exerciseNow);
 		}
 
+		[Fact]
+		public void Ingles6_AWordOfTheTopRowIsEaten()
+		{
+			var lc = Play<LevelControllerIngles6>("Ingles6");
+			float top = lc.itemsPositions.Max(p => p.transform.position.y);
+			bool onTop = false;
+			// Sentences eaten in order until one had a word on the top row; between them the head kept off the walls.
+			for (int rights = 1; rights <= 5 && !onTop; rights++)
+			{
+				onTop = Object.FindObjectsOfType<SateliteControllerIngles6>().Any(x => x.answerindex >= 0 && x.transform.position.y > top - 0.3f);
+				Eat6(lc, 0);
+				Eat6(lc, 1);
+				Assert.Equal(rights, lc.totalRights);
+				for (int i = 0; i < 30 && !Object.FindObjectsOfType<SateliteControllerIngles6>().Any(x => x.answerindex >= 0); i++) Do("hold 0,-0.5 0.3");
+			}
+			Assert.True(onTop);
+		}
+
 		// The finger held on the satellite of that word: the snake's head turns and goes to it, and takes it (a satellite
 		// behind the head is reached by a wide turn, first aside, so that the head does not bite the tail).
 		static void Eat6(LevelControllerIngles6 lc, int word)
