@@ -196,10 +196,10 @@ namespace Player
 		static void Prefabs_Ingles6b_Level(GameObject root) { Obj("Borders", root); }
 		static void Prefabs_Ingles6b_Floor(GameObject root)
 		{
-			for (int i = 0; i < 4; i++) Obj("LandingPoint" + i, root).transform.localPosition = new Vector3(-6 + 4 * i, -3, 0);
+			for (int i = 0; i < 4; i++) Obj("LandingPoint" + i, root).transform.localPosition = new Vector3(-6 + 4 * i, 0, 0);
 			// The ground the platforms stand on: the ship crashes on it off the platforms.
 			var ground = Obj("Ground", root, typeof(BoxCollider2D));
-			ground.transform.localPosition = new Vector3(0, -3.5f, 0);
+			ground.transform.localPosition = new Vector3(0, -0.5f, 0);
 			Get<BoxCollider2D>(ground).size = new Vector2(40, 0.5f);
 		}
 		static void Prefabs_Ingles6b_LandingPlatform(GameObject root)

@@ -210,6 +210,8 @@ namespace Player
 				lc.minDifficulty = 0.3f;
 			}, true);
 			Sprite9("fondo_level", null);
+			// The camera (and the game screen's marker) on the sky where the level makes the ship (y 14), over the floor it makes at 12.
+			Camera.main.transform.position = GameObject.Find("Marker4").transform.position = new Vector3(0, 14, -10);
 		}
 
 		/// <summary>Ingles6c: the tank shoots the balloons of the words in order, and breaks the falling meteorites.</summary>

@@ -210,6 +210,10 @@ namespace Game.Tests
 			var lc = Play<LevelControllerIngles6b>("Ingles6b");
 			Land6b(lc, "LandingPlatform_RIGHT");
 			Assert.Equal(1, lc.totalRights);
+			// The ship and the platforms lie in the camera's view.
+			var seen = Object.FindObjectsOfType<Collider2D>().Where(c => c.name.StartsWith("LandingPlatform") || c.GetComponent<SpaceShipControllerIngles6b>() != null).ToList();
+			Assert.Equal(4, seen.Count);
+			Assert.All(seen, c => Assert.True(new Rect(0, 0, 1, 1).Contains(Camera.main.WorldToViewportPoint(c.transform.position)), c.name));
 			Assert.DoesNotContain("_", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
 			Land6b(lc, "LandingPlatform_FAIL");
 			Assert.Equal(1, lc.totalFails);
@@ -217,7 +221,8 @@ namespace Game.Tests
 			Assert.Equal(2, Lives());
 		}
 
-		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform.
+		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform
+		// (the force button, when it falls fast while still high).
 		static void Land6b(LevelController lc, string platform)
 		{
 			var ship = Object.FindObjectOfType<SpaceShipControllerIngles6b>();
@@ -225,6 +230,7 @@ namespace Game.Tests
 			{
 				var target = GameObject.Find(platform);
 				if (!ship.playing || target == null) return "wait 0.2";
+				if (ship.GetComponent<Rigidbody2D>().velocity.y < -2 && ship.transform.position.y > target.transform.position.y + 2) return "hold Control(Clone)#1 0.1";
 				Vector3 joystick = Named("Control(Clone)").transform.position;
 				float ahead = target.transform.position.x - ship.transform.position.x - ship.GetComponent<Rigidbody2D>().velocity.x * 0.5f;
 				return Mathf.Abs(ahead) < 0.2f ? "wait 0.1" : "hold " + At(joystick + Vector3.right * Mathf.Sign(ahead) * 0.3f) + " 0.1";
