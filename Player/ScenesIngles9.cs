@@ -167,7 +167,8 @@ namespace Player
 				for (int y = -1; y <= 1; y++)
 				{
 					var place = Obj("Position", grid);
-					place.transform.position = new Vector3(2 * x, 2 * y, 0);
+					// Rows between the walls that the level puts at the view's edges (the top one at its 0.8, about y 1.2 to 2.2).
+					place.transform.position = new Vector3(2 * x, y - 0.5f, 0);
 					places.Add(place);
 				}
 			Game9<LevelControllerIngles6>(lc =>
@@ -209,6 +210,8 @@ namespace Player
 				lc.minDifficulty = 0.3f;
 			}, true);
 			Sprite9("fondo_level", null);
+			// The camera (and the game screen's marker) on the sky where the level makes the ship (y 14), over the floor it makes at 12.
+			Camera.main.transform.position = GameObject.Find("Marker4").transform.position = new Vector3(0, 14, -10);
 		}
 
 		/// <summary>Ingles6c: the tank shoots the balloons of the words in order, and breaks the falling meteorites.</summary>

@@ -175,6 +175,24 @@ namespace Game.Tests
 			Assert.Equal(2, lc.exerciseNow);
 		}
 
+		[Fact]
+		public void Ingles6_AWordOfTheTopRowIsEaten()
+		{
+			var lc = Play<LevelControllerIngles6>("Ingles6");
+			float top = lc.itemsPositions.Max(p => p.transform.position.y);
+			bool onTop = false;
+			// Sentences eaten in order until one had a word on the top row; between them the head kept off the walls.
+			for (int rights = 1; rights <= 5 && !onTop; rights++)
+			{
+				onTop = Object.FindObjectsOfType<SateliteControllerIngles6>().Any(x => x.answerindex >= 0 && x.transform.position.y > top - 0.3f);
+				Eat6(lc, 0);
+				Eat6(lc, 1);
+				Assert.Equal(rights, lc.totalRights);
+				for (int i = 0; i < 30 && !Object.FindObjectsOfType<SateliteControllerIngles6>().Any(x => x.answerindex >= 0); i++) Do("hold 0,-0.5 0.3");
+			}
+			Assert.True(onTop);
+		}
+
 		// The finger held on the satellite of that word: the snake's head turns and goes to it, and takes it (a satellite
 		// behind the head is reached by a wide turn, first aside, so that the head does not bite the tail).
 		static void Eat6(LevelControllerIngles6 lc, int word)
@@ -192,6 +210,10 @@ namespace Game.Tests
 			var lc = Play<LevelControllerIngles6b>("Ingles6b");
 			Land6b(lc, "LandingPlatform_RIGHT");
 			Assert.Equal(1, lc.totalRights);
+			// The ship and the platforms lie in the camera's view.
+			var seen = Object.FindObjectsOfType<Collider2D>().Where(c => c.name.StartsWith("LandingPlatform") || c.GetComponent<SpaceShipControllerIngles6b>() != null).ToList();
+			Assert.Equal(4, seen.Count);
+			Assert.All(seen, c => Assert.True(new Rect(0, 0, 1, 1).Contains(Camera.main.WorldToViewportPoint(c.transform.position)), c.name));
 			Assert.DoesNotContain("_", lc.menuGames.menuGamesPanelGame.uiTextQuestion.text);
 			Land6b(lc, "LandingPlatform_FAIL");
 			Assert.Equal(1, lc.totalFails);
@@ -199,7 +221,8 @@ namespace Game.Tests
 			Assert.Equal(2, Lives());
 		}
 
-		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform.
+		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform
+		// (the force button, when it falls fast while still high).
 		static void Land6b(LevelController lc, string platform)
 		{
 			var ship = Object.FindObjectOfType<SpaceShipControllerIngles6b>();
@@ -207,6 +230,7 @@ namespace Game.Tests
 			{
 				var target = GameObject.Find(platform);
 				if (!ship.playing || target == null) return "wait 0.2";
+				if (ship.GetComponent<Rigidbody2D>().velocity.y < -2 && ship.transform.position.y > target.transform.position.y + 2) return "hold Control(Clone)#1 0.1";
 				Vector3 joystick = Named("Control(Clone)").transform.position;
 				float ahead = target.transform.position.x - ship.transform.position.x - ship.GetComponent<Rigidbody2D>().velocity.x * 0.5f;
 				return Mathf.Abs(ahead) < 0.2f ? "wait 0.1" : "hold " + At(joystick + Vector3.right * Mathf.Sign(ahead) * 0.3f) + " 0.1";
