@@ -191,6 +191,8 @@ namespace Player
 			var a = Get<AnswerControllerMatematicas4c>(Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AnswerControllerMatematicas4c)));
 			Get<Rigidbody2D>(root).gravityScale = 0;
 			Get<BoxCollider2D>(root).size = new Vector2(1.5f, 1.5f);
+			// Made off the wall, as a picture waits between its trips beyond the screen's edge, until the level sends it along its row.
+			root.transform.position = new Vector3(-20, 0, 0);
 			a.sprRendererFront = Get<SpriteRenderer>(Obj("Front", root, typeof(SpriteRenderer)));
 			a.sprRendererFrontBorder = Get<SpriteRenderer>(Obj("Border", root, typeof(SpriteRenderer)));
 			a.sprRendererBack = Get<SpriteRenderer>(Obj("Back", root, typeof(SpriteRenderer)));

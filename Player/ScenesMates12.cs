@@ -77,7 +77,7 @@ namespace Player
 		{
 			var places = Obj("ItemsPositions", (Transform)null);
 			foreach (float x in new[] { -3.5f, -2f, 2f, 3.5f })
-				foreach (float y in new[] { -1.5f, 1.5f })
+				foreach (float y in new[] { -1.5f, 0.5f })
 					Obj("Position", places).transform.position = new Vector3(x, y, 0);
 			Game12<LevelControllerMatematicas2b>(l =>
 			{
@@ -92,7 +92,16 @@ namespace Player
 			var blocks = Obj("GEGroupBlocks", (Transform)null);
 			for (int b = 2; b <= 4; b++) Obj("GEBlock" + b, blocks, typeof(SpriteRenderer), typeof(BoxCollider2D)).transform.position = new Vector3(0, 2, 0);
 			foreach (string p in new[] { "", "2", "3", "4" }) Obj("GEInstantiateSnakePosition" + p, (Transform)null).transform.position = new Vector3(-1, 0, 0);
-			foreach (string w in new[] { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" }) Obj("Side", Obj(w, (Transform)null, typeof(SpriteRenderer)), typeof(SpriteRenderer));
+			// The level puts each wall at an edge of the field (the top one under the question); its trigger lies outside, so a head that crashes into it dies.
+			string[] walls = { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" };
+			for (int i = 0; i < 4; i++)
+			{
+				var wall = Get<BoxCollider2D>(Obj(walls[i], (Transform)null, typeof(SpriteRenderer), typeof(BoxCollider2D)));
+				Obj("Side", wall.gameObject, typeof(SpriteRenderer));
+				wall.size = i < 2 ? new Vector2(1, 20) : new Vector2(40, 1);
+				wall.offset = new[] { Vector2.left, Vector2.right, Vector2.up, Vector2.down }[i] / 2;
+				wall.isTrigger = true;
+			}
 		}
 
 		/// <summary>Balloons carrying answers rise into the sky; the child pops the right one, while seagulls fly by.</summary>
@@ -150,7 +159,11 @@ namespace Player
 				l.minDifficulty = 6;
 				l.maxDifficulty = 3;
 			});
-			Get<SpriteRenderer>(Obj("GEZoneView", (Transform)null, typeof(SpriteRenderer))).sprite = new Sprite { name = "pond", rect = new Rect(0, 0, 1920, 1080) };
+			// The pond's view (the camera is fitted to it) and the game screen's camera marker where the level plays: the slingshot at y 13.5, the ducklings' rows above it.
+			var view = Obj("GEZoneView", (Transform)null, typeof(SpriteRenderer));
+			Get<SpriteRenderer>(view).sprite = new Sprite { name = "pond", rect = new Rect(0, 0, 1920, 1080) };
+			view.transform.position = new Vector3(0, 15.5f, 0);
+			GameObject.Find("Marker4").transform.position = new Vector3(0, 15.5f, -10);
 			for (int r = 1; r <= 3; r++) Obj("GEInstantiateTarget" + r, (Transform)null).transform.position = new Vector3(5, 14.5f + r, 0);
 			Obj("GEWave1", (Transform)null, typeof(SpriteRenderer));
 			Obj("GEWave2", (Transform)null, typeof(SpriteRenderer));
@@ -232,7 +245,7 @@ namespace Player
 			});
 			Get<SpriteRenderer>(Obj("GERiticulaGame", (Transform)null, typeof(SpriteRenderer))).sprite = new Sprite { name = "grid", rect = new Rect(0, 0, 1920, 1080) };
 			Obj("GEBackGroundPause", (Transform)null);
-			Obj("GECenterBlackboard", (Transform)null).transform.position = new Vector3(-3, 10, 0);
+			Obj("GECenterBlackboard", (Transform)null).transform.position = new Vector3(-3, 3, 0);
 			Obj("Blackboard", (Transform)null, typeof(Animator));
 			Obj("Head", Obj("Robot", (Transform)null, typeof(Animation)), typeof(Animation));
 			Obj("Chest", Obj("2Robot", (Transform)null, typeof(Animation)), typeof(Animation));
