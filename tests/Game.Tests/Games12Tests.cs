@@ -12,6 +12,9 @@ namespace Game.Tests
 		// The Player's target for a world point: x,y.
 		static string At(Vector3 p) { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", p.x, p.y); }
 
+		// Whether the camera shows that point.
+		static bool Seen(Vector3 p) { Vector3 v = Camera.main.WorldToViewportPoint(p); return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1; }
+
 		// Runs frame by frame until done (at most a minute of game time), as a child waits for the moment to act.
 		static void Until(System.Func<bool> done) { for (int i = 0; i < 1800 && !done(); i++) Run(1 / 30f); }
 
@@ -75,20 +78,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Matematicas2bTheSnakeEatsTheBubbleItIsSteeredTo()
+		public void Matematicas2bTheSnakeEatsTheBubbleItIsSteeredToAndDiesOnAWall()
 		{
 			var lc = (LevelControllerMatematicas2b)Play("Matematicas2b");
-			for (int k = 0; k < 2; k++)
+			// First steered between the bubbles' rows into the right wall: the snake dies, its question lost.
+			for (int k = 0; k < 3; k++)
 			{
 				RunUntil(() => Object.FindObjectsOfType<SateliteControllerMatematicas2b>().Length == 3 && lc.GEHeadSnake != null);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
-				var bubble = Object.FindObjectsOfType<SateliteControllerMatematicas2b>().First(b => (b.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
-				Do("hold " + At(bubble.transform.position) + " 5");
+				var bubble = Object.FindObjectsOfType<SateliteControllerMatematicas2b>().First(b => (b.GetComponentInChildren<TextMesh>().text == right) == (k == 1));
+				Vector3 to = k == 0 ? Camera.main.ViewportToWorldPoint(new Vector3(1, 0.4f, 10)) : bubble.transform.position;
+				// The finger kept there until the snake gets there.
+				for (int i = 0; i < 10 && lc.exerciseNow == k; i++) Do("hold " + At(to) + " 1");
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
 			Assert.Equal(1, lc.totalRights);
-			Assert.Equal(1, lc.totalFails);
-			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+			Assert.Equal(2, lc.totalFails);
+			Assert.Equal(1, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
 		[Fact]
@@ -147,6 +153,7 @@ namespace Game.Tests
 				var duck = Object.FindObjectsOfType<AnswerControllerMatematicas3b>().First(d => (d.GetComponentInChildren<TextMesh>().text == right) == (k == 0)).transform;
 				// Pulled back from the stone, away from where the duckling will be when the stone lands.
 				Vector3 stone = sling.geStone.transform.position, landing = Ahead(new[] { duck }, 0.3f + sling.timeFlight + 2 / 30f)[0];
+				Assert.True(Seen(stone) && Seen(duck.position));
 				Do("drag Stone " + At(stone - (landing - stone) / sling.power) + " 0.3");
 				Run(1f);
 				Assert.Equal(k + 1, lc.exerciseNow);
@@ -158,30 +165,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Matematicas4bThePizzaDraggedToTheRobotIsChecked()
+		public void Matematicas4bThePizzaDraggedToTheRobotIsCheckedTenTimesAfterOneLetGoInTheAir()
 		{
 			var lc = (LevelControllerMatematicas4b)Play("Matematicas4b");
-			for (int k = 0; k < 2; k++)
+			// The first pizza is let go in the air: it falls, and its question is skipped.
+			for (int k = -1; k < 10; k++)
 			{
+				// As soon as the robot has come (a second's flight) the pizza is taken to it, before the level's time is up.
 				RunUntil(() => Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().Any(b => !b.getSomePizza));
-				Run(1.5f);
+				Run(1.1f);
 				var bot = Object.FindObjectsOfType<DeliveryBotControllerMatematicas4b>().First(b => !b.getSomePizza);
-				var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First(p => !p.ItCrashed() && (p.answerText == bot.questionText) == (k == 0));
-				Do("drag " + At(pizza.gameObject) + " " + At(bot.gameObject) + " 1", "wait 0.1");
+				var pizza = Object.FindObjectsOfType<PizzaControllerMatematicas4b>().First(p => !p.ItCrashed() && (p.answerText == bot.questionText) != (k == 1));
+				Do("drag " + At(pizza.gameObject) + " " + (k < 0 ? "0,2" : At(bot.gameObject)), "wait 0.1");
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
-			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(9, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
 
 		[Fact]
-		public void Matematicas4cATapPaintsThePicture()
+		public void Matematicas4cATapPaintsThePictureTenTimesAndTheEmptyWallNone()
 		{
 			var lc = (LevelControllerMatematicas4c)Play("Matematicas4c");
+			// The wall's middle, before any picture comes along its row, takes no touch.
+			Do("touch 0,0");
+			Assert.Equal(0, lc.exerciseNow);
 			string[] shapes = { "círculo", "cuadrado", "triángulo", "estrella" }, names = { "circulo", "cuadrado", "triangulo", "estrella" };
 			var played = new System.Collections.Generic.List<AnswerControllerMatematicas4c>();
-			for (int k = 0; k < 2; k++)
+			for (int k = 0; k < 10; k++)
 			{
 				System.Func<AnswerControllerMatematicas4c[]> shown = () => Object.FindObjectsOfType<AnswerControllerMatematicas4c>().Where(p => p.showItem && !played.Contains(p)).ToArray();
 				RunUntil(() => shown().Length == 3);
@@ -190,10 +202,10 @@ namespace Game.Tests
 				string right = names[System.Array.FindIndex(shapes, question.Contains)];
 				var pictures = shown();
 				played.AddRange(pictures);
-				Do("touch " + At(pictures.First(p => (p.sprRendererFront.sprite.name == right) == (k == 0)).gameObject));
+				Do("touch " + At(pictures.First(p => (p.sprRendererFront.sprite.name == right) != (k == 1)).gameObject));
 				Assert.Equal(k + 1, lc.exerciseNow);
 			}
-			Assert.Equal(1, lc.totalRights);
+			Assert.Equal(9, lc.totalRights);
 			Assert.Equal(1, lc.totalFails);
 			Assert.Equal(2, lc.GetComponentInChildren<HeartsController>().actualLives);
 		}
@@ -209,6 +221,7 @@ namespace Game.Tests
 				Run(1f);
 				string right = Solve(lc.menuGames.menuGamesPanelGame.GetTextQuestion()).ToString();
 				var chip = Object.FindObjectsOfType<ItemControllerMates4>().First(c => (c.GetComponentInChildren<TextMesh>().text == right) == (k == 0));
+				Assert.True(Seen(chip.transform.position));
 				// Picked from the blackboard, then let go when the hook carries it over the hole.
 				Do("tap " + At(chip.gameObject));
 				Until(() => button.interactable && chip.itemisontrigger);
