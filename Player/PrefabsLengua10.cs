@@ -23,7 +23,7 @@ namespace Player
 			duck.geTail = Asset("LastDuck", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DuckDeadControllerLengua1c));
 			foreach (GameObject part in new[] { duck.geHead, duck.geBody, duck.geTail })
 			{
-				Get<Rigidbody2D>(part).isKinematic = true;
+				Get<Rigidbody2D>(part).gravityScale = 0;
 				Get<DuckDeadControllerLengua1c>(part).DuckFallEffect = Effect();
 			}
 		}
@@ -152,7 +152,8 @@ namespace Player
 			Get<BoxCollider2D>(field).size = new Vector2(6, 1);
 			Get<BoxCollider2D>(field).isTrigger = true;
 			var types = Obj("MarkerTipoPalabra", root);
-			foreach (string type in new[] { "Polisemicas", "Familia", "Antonimos", "Sinonimos" }) Obj(type, types, typeof(MeshRenderer), typeof(TextMesh));
+			foreach (string[] type in new[] { new[] { "Polisemicas", "Polisémicas" }, new[] { "Familia", "Familia de palabras" }, new[] { "Antonimos", "Antónimos" }, new[] { "Sinonimos", "Sinónimos" } })
+				Get<TextMesh>(Obj(type[0], types, typeof(MeshRenderer), typeof(TextMesh))).text = type[1];
 			Obj("answertext", Obj("MarkerPalabra", root), typeof(TextMesh));
 		}
 

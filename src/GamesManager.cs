@@ -87,7 +87,7 @@ public class GamesManager
 			game.Configscenegame = fields[2];
 			game.Configsubject = int.Parse(fields[3]);
 			game.Configcourse = int.Parse(fields[4]);
-			game.Configcoursetitle = GetCourseSystem(game.Configcourse);
+			game.Configcoursetitle = game.Configcourse + "º Primaria";
 			game.NameFreemium = fields[5];
 			game.NameFreemiumEn = fields[6];
 			game.IconFreemium = fields[7];
@@ -122,12 +122,12 @@ public class GamesManager
 
 	public string GetSubjectSystem(int subject)
 	{
-		return ((Asignaturas)subject).ToString();
+		return LTController.getInstance().getText("infoSubject" + subject);
 	}
 
-	// As the server names a course, e.g. "4º Primaria".
+	// As the language chosen names a course, e.g. "4º Primaria".
 	public string GetCourseSystem(int course)
 	{
-		return course + "º Primaria";
+		return LTController.getInstance().getText(course + "primaria");
 	}
 }

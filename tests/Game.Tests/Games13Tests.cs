@@ -79,6 +79,7 @@ namespace Game.Tests
 		public void Matematicas5cTheChildTapsTheCreatureWithTheAskedMeasureThenAnother()
 		{
 			var level = (LevelControllerMatematicas5c)Play("Matematicas5c");
+			Assert.StartsWith("Toca", level.menuGames.menuGamesPanelGame.GetTextQuestion()); // the question alone, with no example line above it
 			// The asked measure ends the question ("Toca el peso: 2 kg"); the tap counts while its holder is out.
 			void TapOut(bool right)
 			{
@@ -125,6 +126,18 @@ namespace Game.Tests
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
+		}
+
+		[Fact]
+		public void Matematicas6AWaveLetPassComesAgain()
+		{
+			var level = (LevelControllerMatematicas6)Play("Matematicas6");
+			var wave = Object.FindObjectOfType<BubbleControllerMatematicas6>().transform.parent.gameObject;
+			// The ship falls below the wave, which crosses the screen in 12 s at the most.
+			Do("wait 13");
+			Assert.True(wave == null);
+			Assert.Equal(0, level.exerciseNow);
+			Assert.Contains(Object.FindObjectsOfType<BubbleControllerMatematicas6>(), b => Camera.main.WorldToViewportPoint(b.transform.position).x is float x && x > 0 && x < 1.1f);
 		}
 
 		[Fact]
@@ -217,22 +230,22 @@ namespace Game.Tests
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
-		/// <summary>A quiz level with nothing to answer yet: it asks, the clock runs out, no star, the end screen.</summary>
-		static void TimeRunsOut13(string game, System.Action<LevelController> asks)
+		/// <summary>A science quiz answered by a touch on an answer (GEAnswer + its index in the play; 0 is the right one).</summary>
+		static void Answer13(LevelController level, bool right, int rights, int fails)
 		{
-			var level = Play(game);
-			asks(level);
-			Run(61f);
-			Assert.True(level.finished);
-			Assert.Equal(0, level.stars);
-			Run(2f);
-			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+			Do(right ? "touch GEAnswer0" : "touch GEAnswer1", "touch GEAnswer0", "wait 3.5");
+			Assert.Equal(rights, level.totalRights);
+			Assert.Equal(fails, level.totalFails);
+			Assert.Equal(rights + fails, level.exerciseNow);
 		}
 
 		[Fact]
-		public void Science1cAsksAndEndsWhenTheTimeRunsOutAndItsAnswersPanelShowsTheListedOnes()
+		public void Science1cTakesATouchOnTheRightWordThenOnTheOtherAtTheNextLevelAndItsAnswersPanelShowsTheListedOnes()
 		{
-			TimeRunsOut13("Science1c", l => Assert.EndsWith("I will learn programming", l.menuGames.menuGamesPanelGame.GetTextQuestion()));
+			// Each level of Science1c has one play; its first right index (0, "will") is the right answer.
+			Answer13(Play("Science1c"), true, 1, 0);
+			Answer13(Play("Science1c", 2), false, 0, 1);
+			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
 			var panel = new GameObject("Answers");
 			var answers = panel.AddComponent<AnswersScience1c>();
@@ -249,9 +262,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Science2aTakesALevel1QuestionOfItsDataAndEndsWhenTheTimeRunsOut()
+		public void Science2aShowsItsQuestionAndTakesARightAndAWrongTouchToTheEndOfTheLevel()
 		{
-			TimeRunsOut13("Science2a", l => Assert.InRange(int.Parse(l.getPlayDescription().Split('-')[0].Substring(5)), 1, 10));
+			var level = Play("Science2a");
+			Assert.StartsWith("¿", level.menuGames.menuGamesPanelGame.GetTextQuestion());
+			Answer13(level, true, 1, 0);
+			Answer13(level, false, 1, 1);
+			for (int i = 2; i < 10; i++) Answer13(level, true, i, 1);
+			Do("wait 3");
+			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
+			Assert.Equal(3, level.stars);
 		}
 	}
 }
