@@ -107,7 +107,8 @@ namespace Game.Tests
 			Do("drag " + Animal3c(lc, 0, true) + " VanTrigger 1");
 			Assert.Equal(1, lc.totalRights);
 			Do("wait 6");
-			Do("drag " + Animal3c(lc, 0, false) + " VanTrigger 1");
+			// Let go with the finger at rest, it goes back to its mark and costs one life only.
+			Do("drag " + Animal3c(lc, 0, false) + " VanTrigger 0.6 0.4", "wait 5");
 			Assert.Equal(1, lc.failsExercise);
 			Assert.Equal(2, Lives(lc));
 		}
