@@ -154,20 +154,22 @@ public class LTController : MonoBehaviour
             XmlDocument loadDoc = new XmlDocument();
             loadDoc.LoadXml(streamString);
 
-            Strings = new Hashtable();
+            // Filled apart and then set, as a language change starts two of these loads at once.
+            Hashtable strings = new Hashtable();
             defaultStrings = new Hashtable();
             XmlElement languages = loadDoc.DocumentElement[language];
             if (languages != null)
             {
                 foreach (XmlElement entry in languages)
                 {
-                    Strings.Add(entry.GetAttribute("name"), entry.InnerText.Replace("\\n", "\n"));
+                    strings.Add(entry.GetAttribute("name"), entry.InnerText.Replace("\\n", "\n"));
                 }
             }
             else
             {
                 Debug.LogError("The specified language does not exist: " + language);
             }
+            Strings = strings;
 
             return null;
         }, delegate(List<System.Object> resultThread) { });

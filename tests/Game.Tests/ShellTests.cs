@@ -236,7 +236,8 @@ namespace Game.Tests
 			{
 				Tap("ButtonLanguage");
 				Tap("ItemLanguage(Clone)#" + item);
-				Run(3f);
+				RunUntil(() => names.EndsWith(LTController.getInstance().getText("1primaria")));
+				Run(1f);
 				Tap("ButtonInfo");
 				Assert.Equal(names, Named("ListViewInfo item at (0)").transform.GetChild(2).GetComponent<Text>().text);
 			}
