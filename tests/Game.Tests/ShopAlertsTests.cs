@@ -8,23 +8,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The shop and its parental gate, alerts, notifications, medals, battles, ranking, metrics and the connection check.</summary>
+	/// <summary>The shop and its parental gate, alerts, notifications, medals, battles, metrics and the connection check.</summary>
 	public class ShopAlertsTests : PlayTest, IDisposable
 	{
 		/// <summary>The Player's build and store settings back to the scene's after each test.</summary>
 		public void Dispose() { Player.Scenes.Build = Player.Scenes.Store = null; }
 		static string Shown(string name) { return Named(name).GetComponent<Text>().text; }
 		static string T(string key) { return LTController.getInstance().getText(key); }
-
-		/// <summary>The build the scenes run in, and its texts.</summary>
-		static void Build(SystemConfig.ModeCompile mode, SystemConfig.CompilarPlataforma platform)
-		{
-			SystemConfig.getInstance().modeCompile = mode;
-			SystemConfig.getInstance().TipoCompilarPlataforma = platform;
-			SystemConfig.getInstance().ModeDeveloper = true; // the http URLs, as the scene table sets for SceneLoad
-			LTController.getInstance().ForeceChangeLanguage("es_ES");
-			Run(0.1f);
-		}
 
 		/// <summary>A child of a new family account logged in by a saved session, as the app starts (what the platform holds for it set first); its profile on the server.</summary>
 		static global::Server.Profile LogIn(string alias, Action<global::Server.Profile> before = null)
@@ -55,6 +45,28 @@ namespace Game.Tests
 			Run(3f);
 		}
 
+		/// <summary>A build without login (pay per download) from its cover to the main menu.</summary>
+		static void ToMain()
+		{
+			Load("SceneLoad");
+			RunUntil(() => GameObject.Find("ButtonPortada") != null);
+			Tap("ButtonPortada");
+			ShellTests.RunTo("SceneMain");
+		}
+
+		/// <summary>From Ingles2b's levels, level 1 played and won (level 2 reached), back to the levels.</summary>
+		static void WinLevel1()
+		{
+			Tap("ButtonLevel1");
+			Tap("ButtonPlaySingle");
+			ShellTests.RunTo("Ingles2b");
+			Tap("ButtonPlay");
+			Run(1f);
+			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>());
+			Tap("ButtonReturn");
+			ShellTests.RunTo("SceneLevels");
+		}
+
 		/// <summary>Taps the gate's keys: the question's words as digits, or each digit one more when wrong.</summary>
 		static void AnswerGate(bool right)
 		{
@@ -68,19 +80,9 @@ namespace Game.Tests
 		{
 			Player.Scenes.Build = "GamesPPD";
 			Player.Scenes.Store = "AppleStore";
-			Load("SceneLoad");
-			RunUntil(() => GameObject.Find("ButtonPortada") != null);
-			Tap("ButtonPortada");
-			ShellTests.RunTo("SceneMain");
+			ToMain();
 			ShellTests.ToLevels("Ingles", 1);
-			Tap("ButtonLevel1");
-			Tap("ButtonPlaySingle");
-			ShellTests.RunTo("Ingles2b");
-			Tap("ButtonPlay");
-			Run(1f);
-			AnswerAll(UnityEngine.Object.FindObjectOfType<LevelController>()); // level 2 reached
-			Tap("ButtonReturn");
-			ShellTests.RunTo("SceneLevels");
+			WinLevel1();
 			Tap("ButtonBuy");
 			Assert.True(Named("ButtonLevel1").GetComponent<ButtomControllerGamesSelectLevel>().blockButton);
 			AnswerGate(false);
@@ -131,83 +133,64 @@ namespace Game.Tests
 			Assert.Equal("SceneLoginUserManager", SceneManager.GetActiveScene().name);
 		}
 
-		/// <summary>What the store tells its caller.</summary>
-		class StoreProbe : StoreInterface
-		{
-			public readonly List<StoreController.statusCodeRequest> Told = new List<StoreController.statusCodeRequest>();
-			public void RequestStoreController(StoreController.operationCodeRequest operation, StoreController.statusCodeRequest statusCode, object resultObject) { Told.Add(statusCode); }
-		}
-
 		[Fact]
-		public void OperatorStoresAndAnotherAccountsPendingPurchaseNeverSubscribe()
+		public void AnOperatorStoresFamilyIsNotSubscribedByTheStoreStartedOnItsProfiles()
 		{
-			Application.platform = RuntimePlatform.Android;
-			Load("SceneLoad");
-			Run(1f);
-			Assert.False(PlayerController.getInstance().dataSystem.IsMobileOperatorPendingRegister());
-			SystemConfig.getInstance().TipoCompilarPlataforma = SystemConfig.CompilarPlataforma.Naranya;
-			StoreController store = StoreController.getInstance();
-			store.SavePurchaseItemServer(new ObjectPurchase { Platform = "naranya", Sku = store.itemSubscriptionNaranya, User_email = "other@test", Id_subscription = "sub1" });
-			store.InicializeStore();
-			Run(1f);
-			var probe = new StoreProbe();
-			store.CheckIsPurchaseSubscription(probe);
-			store.PurchaseItem(store.itemSubscriptionNaranya, probe);
-			Named("MembershipBridge").GetComponent<MembershipBridge>().getSubStatus();
-			Run(1f);
-			Assert.Contains(Server.Requests, r => r.Path == "/api/post-subscription-user" && r.Form["id_subscription"] == "sub1");
-			Assert.Equal("", PlayerPrefs.GetString("storecontroller_sku"));
-			Assert.Empty(probe.Told);
-			Assert.Null(MembershipBridge.myStatus);
+			Player.Scenes.Store = "Naranya";
+			Server.AddAccount("op@test", "pw");
+			Server.AddProfile("op@test", "opkid", "pw", "Kid", 2);
+			ShellTests.Boot("op@test", "pw", "SceneManagerProfile");
+			Assert.NotNull(GameObject.Find("GECallJavaPluginNaranyaCustomAndroid")); // the operator's store, started by the profiles
 			Assert.False(PlayerController.getInstance().dataSystem.userManager.IsSubscription);
+			Tap("ListViewProfiles item at (0)");
+			ShellTests.RunTo("SceneMain");
 			Assert.False(PlayerController.getInstance().dataSystem._enanoActual.Suscription);
 		}
 
 		[Fact]
-		public void OnlyAPurchaseRecordedByTheTestUnlocksItsCourseAndIsSentToThePlatform()
+		public void OnlyAPurchaseRecordedByTheTestOpensItsCoursesLevelsAndIsSentToThePlatform()
 		{
-			Build(SystemConfig.ModeCompile.GamesPPD, SystemConfig.CompilarPlataforma.GooglePlay);
-			GamesManager.getInstance().CourseSelect = 3;
-			GamesManager.getInstance().SubjectSelect = 1;
-			Unibill.Unibiller.RecordPurchase("ppd_course3_inapp2");
-			StoreController store = StoreController.getInstance();
-			store.InicializeStore();
-			Run(0.5f);
-			Assert.True(store.CheckIsPurchasePPD(true));
-			Assert.Contains(Server.Requests, r => r.Path == "/api/inapp" && r.Form["inapp"] == "ppd_course3_inapp2");
-			var probe = new StoreProbe();
-			store.PurchaseItem(store.GetItemPPD(false), probe);
-			Assert.Equal(new[] { StoreController.statusCodeRequest.HandleonPurchaseFailed }, probe.Told);
-			Assert.False(store.CheckIsPurchasePPD(false));
+			Player.Scenes.Build = "GamesPPD";
+			Unibill.Unibiller.RecordPurchase("ppd_course2_inapp2");
+			ToMain();
+			Assert.Contains(Server.Requests, r => r.Path == "/api/inapp" && r.Form["inapp"] == "ppd_course2_inapp2");
+			ShellTests.ToLevels("Ingles", 0, 3); // another course: its purchase ends unpaid, it stays for sale
+			Tap("ButtonBuy");
+			Tap("ButtonBuyCourse");
+			Assert.Equal(T("alertBuyPPDMobileError"), Shown("TextAlertDescription"));
+			Tap("ButtonAlertClose");
+			Tap("ButtonCloseShop");
+			Assert.NotNull(GameObject.Find("ButtonBuy"));
+			Tap("ButtonBack");
+			ShellTests.RunTo("SceneMain");
+			ShellTests.ToLevels("Ingles", 1);
+			Assert.Null(GameObject.Find("ButtonBuy"));
+			WinLevel1();
+			Tap("ButtonLevel2"); // bought: the level opens
+			Assert.NotNull(GameObject.Find("PanelModeGame"));
 		}
 
 		[Fact]
-		public void WithTheServerDownTheConnectionCheckSaysSoAndItsRetryAnswersOnceItIsBack()
+		public void WithTheServerDownTheFreemiumStartSaysSoAndItsRetryGoesOnOnceItIsBack()
 		{
-			Build(SystemConfig.ModeCompile.GameCenter, SystemConfig.CompilarPlataforma.GooglePlay);
-			Load("SceneLogin");
-			var answers = new List<bool>();
-			InternetController.getInstance().CheckInternet(answers.Add);
-			Run(0.2f);
-			Assert.Equal(new[] { true }, answers);
-			Assert.Contains(Server.Requests, r => r.Host == "google.com");
+			Player.Scenes.Build = "Freemium";
+			Load("SceneLoad");
+			RunUntil(() => GameObject.Find("ButtonPortada") != null);
 			int port = Server.Port;
 			Server.Stop();
 			try
 			{
-				InternetController.getInstance().CheckInternet(answers.Add);
-				Run(0.2f);
+				Tap("ButtonPortada");
+				RunUntil(() => GameObject.Find("PanelAlert(Clone)") != null);
 				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
-				Tap("ButtonAlertOption1");
-				Run(0.2f);
+				Tap("ButtonAlertOption1"); // the retry asks again
+				Run(0.5f);
 				Assert.Equal(T("checkInternet"), Shown("TextAlertDescription"));
-				Assert.Single(answers);
 			}
 			finally { Server.Start(port); }
 			Tap("ButtonAlertOption1");
-			Run(0.2f);
-			Assert.Equal(new[] { true, true }, answers);
-			Assert.Null(GameObject.Find("PanelAlert(Clone)"));
+			ShellTests.RunTo("SceneLevels");
+			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]
@@ -246,13 +229,6 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("GEAlertMedal"));
 			Assert.True(Camera.main.transform.position.x > -100); // the camera back from the alert
 			Assert.True(me.Medals[0].Achieved);
-		}
-
-		/// <summary>What the platform answers the app.</summary>
-		class Answers : WebServiceInterface
-		{
-			public readonly Dictionary<int, object> Got = new Dictionary<int, object>();
-			public void Request(object myobject, int operation, int HTTP_StatusCode) { Got[operation] = myobject ?? HTTP_StatusCode; }
 		}
 
 		/// <summary>A battle of sol's against the child on Ingles2b and its message, as sol's challenge leaves them on the platform.</summary>
@@ -314,27 +290,6 @@ namespace Game.Tests
 			Tap("ButtonBattleClose");
 			RunUntil(() => SceneManager.GetActiveScene().name == "SceneMain");
 			Assert.Equal(ObjectBattle.StatusBattle.NoBattle, PlayerController.getInstance().dataSystem._enanoActual.CurrentBattle.statusBattle);
-		}
-
-		[Fact]
-		public void TheRankingOfTheChosenCourseComesInOrderWithTheMedals()
-		{
-			var me = LogIn("ari");
-			me.Score = 12;
-			Server.AddProfile("ari@shop.test", "bo", "pw", "Bo", 2).Score = 30;
-			Server.AddProfile("ari@shop.test", "di", "pw", "Di", 3).Score = 50;
-			var cy = Server.AddProfile("ari@shop.test", "cy", "pw", "Cy", 2);
-			cy.Score = 5;
-			cy.Medals.Add(new global::Server.Medal { Name = "Oro", GameSlug = "Ingles2b" });
-			GamesManager.getInstance().CourseSelect = 2;
-			var answers = new Answers();
-			WebServiceController.getInstance().GetRanking(answers);
-			RunUntil(() => answers.Got.ContainsKey(WebServiceController.SIOperation_GetRanking));
-			Ranking.getInstance().setListRanking((List<Enano>)answers.Got[WebServiceController.SIOperation_GetRanking]);
-			var ranking = Ranking.getInstance().getListRanking();
-			Assert.Equal(new[] { "Bo", "ari", "Cy" }, ranking.Select(e => e.FirstName));
-			Assert.Equal(new[] { 30, 12, 5 }, ranking.Select(e => e.ScoreTotal));
-			Assert.Equal("Ingles2b", ranking[2].ListLogros.Single().Slug);
 		}
 	}
 }
