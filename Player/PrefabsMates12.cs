@@ -153,6 +153,8 @@ namespace Player
 				var hole = Obj("Hole" + i, machine.gameObject, typeof(BoxCollider2D), typeof(HoleControllerMatematicas4b));
 				hole.transform.position = new Vector3(2, 9 + i, 0);
 				Get<BoxCollider2D>(hole).isTrigger = true;
+				// Lower than a lane, so an ingredient falls only into the hole of its own lane, not into the one beside it.
+				Get<BoxCollider2D>(hole).size = new Vector2(1, 0.5f);
 				Get<HoleControllerMatematicas4b>(hole).type = i;
 				machine.holes[i] = Get<HoleControllerMatematicas4b>(hole);
 			}

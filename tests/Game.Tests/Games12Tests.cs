@@ -236,21 +236,33 @@ namespace Game.Tests
 		[Fact]
 		public void Matematicas4bThePizzomaticMakesAPizzaOfTheExactAmountsAndBreaksPastOne()
 		{
-			var lc = (LevelControllerMatematicas4b)Play("Matematicas4b", 3);
-			var machine = lc.pizzomaticController;
-			System.Func<float[]> goals = () => lc.actualJugadaRespuestas[lc.move].pregunta.Split('_').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
-			Run(3f);
-			// As the holes of the three lanes take ingredients of their own kind.
-			for (int lane = 0; lane < 2; lane++) machine.AddIngredientValue(lane, goals()[lane], machine.holes[lane].gameObject);
-			Assert.Equal(0, lc.exerciseNow);
-			machine.AddIngredientValue(2, goals()[2], machine.holes[2].gameObject);
-			Assert.Equal(1, lc.totalRights);
-			Run(6f);
-			machine.AddIngredientValue(1, goals()[1] + 0.1f, machine.holes[1].gameObject);
-			Assert.Equal("¡ERROR!", machine.textMeshCurrentQuantity[1].text);
-			Assert.Equal(1, lc.totalFails);
-			// A pizza shows its portions of the fraction, a whole one all of them.
-			Assert.Equal(new[] { 3, 4, 1 }, new[] { PizzaControllerMatematicas4b.CalculateFixedNumerator(3, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(4, 4), PizzaControllerMatematicas4b.CalculateFixedNumerator(5, 4) });
+			System.Func<TextMesh, float> kg = t => float.Parse(t.text.Replace(" kg", "").Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+			// The ingredients ride their lanes into the holes: in the first game the child touches away each one that would go past
+			// its lane's amount, in the second lets them all in (a game's minute is too short for both pizzas).
+			for (int k = 0; k < 2; k++)
+			{
+				var lc = (LevelControllerMatematicas4b)Play("Matematicas4b", 3);
+				var machine = lc.pizzomaticController;
+				var sent = new float[3];
+				var seen = new System.Collections.Generic.HashSet<IngredientControllerMatematicas4b>();
+				Until(() =>
+				{
+					foreach (var i in Object.FindObjectsOfType<IngredientControllerMatematicas4b>().Where(i => Seen(i.transform.position) && seen.Add(i)))
+						if (k == 0 && sent[i.type] + kg(i.GetComponentInChildren<TextMesh>()) > kg(machine.textMeshGoalQuantity[i.type]) + 0.01f) Do("touch " + At(i.gameObject));
+						else sent[i.type] += kg(i.GetComponentInChildren<TextMesh>());
+					return lc.exerciseNow > 0;
+				});
+				Assert.Equal(1 - k, lc.totalRights);
+				Assert.Equal(k, lc.totalFails);
+				if (k == 0)
+				{
+					Assert.Equal(machine.textMeshGoalQuantity.Select(t => t.text), machine.textMeshCurrentQuantity.Select(t => t.text));
+					// The pizza made is whole: it shows its one whole portion.
+					Run(0.5f);
+					Assert.NotNull(Object.FindObjectOfType<PizzaControllerMatematicas4b>().transform.Find("Portion1(Clone)"));
+				}
+				else Assert.Contains("¡ERROR!", machine.textMeshCurrentQuantity.Select(t => t.text));
+			}
 		}
 	}
 }
