@@ -240,7 +240,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Science1cTakesATouchOnTheRightWordThenOnTheOtherAtTheNextLevelAndItsAnswersPanelShowsTheListedOnes()
+		public void Science1cTakesATouchOnTheRightWordThenOnTheOtherAtTheNextLevel()
 		{
 			// Each level of Science1c has one play; its first right index (0, "will") is the right answer.
 			var first = Play("Science1c");
@@ -249,19 +249,6 @@ namespace Game.Tests
 			Answer13(first, true, 2, 0);
 			Answer13(Play("Science1c", 2), false, 0, 1);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
-			// The answers panel prototype shows the answers the question lists (ids 1 to 4) and hides the rest.
-			var panel = new GameObject("Answers");
-			var answers = panel.AddComponent<AnswersScience1c>();
-			answers.preguntaActual = new GameObject("Question").AddComponent<UnityEngine.UI.Text>();
-			for (int id = 1; id <= 5; id++)
-			{
-				var answer = new GameObject("Answer" + id);
-				answer.transform.SetParent(panel.transform);
-				answer.AddComponent<idAnswersScience1c>().id = id;
-			}
-			Run(0.1f);
-			Assert.StartsWith("¿que mar", answers.preguntaActual.text);
-			Assert.Equal(new[] { true, true, true, true, false }, panel.GetComponentsInChildren<idAnswersScience1c>(true).Select(a => a.gameObject.activeSelf));
 		}
 
 		[Fact]

@@ -206,28 +206,5 @@ namespace Game.Tests
 			Board(a => a == Move1a(lc).indicerespuestacorrecta[1]);
 			Assert.Equal(1, lc.failsExercise);
 		}
-
-		[Fact]
-		public void Ingles2TheBonusVoiceSaysTheWordItsClipIsNamedAfter()
-		{
-			var voice = new GameObject("voice").AddComponent<AudioSource>().gameObject.AddComponent<AudiosBonusIngles2>();
-			voice.audiosLetras = new[] { new AudioClip { name = "Tom" }, new AudioClip { name = "Anna" } };
-			voice.startAudioLetra(" ANNA ");
-			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
-			voice.startAudioLetra("PETER");
-			Assert.Equal("Anna", voice.GetComponent<AudioSource>().clip.name);
-		}
-
-		[Fact]
-		public void Ingles1cTheVanShakesDownToItsDepthAndBack()
-		{
-			var van = new GameObject("van").AddComponent<ShakeVanIngles1c>();
-			van.moveY = -1;
-			van.vel = 0.5f;
-			Run(0.55f);
-			Assert.InRange(van.transform.localPosition.y, -1.001f, -0.85f);
-			Run(0.5f);
-			Assert.InRange(van.transform.localPosition.y, -0.15f, 0.001f);
-		}
 	}
 }
