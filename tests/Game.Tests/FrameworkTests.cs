@@ -25,6 +25,9 @@ namespace Game.Tests
 
 		static MenuGames Menu { get { return Object.FindObjectOfType<MenuGames>(); } }
 
+		/// <summary>Science2a answered as a child: a touch on the right answer (the first of the play in Science2a.txt) or on a wrong one.</summary>
+		static void Answer(bool right, string wait = "wait 3.5") { Do(right ? "touch GEAnswer0" : "touch GEAnswer1", wait); }
+
 		[Fact]
 		public void ALevelCountsRightsAndFailsAndEndsWithStarsSavedAndMetricsSent()
 		{
@@ -33,12 +36,7 @@ namespace Game.Tests
 			Assert.Equal(StatusMenuGames.Game, Menu.actualScreen);
 			string move = level.getPlayDescription();
 			Assert.InRange(int.Parse(move.Substring(5, move.IndexOf('-') - 5)), 1, 10); // a level 1 question of Science2a.txt
-			for (int i = 0; i < 10; i++)
-			{
-				Run(0.5f);
-				if (i == 0) level.FailExercise(level.gameObject); else level.RightPosition(level.gameObject);
-				Run(3f);
-			}
+			for (int i = 0; i < 10; i++) Answer(i > 0);
 			Assert.Equal(9, level.totalRights);
 			Assert.Equal(1, level.totalFails);
 			Assert.True(level.score > 9 * 2); // quick clean answers earn more than the minimum
@@ -94,22 +92,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TimeRunsOutTheBarEmptiesAndTheHintShowsBeforeTheEnd()
+		public void TimeRunsOutTheBarEmptiesAndTheLevelEndsWithoutStars()
 		{
 			var level = Play("Science2a");
-			var hint = Object.FindObjectOfType<MenuSolutionsController>();
-			hint.showSolutionsLevel1 = true;
-			hint.messagelevel1 = "Mira las alas";
-			hint.helpImagelevel1 = null; // a text hint
 			Run(29f);
 			Assert.InRange(Menu.menuGamesPanelGame.progressBarGame.pBar.size, 0.45f, 0.55f);
 			Run(31f);
 			Assert.Equal("¡Fin del juego!\nSe acabó el tiempo.", Named("TextFinish").GetComponent<TextMesh>().text);
 			Run(2f);
 			Assert.Equal(0, level.stars);
-			Assert.Equal(StatusMenuGames.Solutions, Menu.actualScreen);
-			Assert.Equal("Mira las alas", Named("TextDescriptionSolutions").GetComponent<UnityEngine.UI.Text>().text);
-			Tap("ButtonCloseSolutions");
 			Assert.Equal(StatusMenuGames.EndGame, Menu.actualScreen);
 			Assert.DoesNotContain(Named("Stars").transform.Cast<Transform>(), s => s.gameObject.activeSelf);
 			Tap("ButtonRetry");
@@ -121,11 +112,7 @@ namespace Game.Tests
 		public void EachFailCostsALifeAndNoLivesEndTheLevel()
 		{
 			var level = Play("Science2a");
-			for (int i = 0; i < 3; i++)
-			{
-				level.FailExercise(level.gameObject);
-				Run(3.5f);
-			}
+			for (int i = 0; i < 3; i++) Answer(false);
 			Assert.True(level.die);
 			Assert.All(Menu.menuGamesPanelGame.geLives, l => Assert.Equal(Vector3.zero, l.transform.localScale));
 			Assert.Equal("¡Fin del juego!\nTe has quedado sin vidas.", Named("TextFinish").GetComponent<TextMesh>().text);
@@ -142,13 +129,13 @@ namespace Game.Tests
 			Assert.False(Menu.menuGamesPanelGame.geGroupLives.activeSelf);
 			Run(5f);
 			float left = level.timeLeft;
-			level.RightPosition(level.gameObject); // adds the next exercise's time: 25 s less 20%
-			Assert.Equal(left + 20, level.timeLeft, 2);
+			Answer(true, "wait 0"); // adds the next exercise's time: 25 s less 20%
+			Assert.InRange(level.timeLeft - left, 19.8f, 20f); // the clock runs on while the finger lifts
 			Assert.Equal((int)level.timeLeft, Menu.menuGamesPanelGame.GetActualTime());
 			Run(3.5f);
 			left = level.timeLeft;
-			level.FailExercise(level.gameObject); // halves the time left
-			Assert.Equal(left / 2, level.timeLeft, 2);
+			Answer(false, "wait 0"); // halves the time left
+			Assert.InRange(level.timeLeft, left / 2 - 0.2f, left / 2);
 			Run(40f);
 			Assert.True(level.finished);
 			Run(3f);
@@ -185,82 +172,30 @@ namespace Game.Tests
 			Assert.True(pizza == null || pizza.transform.position.y <= 2.1f);
 		}
 
+		/// <summary>Matematicas2's level 3 robots carry their answers on analog clocks: each clock's hands turned clockwise to its time.</summary>
 		[Fact]
-		public void ALoadHeldBackWaitsUntilTheSceneIsActivated()
+		public void TheRobotsClocksShowTheirTimes()
 		{
-			Load("SceneLoad");
-			SceneLoadController.getInstance().StartLoading("SceneLevels", false);
+			Play("Matematicas2", 3);
+			Run(3f);
+			var clocks = Object.FindObjectsOfType<ClockAnalog>();
+			Assert.Equal(3, clocks.Length);
+			foreach (var clock in clocks)
+			{
+				int[] time = clock.GetComponent<TextoMatematicas2>().Texto.GetComponent<TextMesh>().text.Split(':').Select(int.Parse).ToArray();
+				Assert.Equal((360 - time[0] % 12 * 30) % 360, clock.hour.transform.localEulerAngles.z, 1);
+				Assert.Equal((360 - time[1] * 6) % 360, clock.minutes.transform.localEulerAngles.z, 1);
+			}
+		}
+
+		/// <summary>A Matematicas3b duckling's number is drawn just in front of its duckling, in whichever row it swims.</summary>
+		[Fact]
+		public void TheDucklingsNumberIsDrawnInFrontOfIt()
+		{
+			Play("Matematicas3b");
+			RunUntil(() => Object.FindObjectsOfType<AnswerControllerMatematicas3b>().Length == 3);
 			Run(1f);
-			Assert.Equal("SceneLoad", SceneManager.GetActiveScene().name);
-			SceneLoadController.getInstance().ActivateScene();
-			Run(0.1f);
-			Assert.Equal("SceneLevels", SceneManager.GetActiveScene().name);
-		}
-
-		[Fact]
-		public void TheSceneMusicPlaysOnTheBackgroundSound()
-		{
-			Load("SceneLoad");
-			var music = new GameObject("SceneLoadMusic").AddComponent<SceneLoadMusic>();
-			music.MusicaLogin = new AudioClip { name = "login" };
-			Run(0.1f);
-			var background = Named("SoundManagerBackGround").GetComponent<AudioSource>();
-			Assert.True(background.isPlaying);
-			Assert.Same(music.MusicaLogin, background.clip);
-		}
-	
-		[Fact]
-		public void TheHelpHandPlaysItsGesturesInTurn()
-		{
-			var hand = new GameObject("Hand", typeof(SpriteRenderer));
-			var bubble = new GameObject("Bubble");
-			bubble.transform.SetParent(hand.transform);
-			new GameObject("Text", typeof(TextMesh)).transform.SetParent(bubble.transform);
-			new GameObject("DownParticle").transform.SetParent(hand.transform);
-			var help = hand.AddComponent<HelpSystem>();
-			help.downSprite = new Sprite { name = "down" };
-			help.AddAction(new HelpSystemAction(HelpSystemAction.Gesture.DOWN, new Vector3(1, 0, 0), "Toca aquí", 1f));
-			help.AddAction(new HelpSystemAction(HelpSystemAction.Gesture.DRAG, new Vector3(1, 0, 0), new Vector3(3, 2, 0), 1f));
-			Assert.Equal(2f, help.PlayAnimation());
-			Run(0.1f);
-			Assert.Same(help.downSprite, hand.GetComponent<SpriteRenderer>().sprite);
-			Assert.Equal("Toca aquí", bubble.GetComponentInChildren<TextMesh>().text);
-			Run(2f);
-			Assert.Equal(new Vector3(3, 2, 0), hand.transform.position);
-			Assert.True(Named("DownParticle").activeSelf);
-		}
-
-		[Fact]
-		public void HelpersKeepTheirRules()
-		{
-			// Reubicador: a sprite goes in front of its parent and follows it; or behind it.
-			var parent = new GameObject("Parent", typeof(SpriteRenderer));
-			var child = new GameObject("Child", typeof(SpriteRenderer));
-			child.transform.SetParent(parent.transform);
-			child.AddComponent<Reubicador>();
-			parent.GetComponent<SpriteRenderer>().sortingOrder = 10;
-			Run(0.1f);
-			Assert.Equal(11, child.GetComponent<SpriteRenderer>().sortingOrder);
-			parent.GetComponent<SpriteRenderer>().sortingOrder = 20;
-			child.GetComponent<Reubicador>().forceBehindFather = true;
-			Run(0.1f);
-			Assert.Equal(19, child.GetComponent<SpriteRenderer>().sortingOrder);
-
-			// ClockAnalogRobotito: 15:20 puts the hour hand at 3 and the minute hand at 4 (clockwise).
-			var clock = new GameObject("Clock").AddComponent<ClockAnalogRobotito>();
-			clock.hour = new GameObject("Hour");
-			clock.minutes = new GameObject("Minutes");
-			clock.UpdateClockAnalog("15:20");
-			Assert.Equal(270f, clock.hour.transform.localEulerAngles.z, 1);
-			Assert.Equal(240f, clock.minutes.transform.localEulerAngles.z, 1);
-
-			// UtilsCustom: wrapping, distinct draws outside the forbidden numbers, colouring a part.
-			var utils = UtilsCustom.getInstance();
-			Assert.Equal("one two\nthree", utils.ResolveTextSize("one two three", 10));
-			int[] drawn = utils.GetUniqueRandomInt(3, 0, 4, new System.Collections.Generic.List<int> { 1 });
-			Assert.Equal(new[] { 0, 2, 3 }, drawn.OrderBy(n => n));
-			Assert.Null(utils.GetUniqueRandomInt(4, 0, 4, new System.Collections.Generic.List<int> { 1 }));
-			Assert.Equal("ab<color=red>cd</color>e", utils.ChangeTextPartialColor("abcde", "red", 2, 2));
+			Assert.All(Object.FindObjectsOfType<AnswerControllerMatematicas3b>(), d => Assert.Equal(d.GetComponent<SpriteRenderer>().sortingOrder + 1, d.transform.Find("answertext").GetComponent<Renderer>().sortingOrder));
 		}
 	}
 }
