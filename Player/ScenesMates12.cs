@@ -90,7 +90,13 @@ namespace Player
 			});
 			Obj("geBackGroundGame", (Transform)null, typeof(SpriteRenderer));
 			var blocks = Obj("GEGroupBlocks", (Transform)null);
-			for (int b = 2; b <= 4; b++) Obj("GEBlock" + b, blocks, typeof(SpriteRenderer), typeof(BoxCollider2D)).transform.position = new Vector3(0, 2, 0);
+			// A block of levels 2 to 4 stands in the field between the bubbles; the head dies on its trigger.
+			for (int b = 2; b <= 4; b++)
+			{
+				var block = Obj("GEBlock" + b, blocks, typeof(SpriteRenderer), typeof(BoxCollider2D));
+				block.transform.position = new Vector3(0, -1.5f, 0);
+				Get<BoxCollider2D>(block).isTrigger = true;
+			}
 			foreach (string p in new[] { "", "2", "3", "4" }) Obj("GEInstantiateSnakePosition" + p, (Transform)null).transform.position = new Vector3(-1, 0, 0);
 			// The level puts each wall at an edge of the field (the top one under the question); its trigger lies outside, so a head that crashes into it dies.
 			string[] walls = { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" };

@@ -98,6 +98,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Matematicas2bAtLevel2TheSnakeDiesOnABlock()
+		{
+			var lc = (LevelControllerMatematicas2b)Play("Matematicas2b", 2);
+			RunUntil(() => lc.GEHeadSnake != null);
+			Vector3 block = Named("GEBlock2").transform.position, last = block;
+			for (int i = 0; i < 50 && lc.exerciseNow == 0; i++)
+			{
+				last = lc.GEHeadSnake.transform.position;
+				Do("hold " + At(block) + " 0.2");
+			}
+			// It died at the block, in the field's lower half, not on a wall.
+			Assert.Equal(1, lc.totalFails);
+			Assert.True(Vector3.Distance(last, block) < 1.5f && last.y < 0);
+		}
+
+		[Fact]
 		public void Matematicas2cATapPopsTheBalloon()
 		{
 			var lc = (LevelControllerMatematicas2c)Play("Matematicas2c");
