@@ -92,7 +92,7 @@ public class LevelController : MonoBehaviour, MenuAlertsUIInterface, WebServiceI
  public Texture2D backgroundDanger5LevelBonus;
  LTRect bRectDanger5LevelBonus;
  float secondsTimeBeforeBonus5Level;
- bool startGame5LevelContinue = false;
+ public bool startGame5LevelContinue = false;
  bool pauseGameTimeLevel5 = false;
  public bool enableAutoEffectsFinish = true;
  float lastUpdate;

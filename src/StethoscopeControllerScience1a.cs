@@ -10,12 +10,15 @@ public class StethoscopeControllerScience1a : MonoBehaviour {
 
 	/// <summary>
 	/// The part under the stethoscope's position is taken (only shown parts have an active
-	/// collider). The level frames the stethoscope again after an answer.
+	/// collider) while the patient waits for an answer: the level's clock runs (PauseGameTime
+	/// stops it at an answer, the next patient's start runs it again). The level frames the
+	/// stethoscope again after an answer.
 	/// </summary>
 	public void CheckPosition()
 	{
+		bool waiting = lvlController.level5Bonus ? lvlController.startGame5LevelContinue : lvlController.startGame;
 		foreach (Collider2D part in Physics2D.OverlapPointAll(transform.position)) {
-			if (part.GetComponent<AnswerLevelScience1a>() != null) {
+			if (waiting && part.GetComponent<AnswerLevelScience1a>() != null) {
 				lvlController.CheckAnswer(part.gameObject);
 				return;
 			}

@@ -215,15 +215,19 @@ namespace Game.Tests
 			var asked = (System.Collections.Generic.List<JugadaRespuestasGeneral>)typeof(LevelControllerScience1a)
 				.GetField("actualJugadaRespuestas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(level);
 			// The stethoscope dragged onto a shown part, right or not; the next patient's parts show 7.5 s later and the stethoscope is home at 9.5 s (a slow drag, as the stethoscope trails the finger).
-			void Listen(bool right)
+			string Listen(bool right)
 			{
 				var part = Object.FindObjectsOfType<AnswerLevelScience1a>().First(p => (p.idAnswer == (int)asked[level.move].respuestas[0]) == right);
 				Do("drag Stethoscope(Clone) " + part.name + " 3");
+				return part.name;
 			}
 			Do("wait 2.5");
-			Listen(true);
+			string answered = Listen(true);
+			// A second drop on the answered patient, still lit while it stands happy, goes back: no second answer.
+			Do("drag Stethoscope(Clone) " + answered + " 0.5 0.3");
 			Assert.Equal(1, level.totalRights);
-			Do("wait 10");
+			Assert.Equal(1, level.exerciseNow);
+			Do("wait 9.2");
 			Listen(false);
 			Assert.Equal(1, level.totalFails);
 			Assert.Equal(2, level.exerciseNow);
