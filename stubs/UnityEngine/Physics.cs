@@ -298,7 +298,7 @@ namespace UnityEngine
 					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
 					if (ignored.Contains(Tuple.Create(a, b)) || ignored.Contains(Tuple.Create(b, a))) continue;
 					// collision messages come only where one of the bodies is dynamic, trigger messages wherever one has a body
-					if (!a.isTrigger && !b.isTrigger && !Dynamic(a.attachedRigidbody) && !Dynamic(b.attachedRigidbody)) continue;
+					if (!a.isTrigger && !b.isTrigger && !Moves(a.attachedRigidbody) && !Moves(b.attachedRigidbody)) continue;
 					// a contact lasts while the gap stays within the engine's contact offset (0.01), so a body resting on another does not touch it anew each frame
 					if (Touching(a, b, contacts.Contains(Tuple.Create(a, b)) ? 0.01f : 0)) now.Add(Tuple.Create(a, b));
 				}
@@ -307,7 +307,6 @@ namespace UnityEngine
 			foreach (var p in contacts.Where(p => !now.Contains(p)).ToList()) if (p.Item1 != null && p.Item2 != null) Send(p, "Exit");
 			contacts = now;
 		}
-		static bool Dynamic(Rigidbody2D r) { return r != null && !r.isKinematic; }
 		static bool Moves(Rigidbody2D r) { return r != null && !r.isKinematic && r.simulated; }
 		/// <summary>Solid contact: the moving bodies are pushed out along the shorter overlap and lose their velocity into each other.</summary>
 		static void Separate(Collider2D a, Collider2D b)
