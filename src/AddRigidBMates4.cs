@@ -12,8 +12,8 @@ public class AddRigidBMates4 : MonoBehaviour
         {
             foreach (Transform child in transform)
             {
-                // Substring needs at least seven characters; a shorter child name throws.
-                if(child.gameObject.name.Substring(0,7)=="Trigger")
+                // Only names starting with "Trigger" qualify; shorter names are skipped.
+                if(child.gameObject.name.StartsWith("Trigger", System.StringComparison.Ordinal))
                 {
                     if (child.GetComponent<Rigidbody2D>() != null) continue;
                     child.gameObject.AddComponent<Rigidbody2D>();
