@@ -250,6 +250,12 @@ public class AnswerControllerIngles4b : MonoBehaviour {
 
 			downEarth = false;
 			intoship = false;
+			if (transform.parent != null && transform.parent.name == "Word") {
+				GameObject parentThis = transform.parent.gameObject;
+				transform.parent = null;
+				LeanTween.cancel(parentThis);
+				Instantiator.getInstance().DestroyGameObject(parentThis, 0f);
+			}
 			gameObject.transform.position = lvl.GetPosition(gameObject.GetComponent<Renderer>().bounds.size.x);
 			lvl.audioManager.PlayFX("GolpeNave");
 			CreateParachute();
