@@ -39,11 +39,11 @@ public class Atributo
 	
 	public override string ToString() {
 		// The name is inserted without escaping, so a quote or backslash in it produces invalid
-		// JSON; valor uses the current culture's decimal format.
+		// JSON; valor uses the invariant culture's decimal format.
 		string atributo = "{" +
 				"\"nombre\"" + ":" + "\"" + this.nombre + "\"" +
 				"," +
-				"\"valor\"" + ": " + this.valor + 
+				"\"valor\"" + ": " + this.valor.ToString(System.Globalization.CultureInfo.InvariantCulture) + 
 			"}";
 		
 		return atributo;
