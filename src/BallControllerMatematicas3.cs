@@ -67,8 +67,7 @@ public class BallControllerMatematicas3 : MonoBehaviour
 		float num = 0.05f;
 		borderXdown = UtilsCustom.getInstance().ScreenPositionVP(num, 0.225f, "fondo_level");
 		borderXup = UtilsCustom.getInstance().ScreenPositionVP(1f - num, 0.225f, "fondo_level");
-		// Resets only if at least one basket is set, yet ResetColliders walks all three, so any
-		// null basket among them would throw.
+		// Resets only if at least one basket is set; ResetColliders skips any basket left unset.
 		if (lvl1.cesta0 != null || lvl1.cesta1 != null || lvl1.cesta2 != null)
 		{
 			ResetColliders();
@@ -332,6 +331,10 @@ public class BallControllerMatematicas3 : MonoBehaviour
 		list.Add(lvl1.cesta2);
 		for (int i = 0; i < list.Count; i++)
 		{
+			if (list[i] == null)
+			{
+				continue;
+			}
 			foreach (Transform item in list[i].transform)
 			{
 				if (StringCompare.IsEqual(item.name, "answerforeground"))
