@@ -26,7 +26,8 @@ public class BolinControllerIngles2b : MonoBehaviour {
 
 		// Capture the authored bubble scale before zeroing it, so the show tween has a target size
 		// to grow back to.
-		textOriginalScale = GETextBubble.transform.localScale;
+		if (textOriginalScale == Vector3.zero)
+			textOriginalScale = GETextBubble.transform.localScale;
 		GETextBubble.transform.localScale = Vector3.zero;
 
 		// Subscribed here and removed in OnDisable, so a disabled pupil never reacts to taps.
