@@ -116,7 +116,7 @@ public class BubbleControllerMatematicas6 : MonoBehaviour
 
 		// Explosion sound plays only when the bubble is left of the right screen edge, so
 		// off-screen bubbles die silently.
-		Vector3 p = Camera.main.ViewportToWorldPoint(new Vector3(this.transform.position.x, this.transform.position.y, distance));
+		Vector3 p = this.transform.position;
 		if (p.x < right.x)
 			level.audioManager.PlayFX("ExplosionBurbuja");
 
