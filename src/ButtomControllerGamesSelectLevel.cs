@@ -206,7 +206,7 @@ public class ButtomControllerGamesSelectLevel : MonoBehaviour
         {
             // The count check prevents an out-of-range read when stars exist for fewer levels than
             // this button's level.
-            if (GamesManager.getInstance().myGameSelect.MyListTypeStars != null && GamesManager.getInstance().myGameSelect.MyListTypeStars.Count > this.startLevel - 1)
+            if (this.startLevel > 0 && GamesManager.getInstance().myGameSelect.MyListTypeStars != null && GamesManager.getInstance().myGameSelect.MyListTypeStars.Count > this.startLevel - 1)
             {
                 // Three or more stars counts as gold. Exactly 2 is silver and exactly 1 is bronze.
                 // A negative value leaves the sprites cleared as Start set them.
