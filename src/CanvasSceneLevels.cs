@@ -506,16 +506,16 @@ public class CanvasSceneLevels : MonoBehaviour, MenuAlertsUIInterface, JugadasLe
 
     public void OnClickMusic()
     {       
-        // Unlike the Start method, this path calls audioManager without a null check.
+        // Like the Start method, this path checks audioManager for null before using it.
         if (!SystemConfig.getInstance().DisableTouchOnGUI)
         {
             SystemConfig.getInstance().MusicaActiva = !SystemConfig.getInstance().MusicaActiva;
 
-            if (SystemConfig.getInstance().MusicaActiva)
+            if (audioManager != null && SystemConfig.getInstance().MusicaActiva)
             {
                 audioManager.PlayMusica();
             }
-            else
+            else if (audioManager != null)
             {
                 audioManager.PauseMusica();
             }
