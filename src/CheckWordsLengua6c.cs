@@ -57,7 +57,7 @@ public class CheckWordsLengua6c : MonoBehaviour {
 		crudeWords = word.Split(chars);
 
 		// A leading mark leaves the first piece empty, so the piece after it is taken instead.
-		if(crudeWords[0].IsEqual(string.Empty)){ //para que si se ha borrado todo te coja la palabra original sin la coma
+		if(crudeWords[0].IsEqual(string.Empty) && crudeWords.Length > 1){ //para que si se ha borrado todo te coja la palabra original sin la coma
 			crudeWords[0] = crudeWords[1];
 		}
 
