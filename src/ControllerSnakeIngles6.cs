@@ -281,6 +281,7 @@ public class ControllerSnakeIngles6 : MonoBehaviour {
             // Cancelling the tweens stops the ping-pong blink before alpha returns to 1.
             LeanTween.cancel(cube1);
             LeanTween.alpha(cube1, 1f, 0.1f);
+            LeanTween.scale(cube1, new Vector3(0.3f, 0.3f, 0.3f), 0.1f).setEase(LeanTweenType.easeInSine);
         }
     }
     public void DestroyAll(GameObject GEEffectFailAnswer) {
