@@ -94,7 +94,7 @@ public class DragShotMoverIngles4 : MonoBehaviour {
 	/// </summary>
 	public void RealOnMouseDown(){
         pulsado = true;
-        if (pauseOnDrag) {
+        if (pauseOnDrag && canShoot && levelControllerIngles4 != null && levelControllerIngles4.GetAnwerIndex() != -1) {
 			Time.timeScale = 0;
 		}
 		if (levelControllerIngles4 != null) {
@@ -186,6 +186,10 @@ public class DragShotMoverIngles4 : MonoBehaviour {
             if (fart)
             {
                 fart = false;
+                if (pauseOnDrag)
+                {
+                    Time.timeScale = 1;
+                }
 
                 LeanTween.scaleX(gameObject, 0.1330011f, 0.05f).setLoopPingPong().setRepeat(1);
                 LeanTween.scaleX(gameObject, 0.1569375f, 0.05f).setLoopPingPong().setDelay(0.05f).setRepeat(1);
