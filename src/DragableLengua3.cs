@@ -44,9 +44,10 @@ public class DragableLengua3 : DragableController
 
     void DesactivarResplandor()
     {
-        // Cancels tweens on this object, which is the parent of the glow child that the alpha
+        // Cancels tweens on this object and on the glow child that the alpha
         // tween runs on.
         LeanTween.cancel(gameObject);
+        LeanTween.cancel(Resplandor.gameObject);
         if (lvl1lengua3 != null)
         {
             lvl1lengua3.AudioManager.SetToggle("Atraccion", false);
