@@ -9,6 +9,7 @@ public class DraggableIngles3c : DragableController
 	public float resetTime = 1.2f;
 
 	string animalStr;    
+	bool resetting;
 
 	void Awake(){
 		if(transform.parent.name.Contains ("Ingles3c")){							
@@ -28,7 +29,10 @@ public class DraggableIngles3c : DragableController
 				gameObject.transform.position.x < UtilsCustom.getInstance().ScreenPositionVP(-0.2f, -0.2f, "fondo_level").x||	//menor (izquierda)
 				gameObject.transform.position.x > UtilsCustom.getInstance().ScreenPositionVP(1.2f, -0.2f, "fondo_level").x)
 			{				
-				StartCoroutine (SetObject (resetTime));
+				if (!resetting) {
+					resetting = true;
+					StartCoroutine (SetObject (resetTime));
+				}
 			}	
 		}
 		if(transform.parent.transform.parent.name.StartsWith("Van"))
@@ -68,6 +72,7 @@ public class DraggableIngles3c : DragableController
 		yield return new WaitForSeconds (sec);
 		transform.position = initPos;
 		Init ();
+		resetting = false;
 	}
 
 	public void Init(bool delay = false)
