@@ -62,6 +62,8 @@ public class FishControllerLengua3b : MonoBehaviour {
 
 		float distance = nextHorizontal - transform.position.x;
 
+		LeanTween.cancel (gameObject);
+
 		LeanTween.scale (gameObject, initLocalScale * 0.9f, 1.5f).setLoopPingPong ().setDelay (Random.Range (0.2f, 1.5f));
 
 		// Duration is distance over speed, doubled: 6 units at speed 1 takes 12 s.
