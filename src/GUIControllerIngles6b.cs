@@ -18,13 +18,13 @@ public class GUIControllerIngles6b : MonoBehaviour {
 	public GameObject geJoystick;
 	public Sprite[] joystickSprites;
 	private GameObject geInstantiatedJoystick;
-	private int joystickFinger;
+	private int joystickFinger = -1;
 
 	//BUTTON FORCE VARIABLES
 	public GameObject geForceButton;
 	public Sprite[] buttonSprites;
 	private GameObject geInstantiatedForceButton;
-	private int buttonFinger;
+	private int buttonFinger = -1;
 
 	//CONTROL VARIABLES
 	private LevelControllerIngles6b lvlController;

@@ -208,6 +208,11 @@ namespace Game.Tests
 		public void Ingles6b_TheShipLandsOnTheRightWord()
 		{
 			var lc = Play<LevelControllerIngles6b>("Ingles6b");
+			var ship = Object.FindObjectOfType<SpaceShipControllerIngles6b>();
+			while (!ship.playing) Do("wait 0.2");
+			// A finger on the sky, off the controls, does not steer the ship.
+			Do("drag 0,0 4,0 0.3 0.2");
+			Assert.Equal(0f, ship.GetComponent<Rigidbody2D>().velocity.x);
 			Land6b(lc, "LandingPlatform_RIGHT");
 			Assert.Equal(1, lc.totalRights);
 			// The ship and the platforms lie in the camera's view.
