@@ -338,13 +338,14 @@ public class Game1Lengua2a : MonoBehaviour {
 
 					}
 					else{
-						// The first surviving rope past the break marks where the next syllable
-						// starts, for both cubes and ropes.
+						// The next syllable starts right after the break, for both cubes and
+						// ropes.
 						IndiceObjetoSilabas = j;
 						break;
 					}
 				}
 			}
+			IndiceObjetoSilabas = ansidx[i] + 1;
 			CentrarObjeto(RamaActual);
 			RamaActual++;
 		}
