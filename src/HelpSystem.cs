@@ -103,6 +103,10 @@ public class HelpSystem : MonoBehaviour {
 	private SpriteRenderer spriteRenderer;
 
 	private int animationPhase;
+
+	private Vector3 bubbleScale;
+	private bool bubbleShown;
+	private int textId;
 	
 	/// <summary>
 	/// Instances come from AddComponent or the scene; the constructor only fills in the
@@ -247,8 +251,14 @@ public class HelpSystem : MonoBehaviour {
 	/// example, 4 seconds gives 0.5 seconds each way.
 	/// </summary>
 	private void CreateText(string text, float lifeTime) {
+		this.textId++;
+		LeanTween.cancel(this.GEBubble);
+		if(!this.bubbleShown) {
+			this.bubbleScale = this.GEBubble.transform.localScale;
+			this.bubbleShown = true;
+		}
 		this.GEBubble.SetActive(true);
-		Vector3 scale = this.GEBubble.transform.localScale;
+		Vector3 scale = this.bubbleScale;
 		this.GEBubble.transform.localScale = Vector3.zero;
 		LeanTweenController.getInstance().Scale(this.GEBubble, scale, lifeTime/8f, LeanTweenType.linear);
 		this.GEBubble.GetComponentInChildren<TextMesh>().text = UtilsCustom.getInstance().ResolveTextSize(text, 12);
@@ -256,13 +266,21 @@ public class HelpSystem : MonoBehaviour {
 	}
 
 	private IEnumerator DestroyText(Vector3 scale, float delay) {
+		int id = this.textId;
 		yield return new WaitForSeconds(delay - delay/8f);
+		if(id != this.textId) {
+			yield break;
+		}
 		LeanTweenController.getInstance().Scale(this.GEBubble, Vector3.zero, delay/8f, LeanTweenType.linear);
 		// Waits for the shrink to finish, then puts back the original scale so the next bubble
 		// grows to full size.
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSeconds(delay/8f);
+		if(id != this.textId) {
+			yield break;
+		}
 		this.GEBubble.transform.localScale = scale;
 		this.GEBubble.SetActive (false);
+		this.bubbleShown = false;
 	}
 
 	private void SetParticles(HelpSystemAction.Gesture gesture) {
