@@ -271,7 +271,9 @@ public class HookControllerLengua3b : MonoBehaviour {
 	IEnumerator ReactivateClickAtWater(float delay){
 		yield return new WaitForSeconds (delay);
 		GetComponent<Collider2D> ().enabled = true;
+		KeyListener.onLeftPressed -= OnClickAtWater;
 		KeyListener.onLeftPressed += OnClickAtWater;
+		KeyListener.onLeftMoved -= OnMoveAtWater;
 		KeyListener.onLeftMoved += OnMoveAtWater;
 	}
 }
