@@ -107,7 +107,11 @@ public class HoseController : MonoBehaviour
 		if (lps != null){
 			lps.Stop();
 		}
-		this.AudioManager.SetToggle ("SoltarAgua", false);
-		geInstantiatedEfectoSalpicadura.GetComponent<ParticleEmitter> ().emit = false;
+		if (this.AudioManager != null){
+			this.AudioManager.SetToggle ("SoltarAgua", false);
+		}
+		if (geInstantiatedEfectoSalpicadura != null){
+			geInstantiatedEfectoSalpicadura.GetComponent<ParticleEmitter> ().emit = false;
+		}
 	}
 }
