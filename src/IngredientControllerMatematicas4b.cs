@@ -43,7 +43,7 @@ public class IngredientControllerMatematicas4b : MonoBehaviour
         LeanTweenController.getInstance().MoveObjects(gameObject, transform.position.x > fridgePosition.position.x ?  fridgePosition.position.x : transform.position.x , fridgePosition.position.y, 1f);
         // After the return, it starts the conveyor run again from the fridge row, with a shorter
         // delay in the level 5 bonus.
-        LeanTweenController.getInstance().MoveObjectsDelay(gameObject, transform.position.x - 100f, fridgePosition.position.y -0.2f, 200/velocity, lvlController.level5Bonus ? 0.2f : 1f, LeanTweenType.linear);
+        LeanTweenController.getInstance().MoveObjectsDelay(gameObject, transform.position.x + 100f, fridgePosition.position.y -0.2f, 200/velocity, lvlController.level5Bonus ? 0.2f : 1f, LeanTweenType.linear);
     }
 
     public void FallToHole () {
