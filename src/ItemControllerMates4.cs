@@ -85,7 +85,7 @@ public class ItemControllerMates4 : MonoBehaviour {
 	void OnMouseUp(){
 		// A drop outside a slot shrinks the chip and returns it to the machine. This is skipped
 		// after RestartPosition until SelectObject clears resetposition.
-		if (!this.itemisontrigger && this.transform.parent.name.Contains("Blackboard") && !this.resetposition) {
+		if (this.grabbing && !this.itemisontrigger && this.transform.parent.name.Contains("Blackboard") && !this.resetposition) {
 			if (grabbing && pickobj!= null ) {
 				if (this.lvl1 != null) {
 					this.lvl1.AudioManager.PlayFX ("SoltarObjeto"); // sonido de feedback
