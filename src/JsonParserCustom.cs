@@ -560,9 +560,9 @@ public class JsonParserCustom
                 {
                     enano.School = ConvertToString(ConvertToString(enanoRank.GetString("colegio")));
                 }
-                // The "medallas" array is wrapped in a new JSONArray, so a non-null value always
-                // results here and the null check below never fails.
-                JSONArray jsonArrayListLogos = new JSONArray(enanoRank.GetArray("medallas"));
+                // The "medallas" array is wrapped in a new JSONArray when present; an entry without
+                // it gets null here, and the null check below skips it.
+                JSONArray jsonArrayListLogos = enanoRank.GetArray("medallas") != null ? new JSONArray(enanoRank.GetArray("medallas")) : null;
                 if (jsonArrayListLogos != null)
                 {
                     for (int j = 0; j < jsonArrayListLogos.Length; j++)
@@ -996,7 +996,7 @@ public class JsonParserCustom
                                 {
                                     TextoRespuestas.Add(ConvertToString(ConvertToString(jsonArrayMessage[j].Str)).ToString().Replace("\\", string.Empty).Replace("\"", string.Empty));
                                 }  
-                                else if (Int32.TryParse(jsonArrayMessage[j].Str,out a))
+                                else if (Int32.TryParse(jsonArrayMessage[j].ToString(),out a))
                                 {
                                     TextoRespuestas.Add(a);
                                     
