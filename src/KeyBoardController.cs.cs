@@ -311,6 +311,11 @@ public class Keyboard : MonoBehaviour
     private int positionAdjustY = 20;
 
     /// <summary>
+    /// The login panel Y before the keyboard raised it.
+    /// </summary>
+    private float loginPanelRestY;
+
+    /// <summary>
     /// Gets the instance.
     /// </summary>
     /// <returns>The instance.</returns>
@@ -366,12 +371,11 @@ public class Keyboard : MonoBehaviour
     /// <param name="geinput">Geinput.</param>
     public void ShowKeyboard(GameObject geinput)
     {
-        // A second show while the keyboard is already up is ignored. This keeps the first input
-        // target and stops the login panel being pushed up another 100 units.
+        // A second show while the keyboard is already up only changes the input target. This
+        // stops the login panel being pushed up another 100 units.
+        this.input = geinput;
         if (!this.keyboardShowing)
         {
-            this.input = geinput;
-
             // Any slide still running is cancelled first, so a quick hide then show does not leave
             // two tweens fighting over the same Y.
             LeanTween.cancel(this.gameObject.GetComponent<RectTransform>().gameObject);
@@ -380,10 +384,15 @@ public class Keyboard : MonoBehaviour
             if (this.sceneLoginMenuUIController != null)
             {
                 // The third child of the canvas's first child is the panel that makes room for the
-                // keyboard. It moves up 100 units from where it is now, and QuitKeyBoard moves it
-                // back down by the same 100. The two steps must stay paired, or the panel drifts.
+                // keyboard. It moves up 100 units from its rest Y, and QuitKeyBoard moves it
+                // back to the Y recorded here. The two steps must stay paired, or the panel drifts.
+                // While the hide slide still runs, the panel is not at rest, so the recorded Y stays.
+                if (!LeanTween.isTweening(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject))
+                {
+                    this.loginPanelRestY = this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).position.y;
+                }
                 LeanTween.cancel(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject);
-                LeanTween.moveY(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject, this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).position.y + 100f, 0.5f);
+                LeanTween.moveY(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject, this.loginPanelRestY + 100f, 0.5f);
             }
 
             CustomController.getInstance().StartModeKeyboard();
@@ -407,7 +416,7 @@ public class Keyboard : MonoBehaviour
             if (this.sceneLoginMenuUIController != null)
             {
                 LeanTween.cancel(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject);
-                LeanTween.moveY(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject, this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).position.y - 100f, 0.5f);
+                LeanTween.moveY(this.sceneLoginMenuUIController.transform.GetChild(0).GetChild(2).GetComponent<RectTransform>().gameObject, this.loginPanelRestY, 0.5f);
             }
 
 
