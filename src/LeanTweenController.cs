@@ -273,18 +273,18 @@ public class LeanTweenController : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         Vector3 originalScale = objectToScale.transform.localScale;
-        Vector3 scaledScale = originalScale;
-        // The Vector3 built here has z = 0, so the scaled z is always 0. For example (2, 2, 1)
-        // with factors 1.5 and 0.5 becomes (3, 1, 0).
-        scaledScale.Scale(new Vector3(xFactor,yFactor));
         Transform parent = objectToScale.transform.parent;
         // Detaching keeps the parent's transform out of the scale tween while the object grows;
         // the world position is left where it was.
         objectToScale.transform.parent = null;
+        Vector3 scaledScale = objectToScale.transform.localScale;
+        // The Vector3 built here has z = 0, so the scaled z is always 0. For example (2, 2, 1)
+        // with factors 1.5 and 0.5 becomes (3, 1, 0).
+        scaledScale.Scale(new Vector3(xFactor,yFactor));
         Scale(objectToScale, scaledScale, time/2, ease);
         yield return new WaitForSeconds(time/2);
-        Scale(objectToScale, originalScale, time / 2, ease);
         objectToScale.transform.parent = parent;
+        Scale(objectToScale, originalScale, time / 2, ease);
     }
 
     public LTDescr Scale(GameObject objectToScale, Vector3 size, float scaleTime, LeanTweenType ease = LeanTweenType.linear)
