@@ -77,9 +77,8 @@ public partial class LeantweenNubePensamiento : MonoBehaviour
                             {
                                 child2.GetComponent<TextMesh>().fontSize = NewFontSize;
                             }
-                            // This turns Grande itself, once for each of its children. With two
-                            // children it turns twice.
-                            child.transform.Rotate(new Vector3(0, 180, 22.43f));
+                            // This turns each child of Grande once.
+                            child2.transform.Rotate(new Vector3(0, 180, 22.43f));
                         }
 
                     }
@@ -166,7 +165,7 @@ public partial class LeantweenNubePensamiento : MonoBehaviour
             {
                 LeanTween.scale(child.gameObject, new Vector2(0f, 0f), LittleCloudOpenTime + 0.1f).setEase(LeanTweenType.easeInBack).setDelay(LittleCloudOpenTime);
             }
-            else if (StringCompare.IsEqual(child.name, "chica"))
+            else if (StringCompare.IsEqual(child.name, "Chica"))
             {
                 LeanTween.scale(child.gameObject, new Vector2(0f, 0f), LittleCloudOpenTime + 0.2f).setEase(LeanTweenType.easeInBack).setDelay(LittleCloudOpenTime + LittleCloudOpenTime);
             }
