@@ -18,7 +18,7 @@ public class LetrisBodyLengua5 : MonoBehaviour {
 	void Start () {
 		// Offset from body to shadow, captured once, so the shadow keeps its starting placement as
 		// the body moves.
-		SombraInitPos=transform.position-Sombra.transform.position;
+		SombraInitPos=Sombra.transform.position-transform.position;
 		VariacionSombra=new Vector3(0,0,0);
 	}
 
