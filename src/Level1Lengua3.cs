@@ -123,9 +123,8 @@ public class Level1Lengua3 : LevelController
             GEInstantiateProgressBarTimerGame.GetComponent<ProgressBarTimerGameController>().Level = this.gameObject;
         }
 
-         // When level is not 5 and this is not the level-5 bonus, a second heart controller is
-         // created, and this reference keeps only the newer one.
-         if(level != 5)
+         // When level is not 5 and no heart controller was created above, one is created here.
+         if(level != 5 && GEInstantiateHeartController == null)
         {
             GEInstantiateHeartController = (GameObject)Instantiate(GEHeartController);
             GEInstantiateHeartController.transform.parent = gameObject.transform;
