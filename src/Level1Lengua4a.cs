@@ -56,6 +56,7 @@ public class Level1Lengua4a : LevelController {
 	public GameObject geBase;
 	private GameObject geInstantiatedBase;
 	private GameObject geInstantiatedAnswerBox;
+	private List<GameObject> answerBoxes = new List<GameObject> ();
 	//Resoluciones
 	private GameObject Aciertos;
 	private GameObject Total;
@@ -396,13 +397,13 @@ public class Level1Lengua4a : LevelController {
 
 	private void LoadQuestions(){
 
-		// When every text has been used, the moves are fetched again, but move is then left at its
-		// old value.
+		// When every text has been used, the moves are fetched again and converted before a text
+		// is drawn.
 		if(actualJugadaRespuestas.Count == 0) {
 			actualJugadaRespuestasNew = JugadasLevelsGeneral.getInstance ().LevelMoves(new int[]{1},loadCustomQuestion);
-		}else{
-			move = Random.Range (0, actualJugadaRespuestas.Count);
+			ConvertPlay ();
 		}
+		move = Random.Range (0, actualJugadaRespuestas.Count);
 
 		// Level 5 takes every question of the text that has answers. If none qualify, the function
 		// loads another text recursively, which never ends if no text has any answers.
@@ -541,6 +542,7 @@ public class Level1Lengua4a : LevelController {
 		yield return new WaitForSeconds (sec);
 		GameObject box = null;
 		GameObject box1 = null;
+		answerBoxes.Clear ();
 		// One moving box is created per answer, at a random viewport position. Boxes after the
 		// first are all linked to box1, and box1 ends up pointing at the last box only.
 		for (int i = 0; i<jugadasDelTexto [randQ].respuestas.Count; i++) {
@@ -577,6 +579,7 @@ public class Level1Lengua4a : LevelController {
 				box.GetComponentInChildren<TextMesh> ().transform.localScale = new Vector3(0.6f,0.6f,0);
 			}
 			geInstantiatedAnswerBox = box;
+			answerBoxes.Add (box);
 
 			foreach (Transform child in box.transform) {
 				if (StringCompare.IsEqual (child.name, "Mouth")) {
@@ -978,11 +981,16 @@ public class Level1Lengua4a : LevelController {
 	}
 	
 	/// <summary>
-	/// Repeats the layout from SetText but keeps the current parent. It ends by calling
-	/// ChangeExercise, which drops the current question and moves on.
+	/// Repeats the layout from SetText but keeps the current parent. It first drops the current
+	/// question and draws the next one, as ChangeExercise would, so the words suit that question.
 	/// </summary>
 	private System.Collections.IEnumerator CreatingWords(float sec){
 		yield return new WaitForSeconds (sec);
+
+		jugadasDelTexto.RemoveAt (randQ); //eliminamos los textos ya acertados
+		if (jugadasDelTexto.Count > 0) {
+			SetQuestion ();
+		}
 
 		wordNumber = 0;
 		List<GameObject> Words = new List<GameObject> ();
@@ -1047,13 +1055,15 @@ public class Level1Lengua4a : LevelController {
 			GetComponent<NoAccentsLengua4a> ().CleanWordsUsed ();
 		}
 
-		ChangeExercise ();
+		if (jugadasDelTexto.Count == 0) {
+			StartCoroutine (WaitForStartContinueExercise (0.0f));
+		}
 	}
 
 	/// <summary>
 	/// Rebuilds the generic moves into JugadaTextoLengua4a entries, numbering them with ids from 1
-	/// upward in list order. Start calls this only once, so moves loaded later inside LoadQuestions
-	/// are not converted into actualJugadaRespuestas.
+	/// upward in list order. Start calls this, and LoadQuestions calls it again after the moves are
+	/// fetched anew.
 	/// </summary>
 	private void ConvertPlay(){
 		int moveno = 1;
@@ -1095,7 +1105,7 @@ public class Level1Lengua4a : LevelController {
 	}
 
 	/// <summary>
-	/// On timeout the round counts as failed. Box rounds remove both linked boxes, and word rounds
+	/// On timeout the round counts as failed. Box rounds remove all their boxes, and word rounds
 	/// clear up as if they had been completed. The timer bar resets whether or not time ran out.
 	/// </summary>
 	public override void NextExerciseBonus5Level(bool timeout, bool excersiceRight)
@@ -1109,11 +1119,12 @@ public class Level1Lengua4a : LevelController {
 			Vibrate ();
 			
 			if(rand == 1){
-				// This relies on geInstantiatedAnswerBox, the last box spawned, and the box it is
-				// linked to being the only boxes alive.
-				GameObject aiguat = geInstantiatedAnswerBox.GetComponent<MovingBoxLengua4a>().otherBox;
-				aiguat.GetComponent<MovingBoxLengua4a>().Destroy();
-				geInstantiatedAnswerBox.GetComponent<MovingBoxLengua4a>().Destroy();
+				// Every box spawned for this question is removed.
+				foreach (GameObject aiguat in answerBoxes) {
+					if (aiguat != null) {
+						aiguat.GetComponent<MovingBoxLengua4a>().Destroy();
+					}
+				}
 				ChangeExercise ();
 			}else{
 				StartCoroutine(WritingWordInBase(string.Empty,Color.black, 0f, true));
