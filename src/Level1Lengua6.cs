@@ -1023,14 +1023,14 @@ public class Level1Lengua6 : LevelController {
 
 		TribelulasList.Add (T);
 
-		// FacingWords is called on the chain just added; the write-back index equals Count - 1
-		// only while the list holds at most 3 chains, so a fourth chain's result lands in slot 2.
+		// FacingWords is called on the chain just added; the result is written back to its own
+		// slot, Count - 1.
 		if (TribelulasList.Count == 1) {
 			TribelulasList [0] = FacingWords (1f, T);
 		} else if (TribelulasList.Count == 2) {
 			TribelulasList [1] = FacingWords (1f, T);
 		} else {
-			TribelulasList [2] = FacingWords (1f, T);
+			TribelulasList [TribelulasList.Count - 1] = FacingWords (1f, T);
 		}
 
 		MakingTriPath ();
