@@ -443,10 +443,11 @@ public class Level1Lengua6c : LevelController
                     jugadasDelTexto.Add(actualJugadaRespuestas[move].miListadoRespuestas[i]);
             }             
         }
-        // Recurses until a text yields at least one question for this level; if no text has a
-        // matching question id, this never returns.
-        if (jugadasDelTexto.Count == 0)//Seguridad
+        // Recurses until a text yields at least one question for this level; texts without one
+        // are dropped, so the recursion ends once a single text is left.
+        if (jugadasDelTexto.Count == 0 && actualJugadaRespuestas.Count > 1)//Seguridad
         {
+            actualJugadaRespuestas.RemoveAt(move);
             LoadQuestions();
         }
     }
