@@ -67,6 +67,7 @@ public class LevelAnswersControllerMatematicas2 : LevelController {
 	private Vector3 leftPoint;
 	private Vector3 rightPoint;
 	private Vector3 centerPoint;
+	private bool mandoRotationRunning = false;
 
 	#region UNITY
 	void OnEnable(){
@@ -583,6 +584,7 @@ public class LevelAnswersControllerMatematicas2 : LevelController {
 
 	void StopMandoMoving(bool hide = false) {
 		LeanTween.cancel (GEInstantiatedMando);
+		mandoRotationRunning = false;
 
 		if (hide) {
 			LeanTween.moveY (GEInstantiatedMando, centerPoint.y - 2, 1f).setEase (LeanTweenType.easeInBack).setOnComplete (() => {
@@ -622,7 +624,10 @@ public class LevelAnswersControllerMatematicas2 : LevelController {
 			});
 		}
 
-		StartMandoRotation ();
+		if (!mandoRotationRunning) {
+			mandoRotationRunning = true;
+			StartMandoRotation ();
+		}
 	}
 
 	private void StartMandoRotation() {
