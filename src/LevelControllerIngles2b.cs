@@ -47,6 +47,7 @@ public class LevelControllerIngles2b : LevelController {
     public Transform[] worldPositions;
     private Dictionary<ClassPositionsIngles2b, Vector3> classToVector3;
     private Dictionary<ClassPositionsIngles2b, GameObject> bolines;
+    private List<GameObject> bolinesByCreation = new List<GameObject>();
     private AudiosInglesResourcesController englishController;
  
     public override void Start() {
@@ -149,12 +150,12 @@ public class LevelControllerIngles2b : LevelController {
             actualListAnswer.Add(answer);
         }
 
-        // On level 1 every bolin is an answer. The Nth bolin in enumeration order, counting from
+        // On level 1 every bolin is an answer. The Nth bolin in creation order, counting from
         // 1, is the correct one when respuestas[0] parses to N; this matches the sprBolinesLvl1
         // order set in InitBolines.
         if (level == 1) {
             int accumulator = 1;
-            foreach(GameObject bolin in bolines.Values) {
+            foreach(GameObject bolin in bolinesByCreation) {
                 BolinControllerIngles2b controller = bolin.GetComponent<BolinControllerIngles2b>();
                 controller.SetIsAnswering(true);
                 controller.SetIsCorrect(int.Parse(actualJugadaRespuestas[move].respuestas[0].ToString()) == accumulator++);
@@ -355,6 +356,7 @@ public class LevelControllerIngles2b : LevelController {
             Invoke("PlayBolinInitSound", delay);
             toInstance.GetComponent<BolinControllerIngles2b>().SetPosition(posit);
             bolines.Add(posit, toInstance);
+            bolinesByCreation.Add(toInstance);
             accumulator++;
         }
     }
