@@ -319,7 +319,7 @@ public class LevelControllerIngles3b : LevelController
 				if (groupBy3Cards)
 				{
 					answer = new CardsIngles3b();
-					int indexMyListAnwersType3 = UnityEngine.Random.Range(0, 7);
+					int indexMyListAnwersType3 = UnityEngine.Random.Range(0, myListAnwersType3.Count);
 					answer.IndexCard = myListAnwersType3[indexMyListAnwersType3].id;
 					answer.QuestionCard = myListAnwersType3[indexMyListAnwersType3].pregunta;
 					answer.AnswerCard = myListAnwersType3[indexMyListAnwersType3].respuestas[0].ToString();
@@ -402,6 +402,19 @@ public class LevelControllerIngles3b : LevelController
 
 	private void DrawItemsCards()
 	{
+		// Cards of the previous board that were not collected go with it; collected cards stay on
+		// the pile.
+		if (myListGECards != null)
+		{
+			foreach (GameObject oldCard in myListGECards)
+			{
+				if (oldCard.GetComponent<AnswerControllerIngles3b>().canFlip || !oldCard.GetComponent<AnswerControllerIngles3b>().upCard)
+				{
+					Destroy(oldCard);
+				}
+			}
+		}
+
 		myListGECards = new List<GameObject>();
 
 		GameObject groupItemCard = new GameObject();
