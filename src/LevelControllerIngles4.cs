@@ -874,9 +874,12 @@ public class LevelControllerIngles4 : LevelController
         Destroy(GEInstantiateOvni);
         Destroy(GEInstantiateGroupChikens);
         Destroy(GEInstantiateLevelIngles4);
-        // Puts back the shared background sprite that Start cleared. This needs fondo_level to
-        // have been found.
-        GEBackground.GetComponent<SpriteRenderer>().sprite = backgroundold;
+        // Puts back the shared background sprite that Start cleared. This is skipped when
+        // fondo_level was not found.
+        if (GEBackground != null)
+        {
+            GEBackground.GetComponent<SpriteRenderer>().sprite = backgroundold;
+        }
         base.ExitGame();
     }
 
