@@ -59,6 +59,7 @@ public class LevelControllerIngles4c : LevelController
     private bool blockTouch;
     private bool selectBolin;
     private bool flagOpenBurrows;
+    private bool currentPlayRemoved;
     private string ordinalNumberQuestionText = "Choose the right bolin: ";
     private ArrayList ordinalNumberList = new ArrayList() { "First", "Second", "Third", "Fourth", "Fifth", "Sixth", "Seventh", "Eighth", "Ninth", "tenth", "Eleventh", "Twelfth", "Thirteenth", "Fourteenth", "Fifteenth", "Sixteenth", "Seventeenth", "Eighteenth", "Nineteenth", "Twentieth" };
     private int answerOrdinalNumber;
@@ -188,7 +189,9 @@ public class LevelControllerIngles4c : LevelController
                     selectBolin = true;
 
                     //Eliminar Juego seleccionado de la lista de juegos
-                    actualJugadaRespuestas.RemoveAt(move);
+                    if (!currentPlayRemoved)
+                        actualJugadaRespuestas.RemoveAt(move);
+                    currentPlayRemoved = false;
                     //Si la lista de juegos esta vacía, cargar nuevos juegos.
                     if (actualJugadaRespuestas.Count == 0)
                     {
@@ -484,6 +487,7 @@ public class LevelControllerIngles4c : LevelController
             FailExercise(GEButton);
             // La respuesta está de más. Es importante eliminarlo de esa manera
             actualJugadaRespuestas.RemoveAt(move);
+            currentPlayRemoved = true;
         }
     }
 
