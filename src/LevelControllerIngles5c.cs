@@ -71,6 +71,7 @@ public class LevelControllerIngles5c : LevelController {
 	private bool suicide;
 	private Transform[] listWindows;
 	private Coroutine[] rutinas;
+	private string preguntaEnCurso;
 
 	[Header("MOUSE PC")]
 
@@ -602,6 +603,7 @@ public class LevelControllerIngles5c : LevelController {
 					rutinas [go.GetComponentInChildren<AnswerControllerIngles5c>().idBolin] = StartCoroutine ("LoopWindows", parms);
 				}
 				goPressed = null;
+				pressing = false;
 			}
 		}
 		
@@ -626,6 +628,7 @@ public class LevelControllerIngles5c : LevelController {
 				pressing = true;
 			} else {
 				goPressed = null;
+				pressing = false;
 			}
 		}
 		
@@ -703,13 +706,13 @@ public class LevelControllerIngles5c : LevelController {
 	}
 
 	private void ResetQuestion(JugadaRespuestasGeneral ListRespuestasAux, int solution){
-		string pregunta = ListRespuestasAux.pregunta;
+		string pregunta = actualAnswer == 0 ? ListRespuestasAux.pregunta : preguntaEnCurso;
 		string preguntaAux = pregunta;
 		int length = 0;
 		for (int i = 0; i < ListRespuestasAux.indicerespuestacorrecta.Count; i++) {
 			// This compares the answer index with the loop index, so only the first "_" is
-			// replaced. The word is wrapped in rich-text color tags, and the stored question is
-			// changed as well.
+			// replaced. The word is wrapped in rich-text color tags, and the partly filled question
+			// is kept for the current round only.
 			if(solution == i){
 				int index = preguntaAux.IndexOf("_");
 				preguntaAux = preguntaAux.Remove(index,1);
@@ -718,7 +721,7 @@ public class LevelControllerIngles5c : LevelController {
 			}
 		}
 
-		ListRespuestasAux.pregunta = preguntaAux;
+		preguntaEnCurso = preguntaAux;
 		menuGames.menuGamesPanelGame.SetTextQuestion (preguntaAux);
 
 	}
