@@ -326,7 +326,9 @@ public class LevelControllerLengua2a : LevelController {
 	private void NextQuestionGame(){
 		// Removes the question just played before picking a new one, so questions never repeat
 		// within a run. Once the pool is empty, move is 0 and nothing new is shown.
-		actualJugadaRespuestas.RemoveAt (move);
+		if (move < actualJugadaRespuestas.Count) {
+			actualJugadaRespuestas.RemoveAt (move);
+		}
 		UnityEngine.Random.seed = UnityEngine.Random.Range (0, 10000);
 		move = UnityEngine.Random.Range (0, actualJugadaRespuestas.Count);
 		if (actualJugadaRespuestas.Count > 0) {
