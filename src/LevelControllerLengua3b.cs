@@ -365,6 +365,8 @@ public class LevelControllerLengua3b : LevelController {
 			
 			if (GEInstantiatedBuckets){ 
 					GEInstantiatedBuckets.GetComponent<BucketsControllerLengua3b>().HideBuckets(null);
+					GEInstantiatedBuckets = null;
+					Invoke ("RestartHook", 5.0f);
 			}
 
 			if (GECurrentFish){
@@ -379,6 +381,7 @@ public class LevelControllerLengua3b : LevelController {
 				if (GECurrentFish.GetComponent<Animator> ()){
 					GECurrentFish.GetComponent<Animator>().SetTrigger("StopSplash");
 				}
+				GECurrentFish = null;
 			}
 			
 			StartCoroutine (WaitForStartContinueExercise(1.0f));
