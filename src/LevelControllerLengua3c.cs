@@ -387,7 +387,7 @@ public class LevelControllerLengua3c : LevelController
 			FailExercise(null);
 		}
 
-		NextExercise (true);
+		NextExercise (right);
 		PauseGameTime(true);
 
 		// Two second pause lets effects play before the next question or the end of the level.

@@ -49,10 +49,13 @@ namespace Game.Tests
 			Touch(gate(Correct(level)));
 			Run(6f);
 			Assert.Equal(1, level.totalRights);
-			Run(4f);
+			Run(10f);
+			int score = level.score;
 			Touch(gate((Correct(level) + 1) % 3));
 			Run(0.5f);
 			Assert.Equal(1, level.totalFails);
+			// A slow wrong answer earns nothing.
+			Assert.Equal(score, level.score);
 			Assert.Equal(2, Lives());
 		}
 
