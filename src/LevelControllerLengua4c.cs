@@ -58,6 +58,8 @@ public class LevelControllerLengua4c : LevelController
     public float speedBottlesMax = 3.0f;
     public float speedBottlesMin = 4.0f;
     private List<GameObject> myListBottles = new List<GameObject>();
+    private bool moveResolved = false;
+    private bool moveAnsweredRight = false;
 
     /// <summary>
     /// Order matters: the moves list must be filled before move is drawn, and distance must be
@@ -227,6 +229,8 @@ public class LevelControllerLengua4c : LevelController
     private void SetAnswers(JugadaRespuestasGeneral ListRespuestasAux)
     {
         myListBottles = new List<GameObject>(); ;
+        moveResolved = false;
+        moveAnsweredRight = false;
 
         List<Answer> list = new List<Answer>();
         Answer myAnswer = new Answer();
@@ -284,7 +288,19 @@ public class LevelControllerLengua4c : LevelController
 
         audioManager.PlayFX("lanzamiento_botella");
 
-        myListBottles.Add(geBottleInstantiate);
+        if (moveResolved)
+        {
+            geBottleInstantiate.GetComponent<BottleControllerLengua4c>().DisableTouch();
+            if (moveAnsweredRight)
+            {
+                geBottleInstantiate.GetComponent<Collider2D>().enabled = false;
+                StartCoroutine(AutoShootGun(geBottleInstantiate, 0.3f));
+            }
+            else
+                geBottleInstantiate.GetComponent<Rigidbody2D>().gravityScale = 0.5f;
+        }
+        else
+            myListBottles.Add(geBottleInstantiate);
     }
 
     private void NextMoving()
@@ -327,6 +343,7 @@ public class LevelControllerLengua4c : LevelController
         // Only the first correct index is checked in this mode.
         if (answerindex == actualJugadaRespuestas[move].indicerespuestacorrecta[0])
         {
+            moveAnsweredRight = true;
             geBottle.GetComponent<BottleControllerLengua4c>().RightBalloon();
             RightPosition(geBottle);
             geDoorRight.GetComponent<Animator>().SetTrigger("OpenDoor");
@@ -528,6 +545,7 @@ public class LevelControllerLengua4c : LevelController
                 item.GetComponent<BottleControllerLengua4c>().DisableTouch();
         }
         myListBottles.Clear();
+        moveResolved = true;
     }
 
     private void SpeedGravityAllInstantiatedBottles()

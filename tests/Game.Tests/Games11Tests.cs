@@ -37,6 +37,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Lengua4cABottleThrownAfterTheShotTakesNoSecondAnswer()
+		{
+			var level = (LevelControllerLengua4c)Play("Lengua4c");
+			Do("wait 0.1");
+			var first = Object.FindObjectsOfType<BottleControllerLengua4c>();
+			Do("touch " + Nth(first[0].gameObject), "wait 0.1");
+			Do("touch " + Nth(Object.FindObjectsOfType<BottleControllerLengua4c>().First(b => !first.Contains(b)).gameObject), "wait 0.5");
+			Assert.Equal(1, level.totalRights + level.totalFails);
+		}
+
+		[Fact]
 		public void Lengua5bTheFrogRidesTheLogsToTheAnswerItPicks()
 		{
 			var level = (LevelControllerLengua5b)Play("Lengua5b");
