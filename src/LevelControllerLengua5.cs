@@ -268,15 +268,15 @@ public class LevelControllerLengua5 : LevelController
     }
 
     /// <summary>
-    /// Cancels the pending loop and every tween on this object, then restarts the arrow bounce from
+    /// Cancels the pending loop and every tween on the arrow, then restarts the arrow bounce from
     /// its starting scale.
     /// </summary>
     public void ResetAnimacionSaltoFlecha()
     {
         CancelInvoke("AnimacionSaltoConstante");
-        LeanTween.cancel(gameObject);
+        LeanTween.cancel(FlechaSustantivos);
         
-        transform.localScale = InitScale;
+        FlechaSustantivos.transform.localScale = InitScale;
         AnimacionSaltoConstante();
     }
 
@@ -363,7 +363,6 @@ public class LevelControllerLengua5 : LevelController
     /// </summary>
     public void CrashBeeLetris()
     {
-        FinishCorrectAnswer(null);
         actualInstantiateBee--;
 
         StopCoroutine("WaitForStartBee");
