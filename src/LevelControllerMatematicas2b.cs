@@ -65,6 +65,7 @@ public class LevelControllerMatematicas2b : LevelController {
 	private float distance;
 	private List<JugadaRespuestasGeneral> actualJugadaRespuestas = new List<JugadaRespuestasGeneral>();
 	private List<GameObject> myListBlocks = new List<GameObject>();
+	private List<string> myListBlockNames = new List<string>();
 	private int indexAnswerToRight=0;
 
 	public bool wordComplete;
@@ -185,6 +186,7 @@ public class LevelControllerMatematicas2b : LevelController {
 				// renames them and WaitForPutBlocks renames them back.
 				if(child.gameObject.name.StartsWith("GEBlock")){
 					myListBlocks.Add(child.gameObject);
+					myListBlockNames.Add(child.gameObject.name);
 					child.gameObject.GetComponent<SpriteRenderer>().sprite = sprtBlocks[id]; 
 				}
 			}
@@ -307,10 +309,10 @@ public class LevelControllerMatematicas2b : LevelController {
 			indexAnswerToRight = 0;
 			NextExercise(true);
             PauseGameTime(false);
-			// Each completed exercise makes the snake 0.05 faster, and oldspeed keeps that value
+			// Each completed exercise makes the snake 0.05 faster, and oldspeed gains the same step
 			// for the speed-star reset.
-			oldspeed = GEHeadSnake.GetComponent<HeadFollowLineControllerMatematicas2b>().factorspeedSnake + 0.05f;
-			GEHeadSnake.GetComponent<HeadFollowLineControllerMatematicas2b>().factorspeedSnake = oldspeed;
+			oldspeed += 0.05f;
+			GEHeadSnake.GetComponent<HeadFollowLineControllerMatematicas2b>().factorspeedSnake += 0.05f;
 			wordComplete = true;
 			// Remaining bubbles are destroyed here even though they were not eaten.
 			foreach(GameObject fruit in geListSateliteInstantiate)
@@ -487,8 +489,8 @@ public class LevelControllerMatematicas2b : LevelController {
 			bonuspopup3.transform.localEulerAngles = new Vector3(0, 0, -5);
 			bonuspopup3.GetComponent<PopupStarControllerMatematicas2b>().Inicializar(LTController.getInstance().getText("matematicas2b_bonus_type3"),1.5f);
 
-			// Speed doubles for the bonus and WaitForResetSnake restores the saved speed; a speed
-			// increase from a finished exercise in that time is then lost.
+			// Speed doubles for the bonus and WaitForResetSnake restores the saved speed, including
+			// any increase from an exercise finished in that time.
 			oldspeed = GEHeadSnake.GetComponent<HeadFollowLineControllerMatematicas2b>().factorspeedSnake;
 			GEHeadSnake.GetComponent<HeadFollowLineControllerMatematicas2b>().factorspeedSnake = oldspeed * 2.0f;
 			StartCoroutine (WaitForResetSnake (time));
@@ -509,7 +511,7 @@ public class LevelControllerMatematicas2b : LevelController {
 		for(int cb=0;cb<myListBlocks.Count;cb++)
 		{
 			LeanTween.cancel(myListBlocks[cb]);
-			myListBlocks[cb].name = "GEBlock";
+			myListBlocks[cb].name = myListBlockNames[cb];
 		}
 		bonusStarActive=false;
 	}
