@@ -333,14 +333,14 @@ public class LevelControllerMatematicas5b : LevelController {
             }
         }
 
-        // This looks downward for the next live enemy to hand the shot to. The index grows as (pos
-        // + columns) * i, so with 5 columns and pos 2 it checks indices 7, 14, 21 and so on.
+        // This looks along the same column for the next live enemy to hand the shot to. The index
+        // grows as pos + columns * i, so with 5 columns and pos 2 it checks indices 7, 12, 17 and so on.
         for (int i = 1; i < totalMiniEnemiesRows + 1; i++) {
             // The bounds test comes before the element read, and && skips the read once the index
             // passes the end of the list.
-            if ( ((posActualMiniEnemy + totalMiniEnemiesColumns) * i) < myListGEMiniEnemies.Count
-            && myListGEMiniEnemies[(posActualMiniEnemy + totalMiniEnemiesColumns) * i] != null){
-                myListGEMiniEnemies[(posActualMiniEnemy + totalMiniEnemiesColumns) * i].GetComponent<MiniEnemyControllerMatematicas5b>().StartShootBullet();
+            if ( (posActualMiniEnemy + totalMiniEnemiesColumns * i) < myListGEMiniEnemies.Count
+            && myListGEMiniEnemies[posActualMiniEnemy + totalMiniEnemiesColumns * i] != null){
+                myListGEMiniEnemies[posActualMiniEnemy + totalMiniEnemiesColumns * i].GetComponent<MiniEnemyControllerMatematicas5b>().StartShootBullet();
                 break;
             }
         }
@@ -493,9 +493,9 @@ public class LevelControllerMatematicas5b : LevelController {
         string text = ListRespuestasAux.pregunta;
         string textResize = UtilsCustom.getInstance().ResolveTextSize(text, 60);
         for (int i = 0; i < ListRespuestasAux.indicerespuestacorrecta.Count; i++){
-            // Each blank "_____" is filled in the order the answers are listed, once per correct
-            // index, and the filled text is shown in lime.
-            textResize = textResize.Replace("_____", "<color=lime>" + ListRespuestasAux.respuestas[i].ToString() + "</color>");
+            // Each blank "_____" is filled with the answer at each correct index, in order, and
+            // the filled text is shown in lime.
+            textResize = textResize.Replace("_____", "<color=lime>" + ListRespuestasAux.respuestas[ListRespuestasAux.indicerespuestacorrecta[i]].ToString() + "</color>");
         }
         menuGames.menuGamesPanelGame.SetTextQuestion(textResize);
     }
