@@ -207,9 +207,9 @@ public class LevelsControllerLengua1 : LevelController
 			}
 		}
 
-		// Types 1 and 3 never advance wordPos, so every catch for them is compared against the
+		// Type 3 never advances wordPos, so every catch for it is compared against the
 		// same expected answer.
-		if (actualJugadaRespuestas[move].tipo != 3 && actualJugadaRespuestas[move].tipo != 1 && !nextMovePerform) {
+		if (actualJugadaRespuestas[move].tipo != 3 && !nextMovePerform) {
 			wordPos++;
 		}
 		TextColor ();
@@ -272,7 +272,7 @@ public class LevelsControllerLengua1 : LevelController
             GameObject.Destroy(child.gameObject);
         }
 
-        base.NextExercise();
+        base.NextExercise(addpoints);
         return false;
 	}
 
@@ -375,13 +375,12 @@ public class LevelsControllerLengua1 : LevelController
 		// the game moves to the next question.
 		if (timeout) {
 			PauseGameTime (false);
-			base.NextExercise (false);
 			Vibrate ();
 			this.AudioManager.PlayFX ("Explosion");
 			player.GetComponent<PlayerControlLengua1> ().FailMove ();
 			TextColor ();
 			NextMoving ();
-			NextExercise ();
+			NextExercise (false);
 			isNextExercise = true;
 			if (level == 5) {
 				SetFinishExerciseLevel5 ();

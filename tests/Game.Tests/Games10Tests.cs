@@ -91,6 +91,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Lengua1AtLevel5TheTimeOutCountsOneExerciseAndNoPoints()
+		{
+			var level = (LevelsControllerLengua1)Play("Lengua1", 5);
+			RunUntil(() => level.exerciseNow != 0);
+			Run(0.2f);
+			Assert.Equal(1, level.exerciseNow);
+			Assert.Equal(0, level.score);
+		}
+
+		[Fact]
 		public void Lengua1bTyresDraggedOntoTheCarAreHammeredHome()
 		{
 			var level = (LevelControllerLengua1b)Play("Lengua1b");
