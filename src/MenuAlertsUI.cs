@@ -132,8 +132,8 @@ public class MenuAlertsUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Error alerts queue their messages: each panel shows the oldest queued text, and only the
-	/// close that empties the queue clears the flag and unlocks. With two open alerts, the first
+	/// Error alerts queue their messages: each panel shows its own text, every close unlocks once,
+	/// and only the close that empties the queue clears the flag. With two open alerts, the first
 	/// close removes message A and the second removes message B.
 	/// </summary>
 	public void ShowAlert(string messageAlertErrorAux, MenuAlertsUIInterface menuAlertsInterfaceAux = null, int alertoperationAux = -1, bool exitAux = false, string title="")
@@ -161,7 +161,7 @@ public class MenuAlertsUI : MonoBehaviour
 		}else{
 			panelAlertUI.uiTextAlertTitle.text =title;
 		}
-		panelAlertUI.uiTextAlertDescription.text = string.Empty + myListmessages [0];
+		panelAlertUI.uiTextAlertDescription.text = string.Empty + messageAlertErrorAux;
 		panelAlertUI.uiButtonAlertClose.text=LTController.getInstance().getText("buttonAccept");
 		panelAlertUI.geButtonAlertClose.GetComponent<Button> ().onClick.AddListener (() => {
 			if (geSoundManagerBackGround != null) {
@@ -185,8 +185,8 @@ public class MenuAlertsUI : MonoBehaviour
 				myListmessages.RemoveAt (0);
 				if (myListmessages.Count == 0) {
 					showAlertError = false;
-					UnlockScreen ();
 				}
+				UnlockScreen ();
 			}
 			Destroy (gePanelAlertInstantiate);
 		});
@@ -323,6 +323,7 @@ public class MenuAlertsUI : MonoBehaviour
 		panelAlertUI.uiTextAlertDescription.text = string.Empty;
 		panelAlertUI.uiButtonAlertClose.text=LTController.getInstance().getText("alertCancel");
 		if (showButtonCancel) {
+			GameObject gePanelAlertLoadingInstantiate = gePanelAlertInstantiate;
 			panelAlertUI.geButtonAlertClose.GetComponent<Button> ().onClick.AddListener (() => {
 				if (geSoundManagerBackGround != null) {
 					geSoundManagerBackGround.GetComponent<AudioManager> ().PlayFX ("Siguiente");
@@ -332,7 +333,7 @@ public class MenuAlertsUI : MonoBehaviour
 				}
 				showAlertLoading=false;
 				UnlockScreen();
-				Destroy (gePanelAlertInstantiate);
+				Destroy (gePanelAlertLoadingInstantiate);
 			});
 		} else {
 			// Without a cancel button, only HideAlertLoading can close this alert and release its
@@ -486,8 +487,7 @@ public class MenuAlertsUI : MonoBehaviour
 		}
 		else 
 		{
-			// Releases one count here before the fallback ShowAlert takes its own.
-			UnlockScreen();
+			// The fallback ShowAlert takes its own count.
 
 			//UI no init - old UI and mantenance
 			if(SceneManager.GetActiveScene().name.Equals("SceneLogin") 
