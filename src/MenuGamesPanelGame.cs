@@ -301,8 +301,9 @@ public class MenuGamesPanelGame: PanelFragmentManagerMenuGames
     public void RemoveTime(int Cuanto)
     {
         int tiempoActual = GetActualTime();
-        // No lower clamp is applied here.
+        // Values below zero are clamped to zero.
         tiempoActual = tiempoActual - Cuanto;
+        if (tiempoActual < 0) tiempoActual = 0;
         string aux = tiempoActual + "";
         if (aux.Length > 1)
         {
