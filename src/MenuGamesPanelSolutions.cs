@@ -78,10 +78,11 @@ public class MenuGamesPanelSolutions : PanelFragmentManagerMenuGames
             audioManager.PlayFX("Siguiente");
         }
         // For non-Spanish system languages the end panel is requested here, and the checks below
-        // still run.
+        // are skipped.
         if (Application.systemLanguage != SystemLanguage.Spanish)
         {
             menuGames.ChangeScreen(StatusMenuGames.EndGame);
+            return;
         }
 
         //Controlo el level en el que estoy antes de levantar Fragmento, y si no tiene que mostrar ayudas, paso directamente al Panel de fin de juego
