@@ -49,10 +49,11 @@ public class NubePensamientoController : MonoBehaviour
 
     IEnumerator CerrarDentroDe(float sec)
     {
+        GameObject go = ActualGO;
         yield return new WaitForSeconds(sec);
 
-        ActualGO.GetComponent<Animation>().Stop();
-        ActualGO.GetComponent<Animation>().Play("CerrarGloboDespiece");
+        go.GetComponent<Animation>().Stop();
+        go.GetComponent<Animation>().Play("CerrarGloboDespiece");
 
         audioManager.PlayFX("DesaparicionNube");
     }
