@@ -27,11 +27,20 @@ public class SimpleThread : MonoBehaviour
         System.Threading.Thread myThread = new System.Threading.Thread(() =>
         {
 
-           result = func();
-
-            lock (lockHandle)
+            try
             {
-                done = true;
+                result = func();
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                lock (lockHandle)
+                {
+                    done = true;
+                }
             }
         });
 
