@@ -67,10 +67,10 @@ public class SpaceShipControllerIngles6b : MonoBehaviour
 	public void StopAcceleration ()
 	{
 		if (playing) {
-			// The motor sound stays on only if no force at all was active before this release;
+			// The motor sound stays on only if some force is still active after this release;
 			// horizontal thrust keeps it running.
-			lvlController.AudioManager.SetToggle ("Motor", actualForce.Equals (Vector2.zero));
 			actualForce = new Vector2 (actualForce.x, 0);
+			lvlController.AudioManager.SetToggle ("Motor", !actualForce.Equals (Vector2.zero));
 			peBottomSystem.enabled = false;
 		}
 	}
@@ -119,7 +119,7 @@ public class SpaceShipControllerIngles6b : MonoBehaviour
 	{
 		if (playing) {
 			actualForce = new Vector2 (0, actualForce.y);
-			lvlController.AudioManager.SetToggle ("Motor", actualForce.Equals (Vector2.zero));
+			lvlController.AudioManager.SetToggle ("Motor", !actualForce.Equals (Vector2.zero));
 			peLeftSystem.enabled = false;
 			peRightSystem.enabled = false;
 		}
