@@ -107,6 +107,7 @@ public class TrolleyControllerMatematicas1c : MonoBehaviour {
 	void OnRelease(Vector3 touchPosition){
 		if(!lvlController.IsTrolleyLevel()){ return; }
 
+		GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		lvlController.AudioManager.SetToggle ("Trolley", false);
 	}
 

@@ -38,6 +38,12 @@ namespace Game.Tests
 		{
 			var lc = (LevelControllerMatematicas1c)Play("Matematicas1c");
 			var trolley = Named("Trolley").transform;
+			// A short touch to one side moves the trolley while it lasts; lifted, the finger leaves it where it is.
+			string side = At(trolley.position + Vector3.left * 2);
+			Do("drag " + side + " " + side + " 0.1");
+			float x = trolley.position.x;
+			Do("wait 1");
+			Assert.Equal(x, trolley.position.x, 2);
 			for (int k = 0; k < 2; k++)
 			{
 				Run(1f);
