@@ -128,7 +128,7 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
 			// check on that line.
 			if (wrapWord.Contains("\n"))
 			{
-				lineDone = lineDone + lineActive + wrapWord;
+				lineDone = lineDone + lineActive + " " + wrapWord;
 				lineActive = string.Empty;
 			}
 			else
@@ -213,9 +213,9 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
 		if (initTagColor >= 0)
 		{
 			text = System.Text.RegularExpressions.Regex.Replace(text, @"</color>", string.Empty);
-			// The pattern is greedy, so it removes everything from the first "<color=" to the last
-			// ">" in the text, including plain text that lies between two tags.
-			text = System.Text.RegularExpressions.Regex.Replace(text, @"<color=.*>", string.Empty);
+			// The pattern stops at the first ">" after each "<color=", so only the opening tags
+			// are removed and plain text between tags is kept.
+			text = System.Text.RegularExpressions.Regex.Replace(text, @"<color=[^>]*>", string.Empty);
 		}
 		return text;
 	}
@@ -377,10 +377,12 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
     }
 
     public void WrapTextToRenderer(UnityEngine.TextMesh GETextMesh, UnityEngine.Renderer GECRenderer, float wrapText = 0) {
-		// No step limit here: if the text never fits, the loop keeps lowering fontSize.
-		while (GETextMesh.GetComponent<UnityEngine.Renderer>().bounds.size.x + wrapText > GECRenderer.bounds.size.x) {
+		// maxTimes caps the shrink loop here as well, and is reset afterwards for the next call.
+		while (maxTimes > 0 && GETextMesh.GetComponent<UnityEngine.Renderer>().bounds.size.x + wrapText > GECRenderer.bounds.size.x) {
 			GETextMesh.fontSize--;
+			maxTimes--;
 		}
+		maxTimes = 100;
     }
 
 	public System.Collections.Generic.List<Answer> RandomOrderAnswerList (System.Collections.Generic.List<Answer> list) {
@@ -488,7 +490,7 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
 						answerAux.setAnswerIndex (minAnswer.getAnswerIndex ());
 
 						listAnswers.Add (answerAux);
-					} else if (valueCorrect != maxAnswerValue) {
+					} else if (valueCorrect != maxAnswerValue || (onlyPositive && valueCorrect != minAnswerValue)) {
 						Answer answerAux = new Answer ();
 						answerAux.setAnswer (string.Empty + (maxAnswerValue + i + 1).ToString ());
 						answerAux.setAnswerIndex (minAnswer.getAnswerIndex ());
@@ -623,8 +625,8 @@ public class UtilsCustom : UnityEngine.MonoBehaviour {
 		x = UnityEngine.Camera.main.ViewportToWorldPoint(pos).x;
 		y = UnityEngine.Camera.main.ViewportToWorldPoint(pos).y;
 		z = UnityEngine.Camera.main.ViewportToWorldPoint(pos).z;
-		// limitLeftX shifts the left wall along y, not x.
-		limitLeft.transform.position = new UnityEngine.Vector3(x, y + limitLeftX, z);
+		// limitLeftX shifts the left wall along x.
+		limitLeft.transform.position = new UnityEngine.Vector3(x + limitLeftX, y, z);
 		limitLeft.transform.parent = centerScreen.transform;
 		return centerScreen;
     }
