@@ -1683,7 +1683,7 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 			},
 			              delegate(List<System.Object> resultThread) {
 				if(webServiceInterface != null){
-					webServiceInterface.Request(resultThread[0], operation, HTTP_StatusCode);
+					webServiceInterface.Request(resultThread != null ? resultThread[0] : response, operation, HTTP_StatusCode);
 				}
 			});
 			//=============================================================
@@ -1713,7 +1713,7 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 			},
 			              delegate(List<System.Object> resultThread) {
 				if(webServiceInterface != null){
-					webServiceInterface.Request(resultThread[0], operation, HTTP_StatusCode);
+					webServiceInterface.Request(resultThread != null ? resultThread[0] : response, operation, HTTP_StatusCode);
 				}
 			});
 			//=============================================================
@@ -1784,7 +1784,7 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 			},
 			              delegate(List<System.Object> resultThread) {
 				if(webServiceInterface != null){
-					webServiceInterface.Request(resultThread[0], operation, HTTP_StatusCode);
+					webServiceInterface.Request(resultThread != null ? resultThread[0] : response, operation, HTTP_StatusCode);
 				}
 			});
 			//=============================================================
@@ -1843,8 +1843,8 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 			ObjectBattle objectBattleAccept = (ObjectBattle)returnObject;
 			
 			// On success the battle that was queued for resend is removed by reference through
-			// returnObject, then saved. On failure every pending battle is resent, including this
-			// one.
+			// returnObject, then saved. On failure of a caller's request every pending battle is
+			// resent, including this one.
 			if(HTTP_StatusCode == 200){
 				if(objectBattleAccept != null){
 					PlayerController.getInstance().dataSystem._enanoActual.ListBattlesPendSend.Remove (objectBattleAccept);
@@ -1852,7 +1852,7 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 				}
 			} else {
 				//Si no se ha enviado comprobamos si tenemos alguna batalla pendiente
-				SendBattlesPend();
+				if(webServiceInterface != null) SendBattlesPend();
 			}
 
 
@@ -1895,15 +1895,15 @@ public class WebServiceController : MonoBehaviour , WebServiceClientResult {
 			              delegate(List<System.Object> resultThread) {
 
 				// Only 200 and 432 produce a parsed list, so resultThread[0] is read only in that
-				// branch. Other statuses resend pending battles and hand the raw response to the
-				// caller.
+				// branch. Other statuses resend pending battles when a caller is set and hand the
+				// raw response to the caller.
 				if( HTTP_StatusCode == 200 || HTTP_StatusCode == 432){
 					if(webServiceInterface != null){
 						webServiceInterface.Request(resultThread[0], operation, HTTP_StatusCode);
 					}
 				} else {
 					//Si no se ha enviado comprobamos si tenemos alguna batalla pendiente
-					SendBattlesPend();
+					if(webServiceInterface != null) SendBattlesPend();
 					if(webServiceInterface != null){
 						webServiceInterface.Request(response, operation, HTTP_StatusCode);
 					}
