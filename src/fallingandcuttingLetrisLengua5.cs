@@ -111,7 +111,7 @@ public class fallingandcuttingLetrisLengua5 : MonoBehaviour
 			if (answer.pregunta [i].ToString ().Equals (" ")) {
 				white = true;
 			}
-			if (i == 0) {	
+			if (i == 0 || (!white && answer.pregunta [i - 1].ToString ().Equals (" "))) {	
 				head = true;
 				headindex = i;
 			}
@@ -155,6 +155,8 @@ public class fallingandcuttingLetrisLengua5 : MonoBehaviour
 
 			} else if (tail) {
 				cube.name = "Tail" + cube.name;
+			}
+			if (tail) {
 
 
 				// Runs at the tail, when every cube of the word from headindex to i already sits
