@@ -425,6 +425,7 @@ public class ControllerSnakeMatematicas2b : MonoBehaviour {
 					cubes[i].GetComponent<SnakeBodyMatematicas2b>().Intocable = false;
 					LeanTween.cancel(cubes[i]);
 					LeanTween.alpha(cubes[i], 1f, 0.1f);
+					LeanTween.scale(cubes[i], new Vector3(0.3f, 0.3f, 0.3f), 0.1f).setEase(LeanTweenType.easeInSine);
 				}
 			}
 			retardo++;
