@@ -625,7 +625,7 @@ public class LevelControllerMatematicas4c : LevelController
 		}
 
 		audioManager.SetToggle ("MovimientoMecanico", false);
-		NextExercise (true);
+		NextExercise (rightTurn);
 		PauseGameTime (false);
 		StartCoroutine (WaitForStartContinueExercise (2.5f));
 	}
