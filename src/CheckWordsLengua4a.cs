@@ -65,7 +65,7 @@ public class CheckWordsLengua4a : MonoBehaviour
         // Splits on punctuation; a leading mark such as "¡Hola" gives an empty first part, so the
         // second part is used instead.
         wordsSeparated = word.Split(seps);
-        if (StringCompare.IsEqual(wordsSeparated[0],string.Empty)) {
+        if (StringCompare.IsEqual(wordsSeparated[0],string.Empty) && wordsSeparated.Length > 1) {
             
             wordsSeparated[0] = wordsSeparated[1];
         }
