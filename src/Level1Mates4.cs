@@ -427,9 +427,8 @@ public class Level1Mates4 : LevelController
             {
                 foreach (Transform child in Board.transform)
                 {
-                    // Substring throws on any child name shorter than 7 characters, so every
-                    // direct child of the board needs a name at least that long.
-                    if (child.gameObject.name.Substring(0, 7) == "Trigger")
+                    // Only names starting with "Trigger" qualify; shorter names are skipped.
+                    if (child.gameObject.name.StartsWith("Trigger", System.StringComparison.Ordinal))
                     {
                         child.GetComponent<BoardCablesControllerMates4>().lvl1 = this;
                         myListHoles.Add(child.gameObject);
@@ -503,7 +502,7 @@ public class Level1Mates4 : LevelController
             {
                 foreach (Transform child in Board.transform)
                 {
-                    if (child.gameObject.name.Substring(0, 7) == "Trigger")
+                    if (child.gameObject.name.StartsWith("Trigger", System.StringComparison.Ordinal))
                     {
                         // Each Trigger name carries a single character at index 7 that gives its
                         // hole number. Only Trigger1 to Trigger9 can match, and Convert.ToInt32
