@@ -26,7 +26,7 @@ public class EnemyControllerMatematicas6 : MonoBehaviour
 
     public void Die()
     {
-		Vector3 p = Camera.main.ViewportToWorldPoint(new Vector3(this.transform.position.x, this.transform.position.y, distance));
+		Vector3 p = this.transform.position;
 		// Sound plays only when the enemy is left of the right screen edge, as with bubbles.
 		if(p.x < right.x)
          level.audioManager.PlayFX("Explosion");
