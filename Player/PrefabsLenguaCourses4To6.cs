@@ -3,7 +3,7 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The assets of the Spanish games of courses 4 to 6 (issue 11).</summary>
+	/// <summary>The assets of the Spanish games of courses 4 to 6.</summary>
 	public static partial class Prefabs
 	{
 		/// <summary>A thrown bottle: its letter over a tappable body that falls.</summary>

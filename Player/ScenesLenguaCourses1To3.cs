@@ -5,7 +5,7 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The Spanish games of courses 1 to 3 (issue 10): their scenes around the levels.</summary>
+	/// <summary>The Spanish games of courses 1 to 3: their scenes around the levels.</summary>
 	public static partial class Scenes
 	{
 		/// <summary>The five levels of a game, each given its game's inspector values.</summary>

@@ -3,7 +3,7 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The assets of the Spanish games of courses 1 to 3 (issue 10).</summary>
+	/// <summary>The assets of the Spanish games of courses 1 to 3.</summary>
 	public static partial class Prefabs
 	{
 		/// <summary>Art of w x h units (blank art is 0.64 units square).</summary>

@@ -9,7 +9,7 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>The five levels of one of these games in its game scene, with the menu background (level 5 is the bonus level).</summary>
-		static T[] Levels13<T>() where T : LevelController
+		static T[] GameLevels<T>() where T : LevelController
 		{
 			Obj("fondo_level", (Transform)null, typeof(SpriteRenderer));
 			T[] levels = Enumerable.Range(1, 5).Select(n => Level<T>(n)).ToArray();
@@ -17,7 +17,7 @@ namespace Player
 			return levels;
 		}
 
-		static GameObject Asset13(string path) { return Resources.Load<GameObject>("Prefabs/" + path); }
+		static GameObject Prefab(string path) { return Resources.Load<GameObject>("Prefabs/" + path); }
 
 		/// <summary>Numbers rain from the clouds; the ship catches the result of the sum.</summary>
 		static void Matematicas5()
@@ -27,11 +27,11 @@ namespace Player
 			foreach (string name in new[] { "GEBorderLeftClouds", "GEBottom", "GEInstantiateDropStart", "GEInstantiateDropFinish", "GEBorderLeft", "GEBorderRight" })
 				Obj(name, (Transform)null);
 			Get<BoxCollider2D>(Obj("GEBottomEarth", (Transform)null, typeof(BoxCollider2D))).size = new Vector2(40, 1);
-			foreach (var l in Levels13<LevelControllerMatematicas5>())
+			foreach (var l in GameLevels<LevelControllerMatematicas5>())
 			{
-				l.geAnswerLevel = Asset13("Matematicas5/Answer");
-				l.GEShip = Asset13("Matematicas5/Ship");
-				l.GECloud = Asset13("Matematicas5/Cloud");
+				l.geAnswerLevel = Prefab("Matematicas5/Answer");
+				l.GEShip = Prefab("Matematicas5/Ship");
+				l.GECloud = Prefab("Matematicas5/Cloud");
 				l.minFailsAnswers = 4;
 				l.maxFailsAnswers = 8;
 				l.storm = l.level >= 4;
@@ -46,13 +46,13 @@ namespace Player
 			// The side borders stand upright at the screen's edges and stop the ship there.
 			foreach (string name in new[] { "GEBorderLeft", "GEBorderRight", "GEBottom", "GETop" })
 				Get<BoxCollider2D>(Obj(name, (Transform)null, typeof(BoxCollider2D))).size = name.StartsWith("GEBorder") ? new Vector2(0.2f, 40) : new Vector2(40, 0.2f);
-			foreach (var l in Levels13<LevelControllerMatematicas5b>())
+			foreach (var l in GameLevels<LevelControllerMatematicas5b>())
 			{
-				l.geShip = Asset13("Matematicas5b/Ship");
-				l.geAnswerLevel = Asset13("Matematicas5b/Enemy");
-				l.GEStarBonus = Asset13("Matematicas5b/Star");
-				l.geMiniEnemy = Asset13("Matematicas5b/MiniEnemy");
-				l.geBlock = Asset13("Matematicas5b/Block");
+				l.geShip = Prefab("Matematicas5b/Ship");
+				l.geAnswerLevel = Prefab("Matematicas5b/Enemy");
+				l.GEStarBonus = Prefab("Matematicas5b/Star");
+				l.geMiniEnemy = Prefab("Matematicas5b/MiniEnemy");
+				l.geBlock = Prefab("Matematicas5b/Block");
 				l.speedBulletShip = new Vector2(0, 300);
 				l.totalMiniEnemiesColumns = 5;
 				l.totalMiniEnemiesRows = 3;
@@ -62,24 +62,24 @@ namespace Player
 		}
 
 		/// <summary>Science1c and Science2a: the level template of the science quizzes on its background, with an answer to touch.</summary>
-		static void Science1c() { Quiz13<LevelControllerScience1c>(l => { l.sprtBackGroundGame = Background13(); l.geAnswer = Asset13("Science/Answer"); }); }
-		static void Science2a() { Quiz13<LevelControllerScience2a>(l => { l.sprtBackGroundGame = Background13(); l.geAnswer = Asset13("Science/Answer"); }); }
-		static void Quiz13<T>(Action<T> set) where T : LevelController
+		static void Science1c() { ScienceQuiz<LevelControllerScience1c>(l => { l.sprtBackGroundGame = Background16By9(); l.geAnswer = Prefab("Science/Answer"); }); }
+		static void Science2a() { ScienceQuiz<LevelControllerScience2a>(l => { l.sprtBackGroundGame = Background16By9(); l.geAnswer = Prefab("Science/Answer"); }); }
+		static void ScienceQuiz<T>(Action<T> set) where T : LevelController
 		{
 			Obj("GELevelBackGround", (Transform)null, typeof(SpriteRenderer));
-			foreach (var l in Levels13<T>()) set(l);
+			foreach (var l in GameLevels<T>()) set(l);
 		}
 
 		/// <summary>A background picture of 16 by 9 units, which the level fits the camera to.</summary>
-		internal static Sprite Background13() { return Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f)); }
+		internal static Sprite Background16By9() { return Sprite.Create(new Texture2D(1600, 900), new Rect(0, 0, 1600, 900), new Vector2(0.5f, 0.5f)); }
 
 		/// <summary>Creatures pop out of their houses holding a capacity, weight or distance; the child taps the one asked for.</summary>
 		static void Matematicas5c()
 		{
-			foreach (var l in Levels13<LevelControllerMatematicas5c>())
+			foreach (var l in GameLevels<LevelControllerMatematicas5c>())
 			{
-				l.GELevel = Asset13("Matematicas5c/Level");
-				l.GETopito = Asset13("Matematicas5c/Topito");
+				l.GELevel = Prefab("Matematicas5c/Level");
+				l.GETopito = Prefab("Matematicas5c/Topito");
 				l.housesColor = Color.white;
 			}
 		}
@@ -87,14 +87,14 @@ namespace Player
 		/// <summary>Waves of answer bubbles cross space; the child flies the ship into the power that is the product.</summary>
 		static void Matematicas6()
 		{
-			foreach (var l in Levels13<LevelControllerMatematicas6>())
+			foreach (var l in GameLevels<LevelControllerMatematicas6>())
 			{
-				l.geShip = Asset13("Matematicas6/NaveMatematicas6");
-				l.geJumpButton = Asset13("Matematicas6/JumpButton");
-				l.geShootButton = Asset13("Matematicas6/ShootButton");
-				l.geBlockAnswers = Asset13("Matematicas6/BlockAnswers");
-				l.geBubble = Asset13("Matematicas6/Bubble");
-				l.geAsteroid = Asset13("Matematicas6/GEAsteroid");
+				l.geShip = Prefab("Matematicas6/NaveMatematicas6");
+				l.geJumpButton = Prefab("Matematicas6/JumpButton");
+				l.geShootButton = Prefab("Matematicas6/ShootButton");
+				l.geBlockAnswers = Prefab("Matematicas6/BlockAnswers");
+				l.geBubble = Prefab("Matematicas6/Bubble");
+				l.geAsteroid = Prefab("Matematicas6/GEAsteroid");
 				// Seconds a wave or an asteroid takes to cross the screen, shorter with difficulty.
 				l.minDifficulty = 12;
 				l.maxDifficulty = 8;
@@ -104,11 +104,11 @@ namespace Player
 		/// <summary>A row of answer gates comes down the road; the child steers the car through the right one.</summary>
 		static void Matematicas6b()
 		{
-			foreach (var l in Levels13<LevelControllerMatematicas6b>())
+			foreach (var l in GameLevels<LevelControllerMatematicas6b>())
 			{
-				l.geCar = Asset13("Matematicas6b/Car");
-				l.geSteeringWheel = Asset13("Matematicas6b/SteeringWheel");
-				l.geGoal = Asset13("Matematicas6b/Goal");
+				l.geCar = Prefab("Matematicas6b/Car");
+				l.geSteeringWheel = Prefab("Matematicas6b/SteeringWheel");
+				l.geGoal = Prefab("Matematicas6b/Goal");
 				// Seconds a row of gates takes down the road, shorter with difficulty.
 				l.minDifficulty = 6;
 				l.maxDifficulty = 4;
@@ -135,11 +135,11 @@ namespace Player
 			var floor = Obj("LimitDown", (Transform)null, typeof(BoxCollider2D));
 			floor.transform.position = new Vector3(0, -6, 0);
 			Get<BoxCollider2D>(floor).size = new Vector2(40, 1);
-			foreach (var l in Levels13<LevelControllerMatematicas6c>())
+			foreach (var l in GameLevels<LevelControllerMatematicas6c>())
 			{
-				l.geGeometrics = new[] { Asset13("Matematicas6c/Geometric0"), Asset13("Matematicas6c/Geometric1"), Asset13("Matematicas6c/Geometric2") };
-				l.geContainer = Asset13("Matematicas6c/Container");
-				Get<ButtonsControllerMatematicas6c>(Obj("Buttons", l.gameObject, typeof(ButtonsControllerMatematicas6c))).geButtonTemplate = Asset13("Matematicas6c/Button");
+				l.geGeometrics = new[] { Prefab("Matematicas6c/Geometric0"), Prefab("Matematicas6c/Geometric1"), Prefab("Matematicas6c/Geometric2") };
+				l.geContainer = Prefab("Matematicas6c/Container");
+				Get<ButtonsControllerMatematicas6c>(Obj("Buttons", l.gameObject, typeof(ButtonsControllerMatematicas6c))).geButtonTemplate = Prefab("Matematicas6c/Button");
 				// Seconds a container takes from one lane to the next, shorter with difficulty.
 				l.minDifficulty = 2;
 				l.maxDifficulty = 1.2f;
@@ -153,12 +153,12 @@ namespace Player
 			Obj("GEpositionPersonMedical", (Transform)null).transform.position = new Vector3(0, -1, 0);
 			Obj("GEpositionPersonExit", (Transform)null).transform.position = new Vector3(-12, -1, 0);
 			Obj("GEpositionStethoscope", (Transform)null).transform.position = new Vector3(6, -3, 0);
-			foreach (var l in Levels13<LevelControllerScience1a>())
+			foreach (var l in GameLevels<LevelControllerScience1a>())
 			{
-				l.sprtBackGroundGame = Background13();
-				l.gePerson = Asset13("Science1a/Person");
-				l.geStethoscope = Asset13("Science1a/Stethoscope");
-				l.gePanelXRays = Asset13("Science1a/PanelXRays");
+				l.sprtBackGroundGame = Background16By9();
+				l.gePerson = Prefab("Science1a/Person");
+				l.geStethoscope = Prefab("Science1a/Stethoscope");
+				l.gePanelXRays = Prefab("Science1a/PanelXRays");
 				l.initialScaleStethoscope = l.initialScaleStethoscopeType3 = l.initialScaleStethoscopeType4 = 1;
 				l.positionCameraType3 = l.positionCameraType4 = new Vector3(0, 0, -10);
 				l.sizeOrthographicType3 = l.sizeOrthographicType4 = 3;

@@ -8,12 +8,12 @@ namespace Player
 	public static partial class Scenes
 	{
 		// A sprite of a real picture's size (pixels at 100 a unit), for the backgrounds the camera fits to.
-		static Sprite Picture8(float width = 1920, float height = 1080) { return new Sprite { name = "picture", rect = new Rect(0, 0, width, height) }; }
+		static Sprite PictureSprite(float width = 1920, float height = 1080) { return new Sprite { name = "picture", rect = new Rect(0, 0, width, height) }; }
 
 		// The game scene around the five levels of T, each set up by setup; "fondo_level" the background.
-		static void Game8<T>(Action<T> setup) where T : LevelController
+		static void GameWithPicture<T>(Action<T> setup) where T : LevelController
 		{
-			Get<SpriteRenderer>(Obj("fondo_level", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Get<SpriteRenderer>(Obj("fondo_level", (Transform)null, typeof(SpriteRenderer))).sprite = PictureSprite();
 			var levels = new LevelController[5];
 			for (int n = 1; n <= 5; n++)
 			{
@@ -31,7 +31,7 @@ namespace Player
 			var sky = Obj("GEBackclouds", (Transform)null);
 			foreach (string name in new[] { "BackgroundLevelDia", "BackgroundLevelTarde", "BackgroundLevelNoche" })
 				Obj(name, sky, typeof(SpriteRenderer));
-			Game8<LevelAnswersControllerIngles2aLv1>(lc =>
+			GameWithPicture<LevelAnswersControllerIngles2aLv1>(lc =>
 			{
 				lc.geRobot = Asset("Prefabs/Ingles2a/Robot");
 			});
@@ -41,11 +41,11 @@ namespace Player
 		static void Ingles2b()
 		{
 			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
-			Get<SpriteRenderer>(Obj("zone_camera", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Get<SpriteRenderer>(Obj("zone_camera", (Transform)null, typeof(SpriteRenderer))).sprite = PictureSprite();
 			var seats = new Transform[9];
 			for (int i = 0; i < seats.Length; i++)
 				(seats[i] = Obj("Seat" + i, (Transform)null).transform).position = new Vector3(2 * (i % 3) - 2, 2 * (i / 3) - 2, 0);
-			Game8<LevelControllerIngles2b>(lc =>
+			GameWithPicture<LevelControllerIngles2b>(lc =>
 			{
 				lc.GEBolinTemplate = Asset("Prefabs/Ingles2b/Bolin");
 				lc.sprBolinesLvl1 = new Sprite[seats.Length];
@@ -70,7 +70,7 @@ namespace Player
 			var ants = Obj("GEAntPositions", (Transform)null);
 			for (int i = 0; i < 13; i++)
 				Obj("Ant" + i, ants).transform.position = new Vector3(-4 + (i % 7) * 2, i < 7 ? 4.5f : -4.5f, 0);
-			Game8<LevelControllerIngles2c>(lc =>
+			GameWithPicture<LevelControllerIngles2c>(lc =>
 			{
 				lc.geRockRandomPosition = rocks;
 				lc.geAntRandomPosition = ants;
@@ -91,7 +91,7 @@ namespace Player
 			van.transform.position = new Vector3(5, 0, 0);
 			Get<BoxCollider2D>(Obj("VanTrigger", Obj("Body", van), typeof(BoxCollider2D), typeof(VanTriggerIngles3c))).isTrigger = true;
 			string[] animals = { "Cat", "Dog", "Cow", "Pig", "Duck", "Horse" };
-			Game8<LevelControllerIngles3c>(lc =>
+			GameWithPicture<LevelControllerIngles3c>(lc =>
 			{
 				lc.animalTemplates = new GameObject[animals.Length];
 				lc.animalSounds = new AudioClip[animals.Length];
@@ -107,8 +107,8 @@ namespace Player
 		static void Ingles3b()
 		{
 			Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
-			Get<SpriteRenderer>(Obj("GEBackGround", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
-			Game8<LevelControllerIngles3b>(lc =>
+			Get<SpriteRenderer>(Obj("GEBackGround", (Transform)null, typeof(SpriteRenderer))).sprite = PictureSprite();
+			GameWithPicture<LevelControllerIngles3b>(lc =>
 			{
 				lc.groupBy3Cards = lc.level >= 3;
 				lc.geCard = Asset("Prefabs/Ingles3b/Card");
@@ -134,7 +134,7 @@ namespace Player
 			Obj("LeftMarker", (Transform)null).transform.position = new Vector3(-6, -5, 0);
 			Obj("RightMarker", (Transform)null).transform.position = new Vector3(6, -5, 0);
 			Obj("GESaucepanPosition", (Transform)null).transform.position = new Vector3(0, -3, 0);
-			Game8<Level1Ingles3>(lc =>
+			GameWithPicture<Level1Ingles3>(lc =>
 			{
 				lc.food = new System.Collections.Generic.List<GameObject> { Asset("Prefabs/Ingles3/FoodSmall"), Asset("Prefabs/Ingles3/FoodBig") };
 				lc.geSaucepan = Asset("Prefabs/Ingles3/Saucepan");
@@ -153,20 +153,20 @@ namespace Player
 			Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController), typeof(AudiosBonusIngles2))).audios = new[] { new AudioClip { name = "0" } };
 			Obj("MenuPause", (Transform)null);
 			// levels 1 and 2: the street, its spots, the bus stop and the robot that asks
-			Get<SpriteRenderer>(Obj("BackgroundLevel", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
+			Get<SpriteRenderer>(Obj("BackgroundLevel", (Transform)null, typeof(SpriteRenderer))).sprite = PictureSprite();
 			Obj("Street", Obj("Scenario", (Transform)null), typeof(SpriteRenderer));
 			Obj("GEPositionInstantiateBus", (Transform)null).transform.position = new Vector3(0, 2, 0);
-			Spots8("PointsListLevel1", 11, 5, -6, -3.5f, 3, 2);
+			Spots("PointsListLevel1", 11, 5, -6, -3.5f, 3, 2);
 			var robot = Obj("PackRobotCustomIngles1a", (Transform)null, typeof(Animation), typeof(Robot));
 			Get<Robot>(robot).GESpeak = Obj("GESpeak", robot);
 			Obj("questiontext", Get<Robot>(robot).GESpeak, typeof(TextMesh), typeof(MeshRenderer));
 			Get<Animator>(Obj("Robotito", Obj("GEPositionRobotito", robot, typeof(Animation)), typeof(Animator))).runtimeAnimatorController = new RuntimeAnimatorController { name = "Robotito" };
 			Get<Robot>(robot).Fuego = Obj("Fuego", robot, typeof(Animation));
 			// levels 3 and 4: the field and its spots
-			Get<SpriteRenderer>(Obj("FondoLvl2y3Ingles1a", (Transform)null, typeof(SpriteRenderer))).sprite = Picture8();
-			Spots8("PointsListLevel3", 11, 5, -6, -3.5f, 3, 2);
-			Spots8("PointsListLevel4", 7, 4, -4.5f, -3, 3, 2.5f);
-			Game8<LevelAnswersControllerIngles1aLv1>(lc =>
+			Get<SpriteRenderer>(Obj("FondoLvl2y3Ingles1a", (Transform)null, typeof(SpriteRenderer))).sprite = PictureSprite();
+			Spots("PointsListLevel3", 11, 5, -6, -3.5f, 3, 2);
+			Spots("PointsListLevel4", 7, 4, -4.5f, -3, 3, 2.5f);
+			GameWithPicture<LevelAnswersControllerIngles1aLv1>(lc =>
 			{
 				lc.GEEffectRight = lc.GEEffectError = Asset("Prefabs/Ingles1a/Effect");
 				lc.geBus = Asset("Prefabs/Ingles1a/Bus");
@@ -181,7 +181,7 @@ namespace Player
 		}
 
 		// A list of spots, in rows of perRow from (x, y), dx and dy apart.
-		static void Spots8(string name, int count, int perRow, float x, float y, float dx, float dy)
+		static void Spots(string name, int count, int perRow, float x, float y, float dx, float dy)
 		{
 			var list = Obj(name, (Transform)null);
 			for (int i = 0; i < count; i++)

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The maths games of courses 1 to 4: each played at level 1 with its data file, one answer right and one wrong.</summary>
-	public class Games12Tests : PlayTest
+	public class MatesCourses1To4Tests : PlayTest
 	{
 		// The Player's target for that object: NAME#i among the active objects of its name.
 		static string At(GameObject g) { return g.name + "#" + Object.FindObjectsOfType<GameObject>().Where(o => o.name == g.name).ToList().IndexOf(g); }

@@ -8,7 +8,7 @@ namespace Player
 	public static partial class Scenes
 	{
 		/// <summary>The five levels of one of these games (the framework's game scene around them), each set by level, and the English audios on the camera.</summary>
-		static void Game9<T>(Action<T> level, bool audiosByResources = false) where T : LevelController
+		static void InglesGame<T>(Action<T> level, bool audiosByResources = false) where T : LevelController
 		{
 			if (audiosByResources) Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesResourcesController));
 			else Get<AudiosInglesController>(Add(Camera.main.gameObject, typeof(AudioSource), typeof(AudiosInglesController))).audios = new[] { new AudioClip() };
@@ -23,25 +23,25 @@ namespace Player
 		}
 
 
-		static Sprite Sprite9(string name) { var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32)); s.name = name; return s; }
-		static Sprite[] Sprites9(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = Sprite9("sprite" + i); return s; }
-		static GameObject Sprite9(string name, GameObject parent, params object[] components)
+		static Sprite NamedSprite(string name) { var s = Sprite.Create(null, new Rect(0, 0, 64, 64), new Vector2(32, 32)); s.name = name; return s; }
+		static Sprite[] NamedSprites(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = NamedSprite("sprite" + i); return s; }
+		static GameObject SpriteChild(string name, GameObject parent, params object[] components)
 		{
 			var g = Obj(name, parent, components);
-			Add(g, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = Sprite9(name);
+			Add(g, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite = NamedSprite(name);
 			return g;
 		}
 
 		/// <summary>Ingles4: the hen shoots the picked answer egg at the saucer that beams the chickens up.</summary>
 		static void Ingles4()
 		{
-			Sprite9("fondo_level", null);
-			Sprite9("cielo_Ingles", null).transform.localScale = new Vector3(28, 28, 1);
-			Sprite9("montes_Ingles4", null); Sprite9("montes_Ingles2", null); Sprite9("montes_Ingles3", null);
+			SpriteChild("fondo_level", null);
+			SpriteChild("cielo_Ingles", null).transform.localScale = new Vector3(28, 28, 1);
+			SpriteChild("montes_Ingles4", null); SpriteChild("montes_Ingles2", null); SpriteChild("montes_Ingles3", null);
 			Obj("GEInstantiateOvnis1", (Transform)null).transform.position = new Vector3(-6, 4, 0);
 			Obj("GEInstantiateOvnis2", (Transform)null).transform.position = new Vector3(6, 4, 0);
 			Obj("GEBorderTop", (Transform)null, typeof(BoxCollider2D)).transform.position = new Vector3(0, 9, 0);
-			var hen = Sprite9("GEHen", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DragShotMoverIngles4));
+			var hen = SpriteChild("GEHen", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DragShotMoverIngles4));
 			hen.transform.position = new Vector3(-7.5f, -3, 0);
 			Get<Rigidbody2D>(hen).isKinematic = true;
 			var mover = Get<DragShotMoverIngles4>(hen);
@@ -57,22 +57,22 @@ namespace Player
 			var answers = Obj("GEGroupAnswers", (Transform)null);
 			for (int i = 0; i < 4; i++)
 			{
-				var egg = Sprite9("GEAnswer" + i, answers, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles4));
+				var egg = SpriteChild("GEAnswer" + i, answers, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AnswerControllerIngles4));
 				egg.transform.position = new Vector3(-3 + 2 * i, -3, 0);
 				Get<Rigidbody2D>(egg).isKinematic = true;
 				Obj("Text", egg, typeof(TextMesh));
 			}
 			Obj("ChangeEggDetector", (Transform)null, typeof(BoxCollider2D), typeof(ChangeEggControllerIngles4)).GetComponent<BoxCollider2D>().isTrigger = true;
 			Obj("NubeAnswers", (Transform)null);
-			Game9<LevelControllerIngles4>(lc =>
+			InglesGame<LevelControllerIngles4>(lc =>
 			{
 				lc.GEOvni = Resources.Load<GameObject>("Prefabs/Ingles4/GEOvni");
 				lc.GEGroupChikens = Resources.Load<GameObject>("Prefabs/Ingles4/GEGroupChikens");
 				lc.PrefabHuevoFlotante = Resources.Load<GameObject>("Prefabs/Ingles4/HuevoFlotante");
 				lc.textOverEggPrefab = Resources.Load<GameObject>("Prefabs/Ingles4/TextOverEgg");
-				lc.TextoEfimeroGO = Resources.Load<GameObject>("Prefabs/Ingles9/TextoEfimero");
-				lc.spriteBackGround = Sprites9(4);
-				lc.spriteBackGroundFloor = Sprites9(4);
+				lc.TextoEfimeroGO = Resources.Load<GameObject>("Prefabs/Ingles/TextoEfimero");
+				lc.spriteBackGround = NamedSprites(4);
+				lc.spriteBackGroundFloor = NamedSprites(4);
 				lc.geHen = hen;
 				// The aiming arrow grows and shrinks in the level's difficulty (seconds), faster when harder.
 				lc.minDifficulty = 1.5f;
@@ -83,16 +83,16 @@ namespace Player
 		/// <summary>Ingles4b: answer words fall on parachutes into the sea; the ship sails under the right one to catch it.</summary>
 		static void Ingles4b()
 		{
-			Game9<LevelControllerIngles4b>(lc =>
+			InglesGame<LevelControllerIngles4b>(lc =>
 			{
 				lc.geShip = Resources.Load<GameObject>("Prefabs/Ingles4b/Ship");
 				lc.geAnswerLevel = Resources.Load<GameObject>("Prefabs/Ingles4b/Answer");
 				lc.GECloud = Resources.Load<GameObject>("Prefabs/Ingles4b/Cloud");
-				lc.GEEffectRightAnswer = Asset("Prefabs/Ingles9/Effect");
+				lc.GEEffectRightAnswer = Asset("Prefabs/Ingles/Effect");
 			}, true);
-			Sprite9("fondo_level", null).transform.position = new Vector3(0, 0, 0);
+			SpriteChild("fondo_level", null).transform.position = new Vector3(0, 0, 0);
 			Obj("GEGroupBottom", (Transform)null);
-			Sprite9("Sky", Obj("GESkies", (Transform)null));
+			SpriteChild("Sky", Obj("GESkies", (Transform)null));
 			Obj("questiontext", Obj("TextoBonus", (Transform)null), typeof(TextMesh));
 			Obj("GEBorderLeftClouds", (Transform)null);
 			foreach (string group in new[] { "GEGroupWaters", "GEGroupWatersMiddle", "GEGroupWatersBackGround" })
@@ -110,7 +110,7 @@ namespace Player
 		{
 			var positions = Obj("GEBolinPositions", (Transform)null);
 			for (int i = 0; i < 22; i++) Obj("Position" + i, positions).transform.position = new Vector3(-9 + 1.1f * i, -3, 0);
-			Game9<LevelControllerIngles4c>(lc =>
+			InglesGame<LevelControllerIngles4c>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles4c/Level");
 				lc.bolinTemplate = Asset("Prefabs/Ingles4c/Bolin");
@@ -118,34 +118,34 @@ namespace Player
 				lc.geInitBurrow = Asset("Prefabs/Ingles4c/InitBurrow");
 				lc.geBolinPositions = positions;
 			}, true);
-			var back = Sprite9("fondo_level", null, typeof(BackgroundEffectControllerIngles4c));
+			var back = SpriteChild("fondo_level", null, typeof(BackgroundEffectControllerIngles4c));
 			back.transform.localScale = new Vector3(40, 40, 1);
 			var effect = Get<BackgroundEffectControllerIngles4c>(back);
 			effect.background = Get<SpriteRenderer>(back);
-			effect.backgrounds = Sprites9(4);
-			effect.burrowSprites = Sprites9(4);
+			effect.backgrounds = NamedSprites(4);
+			effect.burrowSprites = NamedSprites(4);
 		}
 
 		/// <summary>Ingles5b: the spaceship flies into the asteroid of the right answer and avoids the others.</summary>
 		static void Ingles5b()
 		{
-			Game9<LevelControllerIngles5b>(lc =>
+			InglesGame<LevelControllerIngles5b>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles5b/Level");
 				lc.geSpaceShipTemplate = Asset("Prefabs/Ingles5b/SpaceShip");
 				lc.geAsteroidManager = Asset("Prefabs/Ingles5b/AsteroidManager");
 				lc.geAnswerManager = Asset("Prefabs/Ingles5b/AnswerManager");
 				lc.backGroundPlanetTemplate = Asset("Prefabs/Ingles5b/Planet");
-				lc.backGroundTextures = Sprites9(4);
-				lc.backGroundPlanetTextures = Sprites9(2);
+				lc.backGroundTextures = NamedSprites(4);
+				lc.backGroundPlanetTextures = NamedSprites(2);
 			}, true);
-			Sprite9("fondo_level", null);
+			SpriteChild("fondo_level", null);
 		}
 
 		/// <summary>Ingles5c: bolins call from the windows of a burning building; the hose puts out the fire of the right word.</summary>
 		static void Ingles5c()
 		{
-			Game9<LevelControllerIngles5c>(lc =>
+			InglesGame<LevelControllerIngles5c>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles5c/Wall");
 				lc.GELevelIntro = Asset("Prefabs/Ingles5c/WallIntro");
@@ -153,7 +153,7 @@ namespace Player
 				lc.GEBolin = Asset("Prefabs/Ingles5c/Bolin");
 				lc.GEFire = Asset("Prefabs/Ingles5c/Fire");
 			}, true);
-			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			SpriteChild("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
 			Obj("Door", (Transform)null, typeof(Animator));
 			Obj("DoorBackground", (Transform)null);
 		}
@@ -171,16 +171,16 @@ namespace Player
 					place.transform.position = new Vector3(2 * x, y - 0.5f, 0);
 					places.Add(place);
 				}
-			Game9<LevelControllerIngles6>(lc =>
+			InglesGame<LevelControllerIngles6>(lc =>
 			{
 				lc.Snake = Asset("Prefabs/Ingles6/Snake");
 				lc.GESatelite = Asset("Prefabs/Ingles6/Satelite");
 				lc.PopupEstrella = Asset("Prefabs/Ingles6/PopupStar");
-				lc.SpritesSateliteBackground = Sprites9(2);
+				lc.SpritesSateliteBackground = NamedSprites(2);
 				lc.itemsPositions = places;
 			});
-			Sprite9("fondo_level", null);
-			Sprite9("geBackGroundGame", null);
+			SpriteChild("fondo_level", null);
+			SpriteChild("geBackGroundGame", null);
 			// The walls along the screen's edges.
 			string[] walls = { "GELeftWall", "GERightWall", "GEUpWall", "GEDowntWall" };
 			for (int i = 0; i < 4; i++)
@@ -190,7 +190,7 @@ namespace Player
 				Get<BoxCollider2D>(wall).size = i < 2 ? new Vector2(1, 12) : new Vector2(20, 1);
 			}
 			var blocks = Obj("GEGroupBlocks", (Transform)null);
-			foreach (string block in new[] { "GEBlock", "GEBlock2", "GEBlock3", "GEBlock4" }) Sprite9(block, blocks, typeof(BoxCollider2D)).transform.position = new Vector3(0, 2.5f, 0);
+			foreach (string block in new[] { "GEBlock", "GEBlock2", "GEBlock3", "GEBlock4" }) SpriteChild(block, blocks, typeof(BoxCollider2D)).transform.position = new Vector3(0, 2.5f, 0);
 			foreach (string start in new[] { "GEInstantiateSnakePosition", "GEInstantiateSnakePosition2", "GEInstantiateSnakePosition3", "GEInstantiateSnakePosition4" })
 				Obj(start, (Transform)null).transform.position = new Vector3(-3.5f, -0.5f, 0);
 		}
@@ -198,7 +198,7 @@ namespace Player
 		/// <summary>Ingles6b: the spaceship lands softly on the platform of the right word.</summary>
 		static void Ingles6b()
 		{
-			Game9<LevelControllerIngles6b>(lc =>
+			InglesGame<LevelControllerIngles6b>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles6b/Level");
 				lc.spaceShipTemplate = Asset("Prefabs/Ingles6b/SpaceShip");
@@ -209,7 +209,7 @@ namespace Player
 				// The ship falls by the level's difficulty (its gravity scale).
 				lc.minDifficulty = 0.3f;
 			}, true);
-			Sprite9("fondo_level", null);
+			SpriteChild("fondo_level", null);
 			// The camera (and the game screen's marker) on the sky where the level makes the ship (y 14), over the floor it makes at 12.
 			Camera.main.transform.position = GameObject.Find("Marker4").transform.position = new Vector3(0, 14, -10);
 		}
@@ -224,7 +224,7 @@ namespace Player
 				Obj("Init" + i, starts).transform.position = new Vector3(-3 + 3 * i, 27, 0);
 				Obj("Final" + i, ends).transform.position = new Vector3(-3 + 3 * i, 17, 0);
 			}
-			Game9<LevelControllerIngles6c>(lc =>
+			InglesGame<LevelControllerIngles6c>(lc =>
 			{
 				lc.GELevel = Asset("Prefabs/Ingles6c/Level");
 				lc.geButtons = Asset("Prefabs/Ingles6c/Buttons");
@@ -237,14 +237,14 @@ namespace Player
 				lc.minDifficulty = 1;
 				lc.maxDifficulty = 2;
 			}, true);
-			Sprite9("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
+			SpriteChild("fondo_level", null).transform.localScale = new Vector3(28, 28, 1);
 			Obj("GEInstantiatedPositionTank", (Transform)null).transform.position = new Vector3(0, -3.5f, 0);
 		}
 
 		/// <summary>Ingles5: the robot walks the town's streets to the asked building (levels 3 and 4: it first fetches the helper robot).</summary>
 		static void Ingles5()
 		{
-			Game9<LevelControllerIngles5>(lc =>
+			InglesGame<LevelControllerIngles5>(lc =>
 			{
 				lc.geLevelIngles5MapA = Asset("Prefabs/Ingles5/MapA");
 				lc.geLevelIngles5MapB = Asset("Prefabs/Ingles5/MapB");
@@ -254,8 +254,8 @@ namespace Player
 				lc.FlechaEdificio = Asset("Prefabs/Ingles5/Flecha");
 				lc.plane12GE = lc.plane34GE = Asset("Prefabs/Ingles5/Plane");
 				lc.GEEffectEnterBit = Asset("Prefabs/Ingles5/EffectEnterBit");
-				lc.GEEffectHelp = Asset("Prefabs/Ingles9/Effect");
-				lc.spriteZoneOk = Sprite9("zoneOk");
+				lc.GEEffectHelp = Asset("Prefabs/Ingles/Effect");
+				lc.spriteZoneOk = NamedSprite("zoneOk");
 				lc.GEInstantiateBitHelp = None<GameObject>();
 			});
 			// The start cells (1-based x and y on the map, facing 0 right, 1 up, 2 left, 3 down), each with the

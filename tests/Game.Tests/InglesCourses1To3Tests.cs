@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The English games of courses 1 to 3: each played at level 1, answered right and wrong.</summary>
-	public class Games8Tests : PlayTest
+	public class InglesCourses1To3Tests : PlayTest
 	{
 		// How the Player names g: NAME#i, the i-th active object of its name.
 		static string Nth(GameObject g)

@@ -25,7 +25,7 @@ namespace Player
 		static void Prefabs_Matematicas5b_Ship(GameObject root)
 		{
 			var ship = Get<ShipControllerMatematicas5b>(Add(root, typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(BoxCollider2D), typeof(ShipControllerMatematicas5b)));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			ship.geCenterShip = Obj("GECenterShip", root);
 			ship.geMotorLeft = Obj("GEMotorLeft", root, typeof(ParticleSystem), typeof(ShipMotorControllerMatematicas5b));
 			ship.geMotorRight = Obj("GEMotorRight", root, typeof(ParticleSystem), typeof(ShipMotorControllerMatematicas5b));
@@ -40,7 +40,7 @@ namespace Player
 			foreach (string side in new[] { "Left", "Right" })
 			{
 				var button = Obj("GEShipControl" + side + "Matematicas5b", root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipMoveControllerMatematicas5b));
-				Body13(button, true);
+				SelfMovedBody(button, true);
 				button.transform.localPosition = new Vector3(side == "Left" ? 0 : 1.5f, 0, 0);
 				Get<ShipMoveControllerMatematicas5b>(button).conrolLeft = side == "Left";
 			}
@@ -48,11 +48,11 @@ namespace Player
 		static void Prefabs_Matematicas5b_ShootButton(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShipShootControllerMatematicas5b));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 		}
-		static void Prefabs_Matematicas5b_GEShipBulletMatematicas5b(GameObject root) { Bullet13(root); Get<Rigidbody2D>(root).gravityScale = 0; }
-		static void Prefabs_Matematicas5b_GEMiniEnemyBulletMatematicas5b(GameObject root) { Bullet13(root); }
-		static void Bullet13(GameObject root)
+		static void Prefabs_Matematicas5b_GEShipBulletMatematicas5b(GameObject root) { Matematicas5bBullet(root); Get<Rigidbody2D>(root).gravityScale = 0; }
+		static void Prefabs_Matematicas5b_GEMiniEnemyBulletMatematicas5b(GameObject root) { Matematicas5bBullet(root); }
+		static void Matematicas5bBullet(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ShipBulletControllerMatematicas5b));
 			Get<BoxCollider2D>(root).isTrigger = true;
@@ -60,12 +60,12 @@ namespace Player
 		}
 		static void Prefabs_Matematicas5b_Enemy(GameObject root)
 		{
-			Enemy13(root, typeof(EnemyControllerMatematicas5b));
+			Matematicas5bEnemy(root, typeof(EnemyControllerMatematicas5b));
 			Obj("answertext", root, typeof(TextMesh));
 		}
-		static void Prefabs_Matematicas5b_Star(GameObject root) { Enemy13(root, typeof(EnemyControllerMatematicas5b)); }
-		static void Prefabs_Matematicas5b_MiniEnemy(GameObject root) { Enemy13(root, typeof(MiniEnemyControllerMatematicas5b)); }
-		static void Enemy13(GameObject root, System.Type script)
+		static void Prefabs_Matematicas5b_Star(GameObject root) { Matematicas5bEnemy(root, typeof(EnemyControllerMatematicas5b)); }
+		static void Prefabs_Matematicas5b_MiniEnemy(GameObject root) { Matematicas5bEnemy(root, typeof(MiniEnemyControllerMatematicas5b)); }
+		static void Matematicas5bEnemy(GameObject root, System.Type script)
 		{
 			var enemy = Get<MiniEnemyControllerMatematicas5b>(Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), script));
 			Get<SpriteRenderer>(root).sprite = Resources.Load<Sprite>("Sprites/enemy");
@@ -84,7 +84,7 @@ namespace Player
 		}
 
 		/// <summary>A body the code moves itself, out of gravity's pull.</summary>
-		static void Body13(GameObject g, bool kinematic)
+		static void SelfMovedBody(GameObject g, bool kinematic)
 		{
 			Get<Rigidbody2D>(g).gravityScale = 0;
 			Get<Rigidbody2D>(g).isKinematic = kinematic;
@@ -94,14 +94,14 @@ namespace Player
 		// creature in its house with the three objects it may hold and their label.
 		static void Prefabs_Matematicas5c_Level(GameObject root)
 		{
-			Get<SpriteRenderer>(Obj("Fondo", root, typeof(SpriteRenderer))).sprite = Scenes.Background13();
+			Get<SpriteRenderer>(Obj("Fondo", root, typeof(SpriteRenderer))).sprite = Scenes.Background16By9();
 			var markers = Obj("MarkersHouses", root);
 			for (int i = 0; i < 6; i++) Obj("Marker" + i, markers).transform.position = new Vector3(i % 3 * 4 - 4, i / 3 * 2.5f + 0.5f, 0);
 		}
 		static void Prefabs_Matematicas5c_Topito(GameObject root)
 		{
 			var topito = Get<TopitoControllerMatematicas5c>(Add(root, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TopitoControllerMatematicas5c)));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			Get<BoxCollider2D>(root).size = new Vector2(2, 2);
 			topito.spriteList = new[] { Resources.Load<Sprite>("Sprites/topito") };
 			topito.content = Obj("content", root);
@@ -127,20 +127,20 @@ namespace Player
 		static void Prefabs_Matematicas6_JumpButton(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(JumpControllerMatematicas6));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			Get<JumpControllerMatematicas6>(root).jumpForce = new Vector2(0, 150);
 			Get<JumpControllerMatematicas6>(root).VariacionFuerza = 1;
 		}
 		static void Prefabs_Matematicas6_ShootButton(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(ShootControllerMatematicas6));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			Get<ShootControllerMatematicas6>(root).bullet = Resources.Load<GameObject>("Prefabs/Matematicas6/BulletMatematicas6");
 		}
 		static void Prefabs_Matematicas6_BulletMatematicas6(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(bulletControllerMatematicas6));
-			Body13(root, false);
+			SelfMovedBody(root, false);
 			Get<BoxCollider2D>(root).size = new Vector2(0.3f, 0.3f);
 			Get<bulletControllerMatematicas6>(root).force = new Vector2(300, 0);
 			Get<bulletControllerMatematicas6>(root).damage = 1;
@@ -148,7 +148,7 @@ namespace Player
 		static void Prefabs_Matematicas6_BlockAnswers(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(SpeedControllerMatematicas6));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 		}
 		static void Prefabs_Matematicas6_Bubble(GameObject root)
 		{
@@ -171,9 +171,9 @@ namespace Player
 		static void Prefabs_Matematicas6_GEAsteroid(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(SpeedControllerMatematicas6));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			var asteroid = Obj("AsteroidMatematicas6", root, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(AsteroidControllerMatematicas6));
-			Body13(asteroid, true);
+			SelfMovedBody(asteroid, true);
 			Get<CircleCollider2D>(asteroid).isTrigger = true;
 			Get<AsteroidControllerMatematicas6>(asteroid).sprites = new[] { Resources.Load<Sprite>("Sprites/asteroid") };
 			Get<AsteroidControllerMatematicas6>(asteroid).GEAsteroid = root;
@@ -194,7 +194,7 @@ namespace Player
 		static void Prefabs_Matematicas6b_SteeringWheel(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(SteeringWheelMatematicas6b));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 		}
 		static void Prefabs_Matematicas6b_Goal(GameObject root)
 		{
@@ -207,14 +207,14 @@ namespace Player
 		// Matematicas6c: the claw with a figure of 3, 4 or 5 sides hanging from its point by its distance
 		// joint (let go, it falls) and its shadow; a container with its lit bulb, its label and the box
 		// the figure falls into; a button.
-		static void Prefabs_Matematicas6c_Geometric0(GameObject root) { Geometric13(root); }
-		static void Prefabs_Matematicas6c_Geometric1(GameObject root) { Geometric13(root); }
-		static void Prefabs_Matematicas6c_Geometric2(GameObject root) { Geometric13(root); }
-		static void Geometric13(GameObject root)
+		static void Prefabs_Matematicas6c_Geometric0(GameObject root) { Matematicas6cGeometric(root); }
+		static void Prefabs_Matematicas6c_Geometric1(GameObject root) { Matematicas6cGeometric(root); }
+		static void Prefabs_Matematicas6c_Geometric2(GameObject root) { Matematicas6cGeometric(root); }
+		static void Matematicas6cGeometric(GameObject root)
 		{
 			var claw = Get<GeometricControllerMatematicas6c>(Add(root, typeof(GeometricControllerMatematicas6c)));
 			var point = Obj("point", root, typeof(Rigidbody2D));
-			Body13(point, true);
+			SelfMovedBody(point, true);
 			claw.point = point.transform;
 			claw.geFigure = Obj("figure", point, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DistanceJoint2D), typeof(HingeJoint2D), typeof(Reubicador), typeof(FigureControllerMatematicas6c));
 			claw.geFigure.transform.localPosition = new Vector3(0, -1, 0);
@@ -235,7 +235,7 @@ namespace Player
 		static void Prefabs_Matematicas6c_Button(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 		}
 
 		// Science1a: the patient (one body, hair, face, trousers and shirt to choose from, and the body
@@ -243,15 +243,15 @@ namespace Player
 		static void Prefabs_Science1a_Person(GameObject root)
 		{
 			var person = Get<PersonControllerScience1a>(Add(root, typeof(PersonControllerScience1a)));
-			GameObject Sprite13(string name) { return Obj(name, root, typeof(SpriteRenderer)); }
-			person.GEBody = Sprite13("body");
+			GameObject SpritePart(string name) { return Obj(name, root, typeof(SpriteRenderer)); }
+			person.GEBody = SpritePart("body");
 			person.ListColorBody = new System.Collections.Generic.List<Color> { Color.white };
 			person.ListColorEyes = person.ListColorHair = person.ListColorTrousers = person.ListColorShirts = new System.Collections.Generic.List<Color> { Color.black };
-			person.ListHair = new System.Collections.Generic.List<GameObject> { Sprite13("hair") };
-			person.ListTailHair = new System.Collections.Generic.List<GameObject> { Sprite13("tail") };
-			person.ListTrousers = new System.Collections.Generic.List<GameObject> { Sprite13("trousers") };
-			person.ListShirts = new System.Collections.Generic.List<GameObject> { Sprite13("shirt") };
-			person.ListFace = new System.Collections.Generic.List<Face> { new Face { GEHappy = Sprite13("happy"), GEUnhappy = Sprite13("unhappy"), GEBrow = Sprite13("brow"), GEEyes = Sprite13("eyes") } };
+			person.ListHair = new System.Collections.Generic.List<GameObject> { SpritePart("hair") };
+			person.ListTailHair = new System.Collections.Generic.List<GameObject> { SpritePart("tail") };
+			person.ListTrousers = new System.Collections.Generic.List<GameObject> { SpritePart("trousers") };
+			person.ListShirts = new System.Collections.Generic.List<GameObject> { SpritePart("shirt") };
+			person.ListFace = new System.Collections.Generic.List<Face> { new Face { GEHappy = SpritePart("happy"), GEUnhappy = SpritePart("unhappy"), GEBrow = SpritePart("brow"), GEEyes = SpritePart("eyes") } };
 			System.Collections.Generic.List<GameObject> Parts(params int[] ids)
 			{
 				var parts = new System.Collections.Generic.List<GameObject>();
@@ -274,7 +274,7 @@ namespace Player
 		static void Prefabs_Science1a_Stethoscope(GameObject root)
 		{
 			Add(root, typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(CircleCollider2D), typeof(StethoscopeControllerScience1a), typeof(DragableScience1a));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 		}
 		static void Prefabs_Science1a_PanelXRays(GameObject root)
 		{
@@ -285,7 +285,7 @@ namespace Player
 		static void Prefabs_Science_Answer(GameObject root)
 		{
 			Add(root, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TextMesh));
-			Body13(root, true);
+			SelfMovedBody(root, true);
 			Get<BoxCollider2D>(root).size = new Vector2(3, 1);
 		}
 	}

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The maths games of courses 5 and 6 and the science games: each played at level 1, answered once right and once wrong.</summary>
-	public class Games13Tests : PlayTest
+	public class MatesCourses5To6AndScienceTests : PlayTest
 	{
 		[Fact]
 		public void Matematicas5TheShipCatchesTheSumOnceRightAndOnceWrong()
@@ -235,7 +235,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>A science quiz answered by a touch on an answer (GEAnswer + its index in the play; 0 is the right one).</summary>
-		static void Answer13(LevelController level, bool right, int rights, int fails)
+		static void AnswerQuiz(LevelController level, bool right, int rights, int fails)
 		{
 			Do(right ? "touch GEAnswer0" : "touch GEAnswer1", "touch GEAnswer0", "wait 3.5");
 			Assert.Equal(rights, level.totalRights);
@@ -248,10 +248,10 @@ namespace Game.Tests
 		{
 			// Each level of Science1c has one play; its first right index (0, "will") is the right answer.
 			var first = Play("Science1c");
-			Answer13(first, true, 1, 0);
+			AnswerQuiz(first, true, 1, 0);
 			// Once answered, its one play is asked again.
-			Answer13(first, true, 2, 0);
-			Answer13(Play("Science1c", 2), false, 0, 1);
+			AnswerQuiz(first, true, 2, 0);
+			AnswerQuiz(Play("Science1c", 2), false, 0, 1);
 			Assert.Equal(2, Object.FindObjectOfType<HeartsController>().actualLives);
 		}
 
@@ -260,9 +260,9 @@ namespace Game.Tests
 		{
 			var level = Play("Science2a");
 			Assert.StartsWith("¿", level.menuGames.menuGamesPanelGame.GetTextQuestion());
-			Answer13(level, true, 1, 0);
-			Answer13(level, false, 1, 1);
-			for (int i = 2; i < 10; i++) Answer13(level, true, i, 1);
+			AnswerQuiz(level, true, 1, 0);
+			AnswerQuiz(level, false, 1, 1);
+			for (int i = 2; i < 10; i++) AnswerQuiz(level, true, i, 1);
 			Do("wait 3");
 			Assert.Equal(StatusMenuGames.EndGame, Object.FindObjectOfType<MenuGames>().actualScreen);
 			Assert.Equal(3, level.stars);

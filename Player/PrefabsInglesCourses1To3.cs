@@ -61,13 +61,13 @@ namespace Player
 
 		// Ingles3c: an animal (its name as the van's trigger and the animal's sounds and triggers read it) and
 		// the body that is dragged.
-		static void Prefabs_Ingles3c_AnimCatIngles3c(GameObject root) { Animal8(root); }
-		static void Prefabs_Ingles3c_AnimDogIngles3c(GameObject root) { Animal8(root); }
-		static void Prefabs_Ingles3c_AnimCowIngles3c(GameObject root) { Animal8(root); }
-		static void Prefabs_Ingles3c_AnimPigIngles3c(GameObject root) { Animal8(root); }
-		static void Prefabs_Ingles3c_AnimDuckIngles3c(GameObject root) { Animal8(root); }
-		static void Prefabs_Ingles3c_AnimHorseIngles3c(GameObject root) { Animal8(root); }
-		static void Animal8(GameObject root)
+		static void Prefabs_Ingles3c_AnimCatIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Prefabs_Ingles3c_AnimDogIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Prefabs_Ingles3c_AnimCowIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Prefabs_Ingles3c_AnimPigIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Prefabs_Ingles3c_AnimDuckIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Prefabs_Ingles3c_AnimHorseIngles3c(GameObject root) { Ingles3cAnimal(root); }
+		static void Ingles3cAnimal(GameObject root)
 		{
 			Add(root, typeof(AnswerControllerIngles3c));
 			var body = Obj("Body", root, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpringJoint2D), typeof(AnimalAnimatorControllerIngles3c), typeof(DraggableIngles3c));
@@ -102,9 +102,9 @@ namespace Player
 		static void Prefabs_Ingles3b_TimeText(GameObject root) { Add(root, typeof(TextMesh), typeof(MeshRenderer)); }
 
 		// Ingles3: the food a word flies on (small for short words), the saucepan and its smoke.
-		static void Prefabs_Ingles3_FoodSmall(GameObject root) { Food8(root, true); }
-		static void Prefabs_Ingles3_FoodBig(GameObject root) { Food8(root, false); }
-		static void Food8(GameObject root, bool small)
+		static void Prefabs_Ingles3_FoodSmall(GameObject root) { Ingles3Food(root, true); }
+		static void Prefabs_Ingles3_FoodBig(GameObject root) { Ingles3Food(root, false); }
+		static void Ingles3Food(GameObject root, bool small)
 		{
 			Get<AnswerControllerIngles3>(Add(root, typeof(SpriteRenderer), typeof(Reubicador), typeof(Rigidbody2D), typeof(AnswerControllerIngles3), typeof(ItemControllerIngles3))).small = small;
 			Get<ItemControllerIngles3>(root).lvl1 = None<Level1Ingles3>();

@@ -5,7 +5,7 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The Spanish games of courses 4 to 6 (issue 11): their scenes around the levels.</summary>
+	/// <summary>The Spanish games of courses 4 to 6: their scenes around the levels.</summary>
 	public static partial class Scenes
 	{
 		/// <summary>A named scene object at (x, y) with the components given.</summary>
@@ -201,7 +201,7 @@ namespace Player
 				l.Letris = Asset("Prefabs/Lengua5/GELetrisLengua5");
 				l.GEBee = Asset("Prefabs/Lengua5/GEBeeLengua5");
 				l.FlechaSustantivosPrefab = Asset("Prefabs/Lengua5/GEFlechaLengua5");
-				l.Prefab_TextoEfimero = Asset("Prefabs/Ingles9/TextoEfimero");
+				l.Prefab_TextoEfimero = Asset("Prefabs/Ingles/TextoEfimero");
 				l.EfectoGolpePuerta = Asset("Prefabs/Games/Effect");
 				l.sprtBackgroundGame = Prefabs.Art("BackgroundGame", 18, 10);
 				l.letrisInstantiate = l.PuertaElegida = None<GameObject>();

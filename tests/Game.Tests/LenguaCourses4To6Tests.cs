@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The Spanish games of courses 4 to 6: each played at level 1 through the Player's commands, answered right and wrong.</summary>
-	public class Games11Tests : PlayTest
+	public class LenguaCourses4To6Tests : PlayTest
 	{
 		static JugadaRespuestasGeneral JugadaOf(LevelController l)
 		{

@@ -5,12 +5,12 @@ using static Player.Kit;
 
 namespace Player
 {
-	/// <summary>The scenes of the maths games of courses 1 to 4 (issue 12).</summary>
+	/// <summary>The scenes of the maths games of courses 1 to 4.</summary>
 	public static partial class Scenes
 	{
-		/// <summary>A game scene of issue 12: the background the games measure the screen on, and the
+		/// <summary>A maths game scene: the background the games measure the screen on, and the
 		/// framework's frame with levels 1 to 5 of controller T, each given its own inspector values by setup.</summary>
-		static GameController Game12<T>(Action<T> setup = null) where T : LevelController
+		static GameController GameOnBackground<T>(Action<T> setup = null) where T : LevelController
 		{
 			Obj("fondo_level", (Transform)null, typeof(SpriteRenderer));
 			return GameScene(Enumerable.Range(1, 5).Select(n => { T l = Level<T>(n); if (setup != null) setup(l); return (LevelController)l; }).ToArray());
@@ -19,26 +19,26 @@ namespace Player
 		/// <summary>Answers fall on labels; the child drives the trolley under the right one.</summary>
 		static void Matematicas1c()
 		{
-			Game12<LevelControllerMatematicas1c>(l =>
+			GameOnBackground<LevelControllerMatematicas1c>(l =>
 			{
-				l.geLabel = Asset("Mates12/Matematicas1c/Label");
+				l.geLabel = Asset("Mates/Matematicas1c/Label");
 				var trolley = Obj("Trolley", l.gameObject, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(TrolleyControllerMatematicas1c));
 				Get<Rigidbody2D>(trolley).isKinematic = true;
 				trolley.transform.position = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.1f, 10));
 			});
 		}
 
-		static Sprite[] Sprites12(int n) { return Enumerable.Range(1, n).Select(i => Resources.Load<Sprite>("sprite" + i)).ToArray(); }
+		static Sprite[] LoadedSprites(int n) { return Enumerable.Range(1, n).Select(i => Resources.Load<Sprite>("sprite" + i)).ToArray(); }
 
 		/// <summary>Robots carrying answers show behind opening doors; the child fires the swinging controller at the right one.</summary>
 		static void Matematicas2()
 		{
-			Game12<LevelAnswersControllerMatematicas2>(l =>
+			GameOnBackground<LevelAnswersControllerMatematicas2>(l =>
 			{
-				l.spriteBackGroundSky = Sprites12(4);
-				l.spriteDoors = Sprites12(4);
-				l.spriteDoorBackgrounds = Sprites12(2);
-				l.GEMandoPrefab = Asset("Mates12/Matematicas2/Mando");
+				l.spriteBackGroundSky = LoadedSprites(4);
+				l.spriteDoors = LoadedSprites(4);
+				l.spriteDoorBackgrounds = LoadedSprites(2);
+				l.GEMandoPrefab = Asset("Mates/Matematicas2/Mando");
 				// Seconds of the controller's sweep, from the easiest to the hardest.
 				l.minDifficulty = 6;
 				l.maxDifficulty = 3;
@@ -56,8 +56,8 @@ namespace Player
 				Get<BoxCollider2D>(robot).isTrigger = true;
 				var n = Get<NuevoRobotMatematicas2>(robot);
 				n.GEDoor = GameObject.Find("Door" + (r + 1));
-				n.RobotDigitalAbajo = n.RobotDigitalArriba = Asset("Mates12/Matematicas2/Robot");
-				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = Asset("Mates12/Matematicas2/RobotAnalog");
+				n.RobotDigitalAbajo = n.RobotDigitalArriba = Asset("Mates/Matematicas2/Robot");
+				n.RobotAnalogicoAbajo = n.RobotAnalogicoArriba = Asset("Mates/Matematicas2/RobotAnalog");
 				// The robot in front of the door is the holder's first child, as the level's lookups expect; its label
 				// and the level (set again at each question) are given so that no placeholder comes before it.
 				n.Robot = (GameObject)UnityEngine.Object.Instantiate(n.RobotDigitalAbajo, robot.transform);
@@ -79,13 +79,13 @@ namespace Player
 			foreach (float x in new[] { -3.5f, -2f, 2f, 3.5f })
 				foreach (float y in new[] { -1.5f, 0.5f })
 					Obj("Position", places).transform.position = new Vector3(x, y, 0);
-			Game12<LevelControllerMatematicas2b>(l =>
+			GameOnBackground<LevelControllerMatematicas2b>(l =>
 			{
-				l.Snake = Asset("Mates12/Matematicas2b/Snake");
-				l.GESatelite = Asset("Mates12/Matematicas2b/Satelite");
-				l.SpritesSateliteBackground = Sprites12(2);
-				l.sprtWalls = Sprites12(4);
-				l.sprtBlocks = Sprites12(4);
+				l.Snake = Asset("Mates/Matematicas2b/Snake");
+				l.GESatelite = Asset("Mates/Matematicas2b/Satelite");
+				l.SpritesSateliteBackground = LoadedSprites(2);
+				l.sprtWalls = LoadedSprites(4);
+				l.sprtBlocks = LoadedSprites(4);
 				l.itemsPositions = places.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
 			});
 			Obj("geBackGroundGame", (Transform)null, typeof(SpriteRenderer));
@@ -116,14 +116,14 @@ namespace Player
 			// Seagulls come from the left and fly right (a position named with an 'r' sends them left).
 			var seagulls = Obj("SeagullLeft", (Transform)null);
 			seagulls.transform.position = new Vector3(-30, 30, 0);
-			Game12<LevelControllerMatematicas2c>(l =>
+			GameOnBackground<LevelControllerMatematicas2c>(l =>
 			{
-				l.geBalloon = Asset("Mates12/Matematicas2c/Balloon");
-				l.geBackGroundGame = Asset("Mates12/Matematicas2c/Background");
+				l.geBalloon = Asset("Mates/Matematicas2c/Balloon");
+				l.geBackGroundGame = Asset("Mates/Matematicas2c/Background");
 				// The sky is as wide as a screen of 1920 pixels; the camera is fitted to it.
 				l.sprtBackGroundGame = new Sprite { name = "sky", rect = new Rect(0, 0, 1920, 1080) };
-				l.geClouds = Asset("Mates12/Matematicas2c/Clouds");
-				l.seagullTemplate = Asset("Mates12/Matematicas2c/Seagull");
+				l.geClouds = Asset("Mates/Matematicas2c/Clouds");
+				l.seagullTemplate = Asset("Mates/Matematicas2c/Seagull");
 				l.seagullGeneratePositions = new[] { seagulls.transform };
 				// Seconds of a seagull's flight, from the easiest to the hardest.
 				l.minDifficulty = 6;
@@ -135,11 +135,11 @@ namespace Player
 		/// <summary>Baskets carrying answers slide across the court; the child throws the ball into the right one.</summary>
 		static void Matematicas3()
 		{
-			Game12<LevelAnswersControllerMatematicas3Lv1>(l =>
+			GameOnBackground<LevelAnswersControllerMatematicas3Lv1>(l =>
 			{
-				l.GEBall = Asset("Mates12/Matematicas3/GEBall");
-				l.geAnswerLevel1 = Asset("Mates12/Matematicas3/Basket");
-				l.GERespawnEffect = Asset("Mates12/Matematicas3/Respawn");
+				l.GEBall = Asset("Mates/Matematicas3/GEBall");
+				l.geAnswerLevel1 = Asset("Mates/Matematicas3/Basket");
+				l.GERespawnEffect = Asset("Mates/Matematicas3/Respawn");
 				// Seconds a basket takes across the court, from the easiest to the hardest.
 				l.minDifficulty = 6;
 				l.maxDifficulty = 3;
@@ -154,11 +154,11 @@ namespace Player
 		/// <summary>Ducklings carrying answers swim by in three rows; the child shoots the right one with the slingshot.</summary>
 		static void Matematicas3b()
 		{
-			Game12<LevelControllerMatematicas3b>(l =>
+			GameOnBackground<LevelControllerMatematicas3b>(l =>
 			{
-				l.geSlingShoot = Asset("Mates12/Matematicas3b/SlingShot");
-				l.geAnswerLevel1 = Asset("Mates12/Matematicas3b/Duckling");
-				l.geLight = Asset("Mates12/Matematicas3b/Light");
+				l.geSlingShoot = Asset("Mates/Matematicas3b/SlingShot");
+				l.geAnswerLevel1 = Asset("Mates/Matematicas3b/Duckling");
+				l.geLight = Asset("Mates/Matematicas3b/Light");
 				l.sprtLightOn = new Sprite { name = "on" };
 				l.sprtLightOff = new Sprite { name = "off" };
 				// Seconds a duckling takes across the pond, from the easiest to the hardest.
@@ -187,15 +187,15 @@ namespace Player
 			var ends = new[] { mark("DeliveryEnd1", 3, 0.5f), mark("DeliveryEnd2", 3, -1.5f) };
 			mark("PizzaSpawnPosition", -6, -1);
 			mark("FridgeMarker", -6, 8);
-			Game12<LevelControllerMatematicas4b>(l =>
+			GameOnBackground<LevelControllerMatematicas4b>(l =>
 			{
-				l.GELevel = Asset("Mates12/Matematicas4b/Kitchen");
+				l.GELevel = Asset("Mates/Matematicas4b/Kitchen");
 				l.lvlSecondPositionMarker = second;
 				l.deliveryBotStartPosition = starts;
 				l.deliveryBotEndPosition = ends;
-				l.pizzaTemplate = Asset("Mates12/Matematicas4b/Pizza");
-				l.deliveryBotTemplate = Asset("Mates12/Matematicas4b/DeliveryBot");
-				l.cleanerBotTemplate = Asset("Mates12/Matematicas4b/CleanerBot");
+				l.pizzaTemplate = Asset("Mates/Matematicas4b/Pizza");
+				l.deliveryBotTemplate = Asset("Mates/Matematicas4b/DeliveryBot");
+				l.cleanerBotTemplate = Asset("Mates/Matematicas4b/CleanerBot");
 			});
 		}
 
@@ -203,15 +203,15 @@ namespace Player
 		/// (in the cube levels, with the colour of the chosen paint cube).</summary>
 		static void Matematicas4c()
 		{
-			Game12<LevelControllerMatematicas4c>(l =>
+			GameOnBackground<LevelControllerMatematicas4c>(l =>
 			{
-				l.geAnswerLevel1 = Asset("Mates12/Matematicas4c/Picture");
-				l.geShoot = Asset("Mates12/Matematicas4c/Shoot");
-				l.geBolin = Asset("Mates12/Matematicas4c/Bolin");
+				l.geAnswerLevel1 = Asset("Mates/Matematicas4c/Picture");
+				l.geShoot = Asset("Mates/Matematicas4c/Shoot");
+				l.geBolin = Asset("Mates/Matematicas4c/Bolin");
 				// The shapes as the data's counters number them, and the paint of each cube.
 				l.myListAnswersSprites = new[] { "circulo", "cuadrado", "triangulo", "estrella" }.Select(n => new Sprite { name = n }).ToList();
-				l.myListSprtShoot = Sprites12(3).ToList();
-				l.myListSprtFakes = Sprites12(2).ToList();
+				l.myListSprtShoot = LoadedSprites(3).ToList();
+				l.myListSprtFakes = LoadedSprites(2).ToList();
 				l.countAnswersFails = 2;
 				// Seconds a picture takes along its row, from the easiest to the hardest.
 				l.minDifficulty = 6;
@@ -238,13 +238,13 @@ namespace Player
 		/// machine's hook drop it into the hole of the robot's board.</summary>
 		static void Mates4()
 		{
-			Game12<Level1Mates4>(l =>
+			GameOnBackground<Level1Mates4>(l =>
 			{
-				l.geRobotBoard = l.geRobotBoard2 = l.geRobotBoard4 = l.geRobotBoard5 = l.geRobotBoard7 = Asset("Mates12/Mates4/Board");
-				l.SmallChip = l.BigChip = l.BigMediumChip = l.BigBigChip = Asset("Mates12/Mates4/Chip");
-				l.SmallChipHole = l.BigChipHole = Asset("Mates12/Mates4/Hole");
-				l.WordPosition = Asset("Mates12/Mates4/WordPosition");
-				l.MaquinaRecogeChipsPrefab = Asset("Mates12/Mates4/Machine");
+				l.geRobotBoard = l.geRobotBoard2 = l.geRobotBoard4 = l.geRobotBoard5 = l.geRobotBoard7 = Asset("Mates/Mates4/Board");
+				l.SmallChip = l.BigChip = l.BigMediumChip = l.BigBigChip = Asset("Mates/Mates4/Chip");
+				l.SmallChipHole = l.BigChipHole = Asset("Mates/Mates4/Hole");
+				l.WordPosition = Asset("Mates/Mates4/WordPosition");
+				l.MaquinaRecogeChipsPrefab = Asset("Mates/Mates4/Machine");
 				// Seconds of the hook's sweep, from the easiest to the hardest.
 				l.minDifficulty = 6;
 				l.maxDifficulty = 3;

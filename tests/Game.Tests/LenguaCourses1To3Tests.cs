@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The Spanish games of courses 1 to 3: each played at level 1, answered right and wrong through its own input.</summary>
-	public class Games10Tests : PlayTest
+	public class LenguaCourses1To3Tests : PlayTest
 	{
 		static T Controller<T>() where T : LevelController { return Object.FindObjectOfType<T>(); }
 		/// <summary>The lives left (Lengua3 makes two heart controllers and takes lives from the second).</summary>

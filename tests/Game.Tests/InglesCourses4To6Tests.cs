@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The English games of courses 4 to 6, each played at level 1 with its data file: one right and one wrong answer through the Player's commands.</summary>
-	public class Games9Tests : PlayTest
+	public class InglesCourses4To6Tests : PlayTest
 	{
 		static T Play<T>(string game) where T : LevelController { return (T)Play(game, 1); }
 		/// <summary>A world point as the Player takes it (x,y).</summary>
