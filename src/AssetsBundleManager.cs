@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
 /// Keeps one persistent instance that downloads bundles one request at a time and reports each
@@ -299,13 +300,12 @@ public class AssetsBundleManager : MonoBehaviour, AssetsBundleResult
 			if (typeDownloadAux == ObjectAssetsBundleRequest.TypeDownload.Course) {
 				if (item.Configcourse == idCourseAux) {
 					GetUrls (item.Configtitle);
-					// Requests each bundle from the cache at version 1, which does not match the
-					// version the bundle was stored under in the download path.
-					WWW.LoadFromCacheOrDownload (urlAssetBundle, -1, 1);
+					// The cache names a bundle by its file; every version of it goes.
+					Caching.ClearAllCachedVersions (Path.GetFileName (urlAssetBundle));
 				}
 			} else if (item.Configtitle.Equals (gameAux)) {
 				GetUrls (item.Configtitle);
-				WWW.LoadFromCacheOrDownload (urlAssetBundle, -1, 1);
+				Caching.ClearAllCachedVersions (Path.GetFileName (urlAssetBundle));
 			}
 		}
 		UnloadAssetBundles ();

@@ -49,11 +49,13 @@ public class FrogControllerLengua5b : MonoBehaviour {
 		GetComponent<Reubicador> ().SortingOrder = 30;
 		LeanTween.cancel (gameObject);
 		LeanTweenController.getInstance().Scale (gameObject, initialScale, 0.1f, LeanTweenType.linear);
+		// A hop cut short by the death is ended first, so the forced hop runs and holds off the
+		// buttons until it lands.
+		jumping = false;
 		MoveFrog (1f, true);
 		SetRotation (frontRotation);
 		lvlController.ActivateButtons (true);
 		dying = false;
-		jumping = false;
 	}
 
 	public void SinkFrog(bool reSpawn = true){

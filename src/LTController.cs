@@ -33,6 +33,7 @@ public class LTController : MonoBehaviour
     private int actualOperation;
     private bool startDowload;
     private bool completeDownload;
+    private bool errorDownload;
 
     #endregion
     #region ***** PROPERTIES *****
@@ -241,7 +242,16 @@ public class LTController : MonoBehaviour
             {
                 completeDownload = false;
                 startDowload = false;
-                SaveVersion(SystemConfig.getInstance().actualLanguage);
+                // A failed download is not saved as installed, so it is tried again; the file it
+                // emptied goes, and the bundled one is loaded in its place.
+                if (!errorDownload)
+                {
+                    SaveVersion(SystemConfig.getInstance().actualLanguage);
+                }
+                else
+                {
+                    File.Delete(Path.Combine(Application.persistentDataPath, fileName + SystemConfig.getInstance().actualLanguage.iso + ".xml"));
+                }
                 FinihsLoadLanguage();
             }          
         }     
@@ -265,6 +275,7 @@ public class LTController : MonoBehaviour
             if (SystemConfig.getInstance().ModeDebug) { Debug.Log("Download completed!"); }; 
         }
       
+        errorDownload = args.Cancelled || args.Error != null;
         completeDownload = true;
     }
 
@@ -288,8 +299,8 @@ public class LTController : MonoBehaviour
                 ConfigLanguage languageConfigAux = listLanguages[languageAux.iso];
                 languageConfigAux.order = languageAux.order;
                 languageConfigAux.version = languageAux.version;
+                // Only the version offered changes; the installed one is saved by its download.
                 listLanguages[languageAux.iso] = languageConfigAux;
-                SaveVersion(languageAux);
             }
             else
             {                
@@ -307,18 +318,37 @@ public class LTController : MonoBehaviour
         if (SystemConfig.getInstance().ModeDebug) { Debug.Log("RestoreAllLanguageDefauts "); }; 
         foreach (KeyValuePair<string, ConfigLanguage> languageConfigAux in listLanguages)
         {        
-            CopyLanguageDefault(fileName + languageConfigAux.Value.iso);
-            SaveVersion(languageConfigAux.Value);
+            // A bundled file is the version Awake lists (1), whatever version is offered now; a
+            // language the server added has no bundled file and stays to be downloaded.
+            if (CopyLanguageDefault(fileName + languageConfigAux.Value.iso))
+            {
+                ConfigLanguage bundledLanguage = languageConfigAux.Value;
+                bundledLanguage.version = 1;
+                SaveVersion(bundledLanguage);
+            }
         }
-        FinihsLoadLanguage();
+        ConfigLanguage language = SystemConfig.getInstance().actualLanguage;
+        if (PlayerPrefs.GetInt("versionTranslationGame" + language.iso) < language.version)
+        {
+            UpdateLanguageData(language, language.version);
+        }
+        else
+        {
+            FinihsLoadLanguage();
+        }
     }
 
-    private void CopyLanguageDefault(string fileName)
+    private bool CopyLanguageDefault(string fileName)
     {
         if (SystemConfig.getInstance().ModeDebug) { Debug.Log("CopyLanguageDefault " + fileName); }; 
         string path = Path.Combine(Application.persistentDataPath, fileName + ".xml");  
         TextAsset ve = Resources.Load("Languages/" + fileName, typeof(TextAsset)) as TextAsset;        
+        if (ve == null)
+        {
+            return false;
+        }
         File.WriteAllText(path, ve.text);   
+        return true;
     }
 
     public void CheckAllLanguagesLabels()
@@ -500,7 +530,7 @@ public class LTController : MonoBehaviour
                 languageISO = "pl_PL";
                 break;
             case SystemLanguage.Portuguese:
-                languageISO = "pt_PT";
+                languageISO = "pt_BR";
                 break;
             case SystemLanguage.Romanian:
                 languageISO = "ro_RO";

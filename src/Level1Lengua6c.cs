@@ -887,7 +887,7 @@ public class Level1Lengua6c : LevelController
     {
         int canyon = UnityEngine.Random.Range(0, Canyons.Count);
         // A canyon that is still tweening skips the shot; with check set, the boat answer is then
-        // never checked.
+        // checked at once.
         if (!LeanTween.isTweening(Canyons[canyon]))
         {
             AudioManager.PlayFX("Canyon");
@@ -908,6 +908,10 @@ public class Level1Lengua6c : LevelController
             }
             LeanTween.scale(ball, new Vector3(0.15f, 0.15f, 0.15f), 0.2f);
             Instantiator.getInstance().DestroyGameObject(ball, 0.5f);
+        }
+        else if (check)
+        {
+            CheckingBox(ge);
         }
     }
     void OnClickPressed(Vector3 t, GameObject ge)

@@ -645,6 +645,7 @@ public class Level1Mates4 : LevelController
         // Per-exercise state is reset before the new board registers its holes in myListHoles.
         cantouch = true;
         solutions = 0;
+        deletedCables = 0;
         myListHoles.Clear();
 
 

@@ -440,6 +440,9 @@ public class LevelControllerIngles3b : LevelController
 				myPos.y = j * ge.GetComponent<Renderer>().bounds.size.y;
 				for (int i = 0; i < totalCardsColumns; i++)
 				{
+					// Three-card groups may not fill the board (5 groups make 15 cards for 4x4);
+					// the slots left over stay empty.
+					if (myListCards.Count == 0) break;
 					GameObject card = Instantiator.getInstance().InstantiateObject(geCard);
 					card.transform.parent = groupItemCard.transform;
 					if (i == 0)

@@ -334,13 +334,10 @@ public class LevelControllerIngles6b : LevelController {
 		if (timeout){
 			//PAUSE GAME TIMER
 			this.PauseGameTime (false);
-			NextExercise (false);
 			Vibrate ();
 			AudioManager.PlayFX ("Fail");
+			// Killing the ship fails the exercise: FailExercise counts it and delays the next one.
 			KillSpaceShip(true);
-			
-			//DELAY THE NEXT EXERCISE
-			StartCoroutine(WaitForStartContinueExercise(2.5f));
 		}
 
 		//REINICIO DE PROGRESSBAR

@@ -73,7 +73,7 @@ public class MovingClouds : MonoBehaviour {
     private void Update()
     {
         // The clouds flag lets only one Clouds coroutine wait at a time. The coroutine sets it
-        // back to true only after it has spawned a cloud.
+        // back to true when its wait ends, whether or not the clouds were stopped meanwhile.
         if (clouds && !stopClouds)
         {
             clouds = false;
@@ -120,8 +120,8 @@ public class MovingClouds : MonoBehaviour {
             // Each new cloud is drawn further back than the one before. With 3 tracked clouds, the
             // third one's order drops by 3. The list only shrinks in DestroyClouds.
             go.GetComponent<SpriteRenderer>().sortingOrder -= myListClouds.Count;
-
-            clouds = true;
         }
+
+        clouds = true;
     }
 }

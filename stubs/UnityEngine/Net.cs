@@ -121,6 +121,7 @@ namespace UnityEngine
 		internal static void Add(string url, int version) { cached.Add(url + "#" + version); }
 		public static bool ready { get { return true; } }
 		public static bool IsVersionCached(string url, int version) { return cached.Contains(url + "#" + version); }
+		public static bool ClearAllCachedVersions(string assetBundleName) { return cached.RemoveWhere(k => k.Substring(0, k.LastIndexOf('#')).EndsWith("/" + assetBundleName)) > 0; }
 		public static bool CleanCache() { cached.Clear(); return true; }
 		public static bool ClearCache() { return CleanCache(); }
 		public static long maximumAvailableDiskSpace = long.MaxValue;
