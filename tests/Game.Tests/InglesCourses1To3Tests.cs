@@ -151,6 +151,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Ingles3bAtLevel3ThreeCardGroupsFillTheBoardAndAGroupScores()
+		{
+			var lc = Play("Ingles3b", 3);
+			Do("wait 3");
+			var cards = Object.FindObjectsOfType<AnswerControllerIngles3b>();
+			Assert.Equal(15, cards.Length); // five groups of three on the 4x4 board
+			var word = cards.First(c => c.cardIngles3b.TypeCard == 0);
+			foreach (var card in cards.Where(c => c.cardIngles3b.GroupCard == word.cardIngles3b.GroupCard).OrderBy(c => c.cardIngles3b.TypeCard))
+				Do("touch " + Nth(card.gameObject), "wait 1.2");
+			Do("wait 1.5");
+			Assert.Equal(1, lc.totalRights);
+		}
+
+		[Fact]
 		public void Ingles3TheWordsSlicedInOrderScoreAndAWrongOneCostsALife()
 		{
 			var lc = Play("Ingles3");

@@ -226,6 +226,18 @@ namespace Game.Tests
 			Assert.Equal(2, Lives());
 		}
 
+		[Fact]
+		public void Ingles6bAtTheBonusLevelATimeOutFailsTheQuestionOnce()
+		{
+			var lc = (LevelControllerIngles6b)Play("Ingles6b", 5);
+			// Left alone, the ship crashes and comes back until the question's time runs out.
+			Do("wait 28");
+			Assert.Equal(1, lc.totalFails);
+			Do("wait 6");
+			Assert.Equal(1, lc.totalFails);
+			Assert.Equal(1, lc.exerciseNow);
+		}
+
 		// Once the ship falls, the joystick's left or right side is held a moment at a time to bring it over that platform
 		// (the force button, when it falls fast while still high).
 		static void Land6b(LevelController lc, string platform)

@@ -79,6 +79,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Lengua5bAHopIntoTheWaterSinksTheFrogAndItComesBackToTheBank()
+		{
+			Play("Lengua5b");
+			Transform frog = Object.FindObjectOfType<FrogControllerLengua5b>().transform;
+			float bank = frog.position.y;
+			RunUntil(() => !Object.FindObjectsOfType<GameObject>().Any(o => o.name.StartsWith("Platform1_") && Mathf.Abs(o.transform.position.x - frog.position.x) < 1.5f));
+			// The second touch comes while the frog hops back onto the bank: it is not taken.
+			Do("touch upButton", "wait 0.7", "touch upButton", "wait 1");
+			Assert.Equal(2, Hearts.actualLives);
+			Assert.Equal(bank, frog.position.y, 2);
+		}
+
+		[Fact]
 		public void Lengua5cTheSurferShootsTheParachuteOfTheAnswer()
 		{
 			var level = (LevelControllerLengua5c)Play("Lengua5c");
@@ -124,6 +137,10 @@ namespace Game.Tests
 			Right(level);
 			sort(false);
 			Wrong(level);
+			// The clouds, stopped between the exercises, blow again in the next one.
+			RunUntil(() => Object.FindObjectsOfType<AutoDestroyScreen>().Length == 0);
+			Do("wait 7");
+			Assert.NotEmpty(Object.FindObjectsOfType<AutoDestroyScreen>());
 		}
 
 		[Fact]

@@ -225,6 +225,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADownloadedCourseDeletedLeavesNoBundleInTheCache()
+		{
+			Server.AddAccount("del@test", "pw");
+			Server.AddProfile("del@test", "delkid", "pw", "Kid", 1);
+			Boot("delkid", "pw", "SceneMain");
+			Tap("ButtonCourse2");
+			Tap("ButtonAlertOption1");
+			RunUntil(() => Named("ButtonCourse2").GetComponent<ButtomControllerCourse>().isLocal);
+			int bundles = Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/"));
+			Do("hold ButtonCourse2 2");
+			Tap("ButtonCourse2");
+			Assert.Equal(Lt("alertDeleteCourse"), Alert);
+			Tap("ButtonAlertOption1");
+			Run(1f);
+			Assert.False(AssetsBundleManager.getInstance().CheckIfLocal(ObjectAssetsBundleRequest.TypeDownload.Course, 2, string.Empty));
+			Assert.Equal(bundles, Requests.Count(r => r.Path.StartsWith("/uploads/AssetBundles/")));
+		}
+
+		[Fact]
 		public void TheGamesInfoNamesSubjectAndCourseInTheLanguageChosen()
 		{
 			Player.Scenes.Build = "Freemium";
@@ -241,6 +260,35 @@ namespace Game.Tests
 				Tap("ButtonInfo");
 				Assert.Equal(names, Named("ListViewInfo item at (0)").transform.GetChild(2).GetComponent<Text>().text);
 			}
+		}
+
+		[Fact]
+		public void ALanguageTheServerAddsIsDownloadedAndTheBundledOnesKeepTheirVersion()
+		{
+			string spanish = Resources.Load<TextAsset>("Languages/language_es_ES").text;
+			Server.Languages.Add(new global::Server.Language { Name = "Français", Iso = "fr_FR", Order = 3 });
+			Server.Languages[0].Version = 2;
+			Server.Translations["fr_FR"] = spanish.Replace("1º Primaria", "CP");
+			Server.Translations["es_ES"] = spanish.Replace("1º Primaria", "Primero");
+			try
+			{
+				Player.Scenes.Build = "Freemium";
+				Load("SceneLoad");
+				RunUntil(() => GameObject.Find("ButtonPortada") != null);
+				Tap("ButtonPortada");
+				RunTo("SceneLevels");
+				foreach (var (item, text) in new[] { (3, "CP"), (0, "Primero") })
+				{
+					Tap("ButtonLanguage");
+					Tap("ItemLanguage(Clone)#" + item);
+					RunUntil(() => Lt("1primaria") == text);
+					Assert.Equal(text, Lt("1primaria"));
+					Run(1f);
+				}
+				Assert.Equal(2, PlayerPrefs.GetInt("versionTranslationGamees_ES"));
+				Assert.Equal(1, PlayerPrefs.GetInt("versionTranslationGameen_EN"));
+			}
+			finally { Server.Languages.RemoveAt(3); Server.Languages[0].Version = 1; }
 		}
 
 		[Fact]
